@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// All behaviour comes from PropsBase.
+/// </summary>
+public class BronzeStar : PropsBase
+{
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Defines no members of its own.
+/// </summary>
+public class ConversionCheck : MonoBehaviour
+{
+}

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ItemGroupData : IData
+{
+	private const string CONFIG_PATH = "Data/Config/Level/ItemGroupConfig/ItemGroupConfig.csv";
+	private static ItemGroupData instance;
+	private Dictionary<int ,List<ItemContentStru>> mDictContent = new Dictionary<int, List<ItemContentStru>>();
+
+	private ItemGroupData()
+	{
+		InitData(CONFIG_PATH);
+	}
+
+	public static ItemGroupData Instance
+	{
+		get
+		{
+			if (instance == null)
+			{
+				instance = new ItemGroupData();
+			}
+			return instance;
+		}
+	}
+
+	public void RefreshData()
+	{
+		InitData(CONFIG_PATH);
+	}
+
+	public string GetContent(int Id)
+	{
+		return GetProperty("Content", Id);
+	}
+
+	protected override void OnInitData()
+	{
+		base.OnInitData();
+		int key = 0;
+		for (int i = 0;i < IDList.Count;++ i)
+		{
+			key = IDList[i];
+			string content = GetContent(key);
+			if (string.IsNullOrEmpty(content))
+			{
+				Logger.Error("string null ID-" + key);
+				continue;
+			}
+
+			List<ItemContentStru> items = new List<ItemContentStru>();
+			// Content holds entries split by '|'. Each entry's fields are split by '^' and their
+			// components by '*'. For example, "1001^0*0*5^0*0*0*1" gives id 1001 at (0,0,5) with
+			// rotation (0,0,0,1) and scale 1.
+			string[] itemsDefine = content.Split('|');
+			for (int j = 0; j < itemsDefine.Length; ++j)
+			{
+			    // 结构体:TypeID、坐标、旋转
+			    string[] temp = itemsDefine[j].Split('^');
+			    ItemContentStru itemData = new ItemContentStru();
+			    itemData.prefabName = temp[0];
+			    // The prefab name must be an integer string, or int.Parse throws and the rest of
+			    // the load stops.
+			    itemData.id = int.Parse(itemData.prefabName);
+			    string[] posItem = temp[1].Split('*');
+			    Vector3 pos = new Vector3(float.Parse(posItem[0]), float.Parse(posItem[1]), float.Parse(posItem[2]));
+			    itemData.pos = pos;
+			    string[] rotItem = temp[2].Split('*');
+			    // The four values are read in x*y*z*w order and used without normalising.
+			    Quaternion rot = new Quaternion(float.Parse(rotItem[0]), float.Parse(rotItem[1]), float.Parse(rotItem[2]), float.Parse(rotItem[3]));
+			    itemData.rotate = rot;
+			    if (temp.Length >= 4)
+			    {
+			        string[] scaleItem = temp[3].Split('*');
+			        Vector3 scale = new Vector3(float.Parse(scaleItem[0]), float.Parse(scaleItem[1]), float.Parse(scaleItem[2]));
+			        itemData.scale = scale;
+			    }
+			    else
+			    {
+			        itemData.scale = new Vector3(1,1,1);
+			    }
+			    if (temp.Length >= 5)
+			    {
+			        itemData.otherInfo = temp[4];
+			    }
+			    else
+			    {
+			        itemData.otherInfo = string.Empty;
+			    }
+			    items.Add(itemData);
+			}
+			// A duplicate key keeps its first list. mDictContent is never cleared, so RefreshData
+			// does not replace ids already stored.
+			if (!mDictContent.ContainsKey(key))
+			{
+				mDictContent.Add(key, items);
+			}
+		}
+	}
+
+	// 根据ID获取内容列表
+	public List<ItemContentStru> GetContentList(int Id)
+	{
+		if (mDictContent.ContainsKey(Id))
+		{
+			return mDictContent[Id];
+		}
+		// Returns null for ids that are unknown or were skipped for empty content.
+		return null;
+	}
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+// 路面组合
+public class RoadGroupData : IData
+{
+    /// <summary>
+    /// Each row's Content column is split into items on '|', then each item into fields on '^' as
+    /// prefab^x*y*z^qx*qy*qz*qw.
+    /// </summary>
+    private const string CONFIG_PATH = "Data/Config/Level/RoadGroupConfig/RoadGroupConfig.csv";
+
+    private RoadGroupData()
+    {
+        InitData(CONFIG_PATH);
+    }
+
+    private static RoadGroupData instance;
+
+    public static RoadGroupData Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new RoadGroupData();
+            }
+            return instance;
+        }
+    }
+
+    public void RefreshData()
+    {
+        InitData(CONFIG_PATH);
+    }
+
+
+    public string GetContent(int Id)
+    {
+        return GetProperty("Content", Id);
+    }
+
+    Dictionary<int, List<ItemContentStru>> mDictContent = new Dictionary<int, List<ItemContentStru>>();
+    /// <summary>
+    /// Runs on every InitData, including RefreshData; mDictContent is never cleared here, so an id
+    /// already present keeps its first list.
+    /// </summary>
+    protected override void OnInitData()
+    {
+        base.OnInitData();
+
+        int curId = 0;
+        for (int i = 0; i < IDList.Count; ++i)
+        {
+            curId = IDList[i];
+            string curContent = GetContent(curId);
+            // An empty Content cell logs and leaves that id out, so GetContentList returns null
+            // for it.
+            if (string.IsNullOrEmpty(curContent))
+            {
+                Logger.Error("string null ID-" + curId);
+            }
+            else
+            {
+                List<ItemContentStru> contentList = new List<ItemContentStru>();
+                string[] roleContents = curContent.Split('|');
+                for (int j = 0; j < roleContents.Length; ++j)
+                {
+                    string[] itemInfo = roleContents[j].Split('^');
+                    ItemContentStru itemContent = new ItemContentStru();
+                    itemContent.prefabName = itemInfo[0];
+                    // The prefab name must be a plain integer; int.Parse throws otherwise and
+                    // stops loading the remaining rows.
+                    itemContent.id = int.Parse(itemContent.prefabName);
+                    string[] posInfo = itemInfo[1].Split('*');
+                    Vector3 pos = new Vector3(float.Parse(posInfo[0]), float.Parse(posInfo[1]), float.Parse(posInfo[2]));
+                    itemContent.pos = pos;
+                    string[] rotateInfo = itemInfo[2].Split('*');
+                    // Four components are read in x, y, z, w order and used as given.
+                    Quaternion quaternion = new Quaternion(float.Parse(rotateInfo[0]), float.Parse(rotateInfo[1]), float.Parse(rotateInfo[2]), float.Parse(rotateInfo[3]));
+                    itemContent.rotate = quaternion;
+                    contentList.Add(itemContent);
+                    // The list is added once on the first item and keeps filling afterwards,
+                    // because the dictionary holds the same list reference.
+                    if (!mDictContent.ContainsKey(curId))
+                    {
+                        mDictContent.Add(curId, contentList);
+                    }
+                }
+            }
+
+        }
+
+    }
+
+    /// <summary>
+    /// Returns null for an unknown id or an empty row, never an empty list.
+    /// </summary>
+    public List<ItemContentStru> GetContentList(int Id)
+    {
+        if (mDictContent.ContainsKey(Id))
+        {
+            return mDictContent[Id];
+        }
+        return null;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// All behaviour comes from PropsBase.
+/// </summary>
+public class SprintProp : PropsBase
+{
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to RoadBase; it exists as a distinct road type.
+/// </summary>
+public class StaticRoad : RoadBase {
+
+}

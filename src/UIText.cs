@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIText : UIElement
+{
+	public Text board;
+    protected override void OnCreate()
+    {
+        base.OnCreate();
+		// Caches the Text on this object. SetText and GetText need OnCreate to have run first.
+		board = GetComponent(typeof( Text )) as Text;
+    }
+    public void SetText(string words)
+    {
+		board.text = words;
+    }
+	public string GetText()
+	{
+		return board.text;
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+/// <summary>
+/// 翅膀
+/// </summary>
+public class WingProp : PropsBase
+{
+    /// <summary>
+    /// WingProp adds nothing to the PropsBase setup.
+    /// </summary>
+    protected override void OnInit()
+    {
+        base.OnInit();
+
+    }
+}
