@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
-using LitJson.Extension;
 
 /// <summary>
 /// Attack behaviour. The boss follows keyframed positions, using a separate list below 40% health.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LitJson.Extension;
 
 /// <summary>
 /// Same flow as BL_Attack, but its data comes from the HeiYeShiZhe config reader.

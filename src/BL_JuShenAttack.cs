@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LitJson.Extension;
 
 /// <summary>
 /// Variant of the attack flow. It runs on activation, fires its first attack at keyframe 0 (so

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LitJson.Extension;
 
 /// <summary>
 /// Taunt behaviour. The boss eases back to its start position, then closes in on the player until

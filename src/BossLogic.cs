@@ -1,9 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
-using Config.Free;
-using Free.framework;
-using LitJson.Extension;
 
 /// <summary>
 /// Base for every boss behaviour. It holds the shared animation state, attack and idle effects,

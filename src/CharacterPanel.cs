@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CoolUI;
 using System.Text;
-using MiniFramework;
 using UnityEngine.UI;
 using System.Text.RegularExpressions;
 using System;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using CoolUI;
-using MiniFramework;
 using System;
 using UnityEngine.UI;
 using UGUI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using GNField;
 
 /// <summary>
 /// 动态车轮平台

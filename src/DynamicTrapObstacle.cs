@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GNField;
 //动态陷阱类,挂在有动画的障碍物上
 public abstract class DynamicTrapObstacle : TrapStabObsBase
 {

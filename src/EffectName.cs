@@ -1,4 +1,3 @@
-using GameData;
 
 /// <summary>
 /// 游戏全局通用枚举常量存放文件

@@ -1,4 +1,3 @@
-using Game;
 using UnityEngine;
 
 public abstract class FuncProp : PropsBase

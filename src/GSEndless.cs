@@ -50,7 +50,7 @@ public class GSEndless : GameState
 		TDGamePanel gp = GetUIPage<TDGamePanel> ();
 		if(null != gp)
 		{
-			gp.SwitchPageType(EGamePanelType.Game);
+			gp.SwitchPageType(EGamePanelType.Run);
 			gp.Show();
 		}
 	}

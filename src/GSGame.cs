@@ -48,7 +48,7 @@ public class GSGame : GameState
 		TDGamePanel gp = GetUIPage<TDGamePanel> ();
 		if(null != gp)
 		{
-			gp.SwitchPageType(EGamePanelType.Game);
+			gp.SwitchPageType(EGamePanelType.Run);
 			gp.Show();
 		}
 		//新手引导按钮打开
@@ -129,7 +129,7 @@ public class GSGame : GameState
 		TDGamePanel gp = CreateAndGetUIPage<TDGamePanel> (null);
 		if(null != gp)
 		{
-			gp.SwitchPageType(EGamePanelType.Game);
+			gp.SwitchPageType(EGamePanelType.Run);
 			gp.Show();
 		}
 		

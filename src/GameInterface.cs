@@ -3,7 +3,6 @@ using System;
 using DG.Tweening;
 using Object = UnityEngine.Object;
 using UnityEngine.UI;
-using JsonFx.Json;
 /// 初始化执行游戏脚本
 
 public class GameInterface : MonoBehaviour
@@ -112,7 +111,7 @@ public class GameInterface : MonoBehaviour
         }
     }
 
-    public void DoCoroutine(MonoCoroutine coroutine, ParamTable table)
+    public void DoCoroutine(MonoCoroutine coroutine, ParamTable table = null)
     {
         this.StartCoroutine(coroutine(table));
     }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UGUI;
 using System;
-using UnityGameFramework.Extensions;
 using DG.Tweening;
 
 /// <summary>

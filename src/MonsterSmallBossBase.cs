@@ -1,7 +1,6 @@
 using UnityEngine;
 using UGUI;
 using System.Linq;
-using UnityGameFramework.Extensions;
 using DG.Tweening;
 
 /// <summary>

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Text;
 using DG.Tweening;
+using UGUI;
 public partial class PetPanel : UIBoxBase
 {
 	int onShowPetID;

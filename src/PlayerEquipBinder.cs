@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using JsonFx.Json;
 
 /// <summary>
 /// Holds the preview character's weapon mount points and the delayed collectible.

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Assertions;
-using UnityEngine.Rendering;
 using System;
 using UnityEngine.SceneManagement;
 using DG.Tweening;

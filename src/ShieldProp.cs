@@ -1,4 +1,3 @@
-using Game;
 
 public class ShieldProp : FuncProp
 {

@@ -1,13 +1,13 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PathologicalGames;
-using ProtoBuf;
 
 /// <summary>
 /// Prefab资源缓存池管理类， 管理场景实体对象生成和销毁
 /// </summary>
 public class SpawnManager : SystemBase {
     private const string PropPath = "Prefabs/GameScene/Item/DLProps/{0}";
+    public enum EPATH { Conversion } // pool tags passed to SpawnItem(tag, objName)
     private static object mLock = new object();
     private static SpawnManager mInsntance = null;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using JsonFx.Json;
 using EnumDataDef;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using Umeng;
 using DG.Tweening;
 using UnityEngine;
-using JsonFx.Json;
 using UnityEngine.UI;
 using System;
 using UGUI;

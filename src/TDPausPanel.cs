@@ -1,5 +1,3 @@
-using BeautifulTween;
-using Common;
 using DG.Tweening;
 using PathologicalGames;
 using System;
@@ -8,8 +6,6 @@ using System.Collections.Generic;
 using UGUI;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityStandardAssets.CinematicEffects;
-using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// Pause screen shown mid-run. It freezes game time, shows level goals or endless stats, lists the

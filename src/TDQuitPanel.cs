@@ -2,10 +2,9 @@ using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
-using Common;
+using PathologicalGames;
 
 /// <summary>
 /// Quit confirmation screen. It pauses whatever scene is active and previews the next daily sign-in

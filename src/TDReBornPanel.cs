@@ -1,9 +1,7 @@
-using Common;
 using DG.Tweening;
 using PathologicalGames;
 using System.Collections.Generic;
 using UnityEngine;
-using Renvoro.Utils;
 using UnityEngine.UI;
 
 /// <summary>

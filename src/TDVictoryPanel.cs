@@ -345,11 +345,11 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
         }
         else
 		{
-            UIManager.Instance.ShowTip(confirmDo: delegate
+            UIManager.Instance.ShowTip(_action: delegate
             {
                 // Recorded so onPurchaseFailed knows the failed purchase was this energy gift.
                 giftID = 9;
-                TDGiftPanelData giftData = new TDGiftPanelData(9, buyDo: delegate
+                TDGiftPanelData giftData = new TDGiftPanelData(9, _getPropConfrimAction: delegate
                 {
                     TimeManager.Instance.GameResume();
                     if (DataCenter.Instance.PassData.curGamePass < DataCenter.Instance.PassData.curUnlockPass)
@@ -358,7 +358,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
                     }
                     DataCenter.Instance.PassData.LastLevelGamePass = DataCenter.Instance.PassData.curGamePass;
                     EnergyManager.Instance.EneryPassInfoAction();
-                }, cancelDo: delegate
+                }, _cancelAction: delegate
                 {
                     TimeManager.Instance.GameResume();
                     GSMain.JumpToUI(typeof(TDMainPanel));
@@ -370,7 +370,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
                     page.Show();
                 }
             },
-            type: EnumDataDef.TipType.Confirm, content: "体力不足!");
+            tipType: EnumDataDef.TipType.Confirm, TipString: "体力不足!");
         }
     }
     /// <summary>

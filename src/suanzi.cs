@@ -43,7 +43,7 @@ public class suanzi : MonoBehaviour
             // Random.Range with ints leaves out the upper bound, so any index is valid. An empty
             // list throws here, so the shop data needs at least one type 2 entry.
             int GiftID = goods[Random.Range(0, goods.Count)];
-            TDGiftPanelData giftData = new TDGiftPanelData(GiftID, buyDo: delegate
+            TDGiftPanelData giftData = new TDGiftPanelData(GiftID, _getPropConfrimAction: delegate
             {
                 // On purchase, the popup is shown first, then both getItem and rewardItem are
                 // granted.

@@ -1,0 +1,7 @@
+/// <summary>
+/// The camera stays where the scene put it (menus).
+/// </summary>
+public class CameraLogicStatic : CameraLogic
+{
+    public override ECamLogicType pType { get { return ECamLogicType.Static; } }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Called by GameShowUnit when its show has finished.
+/// </summary>
+public delegate void OnGameShowFinish();

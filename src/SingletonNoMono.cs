@@ -1,0 +1,23 @@
+/// <summary>
+/// Lazily created singleton for plain classes: the first read of Instance makes the object.
+/// </summary>
+public class SingletonNoMono<T> where T : class, new()
+{
+    private static readonly object mLock = new object();
+    private static T mInstance = null;
+
+    public static T Instance
+    {
+        get
+        {
+            lock (mLock)
+            {
+                if (mInstance == null)
+                {
+                    mInstance = new T();
+                }
+                return mInstance;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Tutorial step ETutorialStep.SelectLevel. TutorialManager marks the tutorial finished at start-up, so this
+/// step never runs and has no logic of its own.
+/// </summary>
+public class TL_SelectLevel : TutorialLogic
+{
+}

@@ -1,0 +1,443 @@
+// Stands in for UnityEngine.EventSystems: the EventSystem, pointer event data, the handler
+// interfaces and ExecuteEvents (no raycasting: the host names the target).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler
+    {
+    }
+
+    public interface IPointerEnterHandler : IEventSystemHandler
+    {
+        void OnPointerEnter(PointerEventData eventData);
+    }
+
+    public interface IPointerExitHandler : IEventSystemHandler
+    {
+        void OnPointerExit(PointerEventData eventData);
+    }
+
+    public interface IPointerDownHandler : IEventSystemHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler : IEventSystemHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    public interface IInitializePotentialDragHandler : IEventSystemHandler
+    {
+        void OnInitializePotentialDrag(PointerEventData eventData);
+    }
+
+    public interface IBeginDragHandler : IEventSystemHandler
+    {
+        void OnBeginDrag(PointerEventData eventData);
+    }
+
+    public interface IDragHandler : IEventSystemHandler
+    {
+        void OnDrag(PointerEventData eventData);
+    }
+
+    public interface IEndDragHandler : IEventSystemHandler
+    {
+        void OnEndDrag(PointerEventData eventData);
+    }
+
+    public interface IDropHandler : IEventSystemHandler
+    {
+        void OnDrop(PointerEventData eventData);
+    }
+
+    public interface IScrollHandler : IEventSystemHandler
+    {
+        void OnScroll(PointerEventData eventData);
+    }
+
+    public interface ISelectHandler : IEventSystemHandler
+    {
+        void OnSelect(BaseEventData eventData);
+    }
+
+    public interface IDeselectHandler : IEventSystemHandler
+    {
+        void OnDeselect(BaseEventData eventData);
+    }
+
+    public interface ISubmitHandler : IEventSystemHandler
+    {
+        void OnSubmit(BaseEventData eventData);
+    }
+
+    public abstract class AbstractEventData
+    {
+        protected bool m_Used;
+
+        public virtual void Reset()
+        {
+            m_Used = false;
+        }
+
+        public virtual void Use()
+        {
+            m_Used = true;
+        }
+
+        public virtual bool used
+        {
+            get { return m_Used; }
+        }
+    }
+
+    public class BaseEventData : AbstractEventData
+    {
+        readonly EventSystem m_EventSystem;
+
+        public BaseEventData(EventSystem eventSystem)
+        {
+            m_EventSystem = eventSystem;
+        }
+
+        public GameObject selectedObject { get; set; }
+
+        public BaseInputModule currentInputModule
+        {
+            get { return null; }
+        }
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject { get; set; }
+        public float distance;
+        public int depth;
+        public Vector3 worldPosition;
+        public Vector2 screenPosition;
+
+        public bool isValid
+        {
+            get { return gameObject != null; }
+        }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton
+        {
+            Left = 0,
+            Right = 1,
+            Middle = 2
+        }
+
+        public enum FramePressState
+        {
+            Pressed = 0,
+            Released = 1,
+            PressedAndReleased = 2,
+            NotChanged = 3
+        }
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+            pointerId = -1;
+            hovered = new List<GameObject>();
+        }
+
+        public GameObject pointerEnter { get; set; }
+        public GameObject lastPress { get; set; }
+        public GameObject rawPointerPress { get; set; }
+        public GameObject pointerDrag { get; set; }
+        public GameObject pointerPress { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
+        public RaycastResult pointerPressRaycast { get; set; }
+        public List<GameObject> hovered;
+        public bool eligibleForClick { get; set; }
+        public int pointerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public float clickTime { get; set; }
+        public int clickCount { get; set; }
+        public Vector2 scrollDelta { get; set; }
+        public bool useDragThreshold { get; set; }
+        public bool dragging { get; set; }
+        public InputButton button { get; set; }
+
+        public Camera enterEventCamera
+        {
+            get { return null; }
+        }
+
+        public Camera pressEventCamera
+        {
+            get { return null; }
+        }
+
+        public bool IsPointerMoving()
+        {
+            return delta.x != 0f || delta.y != 0f;
+        }
+    }
+
+    /// <summary>Unity's UI behaviour base (IsActive, IsDestroyed).</summary>
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive()
+        {
+            return isActiveAndEnabled;
+        }
+
+        public bool IsDestroyed()
+        {
+            return this == null;
+        }
+    }
+
+    public abstract class BaseInputModule : UIBehaviour
+    {
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        static EventSystem s_Current;
+
+        public static EventSystem current
+        {
+            get { return s_Current; }
+            set { s_Current = value; }
+        }
+
+        public GameObject firstSelectedGameObject { get; set; }
+        public GameObject currentSelectedGameObject { get; private set; }
+        public bool sendNavigationEvents { get; set; } = true;
+        public int pixelDragThreshold { get; set; } = 10;
+        public bool alreadySelecting
+        {
+            get { return false; }
+        }
+
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            currentSelectedGameObject = selected;
+        }
+
+        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
+        {
+            currentSelectedGameObject = selected;
+        }
+
+        // Without raycasts the pointer is over no UI object.
+        public bool IsPointerOverGameObject()
+        {
+            return false;
+        }
+
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            return false;
+        }
+
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+        }
+
+        protected virtual void OnEnable()
+        {
+            if (s_Current == null)
+            {
+                s_Current = this;
+            }
+        }
+
+        protected virtual void OnDisable()
+        {
+            if (s_Current == this)
+            {
+                s_Current = null;
+            }
+        }
+    }
+
+    /// <summary>Receives every pointer event; scripts derive from it and override what they need.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler,
+        IPointerUpHandler, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler,
+        IScrollHandler, ISelectHandler, IDeselectHandler, ISubmitHandler
+    {
+        public virtual void OnPointerEnter(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnPointerExit(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnBeginDrag(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnEndDrag(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnDrop(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnScroll(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnSelect(BaseEventData eventData)
+        {
+        }
+
+        public virtual void OnDeselect(BaseEventData eventData)
+        {
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+        }
+    }
+
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+
+        public static T ValidateEventData<T>(BaseEventData data) where T : class
+        {
+            T t = data as T;
+            if (t == null)
+            {
+                throw new ArgumentException("Invalid type: " + data.GetType() + " passed to event expecting " + typeof(T));
+            }
+            return t;
+        }
+
+        public static readonly EventFunction<IPointerEnterHandler> pointerEnterHandler =
+            delegate (IPointerEnterHandler h, BaseEventData d) { h.OnPointerEnter(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<IPointerExitHandler> pointerExitHandler =
+            delegate (IPointerExitHandler h, BaseEventData d) { h.OnPointerExit(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<IPointerDownHandler> pointerDownHandler =
+            delegate (IPointerDownHandler h, BaseEventData d) { h.OnPointerDown(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<IPointerUpHandler> pointerUpHandler =
+            delegate (IPointerUpHandler h, BaseEventData d) { h.OnPointerUp(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<IPointerClickHandler> pointerClickHandler =
+            delegate (IPointerClickHandler h, BaseEventData d) { h.OnPointerClick(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<IInitializePotentialDragHandler> initializePotentialDrag =
+            delegate (IInitializePotentialDragHandler h, BaseEventData d) { h.OnInitializePotentialDrag(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<IBeginDragHandler> beginDragHandler =
+            delegate (IBeginDragHandler h, BaseEventData d) { h.OnBeginDrag(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<IDragHandler> dragHandler =
+            delegate (IDragHandler h, BaseEventData d) { h.OnDrag(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<IEndDragHandler> endDragHandler =
+            delegate (IEndDragHandler h, BaseEventData d) { h.OnEndDrag(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<IDropHandler> dropHandler =
+            delegate (IDropHandler h, BaseEventData d) { h.OnDrop(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<IScrollHandler> scrollHandler =
+            delegate (IScrollHandler h, BaseEventData d) { h.OnScroll(ValidateEventData<PointerEventData>(d)); };
+        public static readonly EventFunction<ISelectHandler> selectHandler =
+            delegate (ISelectHandler h, BaseEventData d) { h.OnSelect(d); };
+        public static readonly EventFunction<IDeselectHandler> deselectHandler =
+            delegate (IDeselectHandler h, BaseEventData d) { h.OnDeselect(d); };
+        public static readonly EventFunction<ISubmitHandler> submitHandler =
+            delegate (ISubmitHandler h, BaseEventData d) { h.OnSubmit(d); };
+
+        // The handlers of type T on the object: components that are active and enabled.
+        static List<T> Handlers<T>(GameObject go) where T : IEventSystemHandler
+        {
+            List<T> list = new List<T>();
+            if (go == null || !go.activeInHierarchy)
+            {
+                return list;
+            }
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (!(c is T))
+                {
+                    continue;
+                }
+                Behaviour b = c as Behaviour;
+                if (b != null && !b.isActiveAndEnabled)
+                {
+                    continue;
+                }
+                list.Add((T)(object)c);
+            }
+            return list;
+        }
+
+        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            List<T> handlers = Handlers<T>(target);
+            foreach (T h in handlers)
+            {
+                try
+                {
+                    functor(h, eventData);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+            return handlers.Count > 0;
+        }
+
+        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
+        {
+            for (Transform t = root == null ? null : root.transform; t != null; t = t.parent)
+            {
+                if (Execute(t.gameObject, eventData, callbackFunction))
+                {
+                    return t.gameObject;
+                }
+            }
+            return null;
+        }
+
+        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
+        {
+            return Handlers<T>(go).Count > 0;
+        }
+
+        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
+        {
+            for (Transform t = root == null ? null : root.transform; t != null; t = t.parent)
+            {
+                if (CanHandleEvent<T>(t.gameObject))
+                {
+                    return t.gameObject;
+                }
+            }
+            return null;
+        }
+    }
+}
