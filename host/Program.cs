@@ -80,8 +80,8 @@ public static class Program
         Console.WriteLine("scene: " + Application.loadedLevelName + "  frame: " + Time.frameCount + "  time: " + Time.time.ToString("0.0"));
         GameState gs = GameStateManager.Instance.pCurrentGS;
         Console.WriteLine("state: " + (gs == null ? "none" : gs.GetType().Name));
-        Console.WriteLine("objects: " + string.Join(", ", EngineLoop.SceneRoots().Where(r => r.activeSelf).Select(r => r.name)));
-        foreach (UIBoxBase box in Object.FindObjectsOfType<UIBoxBase>().Where(b => b.gameObject.activeInHierarchy))
+        Console.WriteLine("objects: " + string.Join(", ", EngineLoop.SceneRoots().Where(r => r.activeSelf && r.hideFlags == HideFlags.None).Select(r => r.name)));
+        foreach (UIBoxBase box in UnityEngine.Object.FindObjectsOfType<UIBoxBase>().Where(b => b.gameObject.activeInHierarchy))
         {
             Console.WriteLine("panel " + box.name);
             foreach (Transform t in box.GetComponentsInChildren<Transform>().Where(x => x.gameObject.activeInHierarchy))

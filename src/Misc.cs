@@ -18,6 +18,11 @@ public static class Misc
         return Math.Abs(value);
     }
 
+    public static int Abs(int value)
+    {
+        return Math.Abs(value);
+    }
+
     /// <summary>
     /// Absolute distance of a monster from the role on one axis.
     /// </summary>

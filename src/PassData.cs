@@ -74,4 +74,7 @@ public class PassData : ConfigDataT<PassData>
     public string star2Content { get; set; }
     public string star3Content { get; set; }
     public int passRewards { get; set; }
+
+    /// <summary>Game modes of the pass (keys), read by the old PassInfoPanel.</summary>
+    public Dictionary<int, int> gameMode { get; set; }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 
 /// <summary>
 /// The player's pass progress, read from SystemConfig.Instance (LocalSetting) when built and
@@ -41,9 +40,9 @@ public class PassDataHandle
     public void LoadConfigData()
     {
         LocalSetting s = SystemConfig.Instance;
-        PassInfo = string.IsNullOrEmpty(s.PassInfo) ? new Dictionary<int, int>() : Misc.StringToDict<int, int>(s.PassInfo, '|', ':');
-        HighScores = ToList(s.HighScores);
-        Rank = ToList(s.Rank);
+        PassInfo = Misc.StringToDict<int, int>(s.PassInfo, '|', ':');
+        HighScores = Misc.StringToList<int>(s.HighScores, '*');
+        Rank = Misc.StringToList<int>(s.Rank, '*');
         curGamePass = s.curGamePass;
         curUnlockPass = s.curUnlockPass;
         LastLevelGamePass = s.LastLevelGamePass;
@@ -61,23 +60,5 @@ public class PassDataHandle
         s.LastLevelGamePass = LastLevelGamePass;
         s.MaxPassCount = MaxPassCount;
         SystemConfig.SaveConfig();
-    }
-
-    private static List<int> ToList(string text)
-    {
-        List<int> list = new List<int>();
-        if (string.IsNullOrEmpty(text))
-        {
-            return list;
-        }
-        foreach (string part in text.Split('*'))
-        {
-            int value;
-            if (int.TryParse(part, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
-            {
-                list.Add(value);
-            }
-        }
-        return list;
     }
 }

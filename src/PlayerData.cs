@@ -268,8 +268,8 @@ public class PlayerData
         TDTaskState = ToDict(s.TDTaskState);
         TDTaskCount = ToDict(s.TDTaskCount);
         TDShowTaskID = ToList(s.TDShowTaskID);
-        TDPassTaskState = ToPassTaskState(s.TDPassTaskState);
-        PaiHang = string.IsNullOrEmpty(s.PaiHang) ? new Dictionary<string, int>() : Misc.StringToDict<string, int>(s.PaiHang, '|', ':');
+        TDPassTaskState = Misc.StringToDictList(s.TDPassTaskState, '|', ':', '*', '/');
+        PaiHang = Misc.StringToDict<string, int>(s.PaiHang, '|', ':');
 
         Vip = s.Vip;
         VipReward = s.VipReward;
@@ -314,7 +314,7 @@ public class PlayerData
         s.TDTaskState = Misc.DictToString(TDTaskState, '|', ':');
         s.TDTaskCount = Misc.DictToString(TDTaskCount, '|', ':');
         s.TDShowTaskID = Misc.ListToString(TDShowTaskID, '*');
-        s.TDPassTaskState = FromPassTaskState(TDPassTaskState);
+        s.TDPassTaskState = Misc.DictListToString(TDPassTaskState, '|', ':', '*', '/');
         s.PaiHang = Misc.DictToString(PaiHang, '|', ':');
 
         s.Vip = Vip;
@@ -348,29 +348,12 @@ public class PlayerData
 
     private static Dictionary<int, int> ToDict(string text)
     {
-        if (string.IsNullOrEmpty(text))
-        {
-            return new Dictionary<int, int>();
-        }
         return Misc.StringToDict<int, int>(text, '|', ':');
     }
 
     private static List<int> ToList(string text)
     {
-        List<int> list = new List<int>();
-        if (string.IsNullOrEmpty(text))
-        {
-            return list;
-        }
-        foreach (string part in text.Split('*'))
-        {
-            int value;
-            if (int.TryParse(part, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
-            {
-                list.Add(value);
-            }
-        }
-        return list;
+        return Misc.StringToList<int>(text, '*');
     }
 
     /// <summary>
@@ -394,51 +377,5 @@ public class PlayerData
         return DateTime.Now;
     }
 
-    /// <summary>
-    /// Reads Misc.DictListToString(map, '|', ':', '*', '/'): passes split by '|', the pass id
-    /// and its list by ':', the list's maps by '*', a map's key and value by '/'.
-    /// </summary>
-    private static Dictionary<int, List<Dictionary<int, int>>> ToPassTaskState(string text)
-    {
-        Dictionary<int, List<Dictionary<int, int>>> map = new Dictionary<int, List<Dictionary<int, int>>>();
-        if (string.IsNullOrEmpty(text))
-        {
-            return map;
-        }
-        foreach (string pass in text.Split('|'))
-        {
-            int colon = pass.IndexOf(':');
-            int passId;
-            if (colon < 0 || !int.TryParse(pass.Substring(0, colon), NumberStyles.Integer, CultureInfo.InvariantCulture, out passId))
-            {
-                continue;
-            }
-            List<Dictionary<int, int>> list = new List<Dictionary<int, int>>();
-            foreach (string item in pass.Substring(colon + 1).Split('*'))
-            {
-                Dictionary<int, int> dict = new Dictionary<int, int>();
-                string[] pairs = item.Split(',');
-                foreach (string pair in pairs)
-                {
-                    string[] kv = pair.Split('/');
-                    int k, v;
-                    if (kv.Length == 2
-                        && int.TryParse(kv[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out k)
-                        && int.TryParse(kv[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out v))
-                    {
-                        dict[k] = v;
-                    }
-                }
-                list.Add(dict);
-            }
-            map[passId] = list;
-        }
-        return map;
-    }
-
-    private static string FromPassTaskState(Dictionary<int, List<Dictionary<int, int>>> map)
-    {
-        return Misc.DictListToString(map, '|', ':', '*', '/');
-    }
     #endregion
 }

@@ -32,13 +32,12 @@ public class TDSkillElement : UIButton
     }
 
     /// <summary>
-    /// Sets the cooldown length and the id, and clears a running cooldown.
+    /// Sets the cooldown length and the id, and hides the cooldown overlay.
     /// </summary>
     public void SkillProp_Init(float fCDTime, int id)
     {
         CD_ResetTime = fCDTime;
         PropID = id;
-        PropState = SkillElementState.WhatIsThis;
         CDImg.gameObject.SetActive(false);
     }
 

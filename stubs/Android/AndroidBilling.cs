@@ -67,6 +67,13 @@ namespace UnityEngine
             get { return new Dictionary<int, OrderUnit>(sUnits); }
         }
 
+        // Test-only: forgets the calls and replies logged so far (the order units stay).
+        public static void ClearLog()
+        {
+            sCalls.Clear();
+            sReplies.Clear();
+        }
+
         public static int PendingReplies
         {
             get { return sPending.Count; }

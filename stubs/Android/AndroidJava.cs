@@ -49,24 +49,9 @@ namespace UnityEngine
             return JavaSide.ConvertTo<ReturnType>(Side().Invoke(methodName, args ?? new object[0], true), methodName);
         }
 
-        public FieldType Get<FieldType>(string fieldName)
-        {
-            return JavaSide.ConvertTo<FieldType>(Side().GetField(fieldName, false), fieldName);
-        }
-
         public FieldType GetStatic<FieldType>(string fieldName)
         {
             return JavaSide.ConvertTo<FieldType>(Side().GetField(fieldName, true), fieldName);
-        }
-
-        public void Set<FieldType>(string fieldName, FieldType val)
-        {
-            Side().SetField(fieldName, val);
-        }
-
-        public void SetStatic<FieldType>(string fieldName, FieldType val)
-        {
-            Side().SetField(fieldName, val);
         }
 
         public void Dispose()
@@ -107,11 +92,6 @@ namespace UnityEngine
             throw new AndroidJavaException("java.lang.NoSuchFieldError: " + ClassName + "." + field);
         }
 
-        public virtual void SetField(string field, object value)
-        {
-            throw new AndroidJavaException("java.lang.NoSuchFieldError: " + ClassName + "." + field);
-        }
-
         protected AndroidJavaException NoMethod(string method)
         {
             return new AndroidJavaException("java.lang.NoSuchMethodError: " + ClassName + "." + method);
@@ -135,8 +115,6 @@ namespace UnityEngine
 
         public static JavaSide NewObject(string className, object[] args)
         {
-            if (className == "java.lang.String")
-                return new StringSide(args != null && args.Length > 0 ? Convert.ToString(args[0]) : "");
             throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
         }
 
@@ -167,26 +145,6 @@ namespace UnityEngine
 
         public override object Invoke(string method, object[] args, bool isStatic)
         {
-            throw NoMethod(method);
-        }
-    }
-
-    internal class StringSide : JavaSide
-    {
-        readonly string mValue;
-
-        public StringSide(string value)
-            : base("java.lang.String")
-        {
-            mValue = value;
-        }
-
-        public override object Invoke(string method, object[] args, bool isStatic)
-        {
-            if (method == "toString")
-                return mValue;
-            if (method == "length")
-                return mValue.Length;
             throw NoMethod(method);
         }
     }

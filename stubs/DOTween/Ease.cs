@@ -51,7 +51,7 @@ namespace DG.Tweening
         const double TwoPi = Math.PI * 2;
 
         // t in 0..1 -> eased factor (0 at 0, 1 at 1). The flash eases fall back to linear.
-        public static float Evaluate(Ease ease, float t, float overshoot, float period)
+        public static float Evaluate(Ease ease, float t, float overshoot)
         {
             double x = t;
             switch (ease)
@@ -83,11 +83,11 @@ namespace DG.Tweening
                 case Ease.OutCirc: return (float)Math.Sqrt(1 - (x - 1) * (x - 1));
                 case Ease.InOutCirc:
                     return (float)(x < 0.5 ? 0.5 * (1 - Math.Sqrt(1 - 4 * x * x)) : 0.5 * (Math.Sqrt(1 - Math.Pow(2 * x - 2, 2)) + 1));
-                case Ease.InElastic: return InElastic(x, overshoot, period, 0.3);
-                case Ease.OutElastic: return 1f - InElastic(1 - x, overshoot, period, 0.3);
+                case Ease.InElastic: return InElastic(x, overshoot, 0.3);
+                case Ease.OutElastic: return 1f - InElastic(1 - x, overshoot, 0.3);
                 case Ease.InOutElastic:
-                    return x < 0.5 ? 0.5f * InElastic(2 * x, overshoot, period, 0.45)
-                                   : 0.5f + 0.5f * (1f - InElastic(2 - 2 * x, overshoot, period, 0.45));
+                    return x < 0.5 ? 0.5f * InElastic(2 * x, overshoot, 0.45)
+                                   : 0.5f + 0.5f * (1f - InElastic(2 - 2 * x, overshoot, 0.45));
                 case Ease.InBack: return (float)(x * x * ((overshoot + 1) * x - overshoot));
                 case Ease.OutBack: { double y = x - 1; return (float)(y * y * ((overshoot + 1) * y + overshoot) + 1); }
                 case Ease.InOutBack:
@@ -106,11 +106,10 @@ namespace DG.Tweening
             }
         }
 
-        static float InElastic(double x, double amplitude, double period, double defaultPeriod)
+        static float InElastic(double x, double amplitude, double p)
         {
             if (x <= 0) return 0f;
             if (x >= 1) return 1f;
-            double p = period > 0 ? period : defaultPeriod;
             double a = amplitude < 1 ? 1 : amplitude;
             double s = p / TwoPi * Math.Asin(1 / a);
             double y = x - 1;

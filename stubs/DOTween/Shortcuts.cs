@@ -1,6 +1,6 @@
-// Stand-in for the DOTween library (namespace DG.Tweening): the shortcut extension methods (DOMove, DOScale,
-// DORotate, DOPath, DOPunch*, DOShake*, DOFade, DOColor …) on Transform, RectTransform, UI graphics, CanvasGroup,
-// Material, Camera and AudioSource. Each shortcut's target is its component.
+// Stand-in for the DOTween library (namespace DG.Tweening): the shortcut extension methods (DOMove*, DOLocalMove*,
+// DOScale, DORotate, DOLocalRotate, DOPath, DOPunchScale, DOShakePosition, DOFade, DOColor, DOKill) on Transform,
+// UI graphics, CanvasGroup, Material and Camera. Each shortcut's target is its component.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -132,36 +132,6 @@ namespace DG.Tweening
             return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
         }
 
-        public static Tweener DOScaleX(this Transform target, float endValue, float duration)
-        {
-            return Float(target, () => target.localScale.x, v =>
-            {
-                Vector3 s = target.localScale;
-                s.x = v;
-                target.localScale = s;
-            }, endValue, duration);
-        }
-
-        public static Tweener DOScaleY(this Transform target, float endValue, float duration)
-        {
-            return Float(target, () => target.localScale.y, v =>
-            {
-                Vector3 s = target.localScale;
-                s.y = v;
-                target.localScale = s;
-            }, endValue, duration);
-        }
-
-        public static Tweener DOScaleZ(this Transform target, float endValue, float duration)
-        {
-            return Float(target, () => target.localScale.z, v =>
-            {
-                Vector3 s = target.localScale;
-                s.z = v;
-                target.localScale = s;
-            }, endValue, duration);
-        }
-
         // ---- Transform: rotation ----
 
         static Tweener Rotate(Transform target, bool local, Vector3 endValue, float duration, RotateMode mode)
@@ -215,22 +185,6 @@ namespace DG.Tweening
             return Rotate(target, true, endValue, duration, mode);
         }
 
-        public static Tweener DORotateQuaternion(this Transform target, Quaternion endValue, float duration)
-        {
-            return Rotate(target, false, endValue.eulerAngles, duration, RotateMode.Fast);
-        }
-
-        public static Tweener DOLocalRotateQuaternion(this Transform target, Quaternion endValue, float duration)
-        {
-            return Rotate(target, true, endValue.eulerAngles, duration, RotateMode.Fast);
-        }
-
-        public static Tweener DOLookAt(this Transform target, Vector3 towards, float duration)
-        {
-            Vector3 dir = towards - target.position;
-            return Rotate(target, false, Quaternion.LookRotation(dir).eulerAngles, duration, RotateMode.Fast);
-        }
-
         // ---- Transform: punch and shake (end where they started) ----
 
         // Offset of a punch at time e (0..1): a decaying oscillation, zero at both ends.
@@ -254,19 +208,9 @@ namespace DG.Tweening
             return tw;
         }
 
-        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)
-        {
-            return Punch(target, () => target.localPosition, v => target.localPosition = Snap(v, snapping), punch, duration, vibrato, elasticity);
-        }
-
         public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
         {
             return Punch(target, () => target.localScale, v => target.localScale = v, punch, duration, vibrato, elasticity);
-        }
-
-        public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
-        {
-            return Punch(target, () => target.localEulerAngles, v => target.localRotation = Quaternion.Euler(v), punch, duration, vibrato, elasticity);
         }
 
         // Deterministic shake: random offsets (fixed seed) at 'vibrato' points a second, fading out, back to zero.
@@ -302,21 +246,6 @@ namespace DG.Tweening
         public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
         {
             return Shake(target, () => target.localPosition, v => target.localPosition = Snap(v, snapping), duration, new Vector3(strength, strength, strength), vibrato, fadeOut);
-        }
-
-        public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
-        {
-            return Shake(target, () => target.localPosition, v => target.localPosition = Snap(v, snapping), duration, strength, vibrato, fadeOut);
-        }
-
-        public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-        {
-            return Shake(target, () => target.localScale, v => target.localScale = v, duration, new Vector3(strength, strength, strength), vibrato, fadeOut);
-        }
-
-        public static Tweener DOShakeRotation(this Transform target, float duration, float strength = 90f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-        {
-            return Shake(target, () => target.localEulerAngles, v => target.localRotation = Quaternion.Euler(v), duration, new Vector3(strength, strength, strength), vibrato, fadeOut);
         }
 
         // ---- Transform: paths ----
@@ -373,7 +302,7 @@ namespace DG.Tweening
             return pts[pts.Count - 1];
         }
 
-        static Tweener Path(Transform target, bool local, Vector3[] path, float duration, PathType pathType, int resolution)
+        static Tweener Path(Transform target, Vector3[] path, float duration, PathType pathType, int resolution)
         {
             Tweener tw = new Tweener();
             tw.duration = duration;
@@ -382,7 +311,7 @@ namespace DG.Tweening
             float[] cumulative = null;
             tw.startup = () =>
             {
-                Vector3 start = local ? target.localPosition : target.position;
+                Vector3 start = target.position;
                 Vector3[] waypoints = path == null ? new Vector3[0] : (Vector3[])path.Clone();
                 if (tw.isRelative)
                 {
@@ -396,11 +325,7 @@ namespace DG.Tweening
             };
             tw.apply = e =>
             {
-                Vector3 p = PointAt(pts, cumulative, e);
-                if (local)
-                    target.localPosition = p;
-                else
-                    target.position = p;
+                target.position = PointAt(pts, cumulative, e);
             };
             DOTween.Add(tw);
             return tw;
@@ -409,49 +334,7 @@ namespace DG.Tweening
         public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
             PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
         {
-            return Path(target, false, path, duration, pathType, resolution);
-        }
-
-        public static Tweener DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
-            PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
-        {
-            return Path(target, true, path, duration, pathType, resolution);
-        }
-
-        // ---- RectTransform ----
-
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
-        {
-            Tweener t = DOTween.To(() => target.anchoredPosition, v => target.anchoredPosition = snapping ? new Vector2(Mathf.Round(v.x), Mathf.Round(v.y)) : v, endValue, duration);
-            t.target = target;
-            return t;
-        }
-
-        public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
-        {
-            return Float(target, () => target.anchoredPosition.x, v =>
-            {
-                Vector2 p = target.anchoredPosition;
-                p.x = Snap(v, snapping);
-                target.anchoredPosition = p;
-            }, endValue, duration);
-        }
-
-        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
-        {
-            return Float(target, () => target.anchoredPosition.y, v =>
-            {
-                Vector2 p = target.anchoredPosition;
-                p.y = Snap(v, snapping);
-                target.anchoredPosition = p;
-            }, endValue, duration);
-        }
-
-        public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
-        {
-            Tweener t = DOTween.To(() => target.sizeDelta, v => target.sizeDelta = v, endValue, duration);
-            t.target = target;
-            return t;
+            return Path(target, path, duration, pathType, resolution);
         }
 
         // ---- UI graphics, CanvasGroup ----
@@ -466,42 +349,16 @@ namespace DG.Tweening
             return Alpha(target, () => target.color, v => target.color = v, endValue, duration);
         }
 
-        public static Tweener DOFillAmount(this Image target, float endValue, float duration)
-        {
-            return Float(target, () => target.fillAmount, v => target.fillAmount = v, endValue, duration);
-        }
-
-        public static Tweener DOText(this Text target, string endValue, float duration, bool richTextEnabled = true, ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null)
-        {
-            string from = target.text ?? "";
-            string to = endValue ?? "";
-            return Float(target, () => 0f, v =>
-            {
-                int n = (int)Math.Round(Mathf.Clamp01(v) * to.Length);
-                target.text = n >= to.Length ? to : to.Substring(0, n) + (from.Length > n ? from.Substring(n) : "");
-            }, 1f, duration).SetEase(Ease.Linear);
-        }
-
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
             return Float(target, () => target.alpha, v => target.alpha = v, endValue, duration);
         }
 
-        public static Tweener DOValue(this Slider target, float endValue, float duration, bool snapping = false)
-        {
-            return Float(target, () => target.value, v => target.value = Snap(v, snapping), endValue, duration);
-        }
-
-        // ---- Material, Camera, Audio ----
+        // ---- Material, Camera ----
 
         public static Tweener DOColor(this Material target, Color endValue, float duration)
         {
             return Col(target, () => target.color, v => target.color = v, endValue, duration);
-        }
-
-        public static Tweener DOColor(this Material target, Color endValue, string property, float duration)
-        {
-            return Col(target, () => target.GetColor(property), v => target.SetColor(property, v), endValue, duration);
         }
 
         public static Tweener DOFade(this Material target, float endValue, float duration)
@@ -509,47 +366,10 @@ namespace DG.Tweening
             return Alpha(target, () => target.color, v => target.color = v, endValue, duration);
         }
 
-        public static Tweener DOFloat(this Material target, float endValue, string property, float duration)
-        {
-            return Float(target, () => target.GetFloat(property), v => target.SetFloat(property, v), endValue, duration);
-        }
-
         public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
         {
             Transform tr = target.transform;
             return Shake(target, () => tr.localPosition, v => tr.localPosition = v, duration, new Vector3(strength, strength, 0f), vibrato, fadeOut);
-        }
-
-        public static Tweener DOShakePosition(this Camera target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-        {
-            Transform tr = target.transform;
-            return Shake(target, () => tr.localPosition, v => tr.localPosition = v, duration, strength, vibrato, fadeOut);
-        }
-
-        public static Tweener DOShakeRotation(this Camera target, float duration, float strength = 90f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-        {
-            Transform tr = target.transform;
-            return Shake(target, () => tr.localEulerAngles, v => tr.localRotation = Quaternion.Euler(v), duration, new Vector3(strength, strength, strength), vibrato, fadeOut);
-        }
-
-        public static Tweener DOFieldOfView(this Camera target, float endValue, float duration)
-        {
-            return Float(target, () => target.fieldOfView, v => target.fieldOfView = v, endValue, duration);
-        }
-
-        public static Tweener DOOrthoSize(this Camera target, float endValue, float duration)
-        {
-            return Float(target, () => target.orthographicSize, v => target.orthographicSize = v, endValue, duration);
-        }
-
-        public static Tweener DOColor(this Camera target, Color endValue, float duration)
-        {
-            return Col(target, () => target.backgroundColor, v => target.backgroundColor = v, endValue, duration);
-        }
-
-        public static Tweener DOFade(this AudioSource target, float endValue, float duration)
-        {
-            return Float(target, () => target.volume, v => target.volume = v, endValue, duration);
         }
 
         // ---- Control by target ----
@@ -559,29 +379,5 @@ namespace DG.Tweening
             return DOTween.Kill(target, complete);
         }
 
-        public static int DOKill(this Material target, bool complete = false)
-        {
-            return DOTween.Kill(target, complete);
-        }
-
-        public static int DOComplete(this Component target)
-        {
-            return DOTween.Complete(target);
-        }
-
-        public static int DOPause(this Component target)
-        {
-            return DOTween.Pause(target);
-        }
-
-        public static int DOPlay(this Component target)
-        {
-            return DOTween.Play(target);
-        }
-
-        public static int DORestart(this Component target, bool includeDelay = true)
-        {
-            return DOTween.Restart(target, includeDelay);
-        }
     }
 }

@@ -14,21 +14,12 @@ namespace DG.Tweening.Core
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
 
     public enum LoopType
     {
         Restart = 0,
         Yoyo = 1,
         Incremental = 2
-    }
-
-    public enum UpdateType
-    {
-        Normal = 0,
-        Late = 1,
-        Fixed = 2,
-        Manual = 3
     }
 
     public enum PathType
@@ -53,23 +44,13 @@ namespace DG.Tweening
         LocalAxisAdd = 3
     }
 
-    public enum ScrambleMode
-    {
-        None = 0,
-        All = 1
-    }
-
     public abstract class Tween
     {
         public object id;
         public object target;
         public float timeScale = 1f;
         public bool isRelative;
-        public bool isBackwards;
 
-        public TweenCallback onPlay;
-        public TweenCallback onPause;
-        public TweenCallback onRewind;
         public TweenCallback onUpdate;
         public TweenCallback onStepComplete;
         public TweenCallback onComplete;
@@ -82,16 +63,13 @@ namespace DG.Tweening
         internal LoopType loopType = LoopType.Restart;
         internal Ease easeType = DOTween.defaultEaseType;
         internal float easeOvershootOrAmplitude = 1.70158f;
-        internal float easePeriod;
         internal bool autoKill = DOTween.defaultAutoKill;
         internal bool isIndependentUpdate;
-        internal UpdateType updateType = UpdateType.Normal;
 
         internal bool active = true;
         internal bool isPlaying = true;
         internal bool isComplete;
         internal bool startupDone;
-        internal bool playedOnce;
         internal Sequence parent;
 
         // Time since play, delay included (loops unrolled).
@@ -103,7 +81,7 @@ namespace DG.Tweening
         // Applies the state at loop index 'loop' and eased factor 'eased' (0..1, beyond for Back/Elastic).
         internal abstract void Apply(int loop, float t, float eased);
 
-        public float fullDuration
+        internal float fullDuration
         {
             get { return loops < 0 ? float.PositiveInfinity : duration * loops; }
         }
@@ -130,17 +108,16 @@ namespace DG.Tweening
             {
                 startupDone = true;
                 Startup();
-                if (!playedOnce)
-                {
-                    playedOnce = true;
-                    Fire(onStart);
-                }
+                Fire(onStart);
                 if (!active)
                     return;
             }
 
             if (duration <= 0f || (loops >= 0 && local >= duration * loops))
             {
+                // Already at the end (a nested tween the sequence keeps visiting): nothing fires again.
+                if (isComplete)
+                    return;
                 int lastLoop = loops < 0 ? 0 : Math.Max(loops - 1, 0);
                 Apply(lastLoop, 1f, EaseAt(lastLoop, 1f));
                 for (int i = mCompletedLoops; i < Math.Max(loops, 1) - 1; i++)
@@ -157,6 +134,7 @@ namespace DG.Tweening
                 return;
             }
 
+            isComplete = false;
             int loop = (int)Math.Floor(local / duration);
             float pos = (local - loop * duration) / duration;
             while (mCompletedLoops < loop)
@@ -174,20 +152,25 @@ namespace DG.Tweening
         {
             if (loopType == LoopType.Yoyo && (loop & 1) == 1)
                 pos = 1f - pos;
-            float e = EaseCurves.Evaluate(easeType, pos, easeOvershootOrAmplitude, easePeriod);
+            float e = EaseCurves.Evaluate(easeType, pos, easeOvershootOrAmplitude);
             if (loopType == LoopType.Incremental)
                 e += loop;
             return e;
         }
 
-        // Back to the start (before the delay): values at the start, not playing.
+        // Back to the start (before the delay), with the values of the start.
         internal void ResetToStart()
         {
             elapsed = 0f;
             mCompletedLoops = 0;
             isComplete = false;
             if (startupDone)
-                Apply(0, 0f, EaseAt(0, 0f));
+                RewindValues();
+        }
+
+        internal virtual void RewindValues()
+        {
+            Apply(0, 0f, EaseAt(0, 0f));
         }
 
         internal void Fire(TweenCallback callback)
@@ -318,13 +301,7 @@ namespace DG.Tweening
             {
                 // A new loop: children go back to their start and the callbacks may fire again.
                 if (mLastLoop >= 0 && loopType != LoopType.Yoyo)
-                {
-                    for (int i = mItems.Count - 1; i >= 0; i--)
-                    {
-                        if (mItems[i].tween != null)
-                            mItems[i].tween.ResetToStart();
-                    }
-                }
+                    ResetChildren();
                 mLastLoop = loop;
                 mLastTime = loopType == LoopType.Yoyo && (loop & 1) == 1 ? duration + 1f : -1f;
             }
@@ -348,6 +325,23 @@ namespace DG.Tweening
                 }
             }
             mLastTime = time;
+        }
+
+        // Children back to their start, last first; no callback fires.
+        internal override void RewindValues()
+        {
+            ResetChildren();
+            mLastLoop = -1;
+            mLastTime = -1f;
+        }
+
+        void ResetChildren()
+        {
+            for (int i = mItems.Count - 1; i >= 0; i--)
+            {
+                if (mItems[i].tween != null)
+                    mItems[i].tween.ResetToStart();
+            }
         }
 
         internal void KillChildren()

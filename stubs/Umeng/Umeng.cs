@@ -87,31 +87,6 @@ namespace Umeng
         {
             Record("Event", eventId, new Dictionary<string, string>(attributes));
         }
-
-        public static void Event(string eventId, Dictionary<string, string> attributes, int value)
-        {
-            Record("Event", eventId, new Dictionary<string, string>(attributes), value);
-        }
-
-        public static void EventBegin(string eventId)
-        {
-            Record("EventBegin", eventId);
-        }
-
-        public static void EventEnd(string eventId)
-        {
-            Record("EventEnd", eventId);
-        }
-
-        public static void PageBegin(string pageName)
-        {
-            Record("PageBegin", pageName);
-        }
-
-        public static void PageEnd(string pageName)
-        {
-            Record("PageEnd", pageName);
-        }
     }
 
     public class GA : Analytics
@@ -155,29 +130,9 @@ namespace Umeng
             Record("FailLevel", level);
         }
 
-        public static void Pay(double cash, PaySource source, double coin)
-        {
-            Record("Pay", null, cash, source, coin);
-        }
-
         public static void Pay(double cash, PaySource source, string item, int amount, double price)
         {
             Record("Pay", item, cash, source, amount, price);
-        }
-
-        public static void Buy(string item, int amount, double price)
-        {
-            Record("Buy", item, amount, price);
-        }
-
-        public static void Use(string item, int amount, double price)
-        {
-            Record("Use", item, amount, price);
-        }
-
-        public static void SetUserLevel(int level)
-        {
-            Record("SetUserLevel", level.ToString());
         }
     }
 }

@@ -18,21 +18,18 @@ namespace UnityEngine
 
     public enum WrapMode
     {
+        Default = 0,
         Once = 1,
         Loop = 2,
         PingPong = 4,
-        Default = 0,
-        ClampForever = 8,
-        Clamp = 1
+        ClampForever = 8
     }
 
     // Blank art asset.
     public class AnimationClip : Object
     {
         public float length;
-        public float frameRate = 30f;
         public WrapMode wrapMode;
-        public bool legacy;
 
         public AnimationClip()
         {
@@ -43,29 +40,43 @@ namespace UnityEngine
     {
         public string name;
         public bool enabled;
-        public float weight;
         public float speed = 1f;
         public float time;
         public float normalizedTime;
-        public float normalizedSpeed = 1f;
-        public int layer;
         public WrapMode wrapMode;
-        public AnimationClip clip;
 
         public float length { get { return 0f; } }
+
+        internal AnimationState Copy()
+        {
+            return (AnimationState)MemberwiseClone();
+        }
     }
 
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool playAutomatically = true;
         public WrapMode wrapMode;
-        public bool animatePhysics;
 
         Dictionary<string, AnimationState> mStates = new Dictionary<string, AnimationState>();
+        int mOwnerId;
 
-        // The name of the last animation started (it has already ended).
+        // Stand-in only: the name of the last animation started (it has already ended).
         public string lastPlayed;
+
+        // A clone (Instantiate) shares the states at first; it takes its own copies on first use.
+        Dictionary<string, AnimationState> States()
+        {
+            if (mOwnerId != GetInstanceID())
+            {
+                Dictionary<string, AnimationState> copy = new Dictionary<string, AnimationState>();
+                foreach (KeyValuePair<string, AnimationState> kv in mStates)
+                    copy.Add(kv.Key, kv.Value.Copy());
+                mStates = copy;
+                mOwnerId = GetInstanceID();
+            }
+            return mStates;
+        }
 
         public AnimationState this[string name]
         {
@@ -77,7 +88,7 @@ namespace UnityEngine
             if (name == null)
                 return null;
             AnimationState s;
-            if (!mStates.TryGetValue(name, out s))
+            if (!States().TryGetValue(name, out s))
             {
                 s = new AnimationState();
                 s.name = name;
@@ -96,11 +107,6 @@ namespace UnityEngine
         public bool Play()
         {
             return Play(clip != null ? clip.name : null);
-        }
-
-        public bool Play(PlayMode mode)
-        {
-            return Play();
         }
 
         public bool Play(string animation)
@@ -144,29 +150,6 @@ namespace UnityEngine
             Started(animation);
         }
 
-        public AnimationState CrossFadeQueued(string animation)
-        {
-            return Started(animation);
-        }
-
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue)
-        {
-            return Started(animation);
-        }
-
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode)
-        {
-            return Started(animation);
-        }
-
-        public void Blend(string animation)
-        {
-        }
-
-        public void Blend(string animation, float targetWeight)
-        {
-        }
-
         public void Stop()
         {
         }
@@ -177,39 +160,11 @@ namespace UnityEngine
 
         public void Rewind()
         {
-            foreach (AnimationState s in mStates.Values)
+            foreach (AnimationState s in States().Values)
             {
                 s.time = 0f;
                 s.normalizedTime = 0f;
             }
-        }
-
-        public void Rewind(string name)
-        {
-            AnimationState s = GetState(name);
-            if (s != null)
-            {
-                s.time = 0f;
-                s.normalizedTime = 0f;
-            }
-        }
-
-        public void Sample()
-        {
-        }
-
-        public AnimationClip GetClip(string name)
-        {
-            return null;
-        }
-
-        public void AddClip(AnimationClip clip, string newName)
-        {
-        }
-
-        public int GetClipCount()
-        {
-            return 0;
         }
 
         // The state is started and, having no clip, ends at once.
@@ -231,59 +186,39 @@ namespace UnityEngine
     {
         public int fullPathHash;
         public int shortNameHash;
-        public int tagHash;
         public float normalizedTime;
         public float length;
-        public float speed;
-        public float speedMultiplier;
-        public bool loop;
-
-        public int nameHash { get { return fullPathHash; } }
 
         public bool IsName(string name)
         {
             int h = Animator.StringToHash(name);
             return h == fullPathHash || h == shortNameHash;
         }
-
-        public bool IsTag(string tag)
-        {
-            return Animator.StringToHash(tag) == tagHash;
-        }
-    }
-
-    public struct AnimatorClipInfo
-    {
-        public AnimationClip clip;
-        public float weight;
-    }
-
-    public class RuntimeAnimatorController : Object
-    {
-        public RuntimeAnimatorController()
-        {
-        }
-    }
-
-    public enum AnimatorCullingMode
-    {
-        AlwaysAnimate = 0,
-        CullUpdateTransforms = 1,
-        CullCompletely = 2
     }
 
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public bool applyRootMotion;
-        public RuntimeAnimatorController runtimeAnimatorController;
-        public AnimatorCullingMode cullingMode;
 
         Dictionary<int, float> mFloats = new Dictionary<int, float>();
         Dictionary<int, int> mInts = new Dictionary<int, int>();
         Dictionary<int, bool> mBools = new Dictionary<int, bool>();
         HashSet<int> mTriggers = new HashSet<int>();
         Dictionary<int, AnimatorStateInfo> mStates = new Dictionary<int, AnimatorStateInfo>();
+        int mOwnerId;
+
+        // A clone (Instantiate) shares the tables at first; it takes its own copies on first use.
+        void Own()
+        {
+            if (mOwnerId == GetInstanceID())
+                return;
+            mFloats = new Dictionary<int, float>(mFloats);
+            mInts = new Dictionary<int, int>(mInts);
+            mBools = new Dictionary<int, bool>(mBools);
+            mTriggers = new HashSet<int>(mTriggers);
+            mStates = new Dictionary<int, AnimatorStateInfo>(mStates);
+            mOwnerId = GetInstanceID();
+        }
 
         public static int StringToHash(string name)
         {
@@ -302,44 +237,72 @@ namespace UnityEngine
             }
         }
 
-        public bool isInitialized { get { return true; } }
-        public int layerCount { get { return 1; } }
+        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
+        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
 
-        public void SetTrigger(string name) { mTriggers.Add(StringToHash(name)); }
-        public void SetTrigger(int id) { mTriggers.Add(id); }
-        public void ResetTrigger(string name) { mTriggers.Remove(StringToHash(name)); }
-        public void ResetTrigger(int id) { mTriggers.Remove(id); }
+        public void SetTrigger(int id)
+        {
+            Own();
+            mTriggers.Add(id);
+        }
 
-        // A trigger that is set and not yet reset (the stand-in has no state machine to consume it).
-        public bool IsTriggerSet(string name) { return mTriggers.Contains(StringToHash(name)); }
+        public void ResetTrigger(int id)
+        {
+            Own();
+            mTriggers.Remove(id);
+        }
 
-        public void SetBool(string name, bool value) { mBools[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { mBools[id] = value; }
+        // Stand-in only: a trigger set and not yet reset (there is no state machine to consume it).
+        public bool IsTriggerSet(string name)
+        {
+            Own();
+            return mTriggers.Contains(StringToHash(name));
+        }
+
+        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
+
+        public void SetBool(int id, bool value)
+        {
+            Own();
+            mBools[id] = value;
+        }
 
         public bool GetBool(int id)
         {
+            Own();
             bool b;
             return mBools.TryGetValue(id, out b) && b;
         }
 
-        public void SetFloat(string name, float value) { mFloats[StringToHash(name)] = value; }
-        public void SetFloat(int id, float value) { mFloats[id] = value; }
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
+        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
         public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+
+        public void SetFloat(int id, float value)
+        {
+            Own();
+            mFloats[id] = value;
+        }
 
         public float GetFloat(int id)
         {
+            Own();
             float f;
             return mFloats.TryGetValue(id, out f) ? f : 0f;
         }
 
-        public void SetInteger(string name, int value) { mInts[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { mInts[id] = value; }
+        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
         public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
+
+        public void SetInteger(int id, int value)
+        {
+            Own();
+            mInts[id] = value;
+        }
 
         public int GetInteger(int id)
         {
+            Own();
             int i;
             return mInts.TryGetValue(id, out i) ? i : 0;
         }
@@ -357,20 +320,18 @@ namespace UnityEngine
             info.fullPathHash = stateNameHash;
             info.shortNameHash = stateNameHash;
             info.normalizedTime = 1f;
-            info.speed = 1f;
-            info.speedMultiplier = 1f;
+            Own();
             mStates[layer < 0 ? 0 : layer] = info;
         }
 
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer); }
-        public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Play(stateName, layer); }
         public void CrossFade(int stateNameHash, float transitionDuration) { Play(stateNameHash); }
         public void CrossFade(int stateNameHash, float transitionDuration, int layer) { Play(stateNameHash, layer); }
-        public void CrossFadeInFixedTime(string stateName, float transitionDuration) { Play(stateName); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
+            Own();
             AnimatorStateInfo info;
             if (mStates.TryGetValue(layerIndex, out info))
                 return info;
@@ -379,44 +340,9 @@ namespace UnityEngine
             return info;
         }
 
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo();
-        }
-
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
-        {
-            return new AnimatorClipInfo[0];
-        }
-
-        public bool IsInTransition(int layerIndex)
-        {
-            return false;
-        }
-
-        public void Rebind()
-        {
-            mStates.Clear();
-            mTriggers.Clear();
-        }
-
-        public void Update(float deltaTime)
-        {
-        }
-
         public void Stop()
         {
         }
-
-        public void StopPlayback()
-        {
-        }
-    }
-
-    public enum ParticleSystemStopBehavior
-    {
-        StopEmittingAndClear = 0,
-        StopEmitting = 1
     }
 
     public class ParticleSystem : Component
@@ -425,15 +351,8 @@ namespace UnityEngine
         bool mPaused;
         float mTime;
 
-        // Main module settings (shared by every MainModule view of this system).
         public float duration = 5f;
-        internal bool mLoop = true;
-        internal float mSimulationSpeed = 1f;
-        internal bool mPlayOnAwake = true;
-        internal Color mStartColor = Color.white;
-        internal float mStartLifetime = 5f;
-        internal float mStartSpeed = 5f;
-        internal float mStartSize = 1f;
+        public bool loop = true;
 
         public struct MainModule
         {
@@ -445,28 +364,15 @@ namespace UnityEngine
             }
 
             public float duration { get { return mSystem.duration; } set { mSystem.duration = value; } }
-            public bool loop { get { return mSystem.mLoop; } set { mSystem.mLoop = value; } }
-            public float simulationSpeed { get { return mSystem.mSimulationSpeed; } set { mSystem.mSimulationSpeed = value; } }
-            public bool playOnAwake { get { return mSystem.mPlayOnAwake; } set { mSystem.mPlayOnAwake = value; } }
-            public Color startColor { get { return mSystem.mStartColor; } set { mSystem.mStartColor = value; } }
-            public float startLifetime { get { return mSystem.mStartLifetime; } set { mSystem.mStartLifetime = value; } }
-            public float startSpeed { get { return mSystem.mStartSpeed; } set { mSystem.mStartSpeed = value; } }
-            public float startSize { get { return mSystem.mStartSize; } set { mSystem.mStartSize = value; } }
+            public bool loop { get { return mSystem.loop; } set { mSystem.loop = value; } }
         }
 
         public MainModule main { get { return new MainModule(this); } }
 
-        public bool loop { get { return mLoop; } set { mLoop = value; } }
-        public bool playOnAwake { get { return mPlayOnAwake; } set { mPlayOnAwake = value; } }
-        public float playbackSpeed { get { return mSimulationSpeed; } set { mSimulationSpeed = value; } }
-        public Color startColor { get { return mStartColor; } set { mStartColor = value; } }
-
         public bool isPlaying { get { return mPlaying && !mPaused; } }
         public bool isPaused { get { return mPaused; } }
         public bool isStopped { get { return !mPlaying; } }
-        public bool isEmitting { get { return isPlaying; } }
         public float time { get { return mTime; } set { mTime = value; } }
-        public int particleCount { get { return 0; } }
 
         public void Play()
         {
@@ -495,11 +401,6 @@ namespace UnityEngine
                 ForChildren(p => p.Stop(false));
         }
 
-        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior)
-        {
-            Stop(withChildren);
-        }
-
         public void Pause()
         {
             Pause(true);
@@ -511,14 +412,6 @@ namespace UnityEngine
                 mPaused = true;
             if (withChildren)
                 ForChildren(p => p.Pause(false));
-        }
-
-        public void Clear()
-        {
-        }
-
-        public void Clear(bool withChildren)
-        {
         }
 
         public void Simulate(float t)
@@ -541,24 +434,9 @@ namespace UnityEngine
                 ForChildren(p => p.Simulate(t, false, restart));
         }
 
-        public void Emit(int count)
-        {
-        }
-
-        public bool IsAlive()
-        {
-            return mPlaying;
-        }
-
-        public bool IsAlive(bool withChildren)
-        {
-            return mPlaying;
-        }
-
         void ForChildren(System.Action<ParticleSystem> action)
         {
-            ParticleSystem[] all = GetComponentsInChildren<ParticleSystem>(true);
-            foreach (ParticleSystem p in all)
+            foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
             {
                 if (p != null && p != this)
                     action(p);

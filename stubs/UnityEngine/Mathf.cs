@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Mathf and UnityEngine.Random (seedable, deterministic).
+// Stand-in for Unity's UnityEngine.Mathf and UnityEngine.Random (a fixed seed: runs are deterministic).
 using System;
 
 namespace UnityEngine
@@ -165,16 +165,6 @@ namespace UnityEngine
     {
         static System.Random sRandom = new System.Random(0);
 
-        public static int seed
-        {
-            set { sRandom = new System.Random(value); }
-        }
-
-        public static void InitState(int seed)
-        {
-            sRandom = new System.Random(seed);
-        }
-
         // min inclusive, max exclusive (returns min when max <= min).
         public static int Range(int min, int max)
         {
@@ -190,33 +180,5 @@ namespace UnityEngine
         }
 
         public static float value { get { return (float)sRandom.NextDouble(); } }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f)
-                        return v;
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f)
-                        return v;
-                }
-            }
-        }
-
-        public static Vector3 onUnitSphere { get { return insideUnitSphere.normalized; } }
     }
 }

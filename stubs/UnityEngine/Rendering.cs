@@ -1,5 +1,6 @@
-// Stand-in for Unity's rendering types (Camera, Canvas, CanvasGroup, renderers, Material, Shader, textures,
-// Sprite, Mesh, Font, RenderTexture, RenderSettings, Screen): state holders; nothing is drawn.
+// Stand-in for Unity's rendering types (Screen, Camera, Canvas, CanvasGroup, renderers, Material, Shader, textures,
+// Sprite, Mesh, Font, RenderTexture, RenderSettings, RectTransformUtility, text and keyboard enums):
+// state holders; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,8 +12,7 @@ namespace UnityEngine
         PortraitUpsideDown = 2,
         LandscapeLeft = 3,
         LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3
+        AutoRotation = 5
     }
 
     public static class SleepTimeout
@@ -26,20 +26,17 @@ namespace UnityEngine
     {
         public static int width = 720;
         public static int height = 1280;
-        public static float dpi = 320f;
         public static ScreenOrientation orientation = ScreenOrientation.Portrait;
         public static int sleepTimeout = SleepTimeout.SystemSetting;
         public static bool autorotateToLandscapeLeft = true;
         public static bool autorotateToLandscapeRight = true;
         public static bool autorotateToPortrait = true;
         public static bool autorotateToPortraitUpsideDown = true;
-        public static bool fullScreen = true;
     }
 
     public enum CameraClearFlags
     {
         Skybox = 1,
-        Color = 2,
         SolidColor = 2,
         Depth = 3,
         Nothing = 4
@@ -56,12 +53,10 @@ namespace UnityEngine
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+
         RenderTexture mTargetTexture;
 
         public RenderTexture targetTexture { get { return mTargetTexture; } set { mTargetTexture = value; } }
-        public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public bool allowHDR;
-        public bool allowMSAA;
 
         // The first enabled camera tagged "MainCamera" on an active object.
         public static Camera main
@@ -77,29 +72,9 @@ namespace UnityEngine
             }
         }
 
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> list = new List<Camera>();
-                foreach (Camera c in Object.FindObjectsOfType<Camera>())
-                {
-                    if (c != null && c.enabled && c.gameObject.activeInHierarchy)
-                        list.Add(c);
-                }
-                return list.ToArray();
-            }
-        }
-
-        public static int allCamerasCount { get { return allCameras.Length; } }
-
         public int pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
         public int pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
         public float aspect { get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; } }
-
-        public void Render()
-        {
-        }
 
         // Plain pinhole projection from the camera's transform (no lens, no clipping).
         public Vector3 WorldToViewportPoint(Vector3 position)
@@ -141,16 +116,6 @@ namespace UnityEngine
         {
             return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
         }
-
-        public Vector3 ScreenToViewportPoint(Vector3 position)
-        {
-            return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
-        }
     }
 
     public enum RenderMode
@@ -166,33 +131,11 @@ namespace UnityEngine
         public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
         public bool overrideSorting;
         public string sortingLayerName = "Default";
-        public int sortingLayerID;
         public int sortingOrder;
+
         Camera mWorldCamera;
 
         public Camera worldCamera { get { return mWorldCamera; } set { mWorldCamera = value; } }
-        public float planeDistance = 100f;
-        public float scaleFactor = 1f;
-        public bool pixelPerfect;
-
-        public bool isRootCanvas
-        {
-            get
-            {
-                Transform p = transform.parent;
-                while (p != null)
-                {
-                    if (p.GetComponent<Canvas>() != null)
-                        return false;
-                    p = p.parent;
-                }
-                return true;
-            }
-        }
-
-        public static void ForceUpdateCanvases()
-        {
-        }
     }
 
     public class CanvasGroup : Behaviour
@@ -200,22 +143,17 @@ namespace UnityEngine
         public float alpha = 1f;
         public bool interactable = true;
         public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public string sortingLayerName = "Default";
-        public int sortingLayerID;
         public int sortingOrder;
-        public bool receiveShadows = true;
-        public Bounds bounds;
 
         Material[] mSharedMaterials = new Material[] { null };
-        bool mInstanced;
-
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+        // Instance id of the renderer whose own copies the materials are (a clone makes its own).
+        int mInstancedFor;
 
         public Material sharedMaterial
         {
@@ -225,7 +163,7 @@ namespace UnityEngine
                 if (mSharedMaterials.Length == 0)
                     mSharedMaterials = new Material[1];
                 mSharedMaterials[0] = value;
-                mInstanced = false;
+                mInstancedFor = 0;
             }
         }
 
@@ -235,7 +173,7 @@ namespace UnityEngine
             set
             {
                 mSharedMaterials = value == null ? new Material[0] : (Material[])value.Clone();
-                mInstanced = false;
+                mInstancedFor = 0;
             }
         }
 
@@ -262,14 +200,14 @@ namespace UnityEngine
 
         void Instance()
         {
-            if (mInstanced)
+            if (mInstancedFor == GetInstanceID())
                 return;
             for (int i = 0; i < mSharedMaterials.Length; i++)
             {
                 Material m = mSharedMaterials[i];
                 mSharedMaterials[i] = m != null ? new Material(m) : new Material((Shader)null);
             }
-            mInstanced = true;
+            mInstancedFor = GetInstanceID();
         }
     }
 
@@ -279,58 +217,10 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh;
-        public Transform rootBone;
-        public Transform[] bones = new Transform[0];
-    }
-
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite;
-        public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
-    }
-
-    public class LineRenderer : Renderer
-    {
-        public int positionCount;
-        public float startWidth = 1f;
-        public float endWidth = 1f;
-        public Color startColor = Color.white;
-        public Color endColor = Color.white;
-        public bool useWorldSpace = true;
-
-        Dictionary<int, Vector3> mPositions = new Dictionary<int, Vector3>();
-
-        public void SetPosition(int index, Vector3 position)
-        {
-            mPositions[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            Vector3 p;
-            return mPositions.TryGetValue(index, out p) ? p : Vector3.zero;
-        }
-    }
-
-    public class TrailRenderer : Renderer
-    {
-        public float time = 5f;
-        public float startWidth = 1f;
-        public float endWidth = 1f;
-        public bool emitting = true;
-
-        public void Clear()
-        {
-        }
     }
 
     public class Shader : Object
     {
-        public int renderQueue = 2000;
-
         public Shader()
         {
         }
@@ -341,43 +231,46 @@ namespace UnityEngine
             s.name = name;
             return s;
         }
-
-        public static int PropertyToID(string name)
-        {
-            return name == null ? 0 : name.GetHashCode();
-        }
     }
 
     public class Material : Object
     {
         public Shader shader;
-        public int renderQueue = -1;
 
         Dictionary<string, Color> mColors = new Dictionary<string, Color>();
-        Dictionary<string, float> mFloats = new Dictionary<string, float>();
         Dictionary<string, Texture> mTextures = new Dictionary<string, Texture>();
-        Dictionary<string, Vector4> mVectors = new Dictionary<string, Vector4>();
+        int mOwnerId;
 
         public Material()
         {
+            mOwnerId = GetInstanceID();
         }
 
         public Material(Shader shader)
         {
             this.shader = shader;
+            mOwnerId = GetInstanceID();
         }
 
         public Material(Material source)
         {
+            mOwnerId = GetInstanceID();
             if (source == null)
                 return;
             name = source.name;
             shader = source.shader;
-            renderQueue = source.renderQueue;
             mColors = new Dictionary<string, Color>(source.mColors);
-            mFloats = new Dictionary<string, float>(source.mFloats);
             mTextures = new Dictionary<string, Texture>(source.mTextures);
-            mVectors = new Dictionary<string, Vector4>(source.mVectors);
+        }
+
+        // A clone (Instantiate) shares the property tables at first; it takes its own copies on first use.
+        void Own()
+        {
+            if (mOwnerId == GetInstanceID())
+                return;
+            mColors = new Dictionary<string, Color>(mColors);
+            mTextures = new Dictionary<string, Texture>(mTextures);
+            mOwnerId = GetInstanceID();
         }
 
         public Color color
@@ -392,58 +285,31 @@ namespace UnityEngine
             set { SetTexture("_MainTex", value); }
         }
 
-        public bool HasProperty(string name)
+        public void SetColor(string name, Color value)
         {
-            return mColors.ContainsKey(name) || mFloats.ContainsKey(name) || mTextures.ContainsKey(name) || mVectors.ContainsKey(name);
+            Own();
+            mColors[name] = value;
         }
-
-        public void SetColor(string name, Color value) { mColors[name] = value; }
 
         public Color GetColor(string name)
         {
+            Own();
             Color c;
             return mColors.TryGetValue(name, out c) ? c : Color.white;
         }
 
-        public void SetFloat(string name, float value) { mFloats[name] = value; }
-
-        public float GetFloat(string name)
+        public void SetTexture(string name, Texture value)
         {
-            float f;
-            return mFloats.TryGetValue(name, out f) ? f : 0f;
+            Own();
+            mTextures[name] = value;
         }
-
-        public void SetInt(string name, int value) { mFloats[name] = value; }
-        public int GetInt(string name) { return (int)GetFloat(name); }
-
-        public void SetTexture(string name, Texture value) { mTextures[name] = value; }
 
         public Texture GetTexture(string name)
         {
+            Own();
             Texture t;
             return mTextures.TryGetValue(name, out t) ? t : null;
         }
-
-        public void SetVector(string name, Vector4 value) { mVectors[name] = value; }
-
-        public Vector4 GetVector(string name)
-        {
-            Vector4 v;
-            return mVectors.TryGetValue(name, out v) ? v : Vector4.zero;
-        }
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1
-    }
-
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
     }
 
     // Blank art asset (no pixels).
@@ -451,8 +317,6 @@ namespace UnityEngine
     {
         public int width;
         public int height;
-        public TextureWrapMode wrapMode;
-        public FilterMode filterMode = FilterMode.Bilinear;
 
         public Texture()
         {
@@ -470,19 +334,12 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
-
-        public void Apply()
-        {
-        }
     }
 
     public enum RenderTextureFormat
     {
         ARGB32 = 0,
         Depth = 1,
-        ARGBHalf = 2,
-        RGB565 = 4,
-        ARGB4444 = 5,
         Default = 7
     }
 
@@ -490,10 +347,7 @@ namespace UnityEngine
     {
         public int depth;
         public RenderTextureFormat format;
-        public int antiAliasing = 1;
         bool mCreated;
-
-        public static RenderTexture active;
 
         public RenderTexture(int width, int height, int depth)
             : this(width, height, depth, RenderTextureFormat.Default)
@@ -530,53 +384,16 @@ namespace UnityEngine
     {
         public Texture2D texture;
         public Rect rect;
-        public Vector2 pivot;
-        public float pixelsPerUnit = 100f;
 
         public Sprite()
         {
-        }
-
-        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f)); } }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            Sprite s = new Sprite();
-            s.texture = texture;
-            s.rect = rect;
-            s.pivot = pivot;
-            return s;
         }
     }
 
     // Blank art asset.
     public class Mesh : Object
     {
-        public Vector3[] vertices = new Vector3[0];
-        public int[] triangles = new int[0];
-        public Vector2[] uv = new Vector2[0];
-        public Color[] colors = new Color[0];
-        public Bounds bounds;
-
         public Mesh()
-        {
-        }
-
-        public int vertexCount { get { return vertices.Length; } }
-
-        public void Clear()
-        {
-            vertices = new Vector3[0];
-            triangles = new int[0];
-            uv = new Vector2[0];
-            colors = new Color[0];
-        }
-
-        public void RecalculateBounds()
-        {
-        }
-
-        public void RecalculateNormals()
         {
         }
     }
@@ -584,30 +401,15 @@ namespace UnityEngine
     // Blank art asset.
     public class Font : Object
     {
-        public int fontSize;
-
         public Font()
         {
         }
-    }
-
-    public enum FogMode
-    {
-        Linear = 1,
-        Exponential = 2,
-        ExponentialSquared = 3
     }
 
     public static class RenderSettings
     {
         public static bool fog;
         public static Color fogColor = Color.gray;
-        public static FogMode fogMode = FogMode.ExponentialSquared;
-        public static float fogDensity = 0.01f;
-        public static float fogStartDistance;
-        public static float fogEndDistance = 300f;
-        public static Color ambientLight = Color.gray;
-        public static Material skybox;
     }
 
     public enum TextAnchor
@@ -640,14 +442,12 @@ namespace UnityEngine
         NumberPad = 4,
         PhonePad = 5,
         NamePhonePad = 6,
-        EmailAddress = 7,
-        Social = 8,
-        Search = 9
+        EmailAddress = 7
     }
 
     public static class RectTransformUtility
     {
-        // Screen point -> world point on the camera (null camera: screen space overlay, 1:1).
+        // World point -> screen point through the camera (null camera: screen space overlay, 1:1).
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
         {
             if (cam == null)
@@ -656,7 +456,7 @@ namespace UnityEngine
             return new Vector2(p.x, p.y);
         }
 
-        // Plain maths: the rect's world position and scale are taken as the plane; rotation is ignored.
+        // Plain maths: the rect's world position and scale make the plane; rotation is ignored.
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
             Vector3 world;
@@ -668,14 +468,6 @@ namespace UnityEngine
             Vector3 d = world - rect.position;
             localPoint = new Vector2(scale.x == 0f ? 0f : d.x / scale.x, scale.y == 0f ? 0f : d.y / scale.y);
             return true;
-        }
-
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            Vector2 local;
-            if (!ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out local))
-                return false;
-            return rect.rect.Contains(local);
         }
     }
 }

@@ -1,56 +1,16 @@
-// Stand-in for Unity's UI graphics (UnityEngine.UI: Graphic, MaskableGraphic, Image, RawImage, Text, CanvasRenderer,
-// Mask, RectMask2D, BaseMeshEffect, Shadow, Outline, VertexHelper, UIVertex): state holders; nothing is drawn.
+// Stand-in for Unity's UI graphics (UnityEngine.UI: Graphic, MaskableGraphic, Image, RawImage, Text, BaseMeshEffect,
+// VertexHelper; UnityEngine.UIVertex): state holders; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class CanvasRenderer : Component
-    {
-        float mAlpha = 1f;
-        Color mColor = Color.white;
-
-        public bool cull;
-
-        public void SetAlpha(float alpha) { mAlpha = alpha; }
-        public float GetAlpha() { return mAlpha; }
-        public void SetColor(Color color) { mColor = color; }
-        public Color GetColor() { return mColor; }
-        public void Clear() { }
-    }
-
-    public class RectOffset
-    {
-        public int left;
-        public int right;
-        public int top;
-        public int bottom;
-
-        public RectOffset()
-        {
-        }
-
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            this.left = left;
-            this.right = right;
-            this.top = top;
-            this.bottom = bottom;
-        }
-
-        public int horizontal { get { return left + right; } }
-        public int vertical { get { return top + bottom; } }
-    }
-
     public struct UIVertex
     {
         public Vector3 position;
         public Vector3 normal;
-        public Vector4 tangent;
         public Color32 color;
         public Vector2 uv0;
         public Vector2 uv1;
-        public Vector2 uv2;
-        public Vector2 uv3;
 
         public static UIVertex simpleVert
         {
@@ -58,7 +18,6 @@ namespace UnityEngine
             {
                 UIVertex v = new UIVertex();
                 v.normal = Vector3.back;
-                v.tangent = new Vector4(1f, 0f, 0f, -1f);
                 v.color = new Color32(255, 255, 255, 255);
                 return v;
             }
@@ -69,15 +28,14 @@ namespace UnityEngine
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
-    [RequireComponent(typeof(CanvasRenderer))]
-    public class Graphic : MonoBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
-        [SerializeField] Color m_Color = Color.white;
+        Color m_Color = Color.white;
 
         public bool raycastTarget = true;
         public Material material;
 
-        // Counts of the dirty calls (nothing is rebuilt).
+        // Stand-in only: how many times the mesh was marked dirty (nothing is rebuilt).
         public int verticesDirtyCount;
 
         public virtual Color color
@@ -88,57 +46,18 @@ namespace UnityEngine.UI
 
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-
-        public CanvasRenderer canvasRenderer
-        {
-            get
-            {
-                CanvasRenderer cr = GetComponent<CanvasRenderer>();
-                if (cr == null)
-                    cr = gameObject.AddComponent<CanvasRenderer>();
-                return cr;
-            }
-        }
-
-        public virtual Texture mainTexture { get { return null; } }
-
-        public virtual void SetAllDirty()
-        {
-            SetVerticesDirty();
-        }
-
         public virtual void SetVerticesDirty()
         {
             verticesDirtyCount++;
         }
 
-        public virtual void SetMaterialDirty()
-        {
-        }
-
-        public virtual void SetLayoutDirty()
-        {
-        }
-
         public virtual void SetNativeSize()
         {
         }
-
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            canvasRenderer.SetAlpha(alpha);
-        }
-
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            canvasRenderer.SetColor(targetColor);
-        }
     }
 
-    public class MaskableGraphic : Graphic
+    public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
     }
 
     public class Image : MaskableGraphic
@@ -160,10 +79,7 @@ namespace UnityEngine.UI
             Radial360 = 4
         }
 
-        public enum OriginHorizontal { Left = 0, Right = 1 }
-        public enum OriginVertical { Bottom = 0, Top = 1 }
-
-        [SerializeField] Sprite m_Sprite;
+        Sprite m_Sprite;
         Sprite m_OverrideSprite;
         float m_FillAmount = 1f;
 
@@ -171,7 +87,6 @@ namespace UnityEngine.UI
         public FillMethod fillMethod = FillMethod.Radial360;
         public int fillOrigin;
         public bool fillClockwise = true;
-        public bool fillCenter = true;
         public bool preserveAspect;
 
         public Sprite sprite
@@ -180,7 +95,7 @@ namespace UnityEngine.UI
             set
             {
                 m_Sprite = value;
-                SetAllDirty();
+                SetVerticesDirty();
             }
         }
 
@@ -191,7 +106,7 @@ namespace UnityEngine.UI
             set
             {
                 m_OverrideSprite = value;
-                SetAllDirty();
+                SetVerticesDirty();
             }
         }
 
@@ -200,36 +115,22 @@ namespace UnityEngine.UI
             get { return m_FillAmount; }
             set { m_FillAmount = Mathf.Clamp01(value); }
         }
-
-        public override Texture mainTexture { get { return overrideSprite != null ? overrideSprite.texture : null; } }
     }
 
     public class RawImage : MaskableGraphic
     {
         public Texture texture;
         public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
-
-        public override Texture mainTexture { get { return texture; } }
     }
-
-    public enum HorizontalWrapMode { Wrap = 0, Overflow = 1 }
-    public enum VerticalWrapMode { Truncate = 0, Overflow = 1 }
 
     public class Text : MaskableGraphic
     {
-        [SerializeField] string m_Text = "";
+        string m_Text = "";
 
         public Font font;
         public int fontSize = 14;
         public FontStyle fontStyle;
         public TextAnchor alignment = TextAnchor.UpperLeft;
-        public bool supportRichText = true;
-        public bool resizeTextForBestFit;
-        public int resizeTextMinSize = 10;
-        public int resizeTextMaxSize = 40;
-        public float lineSpacing = 1f;
-        public HorizontalWrapMode horizontalOverflow;
-        public VerticalWrapMode verticalOverflow;
 
         public virtual string text
         {
@@ -243,21 +144,6 @@ namespace UnityEngine.UI
                 SetVerticesDirty();
             }
         }
-
-        // Rough size: one em per character.
-        public float preferredWidth { get { return m_Text.Length * fontSize; } }
-        public float preferredHeight { get { return (m_Text.Split('\n').Length) * fontSize * lineSpacing; } }
-    }
-
-    [RequireComponent(typeof(RectTransform))]
-    public class Mask : MonoBehaviour
-    {
-        public bool showMaskGraphic = true;
-    }
-
-    [RequireComponent(typeof(RectTransform))]
-    public class RectMask2D : MonoBehaviour
-    {
     }
 
     public interface IMeshModifier
@@ -281,45 +167,11 @@ namespace UnityEngine.UI
         public abstract void ModifyMesh(VertexHelper vh);
     }
 
-    public class Shadow : BaseMeshEffect
-    {
-        public Color effectColor = new Color(0f, 0f, 0f, 0.5f);
-        public Vector2 effectDistance = new Vector2(1f, -1f);
-        public bool useGraphicAlpha = true;
-
-        public override void ModifyMesh(VertexHelper vh)
-        {
-        }
-    }
-
-    public class Outline : Shadow
-    {
-    }
-
-    // A plain vertex/index store: quads and triangles as the UI mesh builder keeps them.
-    public class VertexHelper : System.IDisposable
+    // A plain vertex/index store, as the UI mesh builder keeps it.
+    public class VertexHelper
     {
         List<UIVertex> mVerts = new List<UIVertex>();
         List<int> mIndices = new List<int>();
-
-        public VertexHelper()
-        {
-        }
-
-        public VertexHelper(Mesh m)
-        {
-            if (m == null)
-                return;
-            for (int i = 0; i < m.vertices.Length; i++)
-            {
-                UIVertex v = UIVertex.simpleVert;
-                v.position = m.vertices[i];
-                if (i < m.colors.Length) v.color = m.colors[i];
-                if (i < m.uv.Length) v.uv0 = m.uv[i];
-                mVerts.Add(v);
-            }
-            mIndices.AddRange(m.triangles);
-        }
 
         public int currentVertCount { get { return mVerts.Count; } }
         public int currentIndexCount { get { return mIndices.Count; } }
@@ -340,15 +192,6 @@ namespace UnityEngine.UI
             mVerts[i] = vertex;
         }
 
-        public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
-        {
-            UIVertex v = UIVertex.simpleVert;
-            v.position = position;
-            v.color = color;
-            v.uv0 = uv0;
-            mVerts.Add(v);
-        }
-
         public void AddVert(UIVertex v)
         {
             mVerts.Add(v);
@@ -359,15 +202,6 @@ namespace UnityEngine.UI
             mIndices.Add(idx0);
             mIndices.Add(idx1);
             mIndices.Add(idx2);
-        }
-
-        public void AddUIVertexQuad(UIVertex[] verts)
-        {
-            int start = mVerts.Count;
-            for (int i = 0; i < 4; i++)
-                mVerts.Add(verts[i]);
-            AddTriangle(start, start + 1, start + 2);
-            AddTriangle(start + 2, start + 3, start);
         }
 
         // A flat triangle list: every three vertices make one triangle.
@@ -381,14 +215,6 @@ namespace UnityEngine.UI
                 mIndices.Add(start + i);
         }
 
-        public void AddUIVertexStream(List<UIVertex> verts, List<int> indices)
-        {
-            int start = mVerts.Count;
-            mVerts.AddRange(verts);
-            foreach (int i in indices)
-                mIndices.Add(start + i);
-        }
-
         // The triangles as a flat list, one vertex per index.
         public void GetUIVertexStream(List<UIVertex> stream)
         {
@@ -397,28 +223,6 @@ namespace UnityEngine.UI
             stream.Clear();
             foreach (int i in mIndices)
                 stream.Add(mVerts[i]);
-        }
-
-        public void FillMesh(Mesh mesh)
-        {
-            Vector3[] positions = new Vector3[mVerts.Count];
-            Color[] colors = new Color[mVerts.Count];
-            Vector2[] uvs = new Vector2[mVerts.Count];
-            for (int i = 0; i < mVerts.Count; i++)
-            {
-                positions[i] = mVerts[i].position;
-                colors[i] = mVerts[i].color;
-                uvs[i] = mVerts[i].uv0;
-            }
-            mesh.vertices = positions;
-            mesh.colors = colors;
-            mesh.uv = uvs;
-            mesh.triangles = mIndices.ToArray();
-        }
-
-        public void Dispose()
-        {
-            Clear();
         }
     }
 }

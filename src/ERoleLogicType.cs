@@ -1,0 +1,7 @@
+/// <summary>
+/// A role logic.
+/// </summary>
+public enum ERoleLogicType
+{
+    Attack = 0,
+}

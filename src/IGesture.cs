@@ -1,0 +1,7 @@
+/// <summary>
+/// Told by PlayerControlManager of each swipe gesture.
+/// </summary>
+public interface IGesture
+{
+    void onDoGesture(EGestureType gesture);
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The spawn pools by name: PoolType.ItemPool.ToString() is the pool's name in PoolsManager.
+/// </summary>
+public enum PoolType
+{
+    ItemPool,
+    RoadPool,
+    SceneryPool,
+    EffectPool,
+    UIPool,
+}

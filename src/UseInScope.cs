@@ -1,0 +1,7 @@
+/// <summary>
+/// Who a DLPropTotalInfo is meant for.
+/// </summary>
+public enum UseInScope
+{
+    UIScope = 0,
+}
