@@ -12,8 +12,6 @@ public class CameraLogic
     private float mShakeTime = 0f;
     private Vector3 mShakeOffset = Vector3.zero;
 
-    public virtual ECamLogicType pType { get { return ECamLogicType.Static; } }
-
     public void Attach(Camera camera)
     {
         mCamera = camera;

@@ -8,8 +8,6 @@ public class CameraLogicNormal : CameraLogic
     private static readonly Vector3 FOLLOW_OFFSET = new Vector3(0f, 4.5f, -7f);
     private static readonly Vector3 LOOK_OFFSET = new Vector3(0f, 1.5f, 6f);
 
-    public override ECamLogicType pType { get { return ECamLogicType.Normal; } }
-
     protected override void OnActive()
     {
         base.OnActive();

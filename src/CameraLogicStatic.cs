@@ -3,5 +3,4 @@
 /// </summary>
 public class CameraLogicStatic : CameraLogic
 {
-    public override ECamLogicType pType { get { return ECamLogicType.Static; } }
 }

@@ -12,11 +12,8 @@ public class EffectItem : MonoBehaviour
     private bool mAutoRecycle = false;
     private float mTime = 0f;
 
-    public string pEffectId { get; private set; }
-
-    public void Play(string effectId, bool loop, bool autoRecycle)
+    public void Play(bool loop, bool autoRecycle)
     {
-        pEffectId = effectId;
         mLoop = loop;
         mAutoRecycle = autoRecycle;
         mTime = 0f;

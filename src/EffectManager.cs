@@ -73,7 +73,7 @@ public class EffectManager : MonoSingleton<EffectManager>
         {
             item = trans.gameObject.AddComponent<EffectItem>();
         }
-        item.Play(id, loop, autoRecycle);
+        item.Play(loop, autoRecycle);
         return item;
     }
 }

@@ -99,8 +99,8 @@ public class GSGame : GameState
 		GameData.Instance.Init();
 
 		// Show followed by Hide leaves the panel built but hidden until OnActivity switches it to
-		// Game mode.
-		TDGamePanel gp=GetUIPage<TDGamePanel> ();
+		// Run mode.
+		TDGamePanel gp=CreateAndGetUIPage<TDGamePanel> ();
 		if (gp != null) {
 			gp.Show ();
 			gp.Hide();
@@ -202,6 +202,10 @@ public class GSGame : GameState
 			DataCenter.Instance.PlayerData.BossData.Remove (CreateLotterySpaceManager.Instance.BossId);
 			DataCenter.Instance.PlayerData.BossData.Clear();
 		}
+
+		mGameShowUnit = new GameShowUnit();
+		mGameShowUnit.SetCallBack(OnFinishGameShow);
+		mGameShowUnit.Init();
 	}
 
 	protected override void OnGameStateUpdate (float deltaTime)

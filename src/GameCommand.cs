@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
-using UnityEngine;
 
 /// <summary>
 /// Fills the global tuning singletons from the (id, type, value) tables: each row's type names

@@ -27,12 +27,12 @@ public class GameSceneManager : SystemBase
     }
 
     private int mTargetProcess = 0;
+    // Counts the loads; a load that a newer one replaced stops.
+    private int mLoadCount = 0;
 
     /// <summary>
-    /// Loading progress in percent, set by the states' OnPreloadingRes.
+    /// Preload progress in percent, set by the states' OnPreloadingRes; 100 starts the state.
     /// </summary>
-    public int pTargetProcess { get { return mTargetProcess; } }
-
     public void SetTargetProcess(int process)
     {
         mTargetProcess = process;
@@ -53,10 +53,11 @@ public class GameSceneManager : SystemBase
             loading.Show();
         }
 
-        GameInterface.Instance.StartCoroutine(LoadScene(sceneName));
+        mLoadCount++;
+        GameInterface.Instance.StartCoroutine(LoadScene(sceneName, mLoadCount));
     }
 
-    private IEnumerator LoadScene(string sceneName)
+    private IEnumerator LoadScene(string sceneName, int loadId)
     {
         AsyncOperation op = SceneManager.LoadSceneAsync(sceneName);
         while (op != null && !op.isDone)
@@ -65,6 +66,10 @@ public class GameSceneManager : SystemBase
             yield return null;
         }
         ShowProgress(50);
+        if (loadId != mLoadCount)
+        {
+            yield break;
+        }
 
         SystemManager.Instance.OnLevelWasLoaded(SceneManager.GetActiveScene().buildIndex);
 
@@ -72,7 +77,15 @@ public class GameSceneManager : SystemBase
         GameInterface.Instance.StartCoroutine(gs.PreloadingRes());
         while (mTargetProcess < 100)
         {
+            if (loadId != mLoadCount)
+            {
+                yield break;
+            }
             yield return null;
+        }
+        if (loadId != mLoadCount)
+        {
+            yield break;
         }
 
         gs.FinishLoadingScene();

@@ -3,13 +3,9 @@
 /// </summary>
 public class PassItemManager : MonoSingleton<PassItemManager>
 {
-    private int mSelectedPass = -1;
-
-    public int pSelectedPass { get { return mSelectedPass; } }
-
     /// <summary>
-    /// The pass id when it is unlocked (its PassInfo state is 0 or more), else -1. Selecting the
-    /// same pass again gives the same answer.
+    /// The pass id when it is unlocked (its PassInfo state is 0 or more), else -1. It changes
+    /// nothing, so a second call gives the same answer.
     /// </summary>
     public int SelectPassItem(int passId)
     {
@@ -18,7 +14,6 @@ public class PassItemManager : MonoSingleton<PassItemManager>
         {
             return -1;
         }
-        mSelectedPass = passId;
         return passId;
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using UnityEngine;
 
 /// <summary>
 /// The player's props, settings, guides, daily sign-in and tasks. The saved fields are read from
@@ -109,8 +108,8 @@ public class PlayerData
 
     #region props
     /// <summary>
-    /// A role id unlocks the role, an equipment id raises its level by n, any other id adds n to
-    /// the prop. Saves and tells the watchers.
+    /// A role id unlocks the role, an equipment id raises its level by n (a weapon is also given
+    /// to its role), any other id adds n to the prop. Saves and tells the watchers.
     /// </summary>
     public void AddProp(int id, int n)
     {
@@ -118,7 +117,7 @@ public class PlayerData
         if (roles != null && roles.isRole(id))
         {
             roles.UnlockRole(id);
-            roles.SaveConfigData();
+            RolesChanged(roles);
         }
         else if (roles != null && roles.RoleEquipmentLevelDic != null && roles.RoleEquipmentLevelDic.ContainsKey(id))
         {
@@ -138,7 +137,7 @@ public class PlayerData
                     }
                 }
             }
-            roles.SaveConfigData();
+            RolesChanged(roles);
         }
         else
         {
@@ -184,21 +183,18 @@ public class PlayerData
     }
 
     /// <summary>
-    /// Grants an id of any kind: a role id unlocks the role (the count does not matter, 0 is the
-    /// usual), anything else goes through AddProp.
+    /// Grants an id of any kind, as AddProp: a role id unlocks the role (the count does not
+    /// matter, 0 is the usual).
     /// </summary>
     public void AllAdd(int id, int n)
     {
-        RoleDataHandle roles = DataCenter.Instance.RoleDataHandle;
-        if (roles != null && roles.isRole(id))
-        {
-            roles.UnlockRole(id);
-            roles.SaveConfigData();
-            SingletonNoMono<BindingWatcher>.Instance.Notify(BindingDataBase.ClassType.RoleDataHandle, roles);
-            PropChanged();
-            return;
-        }
         AddProp(id, n);
+    }
+
+    private static void RolesChanged(RoleDataHandle roles)
+    {
+        roles.SaveConfigData();
+        SingletonNoMono<BindingWatcher>.Instance.Notify(BindingDataBase.ClassType.RoleDataHandle, roles);
     }
 
     private void PropChanged()

@@ -92,13 +92,6 @@ public class Role : MonoBehaviour, IGesture
         PlayerControlManager.Instance.UnRegisterNotify(this);
     }
 
-    private void Start()
-    {
-        // GSGame.OnFinishGameShow, which gives the player control, has no caller: the running
-        // role gives it.
-        PlayerControlManager.Instance.SetControllable(true);
-    }
-
     private void Update()
     {
         float deltaTime = Time.deltaTime;

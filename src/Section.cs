@@ -145,7 +145,7 @@ public class Section : MonoBehaviour
         int minStartIndex = 0;
         for (int i = 1; i < startList.Count; ++i)
         {
-            if (startList[i].position.x < minStart)
+            if (startList[i].position.z < minStart)
             {
                 minStart = startList[i].position.z;
                 minStartIndex = i;
@@ -157,7 +157,7 @@ public class Section : MonoBehaviour
         int maxEndIndex = 0;
         for (int i = 0; i < endList.Count; ++i)
         {
-            if (endList[i].transform.position.x > maxEnd)
+            if (endList[i].transform.position.z > maxEnd)
             {
                 maxEnd = endList[i].transform.position.z;
                 maxEndIndex = i;

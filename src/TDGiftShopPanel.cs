@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Gift shop, opened from the shop's gift button: one tile per special TDShopData entry (spill),
-/// each opening its gift pack in TDGiftPanel. Back returns to the panel that opened it.
+/// Gift shop, opened from the shop's gift button: one tile per TDShopData pack that no shop page
+/// shows (page 0), each opening its pack in TDGiftPanel. Back returns to the panel that opened it.
 /// </summary>
 public class TDGiftShopPanel : UIBoxBase
 {
@@ -33,7 +33,7 @@ public class TDGiftShopPanel : UIBoxBase
         foreach (int key in keys)
         {
             TDShopData row = ConfigDataT<TDShopData>.dataMap[key];
-            if (!row.spill)
+            if (row.page != 0)
                 continue;
             UIButton item = AddElement<UIButton>(m_ItemTemplate, "Content/Item" + m_GiftIds.Count);
             item.gameObject.SetActive(true);

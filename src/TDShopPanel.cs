@@ -3,13 +3,14 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Shop: one row per TDShopData entry whose page is the current page. A row with a costItem is
-/// bought with that prop; any other row is paid through billing with the payment of its own id.
-/// Back returns to the panel given to JumpUI.
+/// Shop: one row per TDShopData entry whose page is the current page (the gold page at first). A
+/// row with a costItem is bought with that prop; any other row is a pack paid with money, sold
+/// through its gift popup (TDGiftPanel → UICommunicator.PayOrder). Back returns to the panel given
+/// to JumpUI.
 /// </summary>
 public class TDShopPanel : UIBoxBase
 {
-    private EnumDataDef.TDShopPage m_PageType;
+    private EnumDataDef.TDShopPage m_PageType = EnumDataDef.TDShopPage.MoneyPage;
     private UIBoxBase m_JumpUI;
     private GameObject m_ItemTemplate;
     private List<int> m_RowIds = new List<int>();
@@ -115,8 +116,13 @@ public class TDShopPanel : UIBoxBase
         TDShopData row = ConfigDataT<TDShopData>.dataMap[m_RowIds[index]];
         if (row.costItem == 0)
         {
-            // Billing grants getItem and rewardItem (UICommunicator) and shows TDGetPropPanel.
-            UICommunicator.instance.PayOrder(row.id, row.id, null, null);
+            // A pack paid with money: its gift popup places the order (UICommunicator.PayOrder)
+            // with the pack's payment.
+            TDGiftPanel gift = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(new TDGiftPanelData(row.id));
+            if (gift != null)
+            {
+                gift.Show();
+            }
             return;
         }
 

@@ -23,11 +23,6 @@ public class TimeManager : SystemBase
         }
     }
 
-    public bool IsPause
-    {
-        get { return Time.timeScale == 0f; }
-    }
-
     public void GamePause()
     {
         Time.timeScale = 0f;
