@@ -121,6 +121,12 @@ public class GameInterface : MonoBehaviour
         float fElapsedTime = Time.deltaTime;
 
         SystemManager.Instance.Update(fElapsedTime);
+
+        // The phone's back key asks to quit.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            SystemCaller.Instance.QuitGame();
+        }
     }
 
     void FixedUpdate()

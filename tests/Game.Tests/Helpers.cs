@@ -24,6 +24,7 @@ public class GameFixture
         EngineLoop.Configure(AppContext.BaseDirectory, Save);
         new GameObject("GameInterface").AddComponent<GameInterface>();
         G.FramesUntil(() => G.Shown<TDDailyPanel>(), 300);
+        G.Frames(30);
         G.Click("TDDailyPanel/BG/BtnSure");
         G.ToMain();
     }
