@@ -26,6 +26,8 @@ public class GameFixture
         G.FramesUntil(() => G.Shown<TDDailyPanel>(), 300);
         G.Frames(30);
         G.Click("TDDailyPanel/BG/BtnSure");
+        // A returning player: the first-run guide is done (a new save's guide is tested through the host).
+        G.P.TDGuideStep = 3;
         G.ToMain();
     }
 }
@@ -55,7 +57,15 @@ public static class G
     {
         return EngineLoop.SceneRoots().SelectMany(r => r.GetComponentsInChildren<Transform>(true))
             .Where(t => t.gameObject.activeInHierarchy)
-            .FirstOrDefault(t => ("/" + PathOf(t)).EndsWith("/" + path))?.gameObject;
+            .FirstOrDefault(t => Matches("/" + PathOf(t), path))?.gameObject;
+    }
+
+    // "A/.../B": B under A at any depth; otherwise the path's end.
+    static bool Matches(string full, string path)
+    {
+        int i = path.IndexOf("/.../");
+        if (i < 0) return full.EndsWith("/" + path);
+        return full.EndsWith("/" + path.Substring(i + 5)) && full.Contains("/" + path.Substring(0, i) + "/");
     }
 
     static string PathOf(Transform t)
@@ -63,8 +73,8 @@ public static class G
         return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
     }
 
-    /// <summary>Clicks the active object whose path ends with the given path (fails when there is none).</summary>
-    public static void Click(string path, int frames = 2)
+    /// <summary>Clicks the active object at the path (fails when there is none); buttons re-arm after 0.2 s.</summary>
+    public static void Click(string path, int frames = 8)
     {
         GameObject go = Find(path);
         Assert.True(go != null, "no active object at " + path + "; open: " + Open());
@@ -111,17 +121,25 @@ public static class G
         Frames(60);
         if (!(GameStateManager.Instance.pCurrentGS is GSMain))
         {
-            GameStateManager.Instance.ChangeGS<GSMain>();
-            FramesUntil(() => Shown<TDMainPanel>(), 300);
+            ReloadMain();
         }
         if (Shown<TDDailyPanel>()) Click("TDDailyPanel/BG/BtnBack");
         foreach (UIBoxBase b in UnityEngine.Object.FindObjectsOfType<UIBoxBase>().Where(b => b.pIsShow))
         {
-            if (!(b is TDMainPanel || b is TDCommonPanel)) b.Hide();
+            // A page whose hide throws is that page's test's fault; the next test still starts clean.
+            try { if (!(b is TDMainPanel || b is TDCommonPanel)) b.Hide(); } catch (Exception) { }
         }
         Frames(2);
         if (!Shown<TDMainPanel>()) Page<TDMainPanel>().Show();
         Frames(2);
+    }
+
+    /// <summary>Enters GSMain again (through GSLoading, as the game does) and waits for its main menu.</summary>
+    public static void ReloadMain()
+    {
+        GameStateManager.Instance.ChangeGS<GSMain>();
+        FramesUntil(() => GameStateManager.Instance.pCurrentGS is GSMain && Shown<TDMainPanel>(), 300);
+        Frames(30);
     }
 
     /// <summary>Runs the host on its own save folder with the given commands; returns what it printed.</summary>

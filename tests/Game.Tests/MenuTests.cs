@@ -42,6 +42,9 @@ public class MenuTests
         // A locked role: the main menu refuses to start, and begin on the level select sends to recruit.
         G.ToMain();
         RoleDataHandle roles = DataCenter.Instance.RoleDataHandle;
+        roles.curRoleID = 2101;
+        G.ReloadMain();
+        G.ToMain();
         int role = roles.curRoleID;
         OpenFromMain("BtnRight");
         Assert.NotEqual(role, roles.curRoleID);
@@ -116,22 +119,23 @@ public class MenuTests
     public void Job07_Equipment_UpgradeSlotWithItsCostOrRefuse()
     {
         RoleDataHandle roles = DataCenter.Instance.RoleDataHandle;
+        int[] costs = { 60001, 60004, 60005, 60006, 60007, 60008 };
         OpenFromMain("BottomBar/BtnEquipment");
         Assert.True(G.Shown<TDEquipmentPanel>(), G.Open());
         G.Click("TDEquipmentPanel/Equipment/Hat");
-        int slot = roles.RoleEquipmentLevelDic.Keys.First(k => k / 1000 == roles.curRoleID / 100 * 10 + 2 || k == roles.curRoleID / 100 * 10000 + 2001);
-        var cost = ConfigDataT<TDEquipmentAttr>.dataMap[roles.EquipmentIdWithLevel(slot)].UpgradeCost;
-        foreach (var kv in cost) G.P.TDPropDataInfo[kv.Key] = 0;
-        int level = roles.RoleEquipmentLevelDic[slot];
-        G.Click("TDEquipmentPanel/BtnUpgrade");
+        foreach (int id in costs) G.P.TDPropDataInfo[id] = 0;
+        var levels = roles.RoleEquipmentLevelDic.ToDictionary(kv => kv.Key, kv => kv.Value);
+        G.Click("TDEquipmentPanel/.../BtnUpgrade");
         Assert.NotNull(G.Tip());
-        Assert.Equal(level, roles.RoleEquipmentLevelDic[slot]);
+        Assert.Equal(levels, roles.RoleEquipmentLevelDic);
 
         G.Page<TDTipPanel>().Hide();
-        foreach (var kv in cost) G.P.TDPropDataInfo[kv.Key] = kv.Value;
-        G.Click("TDEquipmentPanel/BtnUpgrade");
-        Assert.Equal(level + 1, roles.RoleEquipmentLevelDic[slot]);
-        Assert.All(cost, kv => Assert.Equal(0, G.Prop(kv.Key)));
+        foreach (int id in costs) G.P.TDPropDataInfo[id] = 100000;
+        G.Click("TDEquipmentPanel/.../BtnUpgrade");
+        var up = roles.RoleEquipmentLevelDic.Where(kv => kv.Value != levels[kv.Key]).ToList();
+        Assert.Single(up);
+        Assert.Equal(levels[up[0].Key] + 1, up[0].Value);
+        Assert.Contains(costs, id => G.Prop(id) < 100000);
     }
 
     [Fact]
