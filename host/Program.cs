@@ -64,7 +64,7 @@ public static class Program
         GameObject go = FindByPath(path);
         if (go == null) { Console.WriteLine("no active object at " + path); return; }
         EngineInput.Click(go);
-        Frames(2);
+        Frames(7); // a UIButton re-arms 0.2 s after a click
     }
 
     static void Swipe(string dir)
@@ -80,6 +80,11 @@ public static class Program
         Console.WriteLine("scene: " + Application.loadedLevelName + "  frame: " + Time.frameCount + "  time: " + Time.time.ToString("0.0"));
         GameState gs = GameStateManager.Instance.pCurrentGS;
         Console.WriteLine("state: " + (gs == null ? "none" : gs.GetType().Name));
+        Role role = RoleService.Instance.GetRunningRole();
+        if (role != null)
+        {
+            Console.WriteLine("role: " + role.name + " at " + role.transform.position + " " + role.pCurAnimState + "  hp " + GameData.Instance.CurHp + "/" + GameData.Instance.MaxHp + "  score " + GameData.Instance.CurScore + "  distance left " + GameData.Instance.Distance.ToString("0"));
+        }
         Console.WriteLine("objects: " + string.Join(", ", EngineLoop.SceneRoots().Where(r => r.activeSelf && r.hideFlags == HideFlags.None).Select(r => r.name)));
         foreach (UIBoxBase box in UnityEngine.Object.FindObjectsOfType<UIBoxBase>().Where(b => b.gameObject.activeInHierarchy))
         {

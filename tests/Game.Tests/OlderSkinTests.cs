@@ -59,7 +59,7 @@ public class OlderSkinTests
             }
             catch (Exception e)
             {
-                failed.Add(name + ": " + e.GetType().Name + " " + e.Message);
+                failed.Add(name + ": " + e.GetType().Name + " " + e.Message + (Environment.GetEnvironmentVariable("H10") != null ? e.StackTrace : ""));
             }
             G.ToMain();
         }
