@@ -457,7 +457,7 @@ public class CharacterPanel : UIBoxBase {
             t_taskLogic.RoleUpdateCount();
 
             //Role数据相关
-            t_roleDataHandle.AddRoleLevel(OnshowRoleID);
+            t_roleDataHandle.AddRoleLevel(OnshowRoleID, 1);
             DataCenter.Instance.RoleDataHandle = t_roleDataHandle;
             DataCenter.Instance.PlayerData = t_playerData;
 

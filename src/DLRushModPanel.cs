@@ -260,9 +260,6 @@ public class DLRushModPanel : UIBoxBase, IProp
     }
     public void UIImageDotListRefresh()
     {
-        // curRoleID is set to OnshowRoleID first, so browsing changes the selected role, and the
-        // id equality checks below always hold.
-        DataCenter.Instance.RoleDataHandle.curRoleID = OnshowRoleID;
         int index = 0;
         // The dot index matches roleList only because both are built by enumerating RoleStateDic
         // in the same order; roleList needs at least Count entries.

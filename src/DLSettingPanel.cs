@@ -103,9 +103,9 @@ public class DLSettingPanel : UIBoxBase
         PlayerData pData = DataCenter.Instance.PlayerData;
         if (pData.IsMusicOpen)
         {
-            // With music on, "background" is replayed only when IsAudioPlaying already reports it;
-            // with music off, the background track is stopped.
-            if (AudioManager.Instance.IsAudioPlaying("background"))
+            // With music on, "background" is started unless it is already playing; with music
+            // off, the background track is stopped.
+            if (!AudioManager.Instance.IsAudioPlaying("background"))
             {
                 AudioManager.Instance.PlayAudio("background", UIManager.Instance.GetCanvasTrans(), true, true, EnumDataDef.AudioType.BgMusic, 0f);
             }

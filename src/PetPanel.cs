@@ -54,6 +54,10 @@ public partial class PetPanel : UIBoxBase
     protected override void OnCreate() {
         petFoods = new Dictionary<int, PetFood>();
         Pets = new List<int>();
+        starsList = new List<UIImage>();
+        petSkillList = new List<UIPetSkill>();
+        petFoodList = new List<PetFood>();
+        signsList = new List<UISignItem>();
     }
 
     void OnPetDataChange(object data) {

@@ -42,6 +42,17 @@ public static class G
         return P.TDPropDataInfo.TryGetValue(id, out n) ? n : 0;
     }
 
+    /// <summary>The test's own progress: the tutorial pass played, passes below `unlocked` cleared with 3 stars,
+    /// `unlocked` open and chosen, the rest locked.</summary>
+    public static void Progress(int unlocked)
+    {
+        PassDataHandle pass = DataCenter.Instance.PassData;
+        pass.PassInfo[0] = 3;
+        for (int i = 1; i <= pass.MaxPassCount; i++) pass.PassInfo[i] = i < unlocked ? 3 : i == unlocked ? 0 : -1;
+        pass.curUnlockPass = unlocked;
+        pass.curGamePass = unlocked;
+    }
+
     public static void Frames(int n)
     {
         for (int i = 0; i < n; i++) EngineLoop.Frame(1f / 30f);

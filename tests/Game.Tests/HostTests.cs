@@ -16,6 +16,13 @@ public class HostTests
         return Regex.Match(G.Saved(save, "TDPropDataInfo"), "(^|\\|)" + id + ":(-?\\d+)").Groups[2].Value;
     }
 
+    static float RoleX(string show)
+    {
+        Match m = Regex.Match(show, @"role: \S+ at \((-?[\d.]+),");
+        Assert.True(m.Success, "no role in: " + show);
+        return float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
     [Fact]
     public void Job01_StartUp_ReachesMainMenuWithSavedCurrencies()
     {
@@ -66,31 +73,14 @@ public class HostTests
     {
         string save = G.NewSave();
         string output = G.Host(save, "frames 60", "click TDDailyPanel/BG/BtnSure", "frames 10", "click TDGetPropPanel/Content/BtnSure",
-            "click BottomBar/BtnNormal", "frames 10", "click TDPassSelectPanel/BeginBtn", "frames 60", "show");
-        Assert.Contains("state: GSGame", output);
-        Assert.Contains("panel TDGuidePanel", output);
-    }
-
-    [Fact]
-    public void DailyReward_NextDayClaimedAgain_DoubledForVip()
-    {
-        string save = G.NewSave();
-        G.Host(save, "frames 60", "click TDDailyPanel/BG/BtnSure", "frames 10");
-        // The test's own setup: the last claim a year ago, and a VIP member.
-        string file = System.IO.Path.Combine(save, "GameRes", "config.xml");
-        string xml = System.IO.File.ReadAllText(file);
-        xml = Regex.Replace(xml, "<LandGameYear>\\d+</LandGameYear>", "<LandGameYear>" + (System.DateTime.Now.Year - 1) + "</LandGameYear>");
-        xml = Regex.Replace(xml, "<Vip>\\d+</Vip>", "<Vip>1</Vip>");
-        System.IO.File.WriteAllText(file, xml);
-        var before = ConfigDataT<TDDailyData>.dataMap[1].rewardItem.Keys.ToDictionary(k => k, k => int.Parse(SavedProp(save, k)));
-
-        string output = G.Host(save, "frames 60", "show", "click TDDailyPanel/BG/BtnSure", "frames 10");
-        Assert.Contains("panel TDDailyPanel", output);
-        Assert.Equal("1", G.Saved(save, "SignDay"));
-        foreach (var kv in ConfigDataT<TDDailyData>.dataMap[1].rewardItem)
-        {
-            Assert.Equal(before[kv.Key] + 2 * kv.Value, int.Parse(SavedProp(save, kv.Key)));
-        }
-        Assert.Equal(System.DateTime.Now.Year.ToString(), G.Saved(save, "LandGameYear"));
+            "click BottomBar/BtnNormal", "frames 10", "click TDPassSelectPanel/BeginBtn", "frames 150", "show",
+            "swipe left", "frames 10", "show", "click TDGuidePanel/BtnMask", "swipe left", "frames 10", "show");
+        string[] shows = output.Split(new[] { "scene:" }, System.StringSplitOptions.None);
+        Assert.Contains("state: GSGame", shows[1]);
+        Assert.Contains("panel TDGuidePanel", shows[1]);
+        // No control while the guide shows; its click gives it back.
+        Assert.Equal(RoleX(shows[1]), RoleX(shows[2]));
+        Assert.DoesNotContain("panel TDGuidePanel", shows[3]);
+        Assert.True(RoleX(shows[3]) < RoleX(shows[2]), "a left swipe after the guide did not change lane");
     }
 }

@@ -138,26 +138,50 @@ public class MenuTests
         Assert.Contains(costs, id => G.Prop(id) < 100000);
     }
 
-    [Fact]
-    public void Job08_Lottery_FreeDrawGrantsAPrizeAndCountsDown()
+    static string Text(string path)
     {
+        return G.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    /// <summary>The draw itself stops here: TDLotteryPanel builds its prize slots from the children of its
+    /// prefab's "Content", which a blank placeholder does not have. The free-draw count, the countdown and
+    /// LotteryManager's rule are tested from the state a draw leaves (PlayAnimation: Lottery 0, LotteryTime now, count - 1).</summary>
+    [Fact]
+    public void Job08_Lottery_FreeDrawCountAndCountdown()
+    {
+        G.P.Vip = 0;
         G.P.LotteryCount = 5;
         G.P.Lottery = 1;
         OpenFromMain("TopBar/BtnLucky");
         Assert.True(G.Shown<TDLotteryPanel>(), G.Open());
-        Assert.True(LotteryManager.Instance.IsLottery);
-        int before = G.P.TDPropDataInfo.Values.Sum() + DataCenter.Instance.RoleDataHandle.RoleEquipmentLevelDic.Values.Sum();
-        G.Click("TDLotteryPanel/BottomBar/BtnStart");
-        Assert.True(G.FramesUntil(() => G.P.LotteryCount == 4, 600), "count " + G.P.LotteryCount + "; " + G.Open());
-        G.Frames(300);
-        int after = G.P.TDPropDataInfo.Values.Sum() + DataCenter.Instance.RoleDataHandle.RoleEquipmentLevelDic.Values.Sum();
-        Assert.True(after > before, "no prize granted");
-        // The next free draw waits for the countdown.
+        G.Frames(2);
+        Assert.Equal("免费抽取 5/5", Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
+
+        G.P.Lottery = 0;
+        G.P.LotteryTime = System.DateTime.Now;
+        G.P.LotteryCount = 4;
+        G.Frames(45);
         Assert.False(LotteryManager.Instance.IsLottery);
-        Assert.True(LotteryManager.Instance.CountDownTime > 0);
+        Assert.Matches("^免费抽取 (02:5\\d|03:00)$", Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
         G.Click("TDLotteryPanel/BottomBar/BtnStart");
         Assert.Equal("抽取次数不足", G.Tip());
         Assert.Equal(4, G.P.LotteryCount);
+        G.Page<TDTipPanel>().Hide();
+
+        // The interval for a fourth draw (180 s) has passed: the next free draw is ready and saved.
+        G.P.LotteryTime = System.DateTime.Now.AddSeconds(-181);
+        G.Frames(45);
+        Assert.True(LotteryManager.Instance.IsLottery);
+        Assert.Equal("免费抽取 4/5", Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
+        Assert.Equal("1", G.Saved(Application.persistentDataPath, "Lottery"));
+
+        // None left today: never ready again, however long ago the last draw was.
+        G.P.Lottery = 0;
+        G.P.LotteryCount = 0;
+        G.Frames(45);
+        Assert.False(LotteryManager.Instance.IsLottery);
+        Assert.Equal("免费抽取 0/5", Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
+        G.P.LotteryCount = 5;
     }
 
     [Fact]
