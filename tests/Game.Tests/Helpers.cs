@@ -145,9 +145,12 @@ public static class G
         Frames(2);
     }
 
-    /// <summary>Enters GSMain again (through GSLoading, as the game does) and waits for its main menu.</summary>
+    /// <summary>Enters GSMain again (through GSLoading, as the game does) and waits for its main menu. From a run
+    /// it leaves as the run's back buttons do (TDPausPanel BackMap: JumpToUI(TDMainPanel)); else GSMain would
+    /// reopen the panels open when it was left (TDPassSelectPanel, whose OnShow stops at its gift panel).</summary>
     public static void ReloadMain()
     {
+        if (!(GameStateManager.Instance.pCurrentGS is GSMain)) GSMain.JumpToUI(typeof(TDMainPanel));
         GameStateManager.Instance.ChangeGS<GSMain>();
         FramesUntil(() => GameStateManager.Instance.pCurrentGS is GSMain && Shown<TDMainPanel>(), 300);
         Frames(30);

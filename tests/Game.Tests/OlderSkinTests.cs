@@ -148,9 +148,10 @@ public class OlderSkinTests
                 VictoryPanel page = Open<VictoryPanel>();
                 Assert.True(Active("VictoryPanel/CloseBtn"), "CloseBtn not shown on a replay");
                 Assert.Equal(Math.Max(2, info[1]), pass.PassInfo[1]);
-                G.Click("VictoryPanel/CloseBtn");
+                G.Click("VictoryPanel/CloseBtn", 1);
                 Assert.False(page.pIsShow, "CloseBtn does not close it");
-                Assert.True(G.FramesUntil(() => GameStateManager.Instance.pCurrentGS is GSMain && !G.Shown<TDLoadingPanel>(), 300), G.Open());
+                Assert.True(GameStateManager.Instance.pCurrentGS is GSLoading, "CloseBtn does not leave for GSMain");
+                Assert.True(G.FramesUntil(() => GameStateManager.Instance.pCurrentGS is GSMain, 300), G.Open());
                 G.ToMain();
 
                 pass.curGamePass = 1;
@@ -166,8 +167,10 @@ public class OlderSkinTests
             {
                 pass.curGamePass = cur;
                 pass.curUnlockPass = unlock;
-                pass.PassInfo = info;
-                pass.HighScores = high;
+                pass.PassInfo.Clear();
+                foreach (var kv in info) pass.PassInfo[kv.Key] = kv.Value;
+                pass.HighScores.Clear();
+                pass.HighScores.AddRange(high);
             }
         });
 
@@ -257,7 +260,8 @@ public class OlderSkinTests
             Assert.False(page.pIsShow, "SureBtn does not close it");
         });
 
-        // A toggle applies the stored music flag (GameSoundCol; the toggle branches that set it are empty): off stops the background track, on starts it again.
+        // A toggle applies the stored music flag (GameSoundCol; the toggle branches that would set it are empty
+        // in the first commit): off stops the background track, on starts it again.
         Check(failed, "DLSettingPanel", () =>
         {
             PlayerData p = G.P;

@@ -166,13 +166,13 @@ public class PlayTests
         Role role = RoleService.Instance.GetRunningRole();
         Assert.Equal(data.runRate, role.pCurSpeed);
         float fixedStep = Time.fixedDeltaTime;
-        Time.fixedDeltaTime = 1f;
+        Time.fixedDeltaTime = 5f;
         try
         {
-            // Frames of 1 s: GSEndless's LateUpdate adds one every 300 s of game time.
-            for (int i = 0; i < 302; i++) EngineLoop.Frame(1f);
+            // Frames of 5 s: GSEndless's LateUpdate adds one once more than 300 s of game time have passed.
+            for (int i = 0; i < 61; i++) EngineLoop.Frame(5f);
             Assert.Equal(data.runRate + 1, role.pCurSpeed);
-            for (int i = 0; i < 301 * (data.runRateMax - data.runRate + 1); i++) EngineLoop.Frame(1f);
+            for (int i = 0; i < 61 * (data.runRateMax - data.runRate + 1); i++) EngineLoop.Frame(5f);
         }
         finally
         {
