@@ -69,7 +69,7 @@ public class HostTests
     }
 
     [Fact]
-    public void Job13_Guide_ShownOnANewSave()
+    public void Job13_Guide_OnANewSaveHoldsControlUntilClicked()
     {
         string save = G.NewSave();
         string output = G.Host(save, "frames 60", "click TDDailyPanel/BG/BtnSure", "frames 10", "click TDGetPropPanel/Content/BtnSure",
