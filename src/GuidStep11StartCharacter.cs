@@ -3,25 +3,11 @@
 /// </summary>
 public class GuidStep11StartCharacter : GuideBase
 {
-    private UIButton mButton;
-
     public GuidStep11StartCharacter(UIButton button)
     {
         GuideID = 11;
         GroupID = 3;
         NextGuideID = 12;
         mButton = button;
-    }
-
-    public override void Start()
-    {
-        base.Start();
-        GuideButton(mButton);
-    }
-
-    public override void Finished()
-    {
-        HidePanel<GuidePanel>();
-        base.Finished();
     }
 }

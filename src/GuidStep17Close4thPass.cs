@@ -3,25 +3,11 @@
 /// </summary>
 public class GuidStep17Close4thPass : GuideBase
 {
-    private UIButton mButton;
-
     public GuidStep17Close4thPass(UIButton button)
     {
         GuideID = 17;
         GroupID = 4;
         NextGuideID = 0;
         mButton = button;
-    }
-
-    public override void Start()
-    {
-        base.Start();
-        GuideButton(mButton);
-    }
-
-    public override void Finished()
-    {
-        HidePanel<GuidePanel>();
-        base.Finished();
     }
 }

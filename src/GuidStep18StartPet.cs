@@ -3,25 +3,11 @@
 /// </summary>
 public class GuidStep18StartPet : GuideBase
 {
-    private UIButton mButton;
-
     public GuidStep18StartPet(UIButton button)
     {
         GuideID = 18;
         GroupID = 5;
         NextGuideID = 19;
         mButton = button;
-    }
-
-    public override void Start()
-    {
-        base.Start();
-        GuideButton(mButton);
-    }
-
-    public override void Finished()
-    {
-        HidePanel<GuidePanel>();
-        base.Finished();
     }
 }

@@ -3,25 +3,11 @@
 /// </summary>
 public class GuidStep20Close5thPass : GuideBase
 {
-    private UIButton mButton;
-
     public GuidStep20Close5thPass(UIButton button)
     {
         GuideID = 20;
         GroupID = 5;
         NextGuideID = 0;
         mButton = button;
-    }
-
-    public override void Start()
-    {
-        base.Start();
-        GuideButton(mButton);
-    }
-
-    public override void Finished()
-    {
-        HidePanel<GuidePanel>();
-        base.Finished();
     }
 }

@@ -3,25 +3,11 @@
 /// </summary>
 public class GuidStep6NextPass : GuideBase
 {
-    private UIButton mButton;
-
     public GuidStep6NextPass(UIButton button)
     {
         GuideID = 6;
         GroupID = 1;
         NextGuideID = 0;
         mButton = button;
-    }
-
-    public override void Start()
-    {
-        base.Start();
-        GuideButton(mButton);
-    }
-
-    public override void Finished()
-    {
-        HidePanel<GuidePanel>();
-        base.Finished();
     }
 }

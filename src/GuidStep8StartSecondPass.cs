@@ -3,25 +3,11 @@
 /// </summary>
 public class GuidStep8StartSecondPass : GuideBase
 {
-    private UIButton mButton;
-
     public GuidStep8StartSecondPass(UIButton button)
     {
         GuideID = 8;
         GroupID = 2;
         NextGuideID = 9;
         mButton = button;
-    }
-
-    public override void Start()
-    {
-        base.Start();
-        GuideButton(mButton);
-    }
-
-    public override void Finished()
-    {
-        HidePanel<GuidePanel>();
-        base.Finished();
     }
 }

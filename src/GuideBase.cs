@@ -9,11 +9,17 @@ public class GuideBase
     public int GroupID;
     public int NextGuideID;
     protected Timer mTimer;
+    /// <summary>The button a one-button step points at; its click finishes the step.</summary>
+    protected UIButton mButton;
 
     public bool pIsFinished { get; private set; }
 
     public virtual void Start()
     {
+        if (mButton != null)
+        {
+            GuideButton(mButton);
+        }
     }
 
     public void Update(float deltaTime)
@@ -30,6 +36,10 @@ public class GuideBase
 
     public virtual void Finished()
     {
+        if (mButton != null)
+        {
+            HidePanel<GuidePanel>();
+        }
         pIsFinished = true;
         mTimer = null;
         PlayerData pd = DataCenter.Instance.PlayerData;
@@ -42,7 +52,6 @@ public class GuideBase
             pd.GuideGroup[GroupID] = 1;
         }
         DataCenter.Instance.PlayerData = pd;
-        pd.SaveConfigData();
         GuideManager.Instance.OnGuideFinished(this);
     }
 
