@@ -1,25 +1,7 @@
-using UnityEngine;
-
 /// <summary>
-/// Old main menu, under which the daily card (DLCardPanel) pops up: BtnStart opens the role hub
-/// (DLRushModPanel).
+/// Old main menu, under which the daily card (DLCardPanel) pops up; like MainPanel, its BtnStart opens
+/// the role hub (DLRushModPanel).
 /// </summary>
-public class DLMainMenuPanel : UIBoxBase
+public class DLMainMenuPanel : MainPanel
 {
-    protected override void OnCreate()
-    {
-        base.OnCreate();
-        GetElement<UIButton>("BtnStart").OnBindEventClick(OnBtnStartClick);
-    }
-
-    private void OnBtnStartClick(GameObject go)
-    {
-        AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false);
-        DLRushModPanel hub = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<DLRushModPanel>();
-        if (hub != null)
-        {
-            Hide();
-            hub.Show();
-        }
-    }
 }
