@@ -1,6 +1,11 @@
-// Jobs 14-19 (play) and the rules they rest on: a level won and lost, the endless speed cap.
+// Jobs 14-19 (play) and the rules they rest on: a level won and lost, the endless speed cap. The track items and the boss
+// get the scripts their prefabs would carry (PrefabScripts) before the game spawns them.
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
+using PathologicalGames;
 using Xunit;
 
 [Collection("game")]
@@ -46,22 +51,67 @@ public class PlayTests
         return G.FramesUntil(() => G.Shown<TDVictoryPanel>() || G.Shown<TDReBornPanel>(), 60 * 30);
     }
 
+    /// <summary>The props of one id taken this run (GameData.AddProp).</summary>
+    static int Taken(int propId)
+    {
+        int n;
+        return GameData.Instance.GainPropCtn != null && GameData.Instance.GainPropCtn.TryGetValue(propId, out n) ? n : 0;
+    }
+
+    /// <summary>The spawned obstacle of that kind ahead of the role in its lane (RoadBlock clones of the prefab given below).</summary>
+    static RoadBlock BlockAhead(Role role, ERoadPass pass)
+    {
+        return Object.FindObjectsOfType<RoadBlock>().FirstOrDefault(b => b.mInit && b.mRoadPassSide == pass
+            && Mathf.Abs(b.transform.position.x - role.GetPos().x) < 0.5f && b.transform.position.z > role.GetPos().z);
+    }
+
     [Fact]
     public void Job14_NormalLevel_RunSwipeAndWinByDistance()
     {
         PassDataHandle pass = DataCenter.Instance.PassData;
-        Role role = StartLevel(1);
-        float z = role.GetPos().z;
-        G.Frames(30);
-        Assert.True(role.GetPos().z > z, "the role does not run forward");
-        float x = role.GetPos().x;
-        G.Swipe(Vector2.left);
-        G.Frames(10);
-        Assert.True(role.GetPos().x < x, "a left swipe did not change lane");
-        G.Swipe(Vector2.up);
-        Assert.Equal(EnumDataDef.AnimState.Jump, role.pCurAnimState);
+        const int star = (int)EnumDataDef.TDPropDataName.SpecStar_Jinxing;
+        using (PrefabScripts prefabs = new PrefabScripts())
+        {
+            // Level 1 = sections 1|2|7 (LevelConfig), placed at z 0, 60, 120. Section 2 (ItemGroupConfig 2 and 3): coins
+            // (item 1) at x -2.5, z 95-105; items 22 and 10 at x 0, z 130 and 140: a block to jump, a bar to slide under.
+            prefabs.Item<BronzeStar>(1).mId = star;
+            prefabs.Item<RoadBlock>(22).mRoadPassSide = ERoadPass.UpSide;
+            prefabs.Item<RoadBlock>(10).mRoadPassSide = ERoadPass.DownSide;
+            Role role = StartLevel(1);
+            int hp = GameData.Instance.CurHp;
+            int taken = Taken(star);
+            int score = GameData.Instance.CurScore;
 
-        Assert.True(RunToEnd(), "no end of run: " + G.Open());
+            float x = role.GetPos().x;
+            G.Swipe(Vector2.left);
+            G.Frames(10);
+            Assert.True(role.GetPos().x < x, "a left swipe did not change lane");
+
+            // Section.EatItem takes the coins in the role's lane: each scores its TDPropData.getScore and is counted.
+            Assert.True(G.FramesUntil(() => role.GetPos().z > 108f, 30 * 10), "the role does not run forward");
+            Assert.Equal(taken + 3, Taken(star));
+            Assert.Equal(Taken(star), GameData.Instance.SpecStar_Jinxing);
+            Assert.True(GameData.Instance.CurScore >= score + 3 * ConfigDataT<TDPropData>.dataMap[star].getScore, "score " + GameData.Instance.CurScore);
+            G.Swipe(Vector2.right);
+
+            // The block (UpSide) is jumped: no HP lost.
+            RoadBlock block = null;
+            Assert.True(G.FramesUntil(() => (block = BlockAhead(role, ERoadPass.UpSide)) != null && block.transform.position.z - role.GetPos().z < 7f, 30 * 10), "no block ahead in the lane");
+            G.Swipe(Vector2.up);
+            Assert.Equal(EnumDataDef.AnimState.Jump, role.pCurAnimState);
+            Assert.True(G.FramesUntil(() => role.GetPos().z > block.transform.position.z + 2f, 60), "the role did not pass the block");
+            Assert.True(block.mIsPerfect, "the role never met the block");
+            Assert.Equal(hp, GameData.Instance.CurHp);
+
+            // The bar (DownSide) is met running upright: 1 HP.
+            RoadBlock bar = BlockAhead(role, ERoadPass.DownSide);
+            Assert.True(bar != null, "no bar ahead in the lane");
+            Assert.True(G.FramesUntil(() => role.GetPos().z > bar.transform.position.z + 2f, 60), "the role did not reach the bar");
+            Assert.Equal(hp - 1, GameData.Instance.CurHp);
+            Assert.False(bar.pIsActive);
+
+            Assert.True(RunToEnd(), "no end of run: " + G.Open());
+        }
         Assert.True(G.Shown<TDVictoryPanel>(), G.Open());
         Assert.True(GameData.Instance.Distance + 4 <= 0, "won before the end point");
         Assert.Equal(2, pass.curUnlockPass);
@@ -214,13 +264,94 @@ public class PlayTests
     [Fact]
     public void Job19_BossFight_BossEntersAndItsDeathWins()
     {
-        Role role = StartLevel();
-        TakePortal(role, (int)EndLessLevelType.SeaInBossLevel);
-        Assert.Equal((int)BossTypeValue.IsBoss, DataCenter.Instance.PlayerData.GameBattleBossSpaceState);
-        Assert.True(G.FramesUntil(() => RoleService.Instance.GetRunningRole().mMonsterBoss != null, 300), "no boss: " + G.Open());
-        MonsterBoss boss = RoleService.Instance.GetRunningRole().mMonsterBoss;
-        G.Frames(60);
-        boss.BeAttack(ConfigDataT<PassData>.dataMap[DataCenter.Instance.PassData.curGamePass].bossHP);
-        Assert.True(G.FramesUntil(() => G.Shown<TDVictoryPanel>(), 300), G.Open());
+        using (PrefabScripts prefabs = new PrefabScripts())
+        {
+            // The boss prefab (BossData 1001) carries its MonsterBoss, of the kind whose attack logic is BL_Attack.
+            MonsterBoss prefab = prefabs.Add<MonsterBoss>(ConfigDataT<BossData>.dataMap[1001].path);
+            prefab.mCurBossType = MonsterBoss.BossType.GanodermaMen;
+            prefab.mId = 1001;
+            // Its model: MonsterBoss tints the first skinned mesh when hit.
+            prefabs.Add<SkinnedMeshRenderer>(ConfigDataT<BossData>.dataMap[1001].path, "Body");
+            Role role = StartLevel();
+            TakePortal(role, (int)EndLessLevelType.SeaInBossLevel);
+            Assert.Equal((int)BossTypeValue.IsBoss, DataCenter.Instance.PlayerData.GameBattleBossSpaceState);
+            role = RoleService.Instance.GetRunningRole();
+            Assert.True(G.FramesUntil(() => role.mMonsterBoss != null, 300), "no boss: " + G.Open());
+            MonsterBoss boss = role.mMonsterBoss;
+            Assert.True(boss != prefab && boss.mCurBossType == MonsterBoss.BossType.GanodermaMen && boss.mId == 1001);
+            Assert.IsType<BL_Enter>(boss.mLogic);
+            int maxHp = ConfigDataT<PassData>.dataMap[DataCenter.Instance.PassData.curGamePass].bossHP;
+            Assert.Equal(maxHp, GameData.Instance.BossCurHp);
+
+            // It enters, then stands: the role's fight window opens (TDGamePanel's fight button, the role closes in).
+            Assert.True(G.FramesUntil(() => boss.mLogic is BL_Stand, 30 * 10), "the boss never stands: " + boss.mLogic);
+            Assert.True(G.FramesUntil(() => G.Find(Fight) != null, 30), "no fight window");
+            Assert.True(role.mRoleAttack);
+            Assert.True(G.FramesUntil(() => role.pCurSpeed == 0f && Mathf.Abs(boss.transform.position.z - role.GetPos().z) < 6f, 60), "the role did not close in");
+            G.Click(Fight, 7);
+            Assert.True(GameData.Instance.BossCurHp < maxHp, "the fight button did not hurt the boss");
+
+            // Its attack logic (BL_Attack) sends an attack item (ItemConfig 70-72).
+            Assert.True(G.FramesUntil(() => boss.mLogic is BL_Attack && AttackItems() > 0, 30 * 15), "no attack: " + boss.mLogic);
+
+            // The fight goes on in each window until it dies: victory.
+            for (int i = 0; i < 30 * 60 && !G.Shown<TDVictoryPanel>(); i++)
+            {
+                if (G.Find(Fight) != null) G.Click(Fight, 7); else G.Frames(1);
+            }
+            Assert.True(G.Shown<TDVictoryPanel>(), "boss HP " + GameData.Instance.BossCurHp + ", " + G.Open());
+            Assert.Equal(0, GameData.Instance.BossCurHp);
+            Assert.Null(role.mMonsterBoss);
+        }
+    }
+
+    const string Fight = "TDGamePanel/Attack/FightBtn";
+
+    /// <summary>The attack items BL_Attack has taken from the item pool.</summary>
+    static int AttackItems()
+    {
+        SpawnPool pool = PoolManager.Pools["ItemPool"];
+        return new[] { 70, 71, 72 }.Sum(id => pool.GetPrefabPool(id.ToString()) == null ? 0 : pool.GetPrefabPool(id.ToString()).totalCount);
+    }
+}
+
+/// <summary>Gives loaded prefabs (blank placeholders) the scripts their art would carry, before the game spawns them,
+/// as JOBS.md 21 allows; Dispose takes the scripts (and the blank children their fields got) off again.</summary>
+sealed class PrefabScripts : IDisposable
+{
+    readonly List<Component> mAdded = new List<Component>();
+    readonly Dictionary<GameObject, HashSet<Transform>> mChildren = new Dictionary<GameObject, HashSet<Transform>>();
+
+    /// <summary>Adds a T to the prefab at the path, or to its (blank) child of that name.</summary>
+    public T Add<T>(string path, string child = null) where T : Component
+    {
+        GameObject prefab = Resources.Load<GameObject>(path);
+        if (!mChildren.ContainsKey(prefab))
+        {
+            mChildren[prefab] = new HashSet<Transform>(prefab.transform.Cast<Transform>());
+        }
+        T c = (child == null ? prefab : prefab.transform.Find(child).gameObject).AddComponent<T>();
+        mAdded.Add(c);
+        return c;
+    }
+
+    /// <summary>The prefab of an item id (ItemConfig: its pResPath).</summary>
+    public T Item<T>(int itemId) where T : ItemBase
+    {
+        return Add<T>(CfgCollectorManager.Instance.pItemCfgReader.GetData(itemId).pResPath);
+    }
+
+    public void Dispose()
+    {
+        foreach (Component c in mAdded) Object.DestroyImmediate(c, true);
+        foreach (KeyValuePair<GameObject, HashSet<Transform>> p in mChildren)
+        {
+            foreach (Transform t in p.Key.transform.Cast<Transform>().Where(t => !p.Value.Contains(t)).ToList())
+            {
+                // Taken out first: the stand-in's List.Remove misses a destroyed child (Object.Equals).
+                t.SetParent(null, false);
+                Object.DestroyImmediate(t.gameObject, true);
+            }
+        }
     }
 }
