@@ -514,8 +514,8 @@ public class GameData:MonoBehaviour
         tdSaveInfo.m_LoginReward = 0;
         tdSaveInfo.m_PassNum = 1;
         int curPass = DataCenter.Instance.PassData.curGamePass;
-        // The three-star flag is set only when CountStar returns more than 3.
-        tdSaveInfo.m_ThreeStarPassNum = CountStar(ConfigDataT<PassData>.dataMap[curPass].missionID, ConfigDataT<PassData>.dataMap[curPass].missionValue) > 3 ? 1 : 0;
+        // The three-star flag is set when CountStar returns 3, the most a pass gives.
+        tdSaveInfo.m_ThreeStarPassNum = CountStar(ConfigDataT<PassData>.dataMap[curPass].missionID, ConfigDataT<PassData>.dataMap[curPass].missionValue) >= 3 ? 1 : 0;
         tdSaveInfo.m_UpgradeEquipmentNum = 0;
         tdSaveInfo.m_UpgradeRoleNum = 0;
         tdTaskLogic.LogicSaveAction(tdSaveInfo, DataCenter.Instance.PlayerData.TDShowTaskID);

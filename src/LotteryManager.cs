@@ -72,7 +72,7 @@ public class LotteryManager : SystemBase
     // The same interval as TDLotteryPanel.GetIntervalTime.
     private static int GetIntervalTime(PlayerData pd)
     {
-        switch (pd.Vip > 0 ? 10 : 5 - pd.LotteryCount)
+        switch ((pd.Vip > 0 ? 10 : 5) - pd.LotteryCount)
         {
             case 0:
                 return 60;

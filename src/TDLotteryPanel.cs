@@ -421,9 +421,9 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
 
     private int GetIntervalTime()
     {
-        // The ternary binds looser than the minus. Non-VIP players get 5 - LotteryCount, so a
-        // count of 4 gives case 1, which is 180 s. VIP players always get 10, which is 600 s.
-        switch (DataCenter.Instance.PlayerData.Vip > 0 ? 10 : 5 - DataCenter.Instance.PlayerData.LotteryCount)
+        // Draws used so far: the cap (10 for VIP, 5 otherwise) minus LotteryCount, so a count of
+        // 4 out of 5 gives case 1, which is 180 s.
+        switch ((DataCenter.Instance.PlayerData.Vip > 0 ? 10 : 5) - DataCenter.Instance.PlayerData.LotteryCount)
         {
             case 0:
                 return 60;
