@@ -22,6 +22,7 @@ public class GameFixture
     public GameFixture()
     {
         EngineLoop.Configure(AppContext.BaseDirectory, Save);
+        PageSlots();
         new GameObject("GameInterface").AddComponent<GameInterface>();
         G.FramesUntil(() => G.Shown<TDDailyPanel>(), 300);
         G.Frames(30);
@@ -29,6 +30,18 @@ public class GameFixture
         // A returning player: the first-run guide is done (a new save's guide is tested through the host).
         G.P.TDGuideStep = 3;
         G.ToMain();
+    }
+
+    /// <summary>The slots two pages build from their prefab's children, as their art would carry them (blank; a
+    /// placeholder makes a child on lookup): TDGiftPanel's "ItemList", one per item of the largest pack
+    /// (getItem and rewardItem merged, as SetStateData does), and TDLotteryPanel's 3x3 "Content" grid.</summary>
+    static void PageSlots()
+    {
+        Transform list = Resources.Load<GameObject>("Prefabs/UI/NewUIPanel/TDGiftPanel/TDGiftPanel").transform.Find("ItemList");
+        int items = ConfigDataT<TDShopData>.dataMap.Values.Max(s => s.getItem.Keys.Union(s.rewardItem.Keys).Count());
+        for (int i = 0; i < items; i++) list.Find("Item" + i);
+        Transform grid = Resources.Load<GameObject>("Prefabs/UI/NewUIPanel/TDLotteryPanel/TDLotteryPanel").transform.Find("Content");
+        for (int i = 0; i < 9; i++) grid.Find("Item" + i);
     }
 }
 
@@ -119,6 +132,13 @@ public static class G
             .Where(b => b.gameObject.activeInHierarchy && b.pIsShow).Select(b => b.GetType().Name));
     }
 
+    public static string Text(string path)
+    {
+        GameObject go = Find(path);
+        Assert.True(go != null, "no active object at " + path + "; open: " + Open());
+        return go.GetComponent<UnityEngine.UI.Text>().text;
+    }
+
     /// <summary>The text of the open tip, or null.</summary>
     public static string Tip()
     {
@@ -147,7 +167,7 @@ public static class G
 
     /// <summary>Enters GSMain again (through GSLoading, as the game does) and waits for its main menu. From a run
     /// it leaves as the run's back buttons do (TDPausPanel BackMap: JumpToUI(TDMainPanel)); else GSMain would
-    /// reopen the panels open when it was left (TDPassSelectPanel, whose OnShow stops at its gift panel).</summary>
+    /// reopen the panels open when it was left (TDPassSelectPanel, whose OnShow opens its gift pop-up).</summary>
     public static void ReloadMain()
     {
         if (!(GameStateManager.Instance.pCurrentGS is GSMain)) GSMain.JumpToUI(typeof(TDMainPanel));

@@ -138,41 +138,65 @@ public class MenuTests
         Assert.Contains(costs, id => G.Prop(id) < 100000);
     }
 
-    static string Text(string path)
-    {
-        return G.Find(path).GetComponent<UnityEngine.UI.Text>().text;
-    }
-
-    /// <summary>The draw itself stops here: TDLotteryPanel builds its prize slots from the children of its
-    /// prefab's "Content", which a blank placeholder does not have. The free-draw count, the countdown and
-    /// LotteryManager's rule are tested from the state a draw leaves (PlayAnimation: Lottery 0, LotteryTime now, count - 1).</summary>
+    /// <summary>A free draw through the page: the highlight walks the 3x3 grid and stops, the prize is granted (a
+    /// prop, or a weapon's level for the weapon slot), the draw is counted and saved and TDGetPropPanel shows;
+    /// then the countdown to the next free draw and LotteryManager's rule.</summary>
     [Fact]
-    public void Job08_Lottery_FreeDrawCountAndCountdown()
+    public void Job08_Lottery_FreeDrawGrantsPrizeThenCountdown()
     {
+        RoleDataHandle roles = DataCenter.Instance.RoleDataHandle;
         G.P.Vip = 0;
         G.P.LotteryCount = 5;
         G.P.Lottery = 1;
         OpenFromMain("TopBar/BtnLucky");
         Assert.True(G.Shown<TDLotteryPanel>(), G.Open());
         G.Frames(2);
-        Assert.Equal("免费抽取 5/5", Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
+        Assert.Equal("免费抽取 5/5", G.Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
 
-        G.P.Lottery = 0;
-        G.P.LotteryTime = System.DateTime.Now;
-        G.P.LotteryCount = 4;
+        var props = G.P.TDPropDataInfo.ToDictionary(kv => kv.Key, kv => kv.Value);
+        var levels = roles.RoleEquipmentLevelDic.ToDictionary(kv => kv.Key, kv => kv.Value);
+        System.DateTime start = System.DateTime.Now;
+        G.Click("TDLotteryPanel/BottomBar/BtnStart", 2);
+        Assert.False(G.Shown<TDGetPropPanel>());
+        Assert.True(G.FramesUntil(() => G.Shown<TDGetPropPanel>(), 300), G.Open());
+        Assert.Equal(4, G.P.LotteryCount);
+        Assert.Equal(0, G.P.Lottery);
+        Assert.InRange(G.P.LotteryTime, start, System.DateTime.Now);
+        Assert.Equal("4", G.Saved(Application.persistentDataPath, "LotteryCount"));
+        Assert.Equal("0", G.Saved(Application.persistentDataPath, "Lottery"));
+        var gained = G.P.TDPropDataInfo.Where(kv => !props.ContainsKey(kv.Key) || props[kv.Key] != kv.Value)
+            .ToDictionary(kv => kv.Key, kv => kv.Value - (props.ContainsKey(kv.Key) ? props[kv.Key] : 0));
+        var up = roles.RoleEquipmentLevelDic.Where(kv => kv.Value != levels[kv.Key]).ToList();
+        var rows = ConfigDataT<TDLotteryData>.dataMap.Values;
+        if (up.Count == 0)
+        {
+            var prize = Assert.Single(gained);
+            Assert.Contains(rows, r => r.type != 2 && r.index == prize.Key && r.count == prize.Value);
+        }
+        else
+        {
+            Assert.Empty(gained);
+            Assert.Single(up);
+            Assert.Equal(levels[up[0].Key] + 1, up[0].Value);
+            Assert.Contains(rows, r => r.type == 2 && r.index == up[0].Key);
+        }
+        G.Click("TDGetPropPanel/Content/BtnSure");
+        Assert.False(G.Shown<TDGetPropPanel>());
+
+        // The next free draw (the fourth, 180 s after this one) is counting down; no draw until then.
         G.Frames(45);
         Assert.False(LotteryManager.Instance.IsLottery);
-        Assert.Matches("^免费抽取 (02:5\\d|03:00)$", Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
+        Assert.Matches("^免费抽取 (02:5\\d|03:00)$", G.Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
         G.Click("TDLotteryPanel/BottomBar/BtnStart");
         Assert.Equal("抽取次数不足", G.Tip());
         Assert.Equal(4, G.P.LotteryCount);
         G.Page<TDTipPanel>().Hide();
 
-        // The interval for a fourth draw (180 s) has passed: the next free draw is ready and saved.
+        // The interval has passed: the next free draw is ready and saved.
         G.P.LotteryTime = System.DateTime.Now.AddSeconds(-181);
         G.Frames(45);
         Assert.True(LotteryManager.Instance.IsLottery);
-        Assert.Equal("免费抽取 4/5", Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
+        Assert.Equal("免费抽取 4/5", G.Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
         Assert.Equal("1", G.Saved(Application.persistentDataPath, "Lottery"));
 
         // None left today: never ready again, however long ago the last draw was.
@@ -180,7 +204,7 @@ public class MenuTests
         G.P.LotteryCount = 0;
         G.Frames(45);
         Assert.False(LotteryManager.Instance.IsLottery);
-        Assert.Equal("免费抽取 0/5", Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
+        Assert.Equal("免费抽取 0/5", G.Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
         G.P.LotteryCount = 5;
     }
 
