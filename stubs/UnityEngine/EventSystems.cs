@@ -34,16 +34,6 @@ namespace UnityEngine.EventSystems
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public interface IInitializePotentialDragHandler : IEventSystemHandler
-    {
-        void OnInitializePotentialDrag(PointerEventData eventData);
-    }
-
-    public interface IBeginDragHandler : IEventSystemHandler
-    {
-        void OnBeginDrag(PointerEventData eventData);
-    }
-
     public interface IDragHandler : IEventSystemHandler
     {
         void OnDrag(PointerEventData eventData);
@@ -52,31 +42,6 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler : IEventSystemHandler
     {
         void OnEndDrag(PointerEventData eventData);
-    }
-
-    public interface IDropHandler : IEventSystemHandler
-    {
-        void OnDrop(PointerEventData eventData);
-    }
-
-    public interface IScrollHandler : IEventSystemHandler
-    {
-        void OnScroll(PointerEventData eventData);
-    }
-
-    public interface ISelectHandler : IEventSystemHandler
-    {
-        void OnSelect(BaseEventData eventData);
-    }
-
-    public interface IDeselectHandler : IEventSystemHandler
-    {
-        void OnDeselect(BaseEventData eventData);
-    }
-
-    public interface ISubmitHandler : IEventSystemHandler
-    {
-        void OnSubmit(BaseEventData eventData);
     }
 
     public abstract class AbstractEventData
@@ -109,11 +74,6 @@ namespace UnityEngine.EventSystems
         }
 
         public GameObject selectedObject { get; set; }
-
-        public BaseInputModule currentInputModule
-        {
-            get { return null; }
-        }
     }
 
     public struct RaycastResult
@@ -203,10 +163,6 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public abstract class BaseInputModule : UIBehaviour
-    {
-    }
-
     public class EventSystem : UIBehaviour
     {
         static EventSystem s_Current;
@@ -269,64 +225,6 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    /// <summary>Receives every pointer event; scripts derive from it and override what they need.</summary>
-    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler,
-        IPointerUpHandler, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler,
-        IScrollHandler, ISelectHandler, IDeselectHandler, ISubmitHandler
-    {
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerUp(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnBeginDrag(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnDrag(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnEndDrag(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnDrop(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnScroll(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnSelect(BaseEventData eventData)
-        {
-        }
-
-        public virtual void OnDeselect(BaseEventData eventData)
-        {
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-        }
-    }
-
     public static class ExecuteEvents
     {
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
@@ -351,24 +249,6 @@ namespace UnityEngine.EventSystems
             delegate (IPointerUpHandler h, BaseEventData d) { h.OnPointerUp(ValidateEventData<PointerEventData>(d)); };
         public static readonly EventFunction<IPointerClickHandler> pointerClickHandler =
             delegate (IPointerClickHandler h, BaseEventData d) { h.OnPointerClick(ValidateEventData<PointerEventData>(d)); };
-        public static readonly EventFunction<IInitializePotentialDragHandler> initializePotentialDrag =
-            delegate (IInitializePotentialDragHandler h, BaseEventData d) { h.OnInitializePotentialDrag(ValidateEventData<PointerEventData>(d)); };
-        public static readonly EventFunction<IBeginDragHandler> beginDragHandler =
-            delegate (IBeginDragHandler h, BaseEventData d) { h.OnBeginDrag(ValidateEventData<PointerEventData>(d)); };
-        public static readonly EventFunction<IDragHandler> dragHandler =
-            delegate (IDragHandler h, BaseEventData d) { h.OnDrag(ValidateEventData<PointerEventData>(d)); };
-        public static readonly EventFunction<IEndDragHandler> endDragHandler =
-            delegate (IEndDragHandler h, BaseEventData d) { h.OnEndDrag(ValidateEventData<PointerEventData>(d)); };
-        public static readonly EventFunction<IDropHandler> dropHandler =
-            delegate (IDropHandler h, BaseEventData d) { h.OnDrop(ValidateEventData<PointerEventData>(d)); };
-        public static readonly EventFunction<IScrollHandler> scrollHandler =
-            delegate (IScrollHandler h, BaseEventData d) { h.OnScroll(ValidateEventData<PointerEventData>(d)); };
-        public static readonly EventFunction<ISelectHandler> selectHandler =
-            delegate (ISelectHandler h, BaseEventData d) { h.OnSelect(d); };
-        public static readonly EventFunction<IDeselectHandler> deselectHandler =
-            delegate (IDeselectHandler h, BaseEventData d) { h.OnDeselect(d); };
-        public static readonly EventFunction<ISubmitHandler> submitHandler =
-            delegate (ISubmitHandler h, BaseEventData d) { h.OnSubmit(d); };
 
         // The handlers of type T on the object: components that are active and enabled.
         static List<T> Handlers<T>(GameObject go) where T : IEventSystemHandler
