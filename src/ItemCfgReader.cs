@@ -61,13 +61,7 @@ public class ItemCfgReader : CfgCollector
 
         private class Cfg
         {
-            public const string NAME = "name";
             public const string PATH = "path";
-        }
-
-        public string GetName(int id)
-        {
-            return GetProperty(Cfg.NAME, id);
         }
 
         public string GetPath(int id)

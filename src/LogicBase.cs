@@ -6,13 +6,6 @@ using UnityEngine;
 /// </summary>
 public class LogicBase
 {
-    protected bool mIsActiveLogic;
-
-    public bool pIsActiveLogic
-    {
-        get { return mIsActiveLogic; }
-    }
-
     public void Init()
     {
         OnLogicInit();
@@ -28,19 +21,16 @@ public class LogicBase
 
     public void Destroy()
     {
-        mIsActiveLogic = false;
         OnLogicDestroy();
     }
 
     public void Active()
     {
-        mIsActiveLogic = true;
         OnActive();
     }
 
     public void Deactive()
     {
-        mIsActiveLogic = false;
         OnDeactive();
     }
 

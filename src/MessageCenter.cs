@@ -27,15 +27,6 @@ public class MessageCenter : SingletonNoMono<MessageCenter>
         }
     }
 
-    public void Unregister(string name, Action<object> handler)
-    {
-        List<Action<object>> list;
-        if (name != null && handler != null && mHandlers.TryGetValue(name, out list))
-        {
-            list.Remove(handler);
-        }
-    }
-
     public void Run<T>(string name, T data)
     {
         List<Action<object>> list;

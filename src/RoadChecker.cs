@@ -29,13 +29,4 @@ public class RoadChecker
     {
         return mRoadPos.x + Mathf.Clamp(lane, MIN_LANE, MAX_LANE) * LANE_WIDTH;
     }
-
-    /// <summary>
-    /// The lane nearest to x.
-    /// </summary>
-    public int GetLane(float x)
-    {
-        int lane = Mathf.RoundToInt((x - mRoadPos.x) / LANE_WIDTH);
-        return Mathf.Clamp(lane, MIN_LANE, MAX_LANE);
-    }
 }

@@ -23,11 +23,6 @@ public class RoleAnimController
     private AnimationBase mCurrentState;
     private float mBackToRunTime;
 
-    public AnimationBase pCurrentState
-    {
-        get { return mCurrentState; }
-    }
-
     public RoleAnimController(Role role, Animator animator)
     {
         mRole = role;

@@ -48,15 +48,6 @@ namespace UGUI
         private float mDelayLeft = 0f;
         private List<Action<UITweenerBase>> mOnFinished = new List<Action<UITweenerBase>>();
 
-        /// <summary>
-        /// Progress from 0 (beginning) to 1 (end), before method shapes it.
-        /// </summary>
-        public float tweenFactor
-        {
-            get { return mFactor; }
-            set { mFactor = Mathf.Clamp01(value); }
-        }
-
         public void ResetToBeginning()
         {
             mStarted = false;
@@ -92,11 +83,6 @@ namespace UGUI
             {
                 mOnFinished.Add(callback);
             }
-        }
-
-        public void RemoveOnFinished(Action<UITweenerBase> callback)
-        {
-            mOnFinished.Remove(callback);
         }
 
         public void RemoveAllOnFinished()

@@ -15,16 +15,6 @@ namespace UnityEngine
         public const string ActivityClass = "com.unity3d.player.UnityPlayerActivity";
         public const string FailedTradeId = "00000000000000000000";
 
-        // One order unit as SetOrderUnit gave it.
-        public class OrderUnit
-        {
-            public int Action;
-            public string Name;
-            public string Desc;
-            public string Code;
-            public long Price;
-        }
-
         class PendingReply
         {
             public int Frame;
@@ -35,8 +25,8 @@ namespace UnityEngine
 
         internal static readonly JavaSide Activity = new ActivitySide();
 
-        static readonly Dictionary<int, OrderUnit> sUnits = new Dictionary<int, OrderUnit>();
-        static readonly List<string> sCalls = new List<string>();
+        // The order code SetOrderUnit gave for each action id.
+        static readonly Dictionary<int, string> sCodes = new Dictionary<int, string>();
         static readonly List<string> sReplies = new List<string>();
         static readonly List<PendingReply> sPending = new List<PendingReply>();
         static int sPaidLeft;
@@ -49,54 +39,21 @@ namespace UnityEngine
             sPaidLeft = Math.Max(0, count);
         }
 
-        // Every Java call made so far, as "Class.Method(arg, …)" (a copy).
-        public static List<string> Calls
-        {
-            get { return new List<string>(sCalls); }
-        }
-
         // Every billing reply sent so far, as "<code>@<tradeId>" (a copy).
         public static List<string> Replies
         {
             get { return new List<string>(sReplies); }
         }
 
-        // The order units recorded by SetOrderUnit, by action id (a copy).
-        public static Dictionary<int, OrderUnit> OrderUnits
-        {
-            get { return new Dictionary<int, OrderUnit>(sUnits); }
-        }
-
-        // Test-only: forgets the calls and replies logged so far (the order units stay).
-        public static void ClearLog()
-        {
-            sCalls.Clear();
-            sReplies.Clear();
-        }
-
-        public static int PendingReplies
-        {
-            get { return sPending.Count; }
-        }
-
         public static string GetOrderCode(int action)
         {
-            OrderUnit u;
-            return sUnits.TryGetValue(action, out u) ? u.Code : "";
+            string code;
+            return sCodes.TryGetValue(action, out code) ? code : "";
         }
 
-        internal static void RecordCall(string className, string method, object[] args)
+        internal static void SetOrderUnit(int action, string code)
         {
-            string[] parts = new string[args.Length];
-            for (int i = 0; i < args.Length; i++)
-                parts[i] = Convert.ToString(args[i], System.Globalization.CultureInfo.InvariantCulture);
-            string shortClass = className.Substring(className.LastIndexOf('.') + 1);
-            sCalls.Add(shortClass + "." + method + "(" + string.Join(", ", parts) + ")");
-        }
-
-        internal static void SetOrderUnit(int action, string name, string desc, string code, long price)
-        {
-            sUnits[action] = new OrderUnit { Action = action, Name = name, Desc = desc, Code = code, Price = price };
+            sCodes[action] = code;
         }
 
         internal static void QueueOrderReply(int action)

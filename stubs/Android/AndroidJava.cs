@@ -187,9 +187,7 @@ namespace UnityEngine
         {
             if (method == "SetOrderUnit" && args.Length == 5)
             {
-                AndroidBilling.RecordCall(ClassName, method, args);
-                AndroidBilling.SetOrderUnit(Convert.ToInt32(args[0]), Convert.ToString(args[1]), Convert.ToString(args[2]),
-                    Convert.ToString(args[3]), Convert.ToInt64(args[4]));
+                AndroidBilling.SetOrderUnit(Convert.ToInt32(args[0]), Convert.ToString(args[3]));
                 return null;
             }
             throw NoMethod(method);
@@ -244,7 +242,6 @@ namespace UnityEngine
 
         public override object Invoke(string method, object[] args, bool isStatic)
         {
-            AndroidBilling.RecordCall(ClassName, method, args);
             switch (method)
             {
                 case "Order":

@@ -1,10 +1,8 @@
-// Stand-in for the DOTween library (namespace DG.Tweening): the shortcut extension methods (DOMove*, DOLocalMove*,
-// DOScale, DORotate, DOLocalRotate, DOPath, DOPunchScale, DOShakePosition, DOFade, DOColor, DOKill) on Transform,
-// UI graphics, CanvasGroup, Material and Camera. Each shortcut's target is its component.
+// Stand-in for the DOTween library (namespace DG.Tweening): the shortcut extension methods (DOMove, DOMoveX,
+// DOScale, DOPath) on Transform. Each shortcut's target is its component.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace DG.Tweening
 {
@@ -20,20 +18,6 @@ namespace DG.Tweening
         static Tweener Vec3(object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration)
         {
             Tweener t = DOTween.To(() => get(), v => set(v), end, duration);
-            t.target = target;
-            return t;
-        }
-
-        static Tweener Col(object target, Func<Color> get, Action<Color> set, Color end, float duration)
-        {
-            Tweener t = DOTween.To(() => get(), v => set(v), end, duration);
-            t.target = target;
-            return t;
-        }
-
-        static Tweener Alpha(object target, Func<Color> get, Action<Color> set, float end, float duration)
-        {
-            Tweener t = DOTween.ToAlpha(() => get(), v => set(v), end, duration);
             t.target = target;
             return t;
         }
@@ -65,61 +49,6 @@ namespace DG.Tweening
             }, endValue, duration);
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return Float(target, () => target.position.y, v =>
-            {
-                Vector3 p = target.position;
-                p.y = Snap(v, snapping);
-                target.position = p;
-            }, endValue, duration);
-        }
-
-        public static Tweener DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return Float(target, () => target.position.z, v =>
-            {
-                Vector3 p = target.position;
-                p.z = Snap(v, snapping);
-                target.position = p;
-            }, endValue, duration);
-        }
-
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            return Vec3(target, () => target.localPosition, v => target.localPosition = Snap(v, snapping), endValue, duration);
-        }
-
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return Float(target, () => target.localPosition.x, v =>
-            {
-                Vector3 p = target.localPosition;
-                p.x = Snap(v, snapping);
-                target.localPosition = p;
-            }, endValue, duration);
-        }
-
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return Float(target, () => target.localPosition.y, v =>
-            {
-                Vector3 p = target.localPosition;
-                p.y = Snap(v, snapping);
-                target.localPosition = p;
-            }, endValue, duration);
-        }
-
-        public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return Float(target, () => target.localPosition.z, v =>
-            {
-                Vector3 p = target.localPosition;
-                p.z = Snap(v, snapping);
-                target.localPosition = p;
-            }, endValue, duration);
-        }
-
         // ---- Transform: scale ----
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -130,122 +59,6 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
             return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
-        }
-
-        // ---- Transform: rotation ----
-
-        static Tweener Rotate(Transform target, bool local, Vector3 endValue, float duration, RotateMode mode)
-        {
-            Tweener tw = new Tweener();
-            tw.duration = duration;
-            tw.target = target;
-            Quaternion startQ = Quaternion.identity;
-            Vector3 startE = Vector3.zero;
-            Vector3 endE = endValue;
-            tw.startup = () =>
-            {
-                startQ = local ? target.localRotation : target.rotation;
-                startE = startQ.eulerAngles;
-                endE = tw.isRelative && mode != RotateMode.WorldAxisAdd && mode != RotateMode.LocalAxisAdd ? startE + endValue : endValue;
-            };
-            tw.apply = e =>
-            {
-                Quaternion q;
-                switch (mode)
-                {
-                    case RotateMode.FastBeyond360:
-                        q = Quaternion.Euler(Vector3.LerpUnclamped(startE, endE, e));
-                        break;
-                    case RotateMode.WorldAxisAdd:
-                        q = Quaternion.Euler(endValue * e) * startQ;
-                        break;
-                    case RotateMode.LocalAxisAdd:
-                        q = startQ * Quaternion.Euler(endValue * e);
-                        break;
-                    default:
-                        q = Quaternion.SlerpUnclamped(startQ, Quaternion.Euler(endE), e);
-                        break;
-                }
-                if (local)
-                    target.localRotation = q;
-                else
-                    target.rotation = q;
-            };
-            DOTween.Add(tw);
-            return tw;
-        }
-
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-        {
-            return Rotate(target, false, endValue, duration, mode);
-        }
-
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-        {
-            return Rotate(target, true, endValue, duration, mode);
-        }
-
-        // ---- Transform: punch and shake (end where they started) ----
-
-        // Offset of a punch at time e (0..1): a decaying oscillation, zero at both ends.
-        static float PunchFactor(float e, int vibrato, float elasticity)
-        {
-            e = Mathf.Clamp01(e);
-            float decay = 1f - e;
-            return Mathf.Sin(e * Mathf.Max(1, vibrato) * Mathf.PI) * decay * (0.5f + 0.5f * Mathf.Clamp01(elasticity));
-        }
-
-        static Tweener Punch(Transform target, Func<Vector3> get, Action<Vector3> set, Vector3 punch, float duration, int vibrato, float elasticity)
-        {
-            Tweener tw = new Tweener();
-            tw.duration = duration;
-            tw.target = target;
-            tw.easeType = Ease.Linear;
-            Vector3 start = Vector3.zero;
-            tw.startup = () => start = get();
-            tw.apply = e => set(start + punch * PunchFactor(e, vibrato, elasticity));
-            DOTween.Add(tw);
-            return tw;
-        }
-
-        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
-        {
-            return Punch(target, () => target.localScale, v => target.localScale = v, punch, duration, vibrato, elasticity);
-        }
-
-        // Deterministic shake: random offsets (fixed seed) at 'vibrato' points a second, fading out, back to zero.
-        static Tweener Shake(object targetObj, Func<Vector3> get, Action<Vector3> set, float duration, Vector3 strength, int vibrato, bool fadeOut)
-        {
-            Tweener tw = new Tweener();
-            tw.duration = duration;
-            tw.target = targetObj;
-            tw.easeType = Ease.Linear;
-            int n = Math.Max(2, (int)(Math.Max(1, vibrato) * Math.Max(duration, 0.01f)));
-            Vector3[] offsets = new Vector3[n + 1];
-            System.Random rnd = new System.Random(n * 7919 + vibrato);
-            for (int i = 1; i < n; i++)
-            {
-                float f = fadeOut ? 1f - (float)i / n : 1f;
-                offsets[i] = new Vector3(
-                    (float)(rnd.NextDouble() * 2 - 1) * strength.x * f,
-                    (float)(rnd.NextDouble() * 2 - 1) * strength.y * f,
-                    (float)(rnd.NextDouble() * 2 - 1) * strength.z * f);
-            }
-            Vector3 start = Vector3.zero;
-            tw.startup = () => start = get();
-            tw.apply = e =>
-            {
-                float x = Mathf.Clamp01(e) * n;
-                int i = Math.Min((int)x, n - 1);
-                set(start + Vector3.LerpUnclamped(offsets[i], offsets[i + 1], x - i));
-            };
-            DOTween.Add(tw);
-            return tw;
-        }
-
-        public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
-        {
-            return Shake(target, () => target.localPosition, v => target.localPosition = Snap(v, snapping), duration, new Vector3(strength, strength, strength), vibrato, fadeOut);
         }
 
         // ---- Transform: paths ----
@@ -335,48 +148,6 @@ namespace DG.Tweening
             PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
         {
             return Path(target, path, duration, pathType, resolution);
-        }
-
-        // ---- UI graphics, CanvasGroup ----
-
-        public static Tweener DOColor(this Graphic target, Color endValue, float duration)
-        {
-            return Col(target, () => target.color, v => target.color = v, endValue, duration);
-        }
-
-        public static Tweener DOFade(this Graphic target, float endValue, float duration)
-        {
-            return Alpha(target, () => target.color, v => target.color = v, endValue, duration);
-        }
-
-        public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
-        {
-            return Float(target, () => target.alpha, v => target.alpha = v, endValue, duration);
-        }
-
-        // ---- Material, Camera ----
-
-        public static Tweener DOColor(this Material target, Color endValue, float duration)
-        {
-            return Col(target, () => target.color, v => target.color = v, endValue, duration);
-        }
-
-        public static Tweener DOFade(this Material target, float endValue, float duration)
-        {
-            return Alpha(target, () => target.color, v => target.color = v, endValue, duration);
-        }
-
-        public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-        {
-            Transform tr = target.transform;
-            return Shake(target, () => tr.localPosition, v => tr.localPosition = v, duration, new Vector3(strength, strength, 0f), vibrato, fadeOut);
-        }
-
-        // ---- Control by target ----
-
-        public static int DOKill(this Component target, bool complete = false)
-        {
-            return DOTween.Kill(target, complete);
         }
 
     }

@@ -36,14 +36,6 @@ namespace DG.Tweening
         Sidescroller2D = 3
     }
 
-    public enum RotateMode
-    {
-        Fast = 0,
-        FastBeyond360 = 1,
-        WorldAxisAdd = 2,
-        LocalAxisAdd = 3
-    }
-
     public abstract class Tween
     {
         public object id;
@@ -70,7 +62,6 @@ namespace DG.Tweening
         internal bool isPlaying = true;
         internal bool isComplete;
         internal bool startupDone;
-        internal Sequence parent;
 
         // Time since play, delay included (loops unrolled).
         internal float elapsed;
@@ -129,7 +120,7 @@ namespace DG.Tweening
                 Fire(onUpdate);
                 Fire(onStepComplete);
                 Fire(onComplete);
-                if (autoKill && parent == null && active)
+                if (autoKill && active)
                     DOTween.KillTween(this, false);
                 return;
             }
@@ -156,21 +147,6 @@ namespace DG.Tweening
             if (loopType == LoopType.Incremental)
                 e += loop;
             return e;
-        }
-
-        // Back to the start (before the delay), with the values of the start.
-        internal void ResetToStart()
-        {
-            elapsed = 0f;
-            mCompletedLoops = 0;
-            isComplete = false;
-            if (startupDone)
-                RewindValues();
-        }
-
-        internal virtual void RewindValues()
-        {
-            Apply(0, 0f, EaseAt(0, 0f));
         }
 
         internal void Fire(TweenCallback callback)
@@ -217,143 +193,6 @@ namespace DG.Tweening
                 return;
             }
             apply(eased);
-        }
-    }
-
-    public sealed class Sequence : Tween
-    {
-        class Item
-        {
-            public float at;
-            public Tween tween;
-            public TweenCallback callback;
-        }
-
-        readonly List<Item> mItems = new List<Item>();
-        float mLastAppendAt;
-        float mLastTime = -1f;
-        int mLastLoop = -1;
-
-        internal Sequence()
-        {
-            easeType = Ease.Linear;
-        }
-
-        internal override void Startup()
-        {
-        }
-
-        // Join puts the next tween at the position of the last tween, interval or callback added.
-        internal void AddTween(float at, Tween t)
-        {
-            if (t == null)
-                return;
-            mLastAppendAt = at;
-            DOTween.Detach(t);
-            t.parent = this;
-            t.isPlaying = true;
-            float end = at + (t.loops < 0 ? t.duration + t.delay : t.delay + t.duration * t.loops);
-            mItems.Add(new Item { at = at, tween = t });
-            if (end > duration)
-                duration = end;
-        }
-
-        internal void AddCallback(float at, TweenCallback cb)
-        {
-            mLastAppendAt = at;
-            mItems.Add(new Item { at = at, callback = cb });
-            if (at > duration)
-                duration = at;
-        }
-
-        internal float AppendTween(Tween t)
-        {
-            float at = duration;
-            AddTween(at, t);
-            return at;
-        }
-
-        internal void JoinTween(Tween t)
-        {
-            AddTween(mLastAppendAt, t);
-        }
-
-        internal void PrependTween(float shift, Tween t)
-        {
-            foreach (Item i in mItems)
-                i.at += shift;
-            duration += shift;
-            mLastAppendAt += shift;
-            if (t != null)
-                AddTween(0f, t);
-        }
-
-        internal void AddInterval(float interval)
-        {
-            mLastAppendAt = duration;
-            duration += interval;
-        }
-
-        internal override void Apply(int loop, float t, float eased)
-        {
-            float time = eased * duration;
-            if (loop != mLastLoop)
-            {
-                // A new loop: children go back to their start and the callbacks may fire again.
-                if (mLastLoop >= 0 && loopType != LoopType.Yoyo)
-                    ResetChildren();
-                mLastLoop = loop;
-                mLastTime = loopType == LoopType.Yoyo && (loop & 1) == 1 ? duration + 1f : -1f;
-            }
-            float from = mLastTime;
-            foreach (Item i in mItems.ToArray())
-            {
-                if (!active)
-                    return;
-                if (i.callback != null)
-                {
-                    bool crossed = time >= from ? (i.at > from && i.at <= time) || (from < 0f && i.at <= time)
-                                                : (i.at < from && i.at >= time);
-                    if (crossed)
-                        Fire(i.callback);
-                }
-                else if (i.tween != null)
-                {
-                    float local = time - i.at;
-                    if (local >= 0f || i.tween.startupDone)
-                        i.tween.GotoElapsed(Math.Max(local, 0f));
-                }
-            }
-            mLastTime = time;
-        }
-
-        // Children back to their start, last first; no callback fires.
-        internal override void RewindValues()
-        {
-            ResetChildren();
-            mLastLoop = -1;
-            mLastTime = -1f;
-        }
-
-        void ResetChildren()
-        {
-            for (int i = mItems.Count - 1; i >= 0; i--)
-            {
-                if (mItems[i].tween != null)
-                    mItems[i].tween.ResetToStart();
-            }
-        }
-
-        internal void KillChildren()
-        {
-            foreach (Item i in mItems)
-            {
-                if (i.tween != null && i.tween.active)
-                {
-                    i.tween.active = false;
-                    i.tween.Fire(i.tween.onKill);
-                }
-            }
         }
     }
 }

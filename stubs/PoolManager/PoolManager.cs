@@ -18,11 +18,6 @@ namespace PathologicalGames
     {
         private readonly Dictionary<string, SpawnPool> mPools = new Dictionary<string, SpawnPool>();
 
-        public int Count
-        {
-            get { return mPools.Count; }
-        }
-
         public SpawnPool this[string poolName]
         {
             get { return mPools[poolName]; }
@@ -40,11 +35,6 @@ namespace PathologicalGames
             pool.poolName = poolName;
             mPools[poolName] = pool;
             return pool;
-        }
-
-        public bool ContainsKey(string poolName)
-        {
-            return mPools.ContainsKey(poolName);
         }
 
         public bool TryGetValue(string poolName, out SpawnPool pool)
@@ -65,15 +55,6 @@ namespace PathologicalGames
                 Object.Destroy(pool.gameObject);
             }
             return true;
-        }
-
-        public void DestroyAll()
-        {
-            List<string> names = new List<string>(mPools.Keys);
-            for (int i = 0; i < names.Count; i++)
-            {
-                Destroy(names[i]);
-            }
         }
 
         internal void Remove(SpawnPool pool)

@@ -20,15 +20,6 @@ namespace PathologicalGames
             get { return transform; }
         }
 
-        public void CreatePrefabPool(PrefabPool prefabPool)
-        {
-            if (prefabPool == null || prefabPool.prefab == null)
-            {
-                return;
-            }
-            CreatePrefabPool(prefabPool, prefabPool.prefab.name);
-        }
-
         /// <summary>
         /// Registers the prefab pool under key. A key already taken keeps its pool.
         /// </summary>
@@ -49,18 +40,6 @@ namespace PathologicalGames
             return (key != null && prefabPools.TryGetValue(key, out prefabPool)) ? prefabPool : null;
         }
 
-        public PrefabPool GetPrefabPool(Transform prefab)
-        {
-            foreach (PrefabPool prefabPool in prefabPools.Values)
-            {
-                if (prefabPool.prefab == prefab)
-                {
-                    return prefabPool;
-                }
-            }
-            return null;
-        }
-
         /// <summary>
         /// An instance of the prefab pool named prefabName; null for an unknown name or when the
         /// pool's limit is reached.
@@ -73,34 +52,6 @@ namespace PathologicalGames
                 return null;
             }
             return prefabPool.SpawnInstance(Vector3.zero, Quaternion.identity);
-        }
-
-        /// <summary>
-        /// An instance of the prefab; a prefab not yet in the pool gets a prefab pool of its own.
-        /// </summary>
-        public Transform Spawn(Transform prefab)
-        {
-            return Spawn(prefab, Vector3.zero, Quaternion.identity);
-        }
-
-        public Transform Spawn(Transform prefab, Vector3 position, Quaternion rotation)
-        {
-            if (prefab == null)
-            {
-                return null;
-            }
-            PrefabPool prefabPool = GetPrefabPool(prefab);
-            if (prefabPool == null)
-            {
-                prefabPool = new PrefabPool(prefab);
-                CreatePrefabPool(prefabPool);
-                prefabPool = GetPrefabPool(prefab);
-                if (prefabPool == null)
-                {
-                    return null;
-                }
-            }
-            return prefabPool.SpawnInstance(position, rotation);
         }
 
         public void Despawn(Transform instance)
@@ -117,34 +68,6 @@ namespace PathologicalGames
                 }
             }
             Debug.LogWarning(string.Format("SpawnPool {0}: {1} was not spawned by this pool", poolName, instance.name));
-        }
-
-        public bool IsSpawned(Transform instance)
-        {
-            if (instance == null)
-            {
-                return false;
-            }
-            foreach (PrefabPool prefabPool in prefabPools.Values)
-            {
-                if (prefabPool.spawned.Contains(instance))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public void DespawnAll()
-        {
-            foreach (PrefabPool prefabPool in prefabPools.Values)
-            {
-                List<Transform> spawned = new List<Transform>(prefabPool.spawned);
-                for (int i = 0; i < spawned.Count; i++)
-                {
-                    prefabPool.DespawnInstance(spawned[i]);
-                }
-            }
         }
 
         void OnDestroy()

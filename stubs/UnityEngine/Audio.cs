@@ -6,8 +6,6 @@ namespace UnityEngine
     // Blank art asset.
     public class AudioClip : Object
     {
-        public float length;
-
         public AudioClip()
         {
         }
@@ -17,8 +15,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
-        public bool mute;
         public bool playOnAwake = true;
 
         bool mPlaying;
@@ -54,21 +50,6 @@ namespace UnityEngine
         {
             mPlaying = false;
             mPaused = false;
-        }
-
-        public void Pause()
-        {
-            if (mPlaying)
-                mPaused = true;
-        }
-
-        public void UnPause()
-        {
-            if (mPaused)
-            {
-                mPaused = false;
-                mPlayFrame = Time.frameCount;
-            }
         }
     }
 }

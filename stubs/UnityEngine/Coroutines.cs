@@ -1,4 +1,4 @@
-// Stands in for Unity's coroutine scheduler, Invoke/InvokeRepeating, script messages found by
+// Stands in for Unity's coroutine scheduler, Invoke, script messages found by
 // reflection, and the yield instructions (WaitForSeconds, WaitForEndOfFrame, AsyncOperation, ...).
 using System;
 using System.Collections;
@@ -14,7 +14,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Root;
         internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
@@ -95,36 +94,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_Predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_Predicate(); }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_IsDone;
@@ -140,8 +109,6 @@ namespace UnityEngine
         {
             get { return m_Progress; }
         }
-
-        public int priority { get; set; }
 
         public bool allowSceneActivation
         {
@@ -186,7 +153,6 @@ namespace UnityEngine
             }
             Coroutine c = new Coroutine();
             c.m_Owner = owner;
-            c.m_Root = routine;
             c.m_MethodName = methodName;
             c.m_Stack.Push(routine);
             s_Running.Add(c);
@@ -338,25 +304,6 @@ namespace UnityEngine
             s_Running.Remove(c);
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in s_Running.ToArray())
-            {
-                if (ReferenceEquals(c.m_Owner, owner) && ReferenceEquals(c.m_Root, routine))
-                {
-                    Stop(c);
-                }
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, Coroutine routine)
-        {
-            if (routine != null && ReferenceEquals(routine.m_Owner, owner))
-            {
-                Stop(routine);
-            }
-        }
-
         internal static void Stop(MonoBehaviour owner, string methodName)
         {
             foreach (Coroutine c in s_Running.ToArray())
@@ -380,7 +327,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Invoke/InvokeRepeating on scaled time.</summary>
+    /// <summary>Invoke on scaled time.</summary>
     internal static class Invokes
     {
         sealed class Entry
@@ -388,19 +335,17 @@ namespace UnityEngine
             internal MonoBehaviour m_Target;
             internal string m_Method;
             internal float m_Time;
-            internal float m_Repeat;
             internal bool m_Cancelled;
         }
 
         static readonly List<Entry> s_Entries = new List<Entry>();
 
-        internal static void Add(MonoBehaviour target, string methodName, float time, float repeatRate)
+        internal static void Add(MonoBehaviour target, string methodName, float time)
         {
             Entry e = new Entry();
             e.m_Target = target;
             e.m_Method = methodName;
             e.m_Time = Time.s_Time + time;
-            e.m_Repeat = repeatRate;
             s_Entries.Add(e);
         }
 
@@ -416,18 +361,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string methodName)
-        {
-            foreach (Entry e in s_Entries)
-            {
-                if (ReferenceEquals(e.m_Target, target) && (methodName == null || e.m_Method == methodName))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         internal static void Run()
         {
             foreach (Entry e in s_Entries.ToArray())
@@ -441,14 +374,7 @@ namespace UnityEngine
                     s_Entries.Remove(e);
                     continue;
                 }
-                if (e.m_Repeat > 0f)
-                {
-                    e.m_Time += e.m_Repeat;
-                }
-                else
-                {
-                    s_Entries.Remove(e);
-                }
+                s_Entries.Remove(e);
                 if (!Messages.Has(e.m_Target.GetType(), e.m_Method))
                 {
                     Debug.LogError("Trying to Invoke method: " + e.m_Target.GetType().Name + "." + e.m_Method + " couldn't be called.");

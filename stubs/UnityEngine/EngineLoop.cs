@@ -26,7 +26,6 @@ namespace UnityEngine
         internal static float s_Time;
         internal static float s_UnscaledTime;
         internal static float s_FixedTime;
-        internal static float s_SmoothDeltaTime;
         internal static int s_FrameCount;
         internal static bool s_InFixedStep;
         static float s_TimeScale = 1f;
@@ -42,11 +41,6 @@ namespace UnityEngine
             get { return s_UnscaledDeltaTime; }
         }
 
-        public static float smoothDeltaTime
-        {
-            get { return s_SmoothDeltaTime; }
-        }
-
         public static float time
         {
             get { return s_InFixedStep ? s_FixedTime : s_Time; }
@@ -55,16 +49,6 @@ namespace UnityEngine
         public static float unscaledTime
         {
             get { return s_UnscaledTime; }
-        }
-
-        public static float fixedTime
-        {
-            get { return s_FixedTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return s_Time - EngineLoop.s_LevelLoadTime; }
         }
 
         // Game time since the start, unscaled (not the wall clock).
@@ -84,8 +68,6 @@ namespace UnityEngine
             get { return s_FixedDeltaTime; }
             set { s_FixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
         }
-
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
 
         public static int frameCount
         {
@@ -110,72 +92,15 @@ namespace UnityEngine
             get { return EngineLoop.s_PersistentDataPath; }
         }
 
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(EngineLoop.s_DataPath ?? "", "StreamingAssets"); }
-        }
-
-        public static string temporaryCachePath
-        {
-            get { return EngineLoop.s_PersistentDataPath; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
         public static string loadedLevelName
         {
             get { return SceneManagement.SceneManager.s_ActiveName; }
-        }
-
-        public static int loadedLevel
-        {
-            get { return SceneManagement.SceneManager.s_ActiveIndex; }
-        }
-
-        public static int targetFrameRate { get; set; } = -1;
-
-        public static bool runInBackground { get; set; }
-
-        public static string version
-        {
-            get { return "1.0"; }
-        }
-
-        public static SystemLanguage systemLanguage
-        {
-            get { return SystemLanguage.Chinese; }
         }
 
         public static void Quit()
         {
             EngineLoop.QuitRequested = true;
         }
-
-        public static void OpenURL(string url)
-        {
-        }
-    }
-
-    public enum SystemLanguage
-    {
-        Chinese = 6,
-        English = 10,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42
     }
 
     /// <summary>
@@ -186,7 +111,6 @@ namespace UnityEngine
         internal static string s_DataPath = "";
         internal static string s_PersistentDataPath = "";
         internal static string s_ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
-        internal static float s_LevelLoadTime;
 
         // Root objects (scene roots and asset roots), in order.
         static readonly List<GameObject> s_Roots = new List<GameObject>();
@@ -241,12 +165,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>True for a placeholder object (a loaded prefab, its clones, their looked-up children).</summary>
-        public static bool IsPlaceholder(GameObject go)
-        {
-            return !ReferenceEquals(go, null) && go.m_IsPlaceholder;
-        }
-
         /// <summary>Runs one frame of deltaTime seconds (unscaled; Time.timeScale applies).</summary>
         public static void Frame(float deltaTime)
         {
@@ -260,7 +178,6 @@ namespace UnityEngine
             float scaled = deltaTime * Time.timeScale;
             Time.s_DeltaTime = scaled;
             Time.s_Time += scaled;
-            Time.s_SmoothDeltaTime = Time.s_FrameCount == 1 ? scaled : Time.s_SmoothDeltaTime * 0.8f + scaled * 0.2f;
 
             SceneManagement.SceneManager.ProcessPendingLoads();
             Raise(FrameStart);
@@ -407,23 +324,6 @@ namespace UnityEngine
             {
                 s_Roots.Add(go);
             }
-        }
-
-        internal static int RootIndex(GameObject go)
-        {
-            int i = 0;
-            foreach (GameObject r in s_Roots)
-            {
-                if (ReferenceEquals(r, go))
-                {
-                    return i;
-                }
-                if (r.m_IsAsset == go.m_IsAsset)
-                {
-                    i++;
-                }
-            }
-            return -1;
         }
 
         /// <summary>Every live scene object (not assets), roots in order, depth first.</summary>
@@ -677,11 +577,6 @@ namespace UnityEngine
             if (!s_PendingDestroy.Contains(obj))
             {
                 s_PendingDestroy.Add(obj);
-                GameObject go = obj as GameObject;
-                if (!ReferenceEquals(go, null))
-                {
-                    go.m_DestroyPending = true;
-                }
             }
         }
 
@@ -804,7 +699,6 @@ namespace UnityEngine
                     DestroyNow(root);
                 }
             }
-            s_LevelLoadTime = Time.s_Time;
         }
     }
 }

@@ -6,18 +6,11 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     [Serializable]
     public abstract class UnityEventBase
     {
         internal abstract int ListenerCount { get; }
-
-        public int GetPersistentEventCount()
-        {
-            return 0;
-        }
 
         public abstract void RemoveAllListeners();
 
@@ -47,16 +40,6 @@ namespace UnityEngine.Events
         internal override int ListenerCount
         {
             get { return m_Calls.Count; }
-        }
-
-        public void AddListener(UnityAction call)
-        {
-            m_Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            m_Calls.Remove(call);
         }
 
         public override void RemoveAllListeners()
@@ -92,11 +75,6 @@ namespace UnityEngine.Events
             m_Calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_Calls.Remove(call);
-        }
-
         public override void RemoveAllListeners()
         {
             m_Calls.Clear();
@@ -107,44 +85,6 @@ namespace UnityEngine.Events
             foreach (UnityAction<T0> call in m_Calls.ToArray())
             {
                 Run(delegate { call(arg0); });
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        readonly List<UnityAction<T0, T1>> m_Calls = new List<UnityAction<T0, T1>>();
-
-        public UnityEvent()
-        {
-        }
-
-        internal override int ListenerCount
-        {
-            get { return m_Calls.Count; }
-        }
-
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            m_Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            m_Calls.Remove(call);
-        }
-
-        public override void RemoveAllListeners()
-        {
-            m_Calls.Clear();
-        }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (UnityAction<T0, T1> call in m_Calls.ToArray())
-            {
-                Run(delegate { call(arg0, arg1); });
             }
         }
     }

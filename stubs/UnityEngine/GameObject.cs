@@ -20,7 +20,6 @@ namespace UnityEngine
         internal bool m_IsAsset;
         internal bool m_DontDestroyOnLoad;
         internal int m_FillDepth;
-        internal bool m_DestroyPending;
         string m_Tag = "Untagged";
 
         public GameObject() : this("New Game Object")
@@ -83,8 +82,6 @@ namespace UnityEngine
             return m_Tag == tag;
         }
 
-        public bool isStatic { get; set; }
-
         public bool activeSelf
         {
             get { return m_ActiveSelf; }
@@ -123,12 +120,6 @@ namespace UnityEngine
         internal bool IsAssetObject
         {
             get { return m_Transform.root.m_GameObject.m_IsAsset; }
-        }
-
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
         }
 
         public void SetActive(bool value)
@@ -189,24 +180,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = (T)(object)FindComponent(typeof(T));
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -220,19 +193,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_Components.ToArray())
-            {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c))
-                {
-                    list.Add(c);
-                }
-            }
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -241,11 +201,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
         }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
@@ -293,19 +248,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
-        {
-            result.Clear();
-            CollectInChildren(m_Transform, typeof(T), includeInactive, result);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            CollectInChildren(m_Transform, type, includeInactive, list);
-            return list.ToArray();
-        }
-
         static void CollectInChildren<T>(Transform t, Type type, bool includeInactive, List<T> list)
         {
             GameObject go = t.m_GameObject;
@@ -346,36 +288,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            Transform t = m_Transform;
-            while (!ReferenceEquals(t, null))
-            {
-                foreach (Component c in t.m_GameObject.m_Components)
-                {
-                    if (!c.m_Destroyed && c is T)
-                    {
-                        list.Add((T)(object)c);
-                    }
-                }
-                t = t.m_Parent;
-            }
-            return list.ToArray();
-        }
-
-        // ---- messages ----
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             SendMessage(methodName, null, options);
@@ -392,62 +304,6 @@ namespace UnityEngine
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            Transform t = m_Transform;
-            while (!ReferenceEquals(t, null))
-            {
-                if (t.m_GameObject.activeInHierarchy)
-                {
-                    received |= Messages.Send(t.m_GameObject, methodName, value);
-                }
-                t = t.m_Parent;
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = Broadcast(m_Transform, methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        static bool Broadcast(Transform t, string methodName, object parameter)
-        {
-            if (!t.m_GameObject.activeInHierarchy)
-            {
-                return false;
-            }
-            bool received = Messages.Send(t.m_GameObject, methodName, parameter);
-            foreach (Transform child in t.m_Children.ToArray())
-            {
-                received |= Broadcast(child, methodName, parameter);
-            }
-            return received;
         }
 
         // ---- scene lookups ----
@@ -487,11 +343,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (GameObject go in EngineLoop.SceneObjects())
@@ -502,19 +353,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.SceneObjects())
-            {
-                if (go.m_Tag == tag && go.activeInHierarchy)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
     }
 }

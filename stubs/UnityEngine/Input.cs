@@ -14,13 +14,6 @@ namespace UnityEngine
         Canceled = 4
     }
 
-    public enum TouchType
-    {
-        Direct = 0,
-        Indirect = 1,
-        Stylus = 2
-    }
-
     public struct Touch
     {
         public int fingerId { get; set; }
@@ -30,7 +23,6 @@ namespace UnityEngine
         public float deltaTime { get; set; }
         public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
-        public TouchType type { get; set; }
     }
 
     public enum KeyCode
@@ -124,17 +116,6 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
 
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported
-        {
-            get { return true; }
-        }
-
-        public static bool mousePresent
-        {
-            get { return false; }
-        }
-
         public static Vector3 mousePosition
         {
             get { return s_MousePosition; }
@@ -169,64 +150,9 @@ namespace UnityEngine
             return s_Touches[index];
         }
 
-        public static Touch[] touches
-        {
-            get { return s_Touches.ToArray(); }
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return s_Keys.Contains(key);
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return s_KeysDown.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return s_KeysUp.Contains(key);
-        }
-
-        public static bool anyKey
-        {
-            get { return s_Keys.Count > 0 || s_Mouse[0]; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get { return s_KeysDown.Count > 0 || s_MouseDown[0]; }
-        }
-
-        public static float GetAxis(string axisName)
-        {
-            return 0f;
-        }
-
-        public static float GetAxisRaw(string axisName)
-        {
-            return 0f;
-        }
-
-        public static bool GetButton(string buttonName)
-        {
-            return false;
-        }
-
-        public static bool GetButtonDown(string buttonName)
-        {
-            return false;
-        }
-
-        public static bool GetButtonUp(string buttonName)
-        {
-            return false;
-        }
-
-        public static Vector3 acceleration
-        {
-            get { return new Vector3(0f, 0f, 0f); }
         }
 
         // The loop's input step: clears last frame's edges, then applies the host's next step.
@@ -262,12 +188,6 @@ namespace UnityEngine
     public static class EngineInput
     {
         static readonly Queue<Action> s_Steps = new Queue<Action>();
-
-        /// <summary>True while queued input has not been applied yet.</summary>
-        public static bool Pending
-        {
-            get { return s_Steps.Count > 0; }
-        }
 
         internal static void RunStep()
         {

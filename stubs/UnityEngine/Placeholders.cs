@@ -10,7 +10,6 @@ namespace UnityEngine
     internal static class Placeholders
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        const int MaxDepth = 2;
 
         /// <summary>True when a lookup on a placeholder may add a component of this type.</summary>
         internal static bool CanAdd(Type type)

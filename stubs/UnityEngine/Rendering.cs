@@ -1,5 +1,5 @@
 // Stand-in for Unity's rendering types (Screen, Camera, Canvas, CanvasGroup, renderers, Material, Shader, textures,
-// Sprite, Mesh, Font, RenderTexture, RenderSettings, RectTransformUtility, text and keyboard enums):
+// Sprite, RenderTexture, RenderSettings, RectTransformUtility, text and keyboard enums):
 // state holders; nothing is drawn.
 using System.Collections.Generic;
 
@@ -49,7 +49,6 @@ namespace UnityEngine
         public float farClipPlane = 1000f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float depth;
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
@@ -132,16 +131,11 @@ namespace UnityEngine
         public bool overrideSorting;
         public string sortingLayerName = "Default";
         public int sortingOrder;
-
-        Camera mWorldCamera;
-
-        public Camera worldCamera { get { return mWorldCamera; } set { mWorldCamera = value; } }
     }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true;
         public bool blocksRaycasts = true;
     }
 
@@ -167,16 +161,6 @@ namespace UnityEngine
             }
         }
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])mSharedMaterials.Clone(); }
-            set
-            {
-                mSharedMaterials = value == null ? new Material[0] : (Material[])value.Clone();
-                mInstancedFor = 0;
-            }
-        }
-
         // As in Unity: reading material gives this renderer its own copy.
         public Material material
         {
@@ -186,16 +170,6 @@ namespace UnityEngine
                 return sharedMaterial;
             }
             set { sharedMaterial = value; }
-        }
-
-        public Material[] materials
-        {
-            get
-            {
-                Instance();
-                return sharedMaterials;
-            }
-            set { sharedMaterials = value; }
         }
 
         void Instance()
@@ -223,13 +197,6 @@ namespace UnityEngine
     {
         public Shader()
         {
-        }
-
-        public static Shader Find(string name)
-        {
-            Shader s = new Shader();
-            s.name = name;
-            return s;
         }
     }
 
@@ -279,12 +246,6 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
         public void SetColor(string name, Color value)
         {
             Own();
@@ -296,19 +257,6 @@ namespace UnityEngine
             Own();
             Color c;
             return mColors.TryGetValue(name, out c) ? c : Color.white;
-        }
-
-        public void SetTexture(string name, Texture value)
-        {
-            Own();
-            mTextures[name] = value;
-        }
-
-        public Texture GetTexture(string name)
-        {
-            Own();
-            Texture t;
-            return mTextures.TryGetValue(name, out t) ? t : null;
         }
     }
 
@@ -323,19 +271,6 @@ namespace UnityEngine
         }
     }
 
-    public class Texture2D : Texture
-    {
-        public Texture2D()
-        {
-        }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
-    }
-
     public enum RenderTextureFormat
     {
         ARGB32 = 0,
@@ -347,7 +282,6 @@ namespace UnityEngine
     {
         public int depth;
         public RenderTextureFormat format;
-        bool mCreated;
 
         public RenderTexture(int width, int height, int depth)
             : this(width, height, depth, RenderTextureFormat.Default)
@@ -364,44 +298,18 @@ namespace UnityEngine
 
         public bool Create()
         {
-            mCreated = true;
             return true;
         }
 
         public void Release()
         {
-            mCreated = false;
-        }
-
-        public bool IsCreated()
-        {
-            return mCreated;
         }
     }
 
     // Blank art asset.
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public Rect rect;
-
         public Sprite()
-        {
-        }
-    }
-
-    // Blank art asset.
-    public class Mesh : Object
-    {
-        public Mesh()
-        {
-        }
-    }
-
-    // Blank art asset.
-    public class Font : Object
-    {
-        public Font()
         {
         }
     }
@@ -423,14 +331,6 @@ namespace UnityEngine
         LowerLeft = 6,
         LowerCenter = 7,
         LowerRight = 8
-    }
-
-    public enum FontStyle
-    {
-        Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        BoldAndItalic = 3
     }
 
     public enum TouchScreenKeyboardType

@@ -13,32 +13,11 @@ namespace UnityEngine.SceneManagement
 
     public struct Scene
     {
-        internal string m_Name;
         internal int m_Index;
-
-        public string name
-        {
-            get { return m_Name; }
-        }
 
         public int buildIndex
         {
             get { return m_Index; }
-        }
-
-        public bool isLoaded
-        {
-            get { return m_Name != null; }
-        }
-
-        public bool IsValid()
-        {
-            return m_Name != null;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            return new List<GameObject>(EngineLoop.SceneRoots()).ToArray();
         }
     }
 
@@ -78,54 +57,11 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCount
-        {
-            get { return 1; }
-        }
-
-        public static int sceneCountInBuildSettings
-        {
-            get { return 0; }
-        }
-
         public static Scene GetActiveScene()
         {
             Scene s = new Scene();
-            s.m_Name = s_ActiveName;
             s.m_Index = s_ActiveIndex;
             return s;
-        }
-
-        public static Scene GetSceneByName(string name)
-        {
-            Scene s = new Scene();
-            if (name == s_ActiveName)
-            {
-                s.m_Name = name;
-                s.m_Index = s_ActiveIndex;
-            }
-            return s;
-        }
-
-        // The load happens at the start of the next frame, as in Unity.
-        public static void LoadScene(string sceneName)
-        {
-            LoadScene(sceneName, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
-            Request(sceneName, -1, null);
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            Request("Scene" + sceneBuildIndex, sceneBuildIndex, null);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
@@ -137,18 +73,6 @@ namespace UnityEngine.SceneManagement
         {
             AsyncOperation op = new AsyncOperation();
             Request(sceneName, -1, op);
-            return op;
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            AsyncOperation op = new AsyncOperation();
-            Request("Scene" + sceneBuildIndex, sceneBuildIndex, op);
             return op;
         }
 

@@ -1,10 +1,9 @@
-// Stand-in for the iTween plugin's iTweenPath: the path component a prefab would carry (named nodes, no drawing).
+// Stand-in for the iTween plugin's iTweenPath: the path component a prefab would carry (nodes, no drawing).
 using System.Collections.Generic;
 using UnityEngine;
 
 public class iTweenPath : MonoBehaviour
 {
-    public string pathName = "";
     // Two nodes, as a new path has.
     public List<Vector3> nodes = new List<Vector3>() { Vector3.zero, Vector3.zero };
 

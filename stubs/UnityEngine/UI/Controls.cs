@@ -1,6 +1,6 @@
-// Stand-in for Unity's UI controls and layout (UnityEngine.UI: Selectable, Button, Toggle, Slider, ScrollRect,
+// Stand-in for Unity's UI controls and layout (UnityEngine.UI: Selectable, Toggle, Slider, ScrollRect,
 // InputField, LayoutElement, LayoutGroup, GridLayoutGroup, CanvasScaler, GraphicRaycaster): state holders;
-// Button and Toggle run their listeners when clicked.
+// Toggle runs its listeners when clicked.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -9,14 +9,6 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         bool m_Interactable = true;
-
-        public Graphic targetGraphic;
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
 
         public virtual bool IsInteractable()
         {
@@ -29,28 +21,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : Selectable, IPointerClickHandler
-    {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (!IsActiveAndInteractable())
-                return;
-            m_OnClick.Invoke();
-        }
-    }
-
     public class Toggle : Selectable, IPointerClickHandler
     {
         public class ToggleEvent : UnityEvent<bool>
@@ -59,8 +29,6 @@ namespace UnityEngine.UI
 
         bool m_IsOn;
         ToggleEvent m_OnValueChanged = new ToggleEvent();
-
-        public Graphic graphic;
 
         public ToggleEvent onValueChanged
         {
@@ -103,32 +71,6 @@ namespace UnityEngine.UI
 
         public bool wholeNumbers;
 
-        public SliderEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set
-            {
-                m_MinValue = value;
-                Set(m_Value);
-            }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set
-            {
-                m_MaxValue = value;
-                Set(m_Value);
-            }
-        }
-
         // Clamped to min..max; a change runs the listeners.
         public virtual float value
         {
@@ -158,32 +100,10 @@ namespace UnityEngine.UI
         Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
         ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
-        public RectTransform content;
-        public bool horizontal = true;
-        public bool vertical = true;
-
-        public ScrollRectEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        public Vector2 normalizedPosition
-        {
-            get { return m_NormalizedPosition; }
-            set { SetNormalized(value); }
-        }
-
         public float horizontalNormalizedPosition
         {
             get { return m_NormalizedPosition.x; }
             set { SetNormalized(new Vector2(value, m_NormalizedPosition.y)); }
-        }
-
-        public float verticalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.y; }
-            set { SetNormalized(new Vector2(m_NormalizedPosition.x, value)); }
         }
 
         void SetNormalized(Vector2 v)
@@ -197,31 +117,14 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         public class OnChangeEvent : UnityEvent<string>
         {
         }
 
         string m_Text = "";
-        SubmitEvent m_OnEndEdit = new SubmitEvent();
         OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
         public TouchScreenKeyboardType keyboardType;
-
-        public SubmitEvent onEndEdit
-        {
-            get { return m_OnEndEdit; }
-            set { m_OnEndEdit = value; }
-        }
-
-        public OnChangeEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
 
         // A change runs the value-changed listeners (editing ends only through onEndEdit's own Invoke).
         public string text
@@ -243,20 +146,15 @@ namespace UnityEngine.UI
     {
         public float minWidth = -1f;
         public float minHeight = -1f;
-        public float preferredWidth = -1f;
-        public float preferredHeight = -1f;
     }
 
     [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : MonoBehaviour
     {
-        public TextAnchor childAlignment;
     }
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public Vector2 cellSize = new Vector2(100f, 100f);
-        public Vector2 spacing;
     }
 
     [RequireComponent(typeof(Canvas))]

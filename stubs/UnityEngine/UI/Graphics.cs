@@ -7,21 +7,7 @@ namespace UnityEngine
     public struct UIVertex
     {
         public Vector3 position;
-        public Vector3 normal;
         public Color32 color;
-        public Vector2 uv0;
-        public Vector2 uv1;
-
-        public static UIVertex simpleVert
-        {
-            get
-            {
-                UIVertex v = new UIVertex();
-                v.normal = Vector3.back;
-                v.color = new Color32(255, 255, 255, 255);
-                return v;
-            }
-        }
     }
 }
 
@@ -32,9 +18,6 @@ namespace UnityEngine.UI
     {
         Color m_Color = Color.white;
 
-        public bool raycastTarget = true;
-        public Material material;
-
         // Stand-in only: how many times the mesh was marked dirty (nothing is rebuilt).
         public int verticesDirtyCount;
 
@@ -43,8 +26,6 @@ namespace UnityEngine.UI
             get { return m_Color; }
             set { m_Color = value; }
         }
-
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
 
         public virtual void SetVerticesDirty()
         {
@@ -86,8 +67,6 @@ namespace UnityEngine.UI
         public Type type;
         public FillMethod fillMethod = FillMethod.Radial360;
         public int fillOrigin;
-        public bool fillClockwise = true;
-        public bool preserveAspect;
 
         public Sprite sprite
         {
@@ -120,16 +99,12 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         public Texture texture;
-        public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
     }
 
     public class Text : MaskableGraphic
     {
         string m_Text = "";
-
-        public Font font;
         public int fontSize = 14;
-        public FontStyle fontStyle;
         public TextAnchor alignment = TextAnchor.UpperLeft;
 
         public virtual string text
@@ -173,35 +148,10 @@ namespace UnityEngine.UI
         List<UIVertex> mVerts = new List<UIVertex>();
         List<int> mIndices = new List<int>();
 
-        public int currentVertCount { get { return mVerts.Count; } }
-        public int currentIndexCount { get { return mIndices.Count; } }
-
         public void Clear()
         {
             mVerts.Clear();
             mIndices.Clear();
-        }
-
-        public void PopulateUIVertex(ref UIVertex vertex, int i)
-        {
-            vertex = mVerts[i];
-        }
-
-        public void SetUIVertex(UIVertex vertex, int i)
-        {
-            mVerts[i] = vertex;
-        }
-
-        public void AddVert(UIVertex v)
-        {
-            mVerts.Add(v);
-        }
-
-        public void AddTriangle(int idx0, int idx1, int idx2)
-        {
-            mIndices.Add(idx0);
-            mIndices.Add(idx1);
-            mIndices.Add(idx2);
         }
 
         // A flat triangle list: every three vertices make one triangle.
