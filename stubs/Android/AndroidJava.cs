@@ -226,11 +226,6 @@ namespace UnityEngine
             { "PaySource", 1 },
             { "MoreGameShow", false },
             { "setMoreGame", false },
-            { "AboutInfo", "游戏名称：土豆侠之天机变\n" +
-                "游戏类型：休闲益智\n" +
-                "游戏公司：星河信息科技有限公司\n" +
-                "客服电话：55501234\n" +
-                "免责申明：本游戏版权归远帆网络科技有限公司所有，游戏中的文字、图片等内容均为游戏版权所有者的个人态度或立场，炫彩互动（中国电信）对此不承担任何法律责任" },
             { "ExchangeShow", false },
             { "setExitGame", false },
         };
