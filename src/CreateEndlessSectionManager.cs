@@ -313,6 +313,8 @@ public class CreateEndlessSectionManager : SystemBase, ISectionNotify
         }
         mSectionList.Clear();
         mSectionIDList.Clear();
+        // The next run starts at the track's start, not at the last portal taken.
+        mBattleSpaceResetPoint = Vector3.zero;
     }
 
 	/// <summary>

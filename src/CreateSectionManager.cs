@@ -286,6 +286,8 @@ public class CreateSectionManager : SystemBase, ISectionNotify
         }
         mSectionList.Clear();
         mSectionIDList.Clear();
+        // The next run starts at the track's start, not at the last portal taken.
+        mBattleSpaceResetPoint = Vector3.zero;
     }
 
     /// <summary>

@@ -22,7 +22,6 @@ public class GameFixture
     public GameFixture()
     {
         EngineLoop.Configure(AppContext.BaseDirectory, Save);
-        PageSlots();
         new GameObject("GameInterface").AddComponent<GameInterface>();
         G.FramesUntil(() => G.Shown<TDDailyPanel>(), 300);
         G.Frames(30);
@@ -30,18 +29,6 @@ public class GameFixture
         // A returning player: the first-run guide is done (a new save's guide is tested through the host).
         G.P.TDGuideStep = 3;
         G.ToMain();
-    }
-
-    /// <summary>The slots two pages build from their prefab's children, as their art would carry them (blank; a
-    /// placeholder makes a child on lookup): TDGiftPanel's "ItemList", one per item of the largest pack
-    /// (getItem and rewardItem merged, as SetStateData does), and TDLotteryPanel's 3x3 "Content" grid.</summary>
-    static void PageSlots()
-    {
-        Transform list = Resources.Load<GameObject>("Prefabs/UI/NewUIPanel/TDGiftPanel/TDGiftPanel").transform.Find("ItemList");
-        int items = ConfigDataT<TDShopData>.dataMap.Values.Max(s => s.getItem.Keys.Union(s.rewardItem.Keys).Count());
-        for (int i = 0; i < items; i++) list.Find("Item" + i);
-        Transform grid = Resources.Load<GameObject>("Prefabs/UI/NewUIPanel/TDLotteryPanel/TDLotteryPanel").transform.Find("Content");
-        for (int i = 0; i < 9; i++) grid.Find("Item" + i);
     }
 }
 
@@ -176,7 +163,8 @@ public static class G
         Frames(30);
     }
 
-    /// <summary>Runs the host on its own save folder with the given commands; returns what it printed.</summary>
+    /// <summary>Runs the host on its own save folder with the given commands; returns what it printed, its error
+    /// output (logs and exceptions) last.</summary>
     public static string Host(string save, params string[] commands)
     {
         string cfg = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
@@ -190,13 +178,15 @@ public static class G
         };
         using (Process p = Process.Start(psi))
         {
-            p.ErrorDataReceived += (s, e) => { };
+            System.Text.StringBuilder errors = new System.Text.StringBuilder();
+            p.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
             p.BeginErrorReadLine();
             p.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
             p.StandardInput.Close();
             string output = p.StandardOutput.ReadToEnd();
             Assert.True(p.WaitForExit(60000), "host did not end");
-            return output;
+            p.WaitForExit();
+            lock (errors) return output + errors;
         }
     }
 

@@ -32,6 +32,10 @@ public class HostTests
         Assert.Contains("state: GSMain", output);
         Assert.Contains("panel TDMainPanel", output);
         Assert.Contains("panel TDCommonPanel", output);
+        // The start-up gift pop-up (pack 25) stands over it, the loading page is gone, and nothing threw.
+        Assert.Contains("panel TDGiftPanel", output);
+        Assert.DoesNotContain("panel TDLoadingPanel", output);
+        Assert.DoesNotContain("Exception", output);
         Assert.Equal(SavedProp(save, 60000), Shown(output, "Energy/Text"));
         Assert.Equal(SavedProp(save, 60001), Shown(output, "Gold/Text"));
         Assert.Equal(SavedProp(save, 60002), Shown(output, "Diamond/Text"));
