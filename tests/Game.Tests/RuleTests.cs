@@ -102,39 +102,31 @@ public class RuleTests
         Assert.Equal(paid, Props());
         Assert.Equal(amount + ConfigDataT<PaymentData>.dataMap[20].Price, G.P.TDAmount);
 
-        // A free pack: the main menu's garlic (suanzi, a prefab script) on an even click count opens one of 30-32.
+        // A free pack: the main menu's garlic (suanzi, a script its prefab carries) on an even click count opens one of 30-32.
         G.ToMain();
-        suanzi garlic = G.Find("TDMainPanel/suanzi").AddComponent<suanzi>();
-        try
-        {
-            G.P.TDMainPanelGralicClickCount = 0;
-            G.Click("TDMainPanel/suanzi");
-            Assert.True(G.Shown<TDGiftPanel>(), G.Open());
-            int id = ConfigDataT<TDShopData>.dataMap.Values.Single(s => s.name == G.Text("TDGiftPanel/Name")).id;
-            Assert.InRange(id, 30, 32);
-            TDShopData free = ConfigDataT<TDShopData>.dataMap[id];
-            Assert.Equal(0, free.costValue);
-            Assert.Null(G.Find("TDGiftPanel/BtnClose"));
-            Assert.Null(G.Find("TDGiftPanel/BtnBack"));
-            Assert.Equal("立即领取", G.Text("TDGiftPanel/BtnSure/Text"));
-            Assert.Equal(Slots(id), Enumerable.Range(0, Slots(id).Length).Select(i => G.Text("TDGiftPanel/ItemList/Item" + i + "/Count")));
-            var unclaimed = Props();
-            G.Click("TDGiftPanel/BtnSure", 10);
-            Assert.Equal(replies + 3, AndroidBilling.Replies.Count);
-            Assert.True(G.Shown<TDGetPropPanel>(), G.Open());
-            Assert.Equal(unclaimed, Props());
-            // Its Sure runs the garlic's action: the items granted and shown again.
-            G.Click("TDGetPropPanel/Content/BtnSure");
-            AssertGranted(unclaimed, free);
-            Assert.True(G.Shown<TDGetPropPanel>(), G.Open());
-            G.Click("TDGetPropPanel/Content/BtnSure");
-            Assert.False(G.Shown<TDGetPropPanel>());
-            AssertGranted(unclaimed, free);
-        }
-        finally
-        {
-            UnityEngine.Object.DestroyImmediate(garlic);
-        }
+        G.P.TDMainPanelGralicClickCount = 0;
+        G.Click("TDMainPanel/suanzi");
+        Assert.True(G.Shown<TDGiftPanel>(), G.Open());
+        int id = ConfigDataT<TDShopData>.dataMap.Values.Single(s => s.name == G.Text("TDGiftPanel/Name")).id;
+        Assert.InRange(id, 30, 32);
+        TDShopData free = ConfigDataT<TDShopData>.dataMap[id];
+        Assert.Equal(0, free.costValue);
+        Assert.Null(G.Find("TDGiftPanel/BtnClose"));
+        Assert.Null(G.Find("TDGiftPanel/BtnBack"));
+        Assert.Equal("立即领取", G.Text("TDGiftPanel/BtnSure/Text"));
+        Assert.Equal(Slots(id), Enumerable.Range(0, Slots(id).Length).Select(i => G.Text("TDGiftPanel/ItemList/Item" + i + "/Count")));
+        var unclaimed = Props();
+        G.Click("TDGiftPanel/BtnSure", 10);
+        Assert.Equal(replies + 3, AndroidBilling.Replies.Count);
+        Assert.True(G.Shown<TDGetPropPanel>(), G.Open());
+        Assert.Equal(unclaimed, Props());
+        // Its Sure runs the garlic's action: the items granted and shown again.
+        G.Click("TDGetPropPanel/Content/BtnSure");
+        AssertGranted(unclaimed, free);
+        Assert.True(G.Shown<TDGetPropPanel>(), G.Open());
+        G.Click("TDGetPropPanel/Content/BtnSure");
+        Assert.False(G.Shown<TDGetPropPanel>());
+        AssertGranted(unclaimed, free);
     }
 
     /// <summary>A start on a later day than the last claim: GSMain's daily reset moves the sign-in day on (and
