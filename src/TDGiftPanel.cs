@@ -231,17 +231,18 @@ public class TDGiftPanel : UIBoxBase
         Hide();
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false);
 
-        // The listener is notified before the cancel action. Clearing m_PanelData makes any later
-        // click skip both.
-        if (m_PanelData != null && m_PanelData.m_Listener != null)
-        {
-            m_PanelData.m_Listener.onFinish();
-        }
-        if (m_PanelData != null && m_PanelData.m_CancelAction != null)
-        {
-            m_PanelData.m_CancelAction();
-        }
+        // The listener is notified before the cancel action. Clearing m_PanelData first makes any
+        // later click skip both, and keeps the data of a pack that the cancel action opens here.
+        TDGiftPanelData data = m_PanelData;
         m_PanelData = null;
+        if (data != null && data.m_Listener != null)
+        {
+            data.m_Listener.onFinish();
+        }
+        if (data != null && data.m_CancelAction != null)
+        {
+            data.m_CancelAction();
+        }
     }
     private void OnBtnSureClick(GameObject go)
     {

@@ -410,9 +410,12 @@ public class TDPassSelectPanel : UIBoxBase
         {
             UIManager.Instance.ShowTip(null, null, EnumDataDef.TipType.Confirm, "当前关卡未解锁", null);
             // This re-highlights the current level by list index curGamePass - 1. That assumes
-            // passItems holds levels 1..n in order with no gaps.
-            this.passItems[DataCenter.Instance.PassData.curGamePass - 1].m_BG.Hide();
-            this.passItems[DataCenter.Instance.PassData.curGamePass - 1].m_Tween.enabled = true;
+            // passItems holds levels 1..n in order with no gaps. The tutorial (pass 0) has no item.
+            if (DataCenter.Instance.PassData.curGamePass > 0)
+            {
+                this.passItems[DataCenter.Instance.PassData.curGamePass - 1].m_BG.Hide();
+                this.passItems[DataCenter.Instance.PassData.curGamePass - 1].m_Tween.enabled = true;
+            }
         }
     }
 

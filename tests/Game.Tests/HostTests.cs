@@ -77,8 +77,11 @@ public class HostTests
     {
         string save = G.NewSave();
         string output = G.Host(save, "frames 60", "click TDDailyPanel/BG/BtnSure", "frames 10", "click TDGetPropPanel/Content/BtnSure",
-            "click BottomBar/BtnNormal", "frames 10", "click TDPassSelectPanel/BeginBtn", "frames 150", "show",
+            "click BottomBar/BtnNormal", "frames 10", "click PassScrollView/Content/LevelItemEX05", "frames 10",
+            "click TDPassSelectPanel/BeginBtn", "frames 150", "show",
             "swipe left", "frames 10", "show", "click TDGuidePanel/BtnMask", "swipe left", "frames 10", "show");
+        // A locked level is refused before the tutorial (pass 0, no tile) is played: a tip, no throw.
+        Assert.DoesNotContain("Exception", output);
         string[] shows = output.Split(new[] { "scene:" }, System.StringSplitOptions.None);
         Assert.Contains("state: GSGame", shows[1]);
         Assert.Contains("panel TDGuidePanel", shows[1]);

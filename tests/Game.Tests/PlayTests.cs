@@ -259,6 +259,12 @@ public class PlayTests
         G.Frames(30);
         Assert.True(flyer.GetPos().z > z, "the bonus run does not move");
         Assert.True(G.FramesUntil(() => GameStateManager.Instance.pCurrentGS is GSGame, 60 * 30), "no way back from the bonus run: " + G.Open());
+
+        // Left for the main menu, the next run starts at its track's start, not at the portal taken (past its
+        // first sections, which it would leave at once).
+        G.ToMain();
+        StartLevel(4, 3);
+        Assert.Equal(0u, CreateSectionManager.Instance.pSectionList[0].pSectionId);
     }
 
     [Fact]

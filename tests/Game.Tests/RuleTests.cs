@@ -129,6 +129,20 @@ public class RuleTests
         AssertGranted(unclaimed, free);
     }
 
+    /// <summary>The role screen's pop-up pack chains the next one from its close: the chained pack keeps its data,
+    /// and its buy orders.</summary>
+    [Fact]
+    public void GiftPopUp_ClosedPackChainsOneThatOrders()
+    {
+        G.Click("TDMainPanel/BottomBar/BtnRole", 20);
+        Assert.True(G.Shown<TDGiftPanel>(), G.Open());
+        G.Click("TDGiftPanel/BtnClose", 10);
+        Assert.True(G.Shown<TDGiftPanel>(), "no chained pack: " + G.Open());
+        int replies = AndroidBilling.Replies.Count;
+        G.Click("TDGiftPanel/BtnSure", 10);
+        Assert.Equal(replies + 1, AndroidBilling.Replies.Count);
+    }
+
     /// <summary>A start on a later day than the last claim: GSMain's daily reset moves the sign-in day on (and
     /// refills the day's counts), its opening gift pack shows, and closing it opens TDDailyPanel. GSMain runs the
     /// reset when entered with no pages to reopen (as on a start): every page is closed first.</summary>
