@@ -185,6 +185,7 @@ public static class G
             p.StandardInput.Close();
             string output = p.StandardOutput.ReadToEnd();
             Assert.True(p.WaitForExit(60000), "host did not end");
+            // The wait without a timeout also lets the error output be read to its end.
             p.WaitForExit();
             lock (errors) return output + errors;
         }

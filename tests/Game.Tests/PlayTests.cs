@@ -1,7 +1,6 @@
 // Jobs 14-19 (play) and the rules they rest on: a level won and lost, the endless speed cap. The track items, portals and
 // the boss are the project's own prefabs (src/Resources/Prefabs/GameScene), placed by the level data.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -14,6 +13,11 @@ public class PlayTests
     public PlayTests()
     {
         G.ToMain();
+    }
+
+    static Role Running()
+    {
+        return RoleService.Instance.GetRunningRole();
     }
 
     /// <summary>Starts pass `play` from the main menu as a player does (progress up to `unlocked`), and waits
@@ -30,7 +34,7 @@ public class PlayTests
         G.Frames(2);
         Assert.True(G.Shown<TDGamePanel>() && GameData.Instance.IsPlaying, "the run never starts: " + G.Open());
         Assert.False(G.Shown<TDGuidePanel>());
-        Role role = RoleService.Instance.GetRunningRole();
+        Role role = Running();
         Assert.True(GameData.Instance.Distance > 100, "the run starts near its end: " + GameData.Instance.Distance);
         return role;
     }
@@ -198,7 +202,7 @@ public class PlayTests
         G.Click("TDMainPanel/BottomBar/BtnEndless", 5);
         Assert.True(G.FramesUntil(() => GameStateManager.Instance.pCurrentGS is GSEndless, 120), G.Open());
         Assert.Equal(30 - TDGameGlobalData.Instance.energyPassConsume, G.Prop(60000));
-        Assert.True(G.FramesUntil(() => G.Shown<TDGamePanel>() && GameData.Instance.IsPlaying && RoleService.Instance.GetRunningRole() != null, 600), "the endless run never starts: " + G.Open());
+        Assert.True(G.FramesUntil(() => G.Shown<TDGamePanel>() && GameData.Instance.IsPlaying && Running() != null, 600), "the endless run never starts: " + G.Open());
 
         EndlessModeData data = CreateEndlessSectionManager.Instance.pEndlessModeData;
         Assert.Equal(data.runRate, Running().pCurSpeed);
@@ -224,11 +228,6 @@ public class PlayTests
         Assert.True(G.FramesUntil(() => G.Shown<TDEndlessOver>(), 120), G.Open());
     }
 
-    static Role Running()
-    {
-        return RoleService.Instance.GetRunningRole();
-    }
-
     /// <summary>Frames of 5 s until done, the running role kept unhurt by the obstacles it meets meanwhile.</summary>
     static bool Endure(Func<bool> done, int max)
     {
@@ -246,8 +245,8 @@ public class PlayTests
     {
         G.Swipe(Vector2.left);
         Assert.True(G.FramesUntil(() => GameStateManager.Instance.pCurrentGS is GSLottery, 60 * 30), "no portal met: " + G.Open());
-        Assert.True(G.FramesUntil(() => RoleService.Instance.GetRunningRole() != null && G.Shown<TDGamePanel>(), 300), G.Open());
-        return RoleService.Instance.GetRunningRole();
+        Assert.True(G.FramesUntil(() => Running() != null && G.Shown<TDGamePanel>(), 300), G.Open());
+        return Running();
     }
 
     [Fact]
