@@ -240,7 +240,7 @@ public class BL_MoreFaceAttack : BossLogic
                 }
                 // AttackTimer is only created at key 2. If no frame matched key 2, it is null
                 // here.
-                if (AttackTimer.pIsSecondAtk)
+                if (AttackTimer != null && AttackTimer.pIsSecondAtk)
                 {
                     // Clearing the flag makes each raise spawn one attack. The timer then restarts
                     // with the second action's wait.
@@ -315,7 +315,7 @@ public class BL_MoreFaceAttack : BossLogic
                     //random
                     SecondIndex = RandomHelper.GetRandom(3);
                 }
-                if (AttackTimer.pIsSecondAtk)
+                if (AttackTimer != null && AttackTimer.pIsSecondAtk)
                 {
                     AttackTimer.pIsSecondAtk = false;
                     AttackTimer.SetTotalTime(mData.atkActionList[SecondIndex].waitForNext);
