@@ -40,7 +40,7 @@ public class BL_Stand : BossLogic {
         {
             mTimePass += deltaTime;
             //calculate next logic
-            if ((mTimePass - mResetTime) >= mDuration)
+            if (mTimePass + mResetTime >= mDuration)
             {
                 {
                     //caulate logic
