@@ -69,6 +69,16 @@ public class ChangeSkinBehavior : MonoBehaviour
         MaterialCfgUnit cfgUnit = CfgCollectorManager.Instance.pMaterialCfgReader.GetData(mtlId);
         if (cfgUnit != null)
         {
+            if (!mInit)
+            {
+                mDictMatOriginal = new Dictionary<int, Material>();
+                GetAllMaterials();
+                mInit = true;
+            }
+            if (resMat != null)
+            {
+                resMat.Destroy();
+            }
             // Every renderer, including inactive ones, shares this one loaded material.
             resMat = ObjectLoader.LoadMaterial(cfgUnit.pResPath);
 
@@ -88,7 +98,7 @@ public class ChangeSkinBehavior : MonoBehaviour
     /// </summary>
     public void ResetMaterial()
     {
-        // Puts back the materials saved in Start, then releases the swapped material.
+        // Puts back the materials saved on first use, then releases the swapped material.
         MeshRenderer[] meshRenders =
             (MeshRenderer[])this.gameObject.GetComponentsInChildren<MeshRenderer>(true);
 
