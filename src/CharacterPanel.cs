@@ -290,6 +290,10 @@ public class CharacterPanel : UIBoxBase {
             t_uiSkillItem.SetSkill(skillldList[j]);
 
         }
+        for (int j = skillldList.Count; j < skillItemList.Count; j++)
+        {
+            skillItemList[j].gameObject.SetActive(false);
+        }
 
         //角色列表布局
         for (int i = 0, len = RoleIdList.Count; i < len; i++)
