@@ -137,7 +137,7 @@ public class CodeActivityPanel : UIBoxBase
         }
         void TipDataShow(string xString)
         {
-            TipData t_tipData = new TipData(EnumDataDef.TipType.Confirm, UILanguage.ExchangeError, null, null);
+            TipData t_tipData = new TipData(EnumDataDef.TipType.Confirm, xString, null, null);
             DLTipPanel t_tipPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<DLTipPanel>(t_tipData);
             t_tipPanel.Show();
         }
