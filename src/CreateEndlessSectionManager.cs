@@ -310,6 +310,7 @@ public class CreateEndlessSectionManager : SystemBase, ISectionNotify
         for (int i = 0; i < mSectionList.Count; ++i)
         {
             mSectionList[i].pSection.Recycle();
+            SpawnManager.Instance.DespawnItem(mSectionList[i].pSection.transform);
         }
         mSectionList.Clear();
         mSectionIDList.Clear();
