@@ -265,6 +265,11 @@ public class CreateLotterySpaceManager : SystemBase, ISectionNotify
         // The section id comes from mSectionIndex, so after a wrap two live sections can share an
         // id.
         SectionObject so = CreateSection(mSectionIDList[this.mSectionIndex],mSectionIndex);
+        if (so == null)
+        {
+            mSectionIndex++;
+            return;
+        }
         SectionObject last = mSectionList[mSectionList.Count - 1];
 
         // 根据前一个Section的位置设置
@@ -392,6 +397,9 @@ public class CreateLotterySpaceManager : SystemBase, ISectionNotify
 
 
 
+        while (mSectionList.Count > 0)
+            RecycleSection(mSectionList[0]);
+        mCurrentSection = null;
         mSectionList.Clear();
         mSectionIDList.Clear();
     }
