@@ -150,7 +150,7 @@ public class EnvironmentBackground : ObjectBase
             return;
         }
 
-        if (mCloud != null)
+        if (mCloud != null && mCloud.pGameObject.transform.parent != mParentNode.transform)
         {
 
             mCloud.pGameObject.transform.position = mParentNode.transform.position + new Vector3(0f, -39.1f, CLOUD_DISTANCE);
