@@ -69,6 +69,7 @@ public class EnvironmentManager : SystemBase
         if (mEB != null)
         {
             mEB.Destroy();
+            mEB = null;
         }
     }
 }
