@@ -47,10 +47,9 @@ public class GameInterface : MonoBehaviour
     {
         get
         {
-            // Reading this property has a side effect: while the skip switch is off, it resets the
-            // RStrengthen_Teach pass entry to 0 and writes the pass data back, even outside debug
-            // mode.
-            if (Instance != null && Instance.debugSkipBattleAGuide == false)
+            // Reading this property has a side effect: in debug mode with the skip switch off, it
+            // resets the RStrengthen_Teach pass entry to 0 and writes the pass data back.
+            if (Instance != null && Instance.debugMode && Instance.debugSkipBattleAGuide == false)
             {
                 {
                     PassDataHandle passdata = DataCenter.Instance.PassData;
@@ -158,10 +157,11 @@ public class GameInterface : MonoBehaviour
 
 
     /// <summary>
-    /// Duplicates removed in Awake also reach this, so the timer is stopped for them too.
+    /// Duplicates removed in Awake also reach this; only the kept instance stops the timer.
     /// </summary>
     void OnDestroy()
     {
-        TimeTool.Instance.AutoStop();
+        if (mInstance == this)
+            TimeTool.Instance.AutoStop();
     }
 }
