@@ -27,6 +27,7 @@ public class ItemGroupData : IData
 
 	public void RefreshData()
 	{
+		mDictContent.Clear();
 		InitData(CONFIG_PATH);
 	}
 
@@ -90,8 +91,8 @@ public class ItemGroupData : IData
 			    }
 			    items.Add(itemData);
 			}
-			// A duplicate key keeps its first list. mDictContent is never cleared, so RefreshData
-			// does not replace ids already stored.
+			// A duplicate key keeps its first list. RefreshData clears mDictContent first, so
+			// reloaded ids take their new lists.
 			if (!mDictContent.ContainsKey(key))
 			{
 				mDictContent.Add(key, items);
