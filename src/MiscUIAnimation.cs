@@ -16,13 +16,12 @@ public class MiscUIAnimation
     public static void HPAnimationShow(GameObject WaveObject, Vector3 v3) 
     {
 
-        int _MacthWH = 720;
-        int _PointMH = 1280;
+        int _MacthWH = Screen.width;
+        int _PointMH = Screen.height;
         Debug.LogError("Screen.width=" + Screen.width + " Screen.height=" + Screen.height);
         CanvasScaler cas = GameObject.Find("Canvas").gameObject.GetComponent<CanvasScaler>();
-        // Uses the fixed 720x1280 size, not the screen size; with reference 720x1280 the factor is
-        // 1 for any match value, with 1080x1920 it is 2/3. The int divided by a float is a float
-        // division.
+        // Uses the screen size against the reference resolution, weighted by the match value.
+        // The int divided by a float is a float division.
         float scaleFactor = _MacthWH / cas.referenceResolution.x * (1 - cas.matchWidthOrHeight) + _PointMH / cas.referenceResolution.y * cas.matchWidthOrHeight;
         Vector2 pos = RectTransformUtility.WorldToScreenPoint(CameraManager.Instance.pMainCamera.pCamera, v3);
         
