@@ -19,6 +19,9 @@ public class MiscUIDOAnimation
 
     static void HideTween()
     {
-        DOTween.Kill(BtnId);
+        var tweens = DOTween.TweensById(BtnId);
+        if (tweens == null) return;
+        foreach (Tween t in tweens)
+            if (t.IsComplete()) t.Kill();
     }
 }

@@ -115,6 +115,13 @@ namespace DG.Tweening
             return found.Count;
         }
 
+        // The active tweens with this id, or null when there are none.
+        public static List<Tween> TweensById(object id, bool playingOnly = false)
+        {
+            List<Tween> found = Find(id).FindAll(t => Equals(t.id, id) && (!playingOnly || t.isPlaying));
+            return found.Count > 0 ? found : null;
+        }
+
         // A tweener between the getter's value at start-up and endValue, written through setter.
         internal static Tweener Make<T>(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration,
             Func<T, T, float, T> lerp, Func<T, T, T> add)
@@ -175,5 +182,14 @@ namespace DG.Tweening
     // Control (play state, kill, completion).
     public static class TweenExtensions
     {
+        public static bool IsComplete(this Tween t)
+        {
+            return t != null && t.isComplete;
+        }
+
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            DOTween.KillTween(t, complete);
+        }
     }
 }
