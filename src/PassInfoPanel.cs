@@ -87,7 +87,7 @@ public class PassInfoPanel : UIBoxBase {
         foreach (KeyValuePair<int, int> item in ConfigDataT<global::PassData>.dataMap[curPassID].gameMode) {
             gameMode.Add(item.Key);
         }
-        for (int index = 0, count = gameMode.Count; index <= count; index++) {
+        for (int index = 0, count = gameMode.Count; index < count; index++) {
             StringBuilder sb = new StringBuilder();
             sb.AppendFormat("GoalItem{0}", index);
             GoalItem Item = AddElement<GoalItem>(GoalItem.gameObject, sb.ToString());
