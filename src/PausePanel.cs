@@ -88,5 +88,6 @@ public class PausePanel : UIBoxBase {
     public void BackMapGame() {
         Hide();
         TimeManager.Instance.GameResume();
+        GameStateManager.Instance.ChangeGS<GSMain>();
     }
 }
