@@ -30,7 +30,7 @@ public class PrefabsCollection : MonoBehaviour
             }
             catch
             {
-                Logger.Error("error in  " + itemPrefabs[i].name);
+                Logger.Error("error in  " + (itemPrefabs[i] != null ? itemPrefabs[i].name : "entry " + i));
             }
         }
         // Null when no item matches by exact, case-sensitive name.
