@@ -43,12 +43,13 @@ public class RoadGroupData : IData
 
     Dictionary<int, List<ItemContentStru>> mDictContent = new Dictionary<int, List<ItemContentStru>>();
     /// <summary>
-    /// Runs on every InitData, including RefreshData; mDictContent is never cleared here, so an id
-    /// already present keeps its first list.
+    /// Runs on every InitData, including RefreshData; mDictContent is cleared first, so each id
+    /// holds the list built from the current content.
     /// </summary>
     protected override void OnInitData()
     {
         base.OnInitData();
+        mDictContent.Clear();
 
         int curId = 0;
         for (int i = 0; i < IDList.Count; ++i)
