@@ -293,13 +293,13 @@ public class RoleDataHandle {
             if (!CheckRoleUnlock(keyValuePair.Key)) {
                 switch (ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costType) {
                 case 0:
-                    normalPriceDic.Add(ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue, keyValuePair.Key);
+                    normalPriceDic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
                     break;
                 case 60001:
-                    woolPriceDic.Add(ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue, keyValuePair.Key);
+                    woolPriceDic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
                     break;
                 case 60002:
-                    crisPricedic.Add(ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue, keyValuePair.Key);
+                    crisPricedic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
                     break;
                 }
             }
