@@ -41,11 +41,12 @@ public class SceneryGroupData : IData
 
     Dictionary<int, List<ItemContentStru>> mDictContent = new Dictionary<int, List<ItemContentStru>>();
     /// <summary>
-    /// mDictContent is not cleared, so after a refresh an id already loaded keeps its old layout.
+    /// mDictContent is cleared and rebuilt, so after a refresh every id gets its new layout.
     /// </summary>
     protected override void OnInitData()
     {
         base.OnInitData();
+        mDictContent.Clear();
 
         int curId = 0;
         for (int i = 0; i < IDList.Count; ++i)
