@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -26,7 +27,8 @@ public class SectionData : IData {
 
     //重新加载场景数据
     public void RefreshData() {
-        // OnInitData only adds ids not already in mDictContent, so lists parsed earlier are kept.
+        // mDictContent is emptied first so every list is parsed again from the current file.
+        mDictContent.Clear();
         InitData(CONFIG_PATH);
     }
 
@@ -65,15 +67,15 @@ public class SectionData : IData {
                     item.prefabName = chbf[1];
                     string str_pos = arr[1];
                     string[] strPos = str_pos.Split('*');
-                    Vector3 pos = new Vector3(float.Parse(strPos[0]), float.Parse(strPos[1]), float.Parse(strPos[2]));
+                    Vector3 pos = new Vector3(float.Parse(strPos[0], CultureInfo.InvariantCulture), float.Parse(strPos[1], CultureInfo.InvariantCulture), float.Parse(strPos[2], CultureInfo.InvariantCulture));
                     item.pos = pos;
                     string strRot = arr[2];
                     string[] strRotation = strRot.Split('*');
 
                     // The four numbers are raw quaternion components in x, y, z, w order, not
                     // Euler angles.
-                    Quaternion quaternion = new Quaternion(float.Parse(strRotation[0]), float.Parse(strRotation[1]),
-                        float.Parse(strRotation[2]), float.Parse(strRotation[3]));
+                    Quaternion quaternion = new Quaternion(float.Parse(strRotation[0], CultureInfo.InvariantCulture), float.Parse(strRotation[1], CultureInfo.InvariantCulture),
+                        float.Parse(strRotation[2], CultureInfo.InvariantCulture), float.Parse(strRotation[3], CultureInfo.InvariantCulture));
                     item.rotate = quaternion;
                     if(arr.Length>3){
                         List<OffsetUnit> lstOffset = new List<OffsetUnit>();
@@ -94,7 +96,7 @@ public class SectionData : IData {
                                     continue;
                                 }   
                                 unit.index = int.Parse(unitInfo[0]);
-                                unit.offset = new Vector3(float.Parse(unitInfo[1]), float.Parse(unitInfo[2]), float.Parse(unitInfo[3]));
+                                unit.offset = new Vector3(float.Parse(unitInfo[1], CultureInfo.InvariantCulture), float.Parse(unitInfo[2], CultureInfo.InvariantCulture), float.Parse(unitInfo[3], CultureInfo.InvariantCulture));
                                 lstOffset.Add(unit);
                             }
                         }
