@@ -8,7 +8,7 @@ public class SpinWithMouse : UIButton
     Transform target;
 
     /// <summary>
-    /// Accumulates frame time while dragging. It is reset only in OnDragOut.
+    /// Accumulates frame time while dragging. It is reset in OnDragOut and on each click.
     /// </summary>
     float timer;
 
@@ -38,7 +38,9 @@ public class SpinWithMouse : UIButton
     {
         // A click is ignored once the drag has lasted longer than delay (0.1), so a drag that ends
         // on the button does not fire onClick.
-        if (timer > delay) return;
+        bool dragged = timer > delay;
+        timer = 0;
+        if (dragged) return;
         m_OnClick.Invoke();
     }
 
