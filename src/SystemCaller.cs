@@ -375,7 +375,10 @@ public class SystemCaller : SingletonNoMono<SystemCaller> {
     public string ChannelId()
     {
         string id = "App Store";
-        id = mJavaObject.CallStatic<string>("ChannelId");
+        if (mJavaObject != null)
+        {
+            id = mJavaObject.CallStatic<string>("ChannelId");
+        }
         return id;
     }
 
