@@ -73,8 +73,7 @@ public class IData
             if (Line[rr][0] == "\n" || Line[rr][0] == string.Empty)
             {
                 //最后有回车的情况下，会多一行nLine越界
-                nLine--;
-                DataRow = nLine - 1;
+                DataRow--;
                 continue;
             }
             //获取每行的第一个单元格内容（标签）
@@ -84,8 +83,7 @@ public class IData
             if (tfriseData == "Id")
             {
                 //此行为第二行，值为所有标签
-                nLine--;
-                DataRow = nLine - 1;
+                DataRow--;
                 IDRow = rr;
             }
 
