@@ -288,7 +288,7 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
         // The result, from 6 to 11, sets both how long the spin runs and how many final steps slow
         // down.
         var r_item_index = UnityEngine.Random.Range(start_position, 12); 
-        var target = GetTargetIndex(m_Probability);
+        var target = index.IndexOf(GetTargetIndex(m_Probability));
         // Worked example with 12 path steps, r_item_index 8, target 2 and i 0: 36 + (12 - 6 + 1) +
         // 8 - 0 = 51 steps before the highlight stops.
         var count = index.Count * 3 + (index.Count - (r_item_index - target) + 1) + r_item_index - i;
@@ -313,6 +313,8 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
             }
         }
 
+        yield return new WaitForSeconds(0.5f);
+
         m_Play = false;
 
         var player_data = DataCenter.Instance.PlayerData;
@@ -322,8 +324,6 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
         player_data.Lottery = 0;
         player_data.LotteryTime = DateTime.Now;
         player_data.LotteryCount--;
-
-        yield return new WaitForSeconds(0.5f);
 
 		var head = new Dictionary<int, int>();
         // The prize is read from the item at path step target, not from m_ItemList[target]. The
