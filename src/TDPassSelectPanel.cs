@@ -102,9 +102,9 @@ public class TDPassSelectPanel : UIBoxBase
         }
 
         this.m_RoleInfo.Hide();
-        this.m_PassInfo.ShowInfo();
         this.m_GongLue.Hide();
         this.InitLevels();
+        this.m_PassInfo.ShowInfo();
         // The children must be cached after InitLevels has added the level items, or the scroll
         // view would not know about them.
         this.PassScrollView.ChacheChildren();
