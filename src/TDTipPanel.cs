@@ -105,8 +105,8 @@ public class TDTipPanel : UIBoxBase
         OnTipCancel = null;
         m_Action = null;
 
-        // Time resumes only if TDGamePanel is not showing. Otherwise play stays paused.
-        if (Application.loadedLevelName == "GameScreen")
+        // Time resumes only mid-game and if TDGamePanel is not showing. Otherwise play stays paused.
+        if (Application.loadedLevelName == "GameScreen" && !GameData.Instance.IsLose)
         {
             TDGamePanel panel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGamePanel>() as TDGamePanel;
             if (panel != null && panel.pIsShow == true)
