@@ -267,6 +267,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
             UITweenerBase item = m_StarsList.Dequeue();
             if (item != null)
             {
+                item.RemoveAllOnFinished();
                 item.ResetToBeginning();
                 item.PlayForward();
                 item.gameObject.SetActive(true);
