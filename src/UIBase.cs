@@ -186,7 +186,6 @@ public abstract class UIBase : MonoBehaviour
         {
             dynamicElements = new List<UIElement>();
         }
-        dynamicElements.Add(element);
         element.Root = go1.transform;
         element.Create();
         element.Init();
@@ -201,7 +200,7 @@ public abstract class UIBase : MonoBehaviour
         {
             foreach (UIElement uiE in dynamicElements)
             {
-                if (uiE.name == name)
+                if (uiE.name == name.Substring(name.LastIndexOf('/') + 1))
                 {
                     return uiE as T;
                 }
