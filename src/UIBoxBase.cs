@@ -265,14 +265,14 @@ public class UIBoxBase : UIBase
     public string LocalNum(int num, int Digit, bool ThousandFlag)
     {
         string CurNum = string.Empty;
-        // With ThousandFlag, 12345 gives "12k" and values reach a cap of 10^(Digit+3)-1 plus "k",
-        // so Digit 2 turns 150000 into "99999k". Without it, Digit 0 means no cap. Otherwise
+        // With ThousandFlag, 12345 gives "12k" and values from 10^(Digit+3) show a cap of 10^Digit-1 plus "k",
+        // so Digit 2 turns 150000 into "99k". Without it, Digit 0 means no cap. Otherwise
         // values at or above 10^Digit show as 10^Digit-1, so with Digit 2, 150 gives "99".
         if (ThousandFlag == true)
         {
             if (num >= Mathf.Pow(10f, Digit + kDigit))
             {
-                CurNum = (Mathf.Pow(10f, Digit + kDigit) - 1f).ToString() + "k";
+                CurNum = (Mathf.Pow(10f, Digit) - 1f).ToString() + "k";
             }
             else if (num >= Mathf.Pow(10f, kDigit))
             {
