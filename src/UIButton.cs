@@ -92,6 +92,7 @@ public class UIButton : UIImage, IPointerDownHandler, IPointerUpHandler, IPointe
         {
             onClick.Invoke(gameObject);
             isClick = false;
+            lastIsDownTime = Time.unscaledTime;
         }
     }
 
@@ -118,11 +119,11 @@ public class UIButton : UIImage, IPointerDownHandler, IPointerUpHandler, IPointe
     {
         if (!isClick)
         {
-            // Re-arms only when more than _delay seconds (0.2 by default) have passed since it
-            // last armed.
-            if (Time.time - lastIsDownTime > _delay)
+            // Re-arms only when more than _delay real seconds (0.2 by default) have passed since the
+            // last accepted click.
+            if (Time.unscaledTime - lastIsDownTime > _delay)
             {
-                lastIsDownTime = Time.time;
+                lastIsDownTime = Time.unscaledTime;
                 isClick = true;
             }
         }
