@@ -38,8 +38,7 @@ public class UIElement : UIBase
 		{
 			if(null==canvasGroup)
 			{
-				// The getter adds the CanvasGroup to rootObj, while the setter first looks on this
-				// object; the two differ when rootObj is another object.
+				// The getter and the setter both add the CanvasGroup to rootObj and cache it.
 				canvasGroup = Tools.AddMissingComponent<CanvasGroup>(rootObj);
 			}
 			
@@ -49,13 +48,12 @@ public class UIElement : UIBase
 		}
 		set
 		{
-			// Looks up the component each time rather than using the cached canvasGroup.
-			CanvasGroup o = GetComponent<CanvasGroup>()as CanvasGroup;
-			if(null == o)
+			// Uses the cached canvasGroup on rootObj, adding it only when missing.
+			if(null == canvasGroup)
 			{
-				o = rootObj.AddComponent<CanvasGroup>() as CanvasGroup;
+				canvasGroup = Tools.AddMissingComponent<CanvasGroup>(rootObj);
 			}
-			o.blocksRaycasts = value;
+			canvasGroup.blocksRaycasts = value;
 		}
 	}
 
