@@ -167,7 +167,7 @@ public class BL_Attack : BossLogic
                     mIsecondRandomNum = true;
                     SecondIndex = RandomHelper.GetRandom(RANDOM_INDEX);
                 }
-                if (AttackTimer.pIsSecondAtk == true)
+                if (AttackTimer != null && AttackTimer.pIsSecondAtk == true)
                 {
                     AttackTimer.pIsSecondAtk = false;
                     AttackTimer.SetTotalTime(mData.atkActionList[SecondIndex].waitForNext);
