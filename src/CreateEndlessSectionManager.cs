@@ -245,6 +245,8 @@ public class CreateEndlessSectionManager : SystemBase, ISectionNotify
         CheckSectionIDList();
 
         SectionObject section = CreateSection(mSectionIDList[mSectionIndex], false, mSectionIndex);
+        if (section == null)
+            return;
         SectionObject preSection = mSectionList[mSectionList.Count - 1];
         section.pSection.transform.position = preSection.pSection.mEndPosition.position;
         section.SetPosition(preSection.pLeavePosition);

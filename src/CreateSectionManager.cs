@@ -168,6 +168,11 @@ public class CreateSectionManager : SystemBase, ISectionNotify
             return;
 
         SectionObject so = CreateSection(mSectionIDList[this.mSectionIndex],mSectionIndex);
+        if (so == null)
+        {
+            mSectionIndex++;
+            return;
+        }
         SectionObject last = mSectionList[mSectionList.Count - 1];
 
         // 根据前一个Section的位置设置
@@ -279,10 +284,12 @@ public class CreateSectionManager : SystemBase, ISectionNotify
         if (mBackgroundControl != null)
             mBackgroundControl.Destroy();
 
-        // Destroy on each SectionObject recycles its Section before the list is cleared.
+        // Destroy on each SectionObject recycles its Section, which is then despawned, before the
+        // list is cleared.
         for (int i = 0; i < mSectionList.Count; i++)
         {
             mSectionList[i].Destroy();
+            SpawnManager.Instance.DespawnItem(mSectionList[i].pSection.transform);
         }
         mSectionList.Clear();
         mSectionIDList.Clear();
