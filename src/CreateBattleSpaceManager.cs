@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using DG.Tweening;
 using UnityEngine;
 
@@ -122,7 +123,7 @@ public class CreateBattleSpaceManager : SystemBase
         mBackgroundControl.CreateBackground(LevelConfig.Instance.GetBackground(mLevelID));
         string note = LevelConfig.Instance.GetNote(mLevelID);
         string[] trans = note.Split('*');
-        Vector3 endPoint = new Vector3(float.Parse(trans[0]), float.Parse(trans[1]), float.Parse(trans[2]));
+        Vector3 endPoint = new Vector3(float.Parse(trans[0], CultureInfo.InvariantCulture), float.Parse(trans[1], CultureInfo.InvariantCulture), float.Parse(trans[2], CultureInfo.InvariantCulture));
         
         mEndPoint = endPoint;
         

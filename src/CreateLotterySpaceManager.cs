@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -180,7 +181,7 @@ public class CreateLotterySpaceManager : SystemBase, ISectionNotify
         // float.Parse throws on a malformed part, and fewer than three parts throws on indexing.
         string[] endPos = LevelConfig.Instance.GetNote(mLevelID).Split('*');
 
-        Vector3 tmpEnd = new Vector3(float.Parse(endPos[0]), float.Parse(endPos[1]), float.Parse(endPos[2]));
+        Vector3 tmpEnd = new Vector3(float.Parse(endPos[0], CultureInfo.InvariantCulture), float.Parse(endPos[1], CultureInfo.InvariantCulture), float.Parse(endPos[2], CultureInfo.InvariantCulture));
 
         mEndPoint = tmpEnd;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -117,7 +118,7 @@ public class CreateSectionManager : SystemBase, ISectionNotify
         // fewer than three parts throws.
         string[] endPos = LevelConfig.Instance.GetNote(mLevelID).Split('*');
 
-        Vector3 tmpEnd = new Vector3(float.Parse(endPos[0]), float.Parse(endPos[1]), float.Parse(endPos[2]));
+        Vector3 tmpEnd = new Vector3(float.Parse(endPos[0], CultureInfo.InvariantCulture), float.Parse(endPos[1], CultureInfo.InvariantCulture), float.Parse(endPos[2], CultureInfo.InvariantCulture));
 
         mEndPoint = tmpEnd;
 

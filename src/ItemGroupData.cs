@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class ItemGroupData : IData
@@ -65,16 +66,16 @@ public class ItemGroupData : IData
 			    // the load stops.
 			    itemData.id = int.Parse(itemData.prefabName);
 			    string[] posItem = temp[1].Split('*');
-			    Vector3 pos = new Vector3(float.Parse(posItem[0]), float.Parse(posItem[1]), float.Parse(posItem[2]));
+			    Vector3 pos = new Vector3(float.Parse(posItem[0], CultureInfo.InvariantCulture), float.Parse(posItem[1], CultureInfo.InvariantCulture), float.Parse(posItem[2], CultureInfo.InvariantCulture));
 			    itemData.pos = pos;
 			    string[] rotItem = temp[2].Split('*');
 			    // The four values are read in x*y*z*w order and used without normalising.
-			    Quaternion rot = new Quaternion(float.Parse(rotItem[0]), float.Parse(rotItem[1]), float.Parse(rotItem[2]), float.Parse(rotItem[3]));
+			    Quaternion rot = new Quaternion(float.Parse(rotItem[0], CultureInfo.InvariantCulture), float.Parse(rotItem[1], CultureInfo.InvariantCulture), float.Parse(rotItem[2], CultureInfo.InvariantCulture), float.Parse(rotItem[3], CultureInfo.InvariantCulture));
 			    itemData.rotate = rot;
 			    if (temp.Length >= 4)
 			    {
 			        string[] scaleItem = temp[3].Split('*');
-			        Vector3 scale = new Vector3(float.Parse(scaleItem[0]), float.Parse(scaleItem[1]), float.Parse(scaleItem[2]));
+			        Vector3 scale = new Vector3(float.Parse(scaleItem[0], CultureInfo.InvariantCulture), float.Parse(scaleItem[1], CultureInfo.InvariantCulture), float.Parse(scaleItem[2], CultureInfo.InvariantCulture));
 			        itemData.scale = scale;
 			    }
 			    else

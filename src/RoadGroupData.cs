@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 // 路面组合
@@ -75,11 +76,11 @@ public class RoadGroupData : IData
                     // stops loading the remaining rows.
                     itemContent.id = int.Parse(itemContent.prefabName);
                     string[] posInfo = itemInfo[1].Split('*');
-                    Vector3 pos = new Vector3(float.Parse(posInfo[0]), float.Parse(posInfo[1]), float.Parse(posInfo[2]));
+                    Vector3 pos = new Vector3(float.Parse(posInfo[0], CultureInfo.InvariantCulture), float.Parse(posInfo[1], CultureInfo.InvariantCulture), float.Parse(posInfo[2], CultureInfo.InvariantCulture));
                     itemContent.pos = pos;
                     string[] rotateInfo = itemInfo[2].Split('*');
                     // Four components are read in x, y, z, w order and used as given.
-                    Quaternion quaternion = new Quaternion(float.Parse(rotateInfo[0]), float.Parse(rotateInfo[1]), float.Parse(rotateInfo[2]), float.Parse(rotateInfo[3]));
+                    Quaternion quaternion = new Quaternion(float.Parse(rotateInfo[0], CultureInfo.InvariantCulture), float.Parse(rotateInfo[1], CultureInfo.InvariantCulture), float.Parse(rotateInfo[2], CultureInfo.InvariantCulture), float.Parse(rotateInfo[3], CultureInfo.InvariantCulture));
                     itemContent.rotate = quaternion;
                     contentList.Add(itemContent);
                     // The list is added once on the first item and keeps filling afterwards,

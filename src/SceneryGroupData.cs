@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -70,17 +71,17 @@ public class SceneryGroupData : IData
                     // A non-numeric prefab name throws and aborts the load of every row after it.
                     itemContent.id = int.Parse(itemContent.prefabName);
                     string[] posInfo = itemInfo[1].Split('*');
-                    Vector3 pos = new Vector3(float.Parse(posInfo[0]), float.Parse(posInfo[1]), float.Parse(posInfo[2]));
+                    Vector3 pos = new Vector3(float.Parse(posInfo[0], CultureInfo.InvariantCulture), float.Parse(posInfo[1], CultureInfo.InvariantCulture), float.Parse(posInfo[2], CultureInfo.InvariantCulture));
                     itemContent.pos = pos;
                     string[] rotateInfo = itemInfo[2].Split('*');
-                    Quaternion quaternion = new Quaternion(float.Parse(rotateInfo[0]), float.Parse(rotateInfo[1]), float.Parse(rotateInfo[2]), float.Parse(rotateInfo[3]));
+                    Quaternion quaternion = new Quaternion(float.Parse(rotateInfo[0], CultureInfo.InvariantCulture), float.Parse(rotateInfo[1], CultureInfo.InvariantCulture), float.Parse(rotateInfo[2], CultureInfo.InvariantCulture), float.Parse(rotateInfo[3], CultureInfo.InvariantCulture));
                     itemContent.rotate = quaternion;
                     // Items written without a scale field fall back to (1,1,1), so older
                     // three-field rows still parse.
                     if (itemInfo.Length >= 4)
                     {
                         string[] scaleInfo = itemInfo[3].Split('*');
-                        Vector3 scale = new Vector3(float.Parse(scaleInfo[0]), float.Parse(scaleInfo[1]), float.Parse(scaleInfo[2]));
+                        Vector3 scale = new Vector3(float.Parse(scaleInfo[0], CultureInfo.InvariantCulture), float.Parse(scaleInfo[1], CultureInfo.InvariantCulture), float.Parse(scaleInfo[2], CultureInfo.InvariantCulture));
                         itemContent.scale = scale;
                     }
                     else

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 /// <summary>
 /// One item id with its count, parsed from an "id:num" pair.
 /// </summary>
@@ -45,7 +46,7 @@ public class ShopSystemData : IData
     public float GetPrice(int Id)
     {
         // Throws if Price is empty or not a number; GetPriceString returns the raw cell.
-        return float.Parse(GetProperty("Price", Id));
+        return float.Parse(GetProperty("Price", Id), CultureInfo.InvariantCulture);
     }
 
     public string GetPriceString(int Id)
