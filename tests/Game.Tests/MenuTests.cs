@@ -136,6 +136,12 @@ public class MenuTests
         Assert.Single(up);
         Assert.Equal(levels[up[0].Key] + 1, up[0].Value);
         Assert.Contains(costs, id => G.Prop(id) < 100000);
+
+        // On a button left idle, a second tap a frame after the first is dropped: one level.
+        G.Frames(30);
+        G.Click("TDEquipmentPanel/.../BtnUpgrade", 1);
+        G.Click("TDEquipmentPanel/.../BtnUpgrade");
+        Assert.Equal(levels[up[0].Key] + 2, roles.RoleEquipmentLevelDic[up[0].Key]);
     }
 
     /// <summary>A free draw through the page: the highlight walks the 3x3 grid and stops, the prize is granted (a
