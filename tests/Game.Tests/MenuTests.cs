@@ -212,6 +212,15 @@ public class MenuTests
         Assert.False(LotteryManager.Instance.IsLottery);
         Assert.Equal("免费抽取 0/5", G.Text("TDLotteryPanel/BottomBar/BtnStart/Text"));
         G.P.LotteryCount = 5;
+
+        // Closed the moment a draw is spent, the page has already granted its prize.
+        G.P.Lottery = 1;
+        G.Frames(45);
+        G.Click("TDLotteryPanel/BottomBar/BtnStart", 1);
+        Assert.True(G.FramesUntil(() => G.P.LotteryCount < 5, 600), "the draw never ended");
+        G.Click("TDLotteryPanel/BtnClose");
+        Assert.True(G.Shown<TDGetPropPanel>(), G.Open());
+        G.P.LotteryCount = 5;
     }
 
     [Fact]
