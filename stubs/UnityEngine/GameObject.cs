@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.GameObject: components, active state, tag/layer, lookups, SendMessage,
-// and the stand-in's placeholder behaviour (DESIGN.md "Placeholders").
+// and the stand-in's placeholder behaviour.
 using System;
 using System.Collections.Generic;
 

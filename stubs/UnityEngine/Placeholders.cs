@@ -1,5 +1,5 @@
-// Stand-in only (no Unity counterpart): the placeholders that stand for missing art
-// (DESIGN.md "Placeholders"), and Instantiate's deep clone.
+// Stand-in only (no Unity counterpart): the placeholders that stand for missing art, and
+// Instantiate's deep clone.
 using System;
 using System.Collections;
 using System.Collections.Generic;
