@@ -484,17 +484,17 @@ public class TDGamePanel : UIBoxBase, IProp
     }
     private void                           LateUpdate()
     {
-        // The distance label only updates when the remaining distance rises above its last value.
-        // DistanceNext is reset to 2 in OnShow, so the first frame with more than 2 m left shows
-        // it.
+        // The distance label only updates when the distance run (the end point's z less the
+        // distance left) rises above its last value. DistanceNext is reset to 2 in OnShow, so the
+        // label first updates once more than 2 m have been run.
         if ((int)(CreateSectionManager.Instance.pEndPoint.z - GameData.Instance.Distance) > DistanceNext && mCurrentType == EGamePanelType.Run)
         {
             DistanceNext = (int)(CreateSectionManager.Instance.pEndPoint.z - GameData.Instance.Distance);
             if (DistanceNext >= 0)
             {
                 SliderShow(m_DistanceSlider, DistanceNext, (int)CreateSectionManager.Instance.pEndPoint.z);
-                // The label shows the distance already run, clamped at 0, not the remaining value
-                // that the slider uses.
+                // The label shows the distance left, clamped at 0; the slider shows the distance
+                // run.
                 m_DistanceHandelText.SetText(string.Format("距离终点{0}米", (int)GameData.Instance.Distance >= 0 ? (int)GameData.Instance.Distance : 0));
             }
             else
