@@ -12,7 +12,7 @@ public class DynRoadBlock : RoadBlock
     private Animation mAnimation = null;
 
     private bool mPlayAnim = false;
-    private bool isEff = false;
+    private bool mEffectPlayed = false;
     protected override void OnInit()
     {
         base.OnInit();
@@ -33,7 +33,7 @@ public class DynRoadBlock : RoadBlock
             mAnimation.Stop();
         }
         mPlayAnim = false;
-        isEff = false;
+        mEffectPlayed = false;
     }
 
     protected override void OnGetItem(Vector3 deltaDis)
@@ -59,10 +59,10 @@ public class DynRoadBlock : RoadBlock
                     mPlayAnim = true;
                 }
                 // Id 20211 spawns its effect once, and only while the animation is playing.
-                if (!isEff&& mId == 20211&& mAnimation.isPlaying)
+                if (!mEffectPlayed&& mId == 20211&& mAnimation.isPlaying)
                 {
                     MonoSingleton<EffectManager>.Instance.PlayEffect(this.transform, "caidao_fx",false,true,true);
-                    isEff = true;
+                    mEffectPlayed = true;
                 }
             }
             // Runs every frame while active, whatever the distance.

@@ -50,10 +50,10 @@ public class EggsCountdownTime : SystemBase
     /// Minutes are not wrapped into hours. For example, 125 gives "02:05" and 3725 gives "62:05".
     /// D2 pads to at least two digits.
     /// </summary>
-    public string filer_time(int t)
+    public string filer_time(int seconds)
     {
-        int min = t / 60;
-        int sec = t % 60;
+        int min = seconds / 60;
+        int sec = seconds % 60;
 
         return min.ToString("D2") + ":" + sec.ToString("D2");
     }

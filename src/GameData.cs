@@ -261,7 +261,7 @@ public class GameData:MonoBehaviour
     /// Scores of zero or less are ignored. AddingScore and the endless-task message get the raw
     /// score, while CurScore gets the multiplied, truncated one.
     /// </summary>
-    public void AddScore(int score, int mId = 0)
+    public void AddScore(int score, int itemId = 0)
     {
         if (score <= 0)
         {
@@ -277,7 +277,7 @@ public class GameData:MonoBehaviour
         // the listed item ids.
         bool skillActive = ConfigDataT<TDRoleData>.dataMap[curRoleId].skillID == 9101
             && roleHandle.RoleLevelDic[curRoleId] >= ConfigDataT<TDRoleData>.dataMap[curRoleId].skillLockGrade;
-        bool bonusItem = mId == 70005 || mId == 70004 || mId == 70007 || mId == 70003 || mId == 70008 || mId == 70006 || mId == 70009;
+        bool bonusItem = itemId == 70005 || itemId == 70004 || itemId == 70007 || itemId == 70003 || itemId == 70008 || itemId == 70006 || itemId == 70009;
 
         if (skillActive && bonusItem)
         {
@@ -371,11 +371,11 @@ public class GameData:MonoBehaviour
         // The shake and the popup happen on every hit, fatal or not.
         CameraManager.Instance.pMainCamera.pCameraLogic.Shake();
 
-        Transform vped = RoleService.Instance.GetRunningRole().transform;
+        Transform roleTrans = RoleService.Instance.GetRunningRole().transform;
 
         // The popup shows "-1", or the HP lost on death. For example, 9999 damage at 3 HP shows
         // "-3".
-        MiscUIAnimation.UpdateScoreShow(vped,CurHp>0?"-1": "-" + vPreHp.ToString(),"Prefabs/Base/UpScore");
+        MiscUIAnimation.UpdateScoreShow(roleTrans,CurHp>0?"-1": "-" + vPreHp.ToString(),"Prefabs/Base/UpScore");
 
         return ret;
     }
