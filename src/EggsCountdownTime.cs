@@ -41,8 +41,7 @@ public class EggsCountdownTime : SystemBase
 
     public int EggTimeCount()
     {
-        int rtval = 0;
-        return rtval;
+        return 0;
 
     }
 

@@ -31,8 +31,7 @@ public class GSBattle : GameState
 	{
 		base.OnActivity();
 
-		Vector3 loadPos = new Vector3(0, -2.3f, 15.4f);
-		Camera.main.transform.position = loadPos;
+		Camera.main.transform.position = new Vector3(0, -2.3f, 15.4f);
 		Camera.main.transform.forward = RoleService.Instance.GetRunningRole().transform.forward; 
 
 		RoleService.Instance.GetRunningRole().SetPos(Vector3.zero);

@@ -132,7 +132,7 @@ public class GSEndless : GameState
 		ResGameObject roTemp = ObjectLoader.LoadGameObject ("Opening", true);
 		if (roTemp != null) 
 		{
-			GameObject goTmp = GameObject.Instantiate (roTemp.pPrefab)as GameObject;
+			GameObject goTmp = GameObject.Instantiate (roTemp.pPrefab);
 			roTemp.Destroy ();
 
 			if (goTmp != null) 

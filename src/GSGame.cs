@@ -184,7 +184,7 @@ public class GSGame : GameState
 		ResGameObject roTemp = ObjectLoader.LoadGameObject ("Opening", true);
 		if (roTemp != null) 
 		{
-			GameObject goTmp = GameObject.Instantiate (roTemp.pPrefab)as GameObject;
+			GameObject goTmp = GameObject.Instantiate (roTemp.pPrefab);
 			roTemp.Destroy ();
 			
 			if (goTmp != null) 
