@@ -6,7 +6,7 @@ using UnityEngine;
 public class EffectManager : MonoSingleton<EffectManager>
 {
     // Effects loaded before a level starts, so the first use does not load them.
-    private static readonly string[] PRELOAD_EFFECTS = { "10011_01", "10031", "boss_dead_fx" };
+    private static readonly string[] PRELOAD_EFFECTS = { EffectNameDef.MagnetEatParticle, EffectNameDef.MonsterAttackEffect, "boss_dead_fx" };
 
     /// <summary>
     /// Plays the effect on parent: with attach it becomes a child at its origin, else it is only

@@ -12,7 +12,7 @@ public abstract class FuncProp : PropsBase
         {
             MonoSingleton<EffectManager>.Instance.PlayEffect(
                 role.transform,
-                "10010_01",
+                EffectNameDef.EatFuncPropParticle,
                 false,
                 true,
                 true);

@@ -111,7 +111,7 @@ public class GSLottery : GameState
 			if(DataCenter.Instance.PlayerData.GameBattleBossSpaceState.Equals(0))
 			{
 				role.Fly ();
-				role.Magnet (70014);
+				role.Magnet ((int)EnumDataDef.TDPropDataName.ownMagnet);
 				role.pCurSpeed = 35;
 				role.SetPos (CreateLotterySpaceManager.LOTTERY_START_POS + (Vector3.forward * 5));
 			}

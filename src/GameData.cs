@@ -277,7 +277,7 @@ public class GameData:MonoBehaviour
         // the listed item ids.
         bool skillActive = ConfigDataT<TDRoleData>.dataMap[curRoleId].skillID == 9101
             && roleHandle.RoleLevelDic[curRoleId] >= ConfigDataT<TDRoleData>.dataMap[curRoleId].skillLockGrade;
-        bool bonusItem = itemId == 70005 || itemId == 70004 || itemId == 70007 || itemId == 70003 || itemId == 70008 || itemId == 70006 || itemId == 70009;
+        bool bonusItem = itemId == (int)EnumDataDef.TDPropDataName.SpecStar_Huluobo || itemId == (int)EnumDataDef.TDPropDataName.SpecStar_Jinxing || itemId == (int)EnumDataDef.TDPropDataName.SpecStar_Putao || itemId == (int)EnumDataDef.TDPropDataName.SpecStar_Shuangjinxing || itemId == (int)EnumDataDef.TDPropDataName.SpecStar_Xiangjiao || itemId == (int)EnumDataDef.TDPropDataName.SpecStar_Xiguapian || itemId == (int)EnumDataDef.TDPropDataName.SpecStar_Yumi;
 
         if (skillActive && bonusItem)
         {
