@@ -65,9 +65,9 @@ public class BL_Enter : BossLogic {
                 {
                     mCurrentIndex = i;
                     // Fraction through the current segment, e.g. keys 1 and 3 at time 2 give 0.5.
-                    float speed = (mTimePass - mData.enterActionList[mCurrentIndex].timeKey) / (mData.enterActionList[mCurrentIndex+1].timeKey - mData.enterActionList[mCurrentIndex].timeKey);
+                    float lerpFactor = (mTimePass - mData.enterActionList[mCurrentIndex].timeKey) / (mData.enterActionList[mCurrentIndex+1].timeKey - mData.enterActionList[mCurrentIndex].timeKey);
 
-                    targetPos = Vector3.Lerp(mData.enterActionList[mCurrentIndex].localPos, mData.enterActionList[mCurrentIndex+1].localPos, speed);
+                    targetPos = Vector3.Lerp(mData.enterActionList[mCurrentIndex].localPos, mData.enterActionList[mCurrentIndex+1].localPos, lerpFactor);
                     break;
                 }             
             }
@@ -93,10 +93,10 @@ public class BL_Enter : BossLogic {
         // is activated.
         if (mTimePass + mResetTime >= mDuration)
         {
-            int randomSeed = RandomHelper.GetRandom(RANDOM_RANGE);
+            int roll = RandomHelper.GetRandom(RANDOM_RANGE);
             for (int i = 0; i < mData.logicList.Count; i++)
             {
-                if (mData.logicList[i].probabilityStart <= randomSeed && mData.logicList[i].probabilityEnd >= randomSeed)
+                if (mData.logicList[i].probabilityStart <= roll && mData.logicList[i].probabilityEnd >= roll)
                 {
                     mBoss.ActivityLogic((EBossLogicType)mData.logicList[i].logicType, mData.logicList[i].logicId);
                     break;
@@ -113,30 +113,30 @@ public class BL_Enter : BossLogic {
             MonsterBoss monsterBoss = GameObject.FindGameObjectWithTag("Item").GetComponent<MonsterBoss>();
             if (monsterBoss!=null)
             {
-                Transform mTransform1 = monsterBoss.transform.FindChild("114");
-                Transform mTransform2 =  monsterBoss.transform.FindChild("boss");
-                if(mTransform1!=null)
+                Transform anchorNode = monsterBoss.transform.FindChild("114");
+                Transform smallBossRoot =  monsterBoss.transform.FindChild("boss");
+                if(anchorNode!=null)
                 {
                     // An existing child under "boss" means minions are already present, so none
                     // are added.
-                    if(mTransform2.childCount>=1)
+                    if(smallBossRoot.childCount>=1)
                     {
                         return ;
                     }
                     mSmallBoss = ObjectLoader.LoadGameObject(mSmallBoss_PATH, true);
                     if (mSmallBoss != null)
                     {
-                        mSmallBoss.pGameObject.transform.parent = mTransform2.transform;
+                        mSmallBoss.pGameObject.transform.parent = smallBossRoot.transform;
                         mSmallBoss.pGameObject.transform.localPosition = Vector3.zero;
                         mSmallBoss.pGameObject.transform.eulerAngles = Vector3.zero;
                         mSmallBoss.pGameObject.transform.localScale = Vector3.one;
 
                     }
-                    var mObjs = GameObject.FindObjectsOfType<MonsterSmallBossBase>();
+                    var smallBosses = GameObject.FindObjectsOfType<MonsterSmallBossBase>();
                     // Offsets i-1 spread the minions as -1, 0, 1 around the "114" transform.
-                    for(var i=0;i<IEnumerableExtension.Count(mObjs);i++)
+                    for(var i=0;i<IEnumerableExtension.Count(smallBosses);i++)
                     {
-                        mObjs[i].MoveToRightOrLeftPosition((i-1),mTransform1); 
+                        smallBosses[i].MoveToRightOrLeftPosition((i-1),anchorNode); 
                     }
                 }
             }

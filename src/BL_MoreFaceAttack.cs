@@ -35,7 +35,7 @@ public class BL_MoreFaceAttack : BossLogic
 
     protected float mAttackTimePass;
 
-    Role r;
+    Role mRunningRole;
 
     public BL_MoreFaceAttack()
     {
@@ -72,7 +72,7 @@ public class BL_MoreFaceAttack : BossLogic
         IsCreate = true;
         mAttackItemList.Clear();
 
-        r = RoleService.Instance.GetRunningRole();
+        mRunningRole = RoleService.Instance.GetRunningRole();
         // Same split as the hold phase: while BossBloodState(0.5f) is false, one idle effect is
         // made per activation. Otherwise the boss plays the stand pose.
         if (!BossBloodState(0.5f))
@@ -99,24 +99,24 @@ public class BL_MoreFaceAttack : BossLogic
 
         // The key list is chosen with the 0.4 threshold, while effects and attacks below use 0.5.
         // Between the two thresholds they can disagree.
-        var k = BossBloodState(0.4f) ? mData.bossAtkActionList : mData.bossLessBloodAtkActionList;
+        var dataList = BossBloodState(0.4f) ? mData.bossAtkActionList : mData.bossLessBloodAtkActionList;
 
         // Movement stops once the index reaches Count - 2. With fewer than three keys it starts in
         // the hold phase.
-        if (mCurrentIndex < k.Count - 2)
+        if (mCurrentIndex < dataList.Count - 2)
         {
-            for (int i = mCurrentIndex; i < k.Count - 1; i++)
+            for (int i = mCurrentIndex; i < dataList.Count - 1; i++)
             {
                 // Both comparisons are strict. A frame landing exactly on a timeKey matches
                 // nothing and keeps the pMovePos from the previous frame.
-                if (mTimePass > k[i].timeKey &&
-                    mTimePass < k[i + 1].timeKey)
+                if (mTimePass > dataList[i].timeKey &&
+                    mTimePass < dataList[i + 1].timeKey)
                 {
                     mCurrentIndex = i;
-                    var sectionTime = k[mCurrentIndex + 1].timeKey - k[mCurrentIndex].timeKey;
+                    var sectionTime = dataList[mCurrentIndex + 1].timeKey - dataList[mCurrentIndex].timeKey;
                     // Keys at 1.0 s and 3.0 s with mTimePass 2.5 give sectionPass 0.75.
-                    var sectionPass = (mTimePass - k[mCurrentIndex].timeKey) / sectionTime;
-                    moveLocalPos = Vector3.Lerp(k[mCurrentIndex].bossLocalPos, k[mCurrentIndex + 1].bossLocalPos, sectionPass);
+                    var sectionPass = (mTimePass - dataList[mCurrentIndex].timeKey) / sectionTime;
+                    moveLocalPos = Vector3.Lerp(dataList[mCurrentIndex].bossLocalPos, dataList[mCurrentIndex + 1].bossLocalPos, sectionPass);
 
                     break;
                 }
@@ -204,24 +204,24 @@ public class BL_MoreFaceAttack : BossLogic
                 // activation.
                 if (mData.atkActionList.Count > mCurrentActionId && AttackTimer == null)
                 {
-                    var position = RoleService.Instance.GetRunningRole().GetPos().x;
+                    var roleX = RoleService.Instance.GetRunningRole().GetPos().x;
                     // The cast happens before the multiply. x = -0.6 truncates to 0 and picks the
                     // middle face; only |x| >= 1 picks a side face.
-                    var z = (int)position * 10;
+                    var side = (int)roleX * 10;
                     // At least three MonsterSmallBossBase must exist, or the indexing below
                     // throws.
-                    var s = FindObjectsOfType<MonsterSmallBossBase>();
-                    if (z < 0)
+                    var faces = FindObjectsOfType<MonsterSmallBossBase>();
+                    if (side < 0)
                     {
-                        s[0].PlayAnimation(2);
+                        faces[0].PlayAnimation(2);
                     }
-                    else if (z == 0)
+                    else if (side == 0)
                     {
-                        s[1].PlayAnimation(2);
+                        faces[1].PlayAnimation(2);
                     }
-                    else if (z > 0)
+                    else if (side > 0)
                     {
-                        s[2].PlayAnimation(2);
+                        faces[2].PlayAnimation(2);
                     }
 
                     AttackTimer = Timer.CreateTimer(mData.atkActionList[index].waitForNext, null, null);
@@ -249,20 +249,20 @@ public class BL_MoreFaceAttack : BossLogic
                     AttackTimer.Reset();
 
                      
-                    var position = RoleService.Instance.GetRunningRole().GetPos().x;
-                    var z = (int)position * 10;
-                    var s = FindObjectsOfType<MonsterSmallBossBase>();
-                    if (z < 0)
+                    var roleX = RoleService.Instance.GetRunningRole().GetPos().x;
+                    var side = (int)roleX * 10;
+                    var faces = FindObjectsOfType<MonsterSmallBossBase>();
+                    if (side < 0)
                     {
-                        s[0].PlayAnimation(2);
+                        faces[0].PlayAnimation(2);
                     }
-                    else if (z == 0)
+                    else if (side == 0)
                     {
-                        s[1].PlayAnimation(2);
+                        faces[1].PlayAnimation(2);
                     }
-                    else if (z > 0)
+                    else if (side > 0)
                     {
-                        s[2].PlayAnimation(2);
+                        faces[2].PlayAnimation(2);
                     }
                     CreateAttackItem(mData.atkActionList[SecondIndex].atkId, new Vector3(GetRolePosition(RoleService.Instance.GetRunningRole().GetPos().x), 2, -10));
                 }
@@ -280,10 +280,10 @@ public class BL_MoreFaceAttack : BossLogic
             if (!mIsBeComeBig)
             {
                 mIsBeComeBig = true;
-                var s = FindObjectsOfType<MonsterSmallBossBase>();
-                for (int i = 0; i < s.Count(); i++)
+                var faces = FindObjectsOfType<MonsterSmallBossBase>();
+                for (int i = 0; i < faces.Count(); i++)
                 {
-                    s[i].MoveToMiddlePosition(i);
+                    faces[i].MoveToMiddlePosition(i);
                 }
             }
 

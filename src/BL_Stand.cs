@@ -44,12 +44,12 @@ public class BL_Stand : BossLogic {
             {
                 {
                     //caulate logic
-                    int randomSeed = RandomHelper.GetRandom(RANDOM_RANGE);
+                    int roll = RandomHelper.GetRandom(RANDOM_RANGE);
                     // First entry whose inclusive range holds the roll wins; if none matches, no
                     // logic is activated and the roll repeats next frame.
                     for (int i = 0; i < mData.logicList.Count; i++)
                     {
-                        if (mData.logicList[i].probabilityStart <= randomSeed && mData.logicList[i].probabilityEnd >= randomSeed)
+                        if (mData.logicList[i].probabilityStart <= roll && mData.logicList[i].probabilityEnd >= roll)
                         {
                             mBoss.ActivityLogic((EBossLogicType)mData.logicList[i].logicType, mData.logicList[i].logicId);
                             break;

@@ -169,13 +169,13 @@ public class BossLogic : ObstacleLogic
         if (ConfigDataT<BossData>.dataMap[id].atkEffectNode != null)
         {
 
-            foreach (var trap in ConfigDataT<BossData>.dataMap[id].atkEffectNode.Keys)
+            foreach (var effectId in ConfigDataT<BossData>.dataMap[id].atkEffectNode.Keys)
             {
-                Transform root = mAttachObstacle.transform.Find(ConfigDataT<BossData>.dataMap[id].atkEffectNode[trap]);
+                Transform root = mAttachObstacle.transform.Find(ConfigDataT<BossData>.dataMap[id].atkEffectNode[effectId]);
 
                 if (null != root)
                 {
-                    MonoSingleton<EffectManager>.Instance.PlayEffect(root.transform, trap, false, true, true);
+                    MonoSingleton<EffectManager>.Instance.PlayEffect(root.transform, effectId, false, true, true);
                 }
             }
         }
@@ -189,13 +189,13 @@ public class BossLogic : ObstacleLogic
 
         if (ConfigDataT<BossData>.dataMap[id].idleEffectNode != null)
         {
-            foreach (var trap in ConfigDataT<BossData>.dataMap[id].idleEffectNode.Keys)
+            foreach (var effectId in ConfigDataT<BossData>.dataMap[id].idleEffectNode.Keys)
             {
-                Transform root = mAttachObstacle.transform.Find(ConfigDataT<BossData>.dataMap[id].idleEffectNode[trap]);
+                Transform root = mAttachObstacle.transform.Find(ConfigDataT<BossData>.dataMap[id].idleEffectNode[effectId]);
 
                 if (null != root)
                 {
-                    MonoSingleton<EffectManager>.Instance.PlayEffect(root.transform, trap, true, true, true);
+                    MonoSingleton<EffectManager>.Instance.PlayEffect(root.transform, effectId, true, true, true);
                 }
             }
         }
@@ -371,12 +371,12 @@ public class BossLogic : ObstacleLogic
     }
 
     /// <summary>
-    /// True while current HP / max HP is at least f. The float cast avoids integer division: 30/100
+    /// True while current HP / max HP is at least ratio. The float cast avoids integer division: 30/100
     /// gives 0.3, which is below 0.4, so false (furious).
     /// </summary>
-    protected bool BossBloodState(float f)
+    protected bool BossBloodState(float ratio)
     {
-        if ((float)GameData.Instance.BossCurHp / GameData.Instance.BossMaxHp >= f)
+        if ((float)GameData.Instance.BossCurHp / GameData.Instance.BossMaxHp >= ratio)
         {
             return true;
         }

@@ -235,10 +235,10 @@ public class CharacterPanel : UIBoxBase {
 
         //攻击力
         t_sb.Length = 0;
-        int x = table.ConfigDataT<RoleAttrData>.dataMap[curID].atk;
-        t_sb.Append(x);
+        int atk = table.ConfigDataT<RoleAttrData>.dataMap[curID].atk;
+        t_sb.Append(atk);
         // The arrow appears only when the next level's value is strictly higher.
-        if (table.ConfigDataT<RoleAttrData>.dataMap[nextID].atk > x)
+        if (table.ConfigDataT<RoleAttrData>.dataMap[nextID].atk > atk)
         {
             t_sb.Append("↑");
         }
@@ -246,11 +246,11 @@ public class CharacterPanel : UIBoxBase {
 
         //得分增幅
         t_sb.Length = 0;
-        float s = table.ConfigDataT<RoleAttrData>.dataMap[curID].scoreAdd;
+        float scoreAdd = table.ConfigDataT<RoleAttrData>.dataMap[curID].scoreAdd;
         // scoreAdd is printed as stored with "%" appended, so the table value is already a
         // percentage.
-        t_sb.AppendFormat("{0}%", s);
-        if (table.ConfigDataT<RoleAttrData>.dataMap[nextID].scoreAdd > s)
+        t_sb.AppendFormat("{0}%", scoreAdd);
+        if (table.ConfigDataT<RoleAttrData>.dataMap[nextID].scoreAdd > scoreAdd)
         {
             t_sb.Append("↑");
         }
@@ -258,9 +258,9 @@ public class CharacterPanel : UIBoxBase {
 
         //得金币增幅
         t_sb.Length = 0;
-        float y = table.ConfigDataT<RoleAttrData>.dataMap[curID].goldAdd;
-        t_sb.AppendFormat("{0}%", y);
-        if (table.ConfigDataT<RoleAttrData>.dataMap[nextID].goldAdd > y)
+        float goldAdd = table.ConfigDataT<RoleAttrData>.dataMap[curID].goldAdd;
+        t_sb.AppendFormat("{0}%", goldAdd);
+        if (table.ConfigDataT<RoleAttrData>.dataMap[nextID].goldAdd > goldAdd)
         {
             t_sb.Append("↑");
         }
@@ -321,24 +321,24 @@ public class CharacterPanel : UIBoxBase {
 
         }
         //购买，布阵,升级
-        bool t_bool = roleDataHandle.CheckRoleUnlock(OnshowRoleID);
+        bool t_unlocked = roleDataHandle.CheckRoleUnlock(OnshowRoleID);
         // The upgrade cost comes from the current level's attribute row, so it is the price of
         // going up one level.
         int costTypeId = table.ConfigDataT<RoleAttrData>.dataMap[curID].costID;
         int costValue = table.ConfigDataT<RoleAttrData>.dataMap[curID].costValue;
 
-        BuyBtn.gameObject.SetActive(!t_bool);
-        OnBoardBtn.gameObject.SetActive(OnshowRoleID != roleDataHandle.curRoleID && t_bool);
-        GrowUpBtn.gameObject.SetActive(!roleDataHandle.CheckIsLevelMax(OnshowRoleID) && t_bool);
+        BuyBtn.gameObject.SetActive(!t_unlocked);
+        OnBoardBtn.gameObject.SetActive(OnshowRoleID != roleDataHandle.curRoleID && t_unlocked);
+        GrowUpBtn.gameObject.SetActive(!roleDataHandle.CheckIsLevelMax(OnshowRoleID) && t_unlocked);
 
         t_sb.Length = 0;
         t_sb.AppendFormat("Image/CommonIcon/{0}", costTypeId);
         GrowUpCostType.SetSprit(ObjectLoader.GetSpriteBySpriteHolder(t_sb.ToString()));
         GrowUpCostValue.SetText(costValue.ToString());
 
-        GrowMaxBtn.gameObject.SetActive(!roleDataHandle.CheckIsLevelMax(OnshowRoleID) && t_bool);
+        GrowMaxBtn.gameObject.SetActive(!roleDataHandle.CheckIsLevelMax(OnshowRoleID) && t_unlocked);
 
-        UsingTag.SetActive(OnshowRoleID == roleDataHandle.curRoleID && t_bool);
+        UsingTag.SetActive(OnshowRoleID == roleDataHandle.curRoleID && t_unlocked);
     }
 
 
@@ -394,8 +394,8 @@ public class CharacterPanel : UIBoxBase {
         int costId = table.ConfigDataT<RoleData>.dataMap[OnshowRoleID].costType;
         int costValue = table.ConfigDataT<RoleData>.dataMap[OnshowRoleID].costValue;
         // The role is granted only when MinusProp returns true.
-        bool code = t_playerData.MinusProp(costId, costValue);
-        if (code)
+        bool paid = t_playerData.MinusProp(costId, costValue);
+        if (paid)
         {
             RoleDataHandle t_roleDataHandle = DataCenter.Instance.RoleDataHandle;
             t_playerData.AllAdd(OnshowRoleID, 0);
@@ -450,8 +450,8 @@ public class CharacterPanel : UIBoxBase {
         int costId = table.ConfigDataT<RoleAttrData>.dataMap[bindId].costID;
         int costValue = table.ConfigDataT<RoleAttrData>.dataMap[bindId].costValue;
 
-        bool code = t_playerData.MinusProp(costId, costValue);
-        if (code)
+        bool paid = t_playerData.MinusProp(costId, costValue);
+        if (paid)
         {
             // The effect, task count and level gain all happen only after payment succeeds.
             MiscUIAnimation.EffectStaticPlay(EffectNode1, "Prefabs/Effects/40080", new Vector3(360, 360, 360));
@@ -756,9 +756,9 @@ public class CharacterPanel : UIBoxBase {
             Icon.image.color = color;
         }
 
-        public void SetLock(bool flag)
+        public void SetLock(bool locked)
         {
-            Lock.SetActive(flag);
+            Lock.SetActive(locked);
         }
 
         void OnClickSkill(GameObject go)

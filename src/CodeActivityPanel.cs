@@ -135,9 +135,9 @@ public class CodeActivityPanel : UIBoxBase
         void InputEndEdit()
         {
         }
-        void TipDataShow(string xString)
+        void TipDataShow(string message)
         {
-            TipData t_tipData = new TipData(EnumDataDef.TipType.Confirm, xString, null, null);
+            TipData t_tipData = new TipData(EnumDataDef.TipType.Confirm, message, null, null);
             DLTipPanel t_tipPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<DLTipPanel>(t_tipData);
             t_tipPanel.Show();
         }

@@ -35,7 +35,7 @@ public class CreateBattleSpaceManager : SystemBase
         get { return mEndPoint; }
     }
 
-    private BossManager mBoss = null;
+    private BossManager mBossManager = null;
 
     private Timer mCreateBossTimer = null;
 
@@ -100,9 +100,9 @@ public class CreateBattleSpaceManager : SystemBase
     private void BossComing(ParamTable table)
     {
         int bossID = table.GetInt32(BOSS_TAG);
-        mBoss = new BossManager();
-        mBoss.Init();
-        mBoss.CreateBoss(bossID);
+        mBossManager = new BossManager();
+        mBossManager.Init();
+        mBossManager.CreateBoss(bossID);
     }
 
     /// <summary>
@@ -122,8 +122,8 @@ public class CreateBattleSpaceManager : SystemBase
         EnvironmentManager.Instance.CreateEnvironment(LevelConfig.Instance.GetTypeData(mLevelID));
         mBackgroundControl.CreateBackground(LevelConfig.Instance.GetBackground(mLevelID));
         string note = LevelConfig.Instance.GetNote(mLevelID);
-        string[] trans = note.Split('*');
-        Vector3 endPoint = new Vector3(float.Parse(trans[0], CultureInfo.InvariantCulture), float.Parse(trans[1], CultureInfo.InvariantCulture), float.Parse(trans[2], CultureInfo.InvariantCulture));
+        string[] parts = note.Split('*');
+        Vector3 endPoint = new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
         
         mEndPoint = endPoint;
         
@@ -244,11 +244,11 @@ public class CreateBattleSpaceManager : SystemBase
         }
         mSectionList.Clear();
         mSectionIDList.Clear();
-        if (mBoss != null)
+        if (mBossManager != null)
         {
-            mBoss.Release();
+            mBossManager.Release();
         }
-        mBoss = null;
+        mBossManager = null;
         mCreateBossTimer = null;
     }
 }

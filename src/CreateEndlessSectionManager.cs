@@ -140,16 +140,16 @@ public class CreateEndlessSectionManager : SystemBase, ISectionNotify
             GetEndlessData();
         }
 
-        int num = mEndlessModeData.randomnumber + 1;
-        string[] seid = new string[num];
+        int batchSize = mEndlessModeData.randomnumber + 1;
+        string[] sectionIds = new string[batchSize];
 
-        for (int i = 0; i < num - 1; i ++)
+        for (int i = 0; i < batchSize - 1; i ++)
         {
-            seid[i] = GetRandomSectionId();
+            sectionIds[i] = GetRandomSectionId();
         }
-        seid[num - 1] = mEndlessModeData.bossGroup[Random.Range(0, mEndlessModeData.bossGroup.Count)].ToString();
+        sectionIds[batchSize - 1] = mEndlessModeData.bossGroup[Random.Range(0, mEndlessModeData.bossGroup.Count)].ToString();
 
-        return seid;
+        return sectionIds;
     }
 
     /// <summary>

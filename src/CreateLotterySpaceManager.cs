@@ -18,7 +18,7 @@ public class CreateLotterySpaceManager : SystemBase, ISectionNotify
 
     public static Vector3 LOTTERY_START_POS = new Vector3(1000, 0, 0);
     public static Vector3 LOTTERY_BOSS_START_POS = new Vector3(0, 0, 0);
-    private BossManager mBoss;
+    private BossManager mBossManager;
     private Timer mCreateBossTimer;
     public int BossId;
     private int mLevelID = 0;                        // 当前关卡ID
@@ -133,9 +133,9 @@ public class CreateLotterySpaceManager : SystemBase, ISectionNotify
         DLPropTotalInfo curTotalInfo = new DLPropTotalInfo(UseInScope.UIScope, DLGameInfo.BossAppear, BossId, 0, 0, 0);
         MonoSingleton<PropManager>.Instance.PropDetailItem(curTotalInfo);
         // Each call makes a new BossManager, and this class no longer references any earlier one.
-        mBoss = new BossManager();
-        mBoss.Init();
-        mBoss.CreateBoss(bossId);
+        mBossManager = new BossManager();
+        mBossManager.Init();
+        mBossManager.CreateBoss(bossId);
     }
 
     /// <summary>

@@ -200,8 +200,8 @@ public class DLActiviyPanel : UIBoxBase
             if (Act03_InputField.text.Equals(string.Empty))
             {
                 TipData _tip = new TipData(EnumDataDef.TipType.Confirm, "请输入兑换码!", null, null);
-                DLTipPanel _NotEnoughDiamondTip = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<DLTipPanel>(_tip, null);
-                _NotEnoughDiamondTip.Show();
+                DLTipPanel _tipPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<DLTipPanel>(_tip, null);
+                _tipPanel.Show();
             }
 
 
@@ -334,15 +334,15 @@ public class DLActiviyPanel : UIBoxBase
             // Blocks every click handler until PlateShowReal, PlateShowProp, OnShow or OnHide
             // clears it.
             isInAction = true;
-            int nums = 12;
+            int cellCount = 12;
             int randomNum = PlateActivityRandom();
-            // 360 / 12 = 30 degrees per cell. This is integer division, so nums must divide 360
+            // 360 / 12 = 30 degrees per cell. This is integer division, so cellCount must divide 360
             // evenly.
-            int cell = 360 / nums;
+            int cellAngle = 360 / cellCount;
             // Negative z turns the pointer clockwise: ten full turns (-3600) plus 30 degrees per
             // slot. For slot 4 the target is -3600 - 120 = -3720, so the wheel art must have its
             // twelve cells in the same order as the weights.
-            Act01_PointerRotation.to = new Vector3(0, 0, -3600 - cell * randomNum);
+            Act01_PointerRotation.to = new Vector3(0, 0, -3600 - cellAngle * randomNum);
             Act01_PointerRotation.duration = 3;
             Act01_PointerRotation.PlayForward();
             Act01_PointerRotation.AddOnFinished(Act01_PointerRotationFinish);
@@ -385,14 +385,14 @@ public class DLActiviyPanel : UIBoxBase
         });
     }
 
-    List<int> xList = new List<int>();
+    List<int> plateWeights = new List<int>();
     public List<int> ListNums()
     {
         return null;
     }
 
     /// <summary>
-    /// Weighted pick over the first twelve entries of xList. Slot i wins when randomTotal is above
+    /// Weighted pick over the first twelve entries of plateWeights. Slot i wins when randomTotal is above
     /// the sum of the weights before it and at most the sum that includes it. With weights 5, 3, 2
     /// and a draw of 6, the draw is above 5 and at most 8, so the result is 1. Entries past the
     /// twelfth add to randomAll but can never be picked.
@@ -401,8 +401,8 @@ public class DLActiviyPanel : UIBoxBase
     {
         int index = -1; /*返回的索引 会根据数值大小来定值*/
         int randomAll = 0, randomTotal = -1;
-        int xNum1 = 0, xNum2 = 0, xNum3 = 0, xNum4 = 0, xNum5 = 0, xNum6 = 0, xNum7 = 0, xNum8 = 0, xNum9 = 0, xNum10 = 0, xNum11 = 0, xNum12 = 0;
-        foreach (var item in xList)
+        int weight1 = 0, weight2 = 0, weight3 = 0, weight4 = 0, weight5 = 0, weight6 = 0, weight7 = 0, weight8 = 0, weight9 = 0, weight10 = 0, weight11 = 0, weight12 = 0;
+        foreach (var item in plateWeights)
         {
             randomAll += item;
         }
@@ -411,66 +411,66 @@ public class DLActiviyPanel : UIBoxBase
 
         // ListGetValue gives 0 past the end, so a list shorter than twelve leaves the remaining
         // slots with weight 0.
-        xNum1 = ListGetValue(xList, 0); xNum2 = ListGetValue(xList, 1); xNum3 = ListGetValue(xList, 2); xNum4 = ListGetValue(xList, 3);
-        xNum5 = ListGetValue(xList, 4); xNum6 = ListGetValue(xList, 5); xNum7 = ListGetValue(xList, 6); xNum8 = ListGetValue(xList, 7);
-        xNum9 = ListGetValue(xList, 8); xNum10 = ListGetValue(xList, 9); xNum11 = ListGetValue(xList, 10); xNum12 = ListGetValue(xList, 11);
+        weight1 = ListGetValue(plateWeights, 0); weight2 = ListGetValue(plateWeights, 1); weight3 = ListGetValue(plateWeights, 2); weight4 = ListGetValue(plateWeights, 3);
+        weight5 = ListGetValue(plateWeights, 4); weight6 = ListGetValue(plateWeights, 5); weight7 = ListGetValue(plateWeights, 6); weight8 = ListGetValue(plateWeights, 7);
+        weight9 = ListGetValue(plateWeights, 8); weight10 = ListGetValue(plateWeights, 9); weight11 = ListGetValue(plateWeights, 10); weight12 = ListGetValue(plateWeights, 11);
 
 
         // A slot with weight 0 never takes the index, even when the draw lands on its boundary. In
         // that case index stays -1.
-        if (randomTotal <= xNum1)
+        if (randomTotal <= weight1)
         {
-            if (xNum1 != 0) { index = 0; }
+            if (weight1 != 0) { index = 0; }
         }
-        else if (randomTotal <= xNum1 + xNum2)
+        else if (randomTotal <= weight1 + weight2)
         {
-            if (xNum2 != 0) { index = 1; }
+            if (weight2 != 0) { index = 1; }
         }
-        else if (randomTotal <= xNum1 + xNum2 + xNum3)
+        else if (randomTotal <= weight1 + weight2 + weight3)
         {
-            if (xNum3 != 0) { index = 2; }
+            if (weight3 != 0) { index = 2; }
         }
-        else if (randomTotal <= xNum1 + xNum2 + xNum3 + xNum4)
+        else if (randomTotal <= weight1 + weight2 + weight3 + weight4)
         {
-            if (xNum4 != 0) { index = 3; }
+            if (weight4 != 0) { index = 3; }
         }
-        else if (randomTotal <= xNum1 + xNum2 + xNum3 + xNum4 + xNum5)
+        else if (randomTotal <= weight1 + weight2 + weight3 + weight4 + weight5)
         {
-            if (xNum5 != 0) { index = 4; }
+            if (weight5 != 0) { index = 4; }
         }
-        else if (randomTotal <= xNum1 + xNum2 + xNum3 + xNum4 + xNum5 + xNum6)
+        else if (randomTotal <= weight1 + weight2 + weight3 + weight4 + weight5 + weight6)
         {
-            if (xNum6 != 0) { index = 5; }
+            if (weight6 != 0) { index = 5; }
         }
-        else if (randomTotal <= xNum1 + xNum2 + xNum3 + xNum4 + xNum5 + xNum6 + xNum7)
+        else if (randomTotal <= weight1 + weight2 + weight3 + weight4 + weight5 + weight6 + weight7)
         {
-            if (xNum7 != 0) { index = 6; }
+            if (weight7 != 0) { index = 6; }
         }
-        else if (randomTotal <= xNum1 + xNum2 + xNum3 + xNum4 + xNum5 + xNum6 + xNum7 + xNum8)
+        else if (randomTotal <= weight1 + weight2 + weight3 + weight4 + weight5 + weight6 + weight7 + weight8)
         {
-            if (xNum8 != 0) { index = 7; }
+            if (weight8 != 0) { index = 7; }
         }
-        else if (randomTotal <= xNum1 + xNum2 + xNum3 + xNum4 + xNum5 + xNum6 + xNum7 + xNum8 + xNum9)
+        else if (randomTotal <= weight1 + weight2 + weight3 + weight4 + weight5 + weight6 + weight7 + weight8 + weight9)
         {
-            if (xNum9 != 0) { index = 8; }
+            if (weight9 != 0) { index = 8; }
         }
-        else if (randomTotal <= xNum1 + xNum2 + xNum3 + xNum4 + xNum5 + xNum6 + xNum7 + xNum8 + xNum9 + xNum10)
+        else if (randomTotal <= weight1 + weight2 + weight3 + weight4 + weight5 + weight6 + weight7 + weight8 + weight9 + weight10)
         {
-            if (xNum10 != 0) { index = 9; }
+            if (weight10 != 0) { index = 9; }
         }
-        else if (randomTotal <= xNum1 + xNum2 + xNum3 + xNum4 + xNum5 + xNum6 + xNum7 + xNum8 + xNum9 + xNum10 + xNum11)
+        else if (randomTotal <= weight1 + weight2 + weight3 + weight4 + weight5 + weight6 + weight7 + weight8 + weight9 + weight10 + weight11)
         {
-            if (xNum11 != 0) { index = 10; }
+            if (weight11 != 0) { index = 10; }
         }
-        else if (randomTotal <= xNum1 + xNum2 + xNum3 + xNum4 + xNum5 + xNum6 + xNum7 + xNum8 + xNum9 + xNum10 + xNum11 + xNum12)
+        else if (randomTotal <= weight1 + weight2 + weight3 + weight4 + weight5 + weight6 + weight7 + weight8 + weight9 + weight10 + weight11 + weight12)
         {
-            if (xNum12 != 0) { index = 11; }
+            if (weight12 != 0) { index = 11; }
         }
 
         //随机数为空则设置默认值：因为上面概率设定是同比放大，所以不存在极端概率为空的情况发生
         if (index == -1) { index = 10; }
         // Index 10 is returned whenever no slot matched, for example when the draw exceeds the
-        // total or xList is empty.
+        // total or plateWeights is empty.
         return index;
     }
 
@@ -589,19 +589,19 @@ public class DLActiviyPanel : UIBoxBase
     {
         Debug.LogError("ActivityGift=" + str);
 
-        Dictionary<int, int> mDictKeyIdValueNum = new Dictionary<int, int>();
-        string[] nums = str.Split('|');
-        foreach (var item in nums)
+        Dictionary<int, int> rewards = new Dictionary<int, int>();
+        string[] pairs = str.Split('|');
+        foreach (var item in pairs)
         {
             string[] keyValue = item.Split(',');/*结果长度必须是2否则格式不对*/
             if (keyValue.Length == 2)
             {
-                mDictKeyIdValueNum.Add(int.Parse(keyValue[0]), int.Parse(keyValue[1]));
+                rewards.Add(int.Parse(keyValue[0]), int.Parse(keyValue[1]));
             }
         }
 
         /*对随机之后的值进行判定，用以判定是否是实物，如果是实物则需要加入实物处理，数值之前是不一样的*/
-        KeyValuePair<int, int> keyValue1 = UIManager.Instance.Dict_KeyValue(mDictKeyIdValueNum, 1);
+        KeyValuePair<int, int> keyValue1 = UIManager.Instance.Dict_KeyValue(rewards, 1);
         // When the picked id is a physical prize, only the contact panel opens, with mode 3, and
         // nothing is added to the player data. Otherwise every pair is credited and then shown.
         if (UIManager.Instance.isRealProp(keyValue1.Key))
@@ -616,12 +616,12 @@ public class DLActiviyPanel : UIBoxBase
         else
         {
             PlayerData playerdata = DataCenter.Instance.PlayerData;
-            foreach (var item in mDictKeyIdValueNum)
+            foreach (var item in rewards)
             {
                 playerdata.AllAdd(item.Key, item.Value);
             }
             ShowDLGetPropPanel _dl = new ShowDLGetPropPanel();
-            _dl.Init(mDictKeyIdValueNum, "Image/DLCommon/", "TitleGet");
+            _dl.Init(rewards, "Image/DLCommon/", "TitleGet");
         }
     }
 

@@ -8,10 +8,10 @@ public class DLCardPanel : UIBoxBase
 {
     private const string ShopImagesPath = "Image/DLDailyPanel/{0}";/*图片的加载路径*/
     private int GiftIndex; /*当前弹出用于领取的索引*/
-    private int dlmainpanelflag; /*是否显示了Mainpanel，显示了的话要在自己弹出面板的时候显示Mainpanel*/
+    private int hidMainMenu; /*是否显示了Mainpanel，显示了的话要在自己弹出面板的时候显示Mainpanel*/
     public int automaticHideTime = SingletonNoMono<DLGameGlobalData>.Instance.getPropPanel_hideTime; /*界面弹出后主动关闭的时间 0=不主动关闭*/
 
-    List<int> x_list = new List<int>();
+    List<int> pendingIds = new List<int>();
     IOnGetRewardFinish mListener; /*消息的监听函数*/
     System.Action<bool> SAction; /*消息的监听函数*/
     public Timer panelHideTimer;
@@ -59,12 +59,12 @@ public class DLCardPanel : UIBoxBase
 
         StartEffect();
 
-        // dlmainpanelflag records that this panel hid the main menu, so OnHide shows the menu
+        // hidMainMenu records that this panel hid the main menu, so OnHide shows the menu
         // again.
         if (GameStateManager.Instance.pCurrentGS.GetUIPage<DLMainMenuPanel>() && GameStateManager.Instance.pCurrentGS.GetUIPage<DLMainMenuPanel>().pIsShow)/*每日签到是在主界面弹出的，DLCardPanel 弹出的话应该先把 DLMainMenuPanel 隐藏*/
         {
             GameStateManager.Instance.pCurrentGS.GetUIPage<DLMainMenuPanel>().Hide();
-            dlmainpanelflag = 1;
+            hidMainMenu = 1;
         }
         else if (Application.loadedLevelName == "GameScreen" && GameData.Instance.IsLose == false)
         {
@@ -82,10 +82,10 @@ public class DLCardPanel : UIBoxBase
             IdlesUnit = null;
         }
 
-        if (dlmainpanelflag == 1)
+        if (hidMainMenu == 1)
         {
             GameStateManager.Instance.pCurrentGS.GetUIPage<DLMainMenuPanel>().Show();
-            dlmainpanelflag = 0;
+            hidMainMenu = 0;
         }
         StopEffect();
 
@@ -98,7 +98,7 @@ public class DLCardPanel : UIBoxBase
                 return;
             }
             // Pending ids mean another panel follows, so the game stays paused.
-            if (x_list.Count > 0)
+            if (pendingIds.Count > 0)
             {
                 return;
             }
@@ -126,16 +126,16 @@ public class DLCardPanel : UIBoxBase
         panelHideTimer.Stop();
         panelHideTimer.Destroy();
 
-        if (x_list.Count > 0)
+        if (pendingIds.Count > 0)
         {
-            if (DataCenter.Instance.RoleDataHandle.isRole(x_list[0]))
-            {/*当前情况是：解锁角色证明当前 x_list 集合角色还有没展示完毕的*/
+            if (DataCenter.Instance.RoleDataHandle.isRole(pendingIds[0]))
+            {/*当前情况是：解锁角色证明当前 pendingIds 集合角色还有没展示完毕的*/
                 if (automaticHideTime != 0)
                 {
                     panelHideTimer = Timer.CreateTimer(automaticHideTime, panelHideAction, null);/*创建隐藏计时器*/
                     panelHideTimer.Start();
                 }
-                setparam(GiftIndex, x_list, mListener, SAction);
+                setparam(GiftIndex, pendingIds, mListener, SAction);
             }
             else
             {
@@ -144,7 +144,7 @@ public class DLCardPanel : UIBoxBase
                     mListener.onFinish();
                 }
                 Hide();
-                /*当前情况是：道具情况 且 获取并展示 x_list 集合角色之外的数据*/
+                /*当前情况是：道具情况 且 获取并展示 pendingIds 集合角色之外的数据*/
                 PropGetWithUI_NotRole_NotData(GiftIndex);
             }
         }
@@ -156,10 +156,10 @@ public class DLCardPanel : UIBoxBase
             }
             Hide();
 
-            DLGamePanel dlmainpanel = GameStateManager.Instance.pCurrentGS.GetUIPage<DLGamePanel>();/*作用只有一个 DL07 砸蛋界面*/
-            if (null != dlmainpanel)
+            DLGamePanel gamePanel = GameStateManager.Instance.pCurrentGS.GetUIPage<DLGamePanel>();/*作用只有一个 DL07 砸蛋界面*/
+            if (null != gamePanel)
             {
-                dlmainpanel.GetGift();
+                gamePanel.GetGift();
             }
             if (SAction != null)
             {
@@ -200,12 +200,12 @@ public class DLCardPanel : UIBoxBase
     #endregion
 
     /// <summary>
-    /// Shows the first id of x_int and removes it from that same list, since x_list keeps the
-    /// caller's reference. A list of [3101, 3102, 1001] shows 3101 and leaves [3102, 1001]. x_int
+    /// Shows the first id of ids and removes it from that same list, since pendingIds keeps the
+    /// caller's reference. A list of [3101, 3102, 1001] shows 3101 and leaves [3102, 1001]. ids
     /// must not be empty. If DLCardData has no entry for the id, the method returns with the id
     /// still queued and the listener unchanged.
     /// </summary>
-    public void setparam(int index, List<int> x_int, IOnGetRewardFinish onFinish = null, Action<bool> _saction = null)
+    public void setparam(int index, List<int> ids, IOnGetRewardFinish onFinish = null, Action<bool> _saction = null)
     {
         Time.timeScale = 1;/*把游戏速度先恢复*/
         SAction = _saction;
@@ -222,10 +222,10 @@ public class DLCardPanel : UIBoxBase
         }
 
         GiftIndex = index;
-        x_list = x_int;
-        Num.SetText(x_list[0].ToString());
+        pendingIds = ids;
+        Num.SetText(pendingIds[0].ToString());
 
-        int roleId = x_list[0];
+        int roleId = pendingIds[0];
         DLCardData _cardData = ConfigDataT<DLCardData>.dataMap[roleId];
 
         if (_cardData == null)
@@ -269,18 +269,18 @@ public class DLCardPanel : UIBoxBase
 
 
         mListener = onFinish;
-        x_list.Remove(roleId);
+        pendingIds.Remove(roleId);
     }
 
     void ButtonClick(GameObject go)
     {
         if (go.name.Equals("SureBtn"))
         {
-            if (x_list.Count > 0)
+            if (pendingIds.Count > 0)
             {
-                if (DataCenter.Instance.RoleDataHandle.isRole(x_list[0]))
-                {/*当前情况是：解锁角色证明当前 x_list 集合角色还有没展示完毕的*/
-                    setparam(GiftIndex, x_list, mListener, SAction);
+                if (DataCenter.Instance.RoleDataHandle.isRole(pendingIds[0]))
+                {/*当前情况是：解锁角色证明当前 pendingIds 集合角色还有没展示完毕的*/
+                    setparam(GiftIndex, pendingIds, mListener, SAction);
                 }
                 else
                 {
@@ -289,7 +289,7 @@ public class DLCardPanel : UIBoxBase
                         mListener.onFinish();
                     }
                     Hide();
-                    /*当前情况是：道具情况 且 获取并展示 x_list 集合角色之外的数据*/
+                    /*当前情况是：道具情况 且 获取并展示 pendingIds 集合角色之外的数据*/
                     PropGetWithUI_NotRole_NotData(GiftIndex);
                 }
             }
@@ -301,10 +301,10 @@ public class DLCardPanel : UIBoxBase
                 }
                 Hide();
 
-                DLGamePanel dlmainpanel = GameStateManager.Instance.pCurrentGS.GetUIPage<DLGamePanel>();/*作用只有一个 DL07 砸蛋界面*/
-                if (null != dlmainpanel)
+                DLGamePanel gamePanel = GameStateManager.Instance.pCurrentGS.GetUIPage<DLGamePanel>();/*作用只有一个 DL07 砸蛋界面*/
+                if (null != gamePanel)
                 {
-                    dlmainpanel.GetGift();
+                    gamePanel.GetGift();
                 }
                 if (SAction != null)
                 {
@@ -316,7 +316,7 @@ public class DLCardPanel : UIBoxBase
     }
 
     /// <summary>
-    /// 当前情况是：道具情况 且 获取并展示 x_list 集合角色之外的数据/*此时 _Index 表示 DLGiftData 的 ID 例如 {3,4,1002}*/
+    /// 当前情况是：道具情况 且 获取并展示 pendingIds 集合角色之外的数据/*此时 _Index 表示 DLGiftData 的 ID 例如 {3,4,1002}*/
     /// </summary>
     private void PropGetWithUI_NotRole_NotData(int _Index)
     {
@@ -324,12 +324,12 @@ public class DLCardPanel : UIBoxBase
         // _Index is a DLGiftData key; its searchID selects the DLShopData entry whose getItem
         // lists the rewards.
         int shopid = ConfigDataT<DLGiftData>.dataMap[_Index].searchID;
-        foreach (var item2 in ConfigDataT<DLShopData>.dataMap[shopid].getItem)
+        foreach (var item in ConfigDataT<DLShopData>.dataMap[shopid].getItem)
         {/*开始遍历*/
             // Roles are skipped here because they were already shown as cards.
-            if (!DataCenter.Instance.RoleDataHandle.isRole(item2.Key))
+            if (!DataCenter.Instance.RoleDataHandle.isRole(item.Key))
             {
-                _dict.Add(item2.Key, item2.Value);
+                _dict.Add(item.Key, item.Value);
             }
         }
         ShowDLGetPropPanel _dl = new ShowDLGetPropPanel();

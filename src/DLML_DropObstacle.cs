@@ -8,7 +8,7 @@ public class DLML_DropObstacle : DLML_Move
 {
 
     private Timer mTimer = null;
-    private bool mCheck = true;
+    private bool mDropPending = true;
 
     private float gravity = 10.0f;//重力加速度
     private float moveDeltaY = 0;//跳跃总距离
@@ -25,7 +25,7 @@ public class DLML_DropObstacle : DLML_Move
     protected override void OnLogicInit()
     {
         base.OnLogicInit();
-        mCheck = true;
+        mDropPending = true;
         // The timer fires ResetTimer after mDropItemInterval seconds. It only advances while the
         // state is Run (see the end of UpdateAction).
         mTimer = Timer.CreateTimer(mAttachObstacle.mDropItemInterval, ResetTimer, null);
@@ -40,18 +40,18 @@ public class DLML_DropObstacle : DLML_Move
     }
 
     /// <summary>
-    /// mCheck is cleared after the first firing, so only one group drops per init. The restarted
+    /// mDropPending is cleared after the first firing, so only one group drops per init. The restarted
     /// timer fires again later but does nothing.
     /// </summary>
     void ResetTimer(ParamTable pt)
     {
-        if (mCheck && mCurrentState != EMonsterState.Dead)
+        if (mDropPending && mCurrentState != EMonsterState.Dead)
         {
             mCurrentState = EMonsterState.Stand;
             PlayRun();
             mTimer.Reset();
             mTimer.Start();
-            mCheck = false;
+            mDropPending = false;
 
 
             Transform t = SpawnManager.Instance.SpawnItem("", 65, 5);
@@ -90,13 +90,13 @@ public class DLML_DropObstacle : DLML_Move
     /// </summary>
     void ResetAttackItemTimer(ParamTable pt)
     {
-        if (mCheck)
+        if (mDropPending)
         {
             mCurrentState = EMonsterState.Stand;
 
             mTimer.Reset();
             mTimer.Start();
-            mCheck = false;
+            mDropPending = false;
 
             Transform t = SpawnManager.Instance.SpawnItem("", 65, 5);
             if (null != t)

@@ -35,7 +35,7 @@ public class DLRushModPanel : UIBoxBase, IProp
     private float ChangeRoleTime = 3f;
     private int GameRoleCurNum = 1;
 
-    private bool it_Action = false;
+    private bool mAutoChanging = false;
 
     public DLRushModPanel()
     { }
@@ -181,15 +181,15 @@ public class DLRushModPanel : UIBoxBase, IProp
             {
                 // Thousands digit minus 3: id 5101 gives 2, pointing at LeftBtn for 2 steps; any
                 // id below 3000, including 0, gives a negative value, pointing at RightBtn.
-                int num = OnshowRoleID / 1000 - 3;
+                int stepOffset = OnshowRoleID / 1000 - 3;
                 GuidStep14StartCharacter step14;
-                if (num > 0)
+                if (stepOffset > 0)
                 {
-                    step14 = new GuidStep14StartCharacter(LeftBtn, UPRoleBtn, BeginBtn, Misc.Abs(num));
+                    step14 = new GuidStep14StartCharacter(LeftBtn, UPRoleBtn, BeginBtn, Misc.Abs(stepOffset));
                 }
                 else
                 {
-                    step14 = new GuidStep14StartCharacter(RightBtn, UPRoleBtn, BeginBtn, Misc.Abs(num));
+                    step14 = new GuidStep14StartCharacter(RightBtn, UPRoleBtn, BeginBtn, Misc.Abs(stepOffset));
                 }
                 GuideManager.Instance.StartGuide(step14);
             }
@@ -238,21 +238,21 @@ public class DLRushModPanel : UIBoxBase, IProp
     }
 
     /// <summary>
-    /// Auto-advances every ChangeRoleTime seconds; any manual left/right click clears it_Action and
+    /// Auto-advances every ChangeRoleTime seconds; any manual left/right click clears mAutoChanging and
     /// stops it.
     /// </summary>
     private IEnumerator ChangeRole()
     {
-        it_Action = true;
+        mAutoChanging = true;
         yield return new WaitForSeconds(ChangeRoleTime);
-        while (it_Action)
+        while (mAutoChanging)
         {
             OnSelectRoleClick_Right();
             // GameRoleCurNum is the index before the step, so with 4 roles the loop stops right
             // after wrapping from index 3 back to index 0.
             if (GameRoleCurNum == DataCenter.Instance.RoleDataHandle.RoleStateDic.Count - 1)
             {
-                it_Action = false;
+                mAutoChanging = false;
             }
             yield return new WaitForSeconds(ChangeRoleTime);
         }
@@ -308,7 +308,7 @@ public class DLRushModPanel : UIBoxBase, IProp
         // A manual pick stops the voice line and cancels the auto-advance loop.
         GameCommand.StopBuyInforVoice();
 
-        it_Action = false;
+        mAutoChanging = false;
         int totalNum = RoleIdList.Count;
         for (int i = 0, count = totalNum; i < count; i++)
         {
@@ -471,9 +471,9 @@ public class DLRushModPanel : UIBoxBase, IProp
             {
                 // RoleDataHandle is read, changed and assigned back so the new selection is
                 // stored.
-                var temp = DataCenter.Instance.RoleDataHandle;
-                temp.curRoleID = OnshowRoleID;
-                DataCenter.Instance.RoleDataHandle = temp;
+                var roleDataHandle = DataCenter.Instance.RoleDataHandle;
+                roleDataHandle.curRoleID = OnshowRoleID;
+                DataCenter.Instance.RoleDataHandle = roleDataHandle;
                 UIImageDotListRefresh();
             }
         }

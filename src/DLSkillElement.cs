@@ -187,14 +187,14 @@ public class DLSkillElement : UIButton
     {
         if (PropState == SkillElementState.InUse)
         {
-            float CurTime = Time.time - CD_StartTime;
+            float elapsed = Time.time - CD_StartTime;
 
             // Rounds up: a 5 s cooldown after 1.3 s shows (int)3.7 + 1 = 4.
-            CDTxt.text = ((int)(CD_ResetTime - CurTime) + 1).ToString();
+            CDTxt.text = ((int)(CD_ResetTime - elapsed) + 1).ToString();
 
             // Strictly greater, so the overlay stays for the full CD_ResetTime; the state then
             // becomes DisUse, not its initial value.
-            if (CurTime > CD_ResetTime)
+            if (elapsed > CD_ResetTime)
             {
                 PropState = SkillElementState.DisUse;
                 CDImg.gameObject.SetActive(false);
