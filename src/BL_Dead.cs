@@ -35,8 +35,7 @@ public class BL_Dead : BossLogic
         mResetTime = mData.resetTime;
         mStartPos = mData.startPos;
 
-        var mainCamera = CameraManager.Instance.pMainCamera;
-        mParentNode = mainCamera.pCamera;
+        mParentNode = CameraManager.Instance.pMainCamera.pCamera;
         role = RoleService.Instance.GetRunningRole();
     }
 

@@ -78,9 +78,8 @@ public class BL_JuShenAttack : BossLogic
         }
         else
         {
-            float dur = mDuration;
             // Unlike the other attack logics, the duration does not shorten at low health.
-            if (mTimePass + mResetTime < dur)//间隔时长判断
+            if (mTimePass + mResetTime < mDuration)//间隔时长判断
             {
                 if (!BossBloodState(0.4f))
                 {

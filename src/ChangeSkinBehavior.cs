@@ -35,7 +35,7 @@ public class ChangeSkinBehavior : MonoBehaviour
     {
         // Passing true includes inactive children, matching the swap and restore lookups.
         MeshRenderer[] meshRenders =
-            (MeshRenderer[])this.gameObject.GetComponentsInChildren<MeshRenderer>(true);
+            this.gameObject.GetComponentsInChildren<MeshRenderer>(true);
 
         if (null != meshRenders)
         {
@@ -83,7 +83,7 @@ public class ChangeSkinBehavior : MonoBehaviour
             resMat = ObjectLoader.LoadMaterial(cfgUnit.pResPath);
 
             MeshRenderer[] meshRenders =
-                (MeshRenderer[])this.gameObject.GetComponentsInChildren<MeshRenderer>(true);
+                this.gameObject.GetComponentsInChildren<MeshRenderer>(true);
 
             if (null != meshRenders)
             {
@@ -100,7 +100,7 @@ public class ChangeSkinBehavior : MonoBehaviour
     {
         // Puts back the materials saved on first use, then releases the swapped material.
         MeshRenderer[] meshRenders =
-            (MeshRenderer[])this.gameObject.GetComponentsInChildren<MeshRenderer>(true);
+            this.gameObject.GetComponentsInChildren<MeshRenderer>(true);
 
         if (null != meshRenders)
         {

@@ -123,9 +123,7 @@ public class CreateBattleSpaceManager : SystemBase
         mBackgroundControl.CreateBackground(LevelConfig.Instance.GetBackground(mLevelID));
         string note = LevelConfig.Instance.GetNote(mLevelID);
         string[] parts = note.Split('*');
-        Vector3 endPoint = new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
-        
-        mEndPoint = endPoint;
+        mEndPoint = new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
         
         CreateSection(mSectionIDList[0]);
     }

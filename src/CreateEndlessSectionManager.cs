@@ -122,8 +122,7 @@ public class CreateEndlessSectionManager : SystemBase, ISectionNotify
 
     protected string GetRandomStartId()
     {
-        int index = 0;
-        index = RandomHelper.GetRandom(mEndlessModeData.startGroup.Count);
+        int index = RandomHelper.GetRandom(mEndlessModeData.startGroup.Count);
 
         return mEndlessModeData.startGroup[index].ToString();
     }

@@ -162,7 +162,7 @@ public class CreateLotterySpaceManager : SystemBase, ISectionNotify
             // Normal passes 3, 6, 9 … drop the snow effect if one is active.
             if (DataCenter.Instance.PassData.curGamePass >= 3 && DataCenter.Instance.PassData.curGamePass % 3 == 0)
             {
-                if ((UnityEngine.Object)GameData.Instance.SnowEffectItem != (UnityEngine.Object)null)
+                if (GameData.Instance.SnowEffectItem != null)
                 {
                     SpawnManager.Instance.DespawnEffect(GameData.Instance.SnowEffectItem.transform);
                     GameData.Instance.SnowEffectItem = null;
@@ -181,9 +181,7 @@ public class CreateLotterySpaceManager : SystemBase, ISectionNotify
         // float.Parse throws on a malformed part, and fewer than three parts throws on indexing.
         string[] endPos = LevelConfig.Instance.GetNote(mLevelID).Split('*');
 
-        Vector3 tmpEnd = new Vector3(float.Parse(endPos[0], CultureInfo.InvariantCulture), float.Parse(endPos[1], CultureInfo.InvariantCulture), float.Parse(endPos[2], CultureInfo.InvariantCulture));
-
-        mEndPoint = tmpEnd;
+        mEndPoint = new Vector3(float.Parse(endPos[0], CultureInfo.InvariantCulture), float.Parse(endPos[1], CultureInfo.InvariantCulture), float.Parse(endPos[2], CultureInfo.InvariantCulture));
 
 
 
@@ -274,8 +272,7 @@ public class CreateLotterySpaceManager : SystemBase, ISectionNotify
         SectionObject last = mSectionList[mSectionList.Count - 1];
 
         // 根据前一个Section的位置设置
-        Vector3 pos = last.pLeavePosition;
-        so.SetPosition(pos);
+        so.SetPosition(last.pLeavePosition);
 
         /// 仅在boss关卡存在
         if (DataCenter.Instance.PlayerData.GameBattleBossSpaceState.Equals((int)BossTypeValue.IsBoss))

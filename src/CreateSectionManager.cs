@@ -105,8 +105,7 @@ public class CreateSectionManager : SystemBase, ISectionNotify
         // its earlier value.
         if (DataCenter.Instance.PlayerData.curGameMode == GameModeType.GAME_ENDLESS)
         {
-            int index = DataCenter.Instance.PassData.curGamePass;
-            mLevelID = ConfigDataT<PassData>.dataMap[index].MapId;
+            mLevelID = ConfigDataT<PassData>.dataMap[DataCenter.Instance.PassData.curGamePass].MapId;
             mSectionIDList = LevelConfig.Instance.GetSectionIDList(mLevelID);
          }
 
@@ -118,9 +117,7 @@ public class CreateSectionManager : SystemBase, ISectionNotify
         // fewer than three parts throws.
         string[] endPos = LevelConfig.Instance.GetNote(mLevelID).Split('*');
 
-        Vector3 tmpEnd = new Vector3(float.Parse(endPos[0], CultureInfo.InvariantCulture), float.Parse(endPos[1], CultureInfo.InvariantCulture), float.Parse(endPos[2], CultureInfo.InvariantCulture));
-
-        mEndPoint = tmpEnd;
+        mEndPoint = new Vector3(float.Parse(endPos[0], CultureInfo.InvariantCulture), float.Parse(endPos[1], CultureInfo.InvariantCulture), float.Parse(endPos[2], CultureInfo.InvariantCulture));
 
 
 
@@ -177,8 +174,7 @@ public class CreateSectionManager : SystemBase, ISectionNotify
         SectionObject last = mSectionList[mSectionList.Count - 1];
 
         // 根据前一个Section的位置设置
-        Vector3 pos = last.pLeavePosition;
-        so.SetPosition(pos);
+        so.SetPosition(last.pLeavePosition);
 
         mSectionList.Add(so);
 

@@ -118,10 +118,7 @@ public class DLActiviyPanel : UIBoxBase
             // ElementP0. Every key needs a matching ElementP node.
             UIImageBoxDot elementdot = GetElement<UIImageBoxDot>(string.Format("Tab/ImgList/Act01/RoundPlate/ElementP{0}", (item.Key - 1)));
             DL1ActivityData data = ConfigDataT<DL1ActivityData>.dataMap[item.Key];
-            int _serverid = data.propServerId;
-            string _num = data.propNum;
-            string _id = data.propId;
-            elementdot.InitInfo(_num, _id, _serverid);
+            elementdot.InitInfo(data.propNum, data.propId, data.propServerId);
             Act01_ElementList.Add(elementdot);
         }
 
@@ -152,8 +149,7 @@ public class DLActiviyPanel : UIBoxBase
     {
         // data must be a boxed DLActivityPage; any other type throws InvalidCastException. The
         // page takes effect at the next RefreshUI, which OnShow runs.
-        EnumDataDef.DLActivityPage _page = (EnumDataDef.DLActivityPage)data;
-        onShowPage = _page;
+        onShowPage = (EnumDataDef.DLActivityPage)data;
     }
 
 
