@@ -197,7 +197,7 @@ public class BL_MoreFaceAttack : BossLogic
                 {
                     mIsRandomNum = true;
                     //random
-                    index = RandomHelper.GetRandom(3);
+                    index = RandomHelper.GetRandom(RANDOM_INDEX);
                 }
 
                 // A non-null AttackTimer blocks repeats, so the first attack spawns once per
@@ -236,7 +236,7 @@ public class BL_MoreFaceAttack : BossLogic
                 {
                     mIsecondRandomNum = true;
                     //random
-                    SecondIndex = RandomHelper.GetRandom(3);
+                    SecondIndex = RandomHelper.GetRandom(RANDOM_INDEX);
                 }
                 // AttackTimer is only created at key 2. If no frame matched key 2, it is null
                 // here.
@@ -295,7 +295,7 @@ public class BL_MoreFaceAttack : BossLogic
                 {
                     mIsRandomNum = true;
                     //random
-                    index = RandomHelper.GetRandom(3);
+                    index = RandomHelper.GetRandom(RANDOM_INDEX);
                 }
 
                 if (mData.atkActionList.Count > mCurrentActionId && AttackTimer == null)
@@ -313,7 +313,7 @@ public class BL_MoreFaceAttack : BossLogic
                 {
                     mIsecondRandomNum = true;
                     //random
-                    SecondIndex = RandomHelper.GetRandom(3);
+                    SecondIndex = RandomHelper.GetRandom(RANDOM_INDEX);
                 }
                 if (AttackTimer != null && AttackTimer.pIsSecondAtk)
                 {

@@ -130,7 +130,7 @@ public class DLRushModPanel : UIBoxBase, IProp
     {
         // Until guide 12 is finished the current role is shown; after that, the lowest locked id
         // above OnshowRoleID, skipping 3101 and 4101.
-        if (!DataCenter.Instance.PlayerData.FinishedGuides.Contains(12))
+        if (!DataCenter.Instance.PlayerData.FinishedGuides.Contains((int)GuideDataHandler.GuideStep.UIGuide12))
         {
             OnshowRoleID = DataCenter.Instance.RoleDataHandle.curRoleID;
         }
