@@ -48,10 +48,10 @@ public class PassInfoPanel : UIBoxBase {
 
         // Stars are added in order Star1 to Star3, so index j is lit when the stage has more than
         // j stars.
-        Transform obHideBoard = transform.Find("DetailBoard");
-        stars.Add(obHideBoard.Find("Star1").gameObject);
-        stars.Add(obHideBoard.Find("Star2").gameObject);
-        stars.Add(obHideBoard.Find("Star3").gameObject);
+        Transform detailBoard = transform.Find("DetailBoard");
+        stars.Add(detailBoard.Find("Star1").gameObject);
+        stars.Add(detailBoard.Find("Star2").gameObject);
+        stars.Add(detailBoard.Find("Star3").gameObject);
 
         Finger = transform.Find("Finger");
     }

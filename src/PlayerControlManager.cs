@@ -23,8 +23,8 @@ public class PlayerControlManager : SystemBase
     /// <summary>
     /// These start values are replaced in OnInit.
     /// </summary>
-    float fFingerMoveHorizThreshold = 130.0f;
-    float fFingerMoveVertThreshold = 35.0f;
+    float fFingerMoveThreshold = 130.0f;
+    float fFingerMoveUpThreshold = 35.0f;
     EGestureType gesture;
     List<IGesture> mNotifyList = new List<IGesture>();
     bool mLockNotify = false;
@@ -60,8 +60,8 @@ public class PlayerControlManager : SystemBase
     {
         base.OnInit();
         // Down, Left and Right all use the 35 pixel threshold. Only Up uses 25.
-        fFingerMoveHorizThreshold = 35;
-        fFingerMoveVertThreshold = 25;
+        fFingerMoveThreshold = 35;
+        fFingerMoveUpThreshold = 25;
     }
 
     protected override void OnSystemUpdate(float deltaTime)
@@ -96,7 +96,7 @@ public class PlayerControlManager : SystemBase
                 // to pass 35 pixels.
                 if ((distY < 0) && (Misc.Abs(distX) < Misc.Abs(distY)))
                 {
-                    if (distY < -(fFingerMoveHorizThreshold))
+                    if (distY < -(fFingerMoveThreshold))
                     {
                         handledFingerMoveInput = true;
                         gesture = EGestureType.Down;
@@ -105,14 +105,14 @@ public class PlayerControlManager : SystemBase
                 }
                 else if ((Misc.Abs(distX)) * Screen.height >= (Misc.Abs(distY) * Screen.width))
                 {
-                    if (distX < -(fFingerMoveHorizThreshold))
+                    if (distX < -(fFingerMoveThreshold))
                     {
                         handledFingerMoveInput = true;
                         gesture = EGestureType.Left;
                         NotifyGestureType();
                     }
                     else
-                        if (distX > fFingerMoveHorizThreshold)
+                        if (distX > fFingerMoveThreshold)
                         {
                             handledFingerMoveInput = true;
                             gesture = EGestureType.Right;
@@ -121,7 +121,7 @@ public class PlayerControlManager : SystemBase
                 }
                 else
                 {
-                    if (distY > fFingerMoveVertThreshold)
+                    if (distY > fFingerMoveUpThreshold)
                     {
                         handledFingerMoveInput = true;
                         gesture = EGestureType.Up;
@@ -157,7 +157,7 @@ public class PlayerControlManager : SystemBase
                         float distY = touch.position.y - fTouchBeganPosY;
                         if ((distY < 0) && (Misc.Abs(distX) < Misc.Abs(distY)))
                         {
-                            if (distY < -(fFingerMoveHorizThreshold))
+                            if (distY < -(fFingerMoveThreshold))
                             {
                                 handledFingerMoveInput = true;
                                 gesture = EGestureType.Down;
@@ -166,14 +166,14 @@ public class PlayerControlManager : SystemBase
                         }
                         else if ((Misc.Abs(distX)) >= (Misc.Abs(distY)))
                         {
-                            if (distX < -(fFingerMoveHorizThreshold))
+                            if (distX < -(fFingerMoveThreshold))
                             {
                                 handledFingerMoveInput = true;
                                 gesture = EGestureType.Left;
                                 NotifyGestureType();
                             }
                             else
-                                if (distX > fFingerMoveHorizThreshold)
+                                if (distX > fFingerMoveThreshold)
                                 {
                                     handledFingerMoveInput = true;
                                     gesture = EGestureType.Right;
@@ -182,7 +182,7 @@ public class PlayerControlManager : SystemBase
                         }
                         else
                         {
-                            if (distY > fFingerMoveVertThreshold)
+                            if (distY > fFingerMoveUpThreshold)
                             {
                                 handledFingerMoveInput = true;
                                 gesture = EGestureType.Up;

@@ -48,13 +48,13 @@ internal class IAPPair
 	}
 	public bool IsVaild()
 	{
-		bool flag = !string.IsNullOrEmpty(mOrderId);
-		if(flag)
+		bool valid = !string.IsNullOrEmpty(mOrderId);
+		if(valid)
 		{
-			flag = mTradeId != DEFAULT_FAILED_CODE;		// Failed code
+			valid = mTradeId != DEFAULT_FAILED_CODE;		// Failed code
 		}
 
-		return flag;
+		return valid;
 	}
 }
 //------------------------------------------
@@ -185,9 +185,9 @@ public class PurchaseManager : SystemBase
 			{
 				if(mListTargetIAPCode[i].mOrdered == false)
 				{
-					IAPOrderCode tmp = new IAPOrderCode(mListTargetIAPCode[i]);
+					IAPOrderCode order = new IAPOrderCode(mListTargetIAPCode[i]);
 					mListTargetIAPCode.RemoveAt(i);
-					return tmp;
+					return order;
 				}
 			}
 			return null;

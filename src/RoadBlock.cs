@@ -39,7 +39,7 @@ public class RoadBlock : StaticTrapObstacle
                 // Set before the side check, so it is true even when the pass fails.
                 mIsPerfect = true;
 
-                bool checkbck = true;
+                bool hit = true;
                 float dyDis = Misc.Abs(deltaDis.y);
                 switch (mRoadPassSide)
                 {
@@ -53,11 +53,11 @@ public class RoadBlock : StaticTrapObstacle
                             {
                                 GetPrefectScore();
                             }
-                            checkbck = false;
+                            hit = false;
                         }
                         else if (dyDis >= ZDepthCollisionDis.y)
                         {
-                            checkbck = false;
+                            hit = false;
                         }
 
                         break;
@@ -71,7 +71,7 @@ public class RoadBlock : StaticTrapObstacle
                             {
                                 GetPrefectScore();
                             }
-                            checkbck = false;
+                            hit = false;
                         }
                         break;
                     // Always falls through to the collision handling.
@@ -85,12 +85,12 @@ public class RoadBlock : StaticTrapObstacle
                             {
                                 GetPrefectScore();
                             }
-                            checkbck = false;
+                            hit = false;
                         }
                         break;
                 }
 
-                if (checkbck)
+                if (hit)
                 {
                     // Dash or shield hands over to the base handling. Otherwise the role is
                     // knocked out and the block deactivates.

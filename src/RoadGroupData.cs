@@ -66,10 +66,10 @@ public class RoadGroupData : IData
             else
             {
                 List<ItemContentStru> contentList = new List<ItemContentStru>();
-                string[] roleContents = curContent.Split('|');
-                for (int j = 0; j < roleContents.Length; ++j)
+                string[] itemContents = curContent.Split('|');
+                for (int j = 0; j < itemContents.Length; ++j)
                 {
-                    string[] itemInfo = roleContents[j].Split('^');
+                    string[] itemInfo = itemContents[j].Split('^');
                     ItemContentStru itemContent = new ItemContentStru();
                     itemContent.prefabName = itemInfo[0];
                     // The prefab name must be a plain integer; int.Parse throws otherwise and

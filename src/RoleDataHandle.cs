@@ -70,16 +70,16 @@ public class RoleDataHandle {
     }
     //一键解锁武器
     public void UnlockAllWeapon() {
-        Dictionary<int, int> tmpDic = new Dictionary<int, int>();
+        Dictionary<int, int> gotItems = new Dictionary<int, int>();
         foreach (KeyValuePair<int, int> keyValuePair in ConfigDataT<TDShopData>.dataMap[33].getItem) {
-            // Each listed equipment rises by exactly one level whatever its Value. tmpDic only
+            // Each listed equipment rises by exactly one level whatever its Value. gotItems only
             // sums Values for the panel display.
             DataCenter.Instance.RoleDataHandle.AddEquipmentLevel(keyValuePair.Key);
-            if (tmpDic.ContainsKey(keyValuePair.Key)) {
-                tmpDic[keyValuePair.Key] += keyValuePair.Value;
+            if (gotItems.ContainsKey(keyValuePair.Key)) {
+                gotItems[keyValuePair.Key] += keyValuePair.Value;
             }
             else {
-                tmpDic.Add(keyValuePair.Key, keyValuePair.Value);
+                gotItems.Add(keyValuePair.Key, keyValuePair.Value);
             }
         }
         foreach (KeyValuePair<int, TDRoleData> keyValuePair in ConfigDataT<TDRoleData>.dataMap) {
@@ -89,7 +89,7 @@ public class RoleDataHandle {
                 DataCenter.Instance.RoleDataHandle.RoleWeaponStateDic[keyValuePair.Key] = ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].weaponId;
             }
         }
-        TDGetPropContextInfo info = new TDGetPropContextInfo(tmpDic, new Dictionary<int, int>(), null, false, "Image/TDIcons/GetPanelTitle");
+        TDGetPropContextInfo info = new TDGetPropContextInfo(gotItems, new Dictionary<int, int>(), null, false, "Image/TDIcons/GetPanelTitle");
         TDGetPropPanel panel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(info);
         if (panel != null) {
             panel.Show();
@@ -121,7 +121,7 @@ public class RoleDataHandle {
         else {
             RoleLevelDic[id] += num;
 
-            TDTaskLogic mTaskLogic = new TDTaskLogic();
+            TDTaskLogic taskLogic = new TDTaskLogic();
             TDTaskLagicSaveInfo taskSaveInfo = new TDTaskLagicSaveInfo();
             taskSaveInfo.m_CollectFruitNum = 0;
             taskSaveInfo.m_FiveStarTaskNum = 0;
@@ -133,7 +133,7 @@ public class RoleDataHandle {
             // Only the role-upgrade counter is 1, so this call counts as a single role upgrade.
             taskSaveInfo.m_UpgradeRoleNum = 1;
 
-            mTaskLogic.LogicSaveAction(taskSaveInfo,DataCenter.Instance.PlayerData.TDShowTaskID);
+            taskLogic.LogicSaveAction(taskSaveInfo,DataCenter.Instance.PlayerData.TDShowTaskID);
 
             // The clamp runs after the task save, so an overshooting add still credits the task.
             // Example: level 95 with max 100 becomes 105, then is clamped to 100.
@@ -177,7 +177,7 @@ public class RoleDataHandle {
         } else {
             RoleEquipmentLevelDic[id] += num;
 
-            TDTaskLogic mTaskLogic = new TDTaskLogic();
+            TDTaskLogic taskLogic = new TDTaskLogic();
             TDTaskLagicSaveInfo taskSaveInfo = new TDTaskLagicSaveInfo();
             taskSaveInfo.m_CollectFruitNum = 0;
             taskSaveInfo.m_FiveStarTaskNum = 0;
@@ -190,7 +190,7 @@ public class RoleDataHandle {
             taskSaveInfo.m_UpgradeEquipmentNum = 1;
             taskSaveInfo.m_UpgradeRoleNum = 0;
 
-            mTaskLogic.LogicSaveAction(taskSaveInfo,DataCenter.Instance.PlayerData.TDShowTaskID);
+            taskLogic.LogicSaveAction(taskSaveInfo,DataCenter.Instance.PlayerData.TDShowTaskID);
         }
 
         // The clamp to MaxLevel applies on every path that reaches here.
@@ -209,8 +209,8 @@ public class RoleDataHandle {
             Logger.Error("No Such Equipment!");
             return false;
         }
-        int state = RoleEquipmentLevelDic[id];
-        return state + upLv >= ConfigDataT<TDEquipmentData>.dataMap[id].MaxLevel;
+        int level = RoleEquipmentLevelDic[id];
+        return level + upLv >= ConfigDataT<TDEquipmentData>.dataMap[id].MaxLevel;
     }
 
     public bool CheckIsLevelMax(int id, int upLv = 0) {
@@ -218,8 +218,8 @@ public class RoleDataHandle {
             Logger.Error("No Such Role!");
             return false;
         }
-        int state = RoleLevelDic[id];
-        return state + upLv >= ConfigDataT<TDRoleData>.dataMap[id].maxGrde;
+        int level = RoleLevelDic[id];
+        return level + upLv >= ConfigDataT<TDRoleData>.dataMap[id].maxGrde;
     }
 
     public bool CheckTitleIsLevelMax(int id, int upLv = 0) {
@@ -227,8 +227,8 @@ public class RoleDataHandle {
             Logger.Error("No Such Role!");
             return false;
         }
-        int state = RoleTitlelDic[id];
-        return state + upLv >= ConfigDataT<TDRoleData>.dataMap[id].titleMaxGrde;
+        int level = RoleTitlelDic[id];
+        return level + upLv >= ConfigDataT<TDRoleData>.dataMap[id].titleMaxGrde;
     }
 
     /// <summary>
@@ -257,10 +257,10 @@ public class RoleDataHandle {
     public void ConfigSkillUnlock(int roleID) {
         // Entry i of skillLockGrade is the level needed for skill slot i + 1. With thresholds
         // [1,5,10] at level 6, slots 1 and 2 are set.
-        int preLv = RoleLevelDic[roleID];
+        int level = RoleLevelDic[roleID];
         List<int> lvList = ConfigDataT<RoleData>.dataMap[roleID].skillLockGrade;
         for (int i = 0; i < lvList.Count; ++i) {
-            if (preLv >= lvList[i]) {
+            if (level >= lvList[i]) {
                 UnlockRoleSkill(roleID, i + 1);
             }
         }
@@ -287,8 +287,8 @@ public class RoleDataHandle {
     /// </summary>
     public int PriceHighestAndDontUnlockRole() {
         Dictionary<int, int> normalPriceDic = new Dictionary<int, int>();
-        Dictionary<int, int> woolPriceDic = new Dictionary<int, int>();
-        Dictionary<int, int> crisPricedic = new Dictionary<int, int>();
+        Dictionary<int, int> goldPriceDic = new Dictionary<int, int>();
+        Dictionary<int, int> diamondPriceDic = new Dictionary<int, int>();
         foreach (KeyValuePair<int, int> keyValuePair in RoleStateDic) {
             if (!CheckRoleUnlock(keyValuePair.Key)) {
                 switch (ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costType) {
@@ -296,10 +296,10 @@ public class RoleDataHandle {
                     normalPriceDic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
                     break;
                 case 60001:
-                    woolPriceDic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
+                    goldPriceDic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
                     break;
                 case 60002:
-                    crisPricedic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
+                    diamondPriceDic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
                     break;
                 }
             }
@@ -312,18 +312,18 @@ public class RoleDataHandle {
             // The sort is ascending, so the last key is the highest price.
             priceKeyList.Sort();
             return normalPriceDic[priceKeyList[priceKeyList.Count - 1]];
-        }  else if (crisPricedic.Count > 0) {
-            foreach (KeyValuePair<int, int> keyValuePair in crisPricedic) {
+        }  else if (diamondPriceDic.Count > 0) {
+            foreach (KeyValuePair<int, int> keyValuePair in diamondPriceDic) {
                 priceKeyList.Add(keyValuePair.Key);
             }
             priceKeyList.Sort();
-            return crisPricedic[priceKeyList[priceKeyList.Count - 1]];
-        } else if (woolPriceDic.Count > 0) {
-            foreach (KeyValuePair<int, int> keyValuePair in woolPriceDic) {
+            return diamondPriceDic[priceKeyList[priceKeyList.Count - 1]];
+        } else if (goldPriceDic.Count > 0) {
+            foreach (KeyValuePair<int, int> keyValuePair in goldPriceDic) {
                 priceKeyList.Add(keyValuePair.Key);
             }
             priceKeyList.Sort();
-            return woolPriceDic[priceKeyList[priceKeyList.Count - 1]];
+            return goldPriceDic[priceKeyList[priceKeyList.Count - 1]];
         }
         return 0;
     }

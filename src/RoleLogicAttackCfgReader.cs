@@ -23,13 +23,13 @@ public class RoleLogicAttackCfgReader : CfgCollector {
         base.InternalLoadCfg();
         // A missing asset leaves mList as whatever it held before, the empty object from the field
         // initializer on first load.
-        ResTextAsset path = ObjectLoader.LoadTextAsset(CONFIG_PATH);
-        if (path != null) {
+        ResTextAsset asset = ObjectLoader.LoadTextAsset(CONFIG_PATH);
+        if (asset != null) {
             // Deserialization replaces mList wholesale; the text asset is released right after,
             // since only the parsed objects are kept.
-            mList = JsonMapper.ToObject<RL_Attack_List>(path.pText.text);
+            mList = JsonMapper.ToObject<RL_Attack_List>(asset.pText.text);
             //Destroy and release memory
-            path.Destroy();
+            asset.Destroy();
         } else {
             Logger.Error("RL_Attack load Failed!!! path ="+ CONFIG_PATH);
             return;

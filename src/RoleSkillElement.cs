@@ -8,7 +8,7 @@ public class RoleSkillElement : UIButton
 {
     private int RoleSkillID;
     private int index;
-    private bool OnEableIt;
+    private bool IsShown;
 
     private Transform CDImg;
     private Text CD_Txt;
@@ -16,7 +16,7 @@ public class RoleSkillElement : UIButton
     private float m_fCDTime;
     private UIImage InfoImg;
     private UIImage Unlock;
-    private bool Unlockflag;
+    private bool IsUnlocked;
 
     protected override void OnCreate()
     {
@@ -29,15 +29,15 @@ public class RoleSkillElement : UIButton
     }
 
     /// <summary>
-    /// _otherinfo is the unlock flag: true hides the lock image and lets ButtonClick go ahead.
+    /// _unlocked is the unlock flag: true hides the lock image and lets ButtonClick go ahead.
     /// </summary>
-    public void ShowInfo(int _index = 0, int _roleSkillID = 0, bool _otherinfo = false)
+    public void ShowInfo(int _index = 0, int _roleSkillID = 0, bool _unlocked = false)
     {
-        OnEableIt = true;
+        IsShown = true;
         RoleSkillID = _roleSkillID;
         index = _index;
-        Unlockflag = _otherinfo;
-        if (_otherinfo)
+        IsUnlocked = _unlocked;
+        if (_unlocked)
         {
             Unlock.gameObject.SetActive(false);
         }
@@ -57,11 +57,11 @@ public class RoleSkillElement : UIButton
     {
         // Checked in order: locked, never shown, still cooling down; only then does the cooldown
         // start.
-        if (!Unlockflag)
+        if (!IsUnlocked)
         {
             return false;
         }
-        if (!OnEableIt)
+        if (!IsShown)
             return false;
 
         if (InitBeUse())

@@ -62,10 +62,10 @@ public class SceneryGroupData : IData
             else
             {
                 List<ItemContentStru> contentList = new List<ItemContentStru>();
-                string[] roleContents = curContent.Split('|');
-                for (int j = 0; j < roleContents.Length; ++j)
+                string[] itemContents = curContent.Split('|');
+                for (int j = 0; j < itemContents.Length; ++j)
                 {
-                    string[] itemInfo = roleContents[j].Split('^');
+                    string[] itemInfo = itemContents[j].Split('^');
                     ItemContentStru itemContent = new ItemContentStru();
                     itemContent.prefabName = itemInfo[0];
                     // A non-numeric prefab name throws and aborts the load of every row after it.

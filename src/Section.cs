@@ -257,14 +257,14 @@ public class Section : MonoBehaviour
     /// </summary>
     void EatItem(Vector3 dis, ItemBase ib, Transform roleHost)
     {
-        float def = 6.25f;
+        float sqrPullRange = 6.25f;
         if (GameData.Instance.magnetTime > 0)
         {
-            def = 400f;
+            sqrPullRange = 400f;
         }
         if (GameData.Instance.DashTime > 0)
         {
-            def = 400f;
+            sqrPullRange = 400f;
         }
         float sqrLen = dis.sqrMagnitude;
         switch (ib.pItemType)
@@ -293,7 +293,7 @@ public class Section : MonoBehaviour
                 }
                 break;
             default:
-                if (sqrLen <= def)
+                if (sqrLen <= sqrPullRange)
                 {
                     ib.UseAbsorbAnim(roleHost, 0f, 0.6f);
                     if (sqrLen <= 6.25f)
@@ -348,17 +348,17 @@ public class Section : MonoBehaviour
         for (int i = 0; i < itemInfoList.Count; ++i)
         {
             ItemContentStru info = itemInfoList[i];
-            Transform itemTransform = SpawnManager.Instance.SpawnRoad(mSectionName, info.id, 5);
-            RoadBase item = itemTransform.GetComponent<RoadBase>();
-            itemTransform.parent = parent.transform;
-            itemTransform.localPosition = info.pos;
-            itemTransform.localRotation = info.rotate;
+            Transform roadTransform = SpawnManager.Instance.SpawnRoad(mSectionName, info.id, 5);
+            RoadBase road = roadTransform.GetComponent<RoadBase>();
+            roadTransform.parent = parent.transform;
+            roadTransform.localPosition = info.pos;
+            roadTransform.localRotation = info.rotate;
 
-            mRoadList.Add(item);
-            item.Init();
-            if (item.roadSafeRebornPoint != null)
+            mRoadList.Add(road);
+            road.Init();
+            if (road.roadSafeRebornPoint != null)
             {
-                mRoadSafeRebornPointList.AddRange(item.roadSafeRebornPoint);
+                mRoadSafeRebornPointList.AddRange(road.roadSafeRebornPoint);
             }
         }
     }

@@ -54,17 +54,16 @@ public class SectionData : IData {
                 for (int j = 0; j < arrItemCont.Length; j++) {
                     string[] arr = arrItemCont[j].Split('^');
                     ItemContentStru item = new ItemContentStru();
-                    string cc = arr[0];
-                    string[] chbf = cc.Split(':');
+                    string[] typeAndName = arr[0].Split(':');
                     // An unmatched type string leaves mType at its default.
-                    if (chbf[0] == "ItemGruopGO") {
+                    if (typeAndName[0] == "ItemGruopGO") {
                         item.mType = ESECTION_DATA_TYPE.ItemGroup;
-                    } else if (chbf[0] == "RoadGroup") {
+                    } else if (typeAndName[0] == "RoadGroup") {
                         item.mType = ESECTION_DATA_TYPE.RoadGroup;
-                    } else if (chbf[0] == "SceneryGruopGO") {
+                    } else if (typeAndName[0] == "SceneryGruopGO") {
                         item.mType = ESECTION_DATA_TYPE.SceneryGroup;
                     }
-                    item.prefabName = chbf[1];
+                    item.prefabName = typeAndName[1];
                     string str_pos = arr[1];
                     string[] strPos = str_pos.Split('*');
                     Vector3 pos = new Vector3(float.Parse(strPos[0], CultureInfo.InvariantCulture), float.Parse(strPos[1], CultureInfo.InvariantCulture), float.Parse(strPos[2], CultureInfo.InvariantCulture));

@@ -59,14 +59,14 @@ public class ShopSystemData : IData
     public List<GoodsStruct> GetPropContent(int Id)
     {
         // Format "id:num|id:num", e.g. "101:5|102:1" gives two goods, 101×5 and 102×1.
-        string indexs = GetProperty("PropContent", Id);
+        string content = GetProperty("PropContent", Id);
         List<GoodsStruct> list = new List<GoodsStruct>();
         // An empty cell or "0" means no goods, and the method returns null rather than an empty
         // list.
-        if (string.IsNullOrEmpty(indexs) || indexs == "0")
+        if (string.IsNullOrEmpty(content) || content == "0")
             return null;
 
-        string[] source = indexs.Split('|');
+        string[] source = content.Split('|');
         for (int i = 0; i < source.Length; i++)
         {
             // Each pair needs both parts; a missing ':' throws IndexOutOfRangeException.
@@ -87,12 +87,12 @@ public class ShopSystemData : IData
     /// </summary>
     public List<GoodsStruct> GetMoneycontent(int Id)
     {
-        string indexs = GetProperty("Moneycontent", Id);
+        string content = GetProperty("Moneycontent", Id);
         List<GoodsStruct> list = new List<GoodsStruct>();
-        if (string.IsNullOrEmpty(indexs) || indexs == "0")
+        if (string.IsNullOrEmpty(content) || content == "0")
             return null;
 
-        string[] source = indexs.Split('|');
+        string[] source = content.Split('|');
         for (int i = 0; i < source.Length; i++)
         {
             string[] goods = source[i].Split(':');

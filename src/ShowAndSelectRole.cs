@@ -22,9 +22,9 @@ public class ShowAndSelectRole
     {
         m_RoleIdList = new List<int>();
         m_RawImage = rawImage;
-        foreach (var roretry in DataCenter.Instance.RoleDataHandle.RoleStateDic)
+        foreach (var roleState in DataCenter.Instance.RoleDataHandle.RoleStateDic)
         {
-            m_RoleIdList.Add(roretry.Key);
+            m_RoleIdList.Add(roleState.Key);
         }
         // Sorting gives a fixed order, by role ID, for the left and right buttons.
         m_RoleIdList.Sort();

@@ -13,10 +13,10 @@ public class ShowTDGetPropPanel
     {
         // Builds the context with the shared title sprite path. The page is shown only when the
         // created page casts to TDGetPropPanel.
-        TDGetPropPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(new TDGetPropContextInfo(_dict, _rewardDict, confirmAction, _showRole, "Image/TDIcons/GetPanelTitle")) as TDGetPropPanel;
-        if (null != temp)
+        TDGetPropPanel panel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(new TDGetPropContextInfo(_dict, _rewardDict, confirmAction, _showRole, "Image/TDIcons/GetPanelTitle")) as TDGetPropPanel;
+        if (null != panel)
         {
-            temp.Show();
+            panel.Show();
         }
     }
 }

@@ -115,12 +115,12 @@ public class SystemCaller : SingletonNoMono<SystemCaller> {
     }
     public int setDiscount()
     {
-        int show = 9;
+        int discount = 9;
         try
         {
             if (mJavaObject != null)
             {
-                show = mJavaObject.CallStatic<int>("setDiscount");
+                discount = mJavaObject.CallStatic<int>("setDiscount");
             }
         }
         catch
@@ -128,7 +128,7 @@ public class SystemCaller : SingletonNoMono<SystemCaller> {
             
         }
 
-        return show;
+        return discount;
     }
     /// <summary>
     /// 购买商品的方法名
@@ -342,13 +342,13 @@ public class SystemCaller : SingletonNoMono<SystemCaller> {
     }
 	public bool Lottery_Function()
 	{
-		bool type = true;
+		bool show = true;
 		if(mJavaObject != null)
 			{
 				
-				type = mJavaObject.Call<bool>("setShowRandomAward");
+				show = mJavaObject.Call<bool>("setShowRandomAward");
 			}
-		return type;
+		return show;
 	}
     
     public void PayMent(double money, int source, string name)
@@ -447,20 +447,20 @@ public class SystemCaller : SingletonNoMono<SystemCaller> {
 	}
 	public string AboutInfo()
 	{
-		string str = "游戏名称：土豆侠之天机变\n" +
+		string info = "游戏名称：土豆侠之天机变\n" +
 			"游戏类型：休闲益智\n" +
 			"游戏公司：星河信息科技有限公司\n" +
 			"客服电话：55501234\n" +
 			"免责申明：本游戏版权归远帆网络科技有限公司所有，游戏中的文字、图片等内容均为游戏版权所有者的个人态度或立场，炫彩互动（中国电信）对此不承担任何法律责任";
 		try
 		{
-			str = mJavaObject.Call<string>("AboutInfo");
+			info = mJavaObject.Call<string>("AboutInfo");
 		}
 		catch
 		{
 			
 		}
-		return str;
+		return info;
 	}
 
 

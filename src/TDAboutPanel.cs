@@ -25,9 +25,9 @@ public class TDAboutPanel : UIBoxBase {
     private void OnBtnCloseClick(GameObject go) {
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false, true, EnumDataDef.AudioType.Sound, 0);
         this.Hide();
-        TDSettingPanel TDSettingPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSettingPanel>();
-        if (TDSettingPanel != null) {
-            TDSettingPanel.Show();
+        TDSettingPanel settingPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSettingPanel>();
+        if (settingPanel != null) {
+            settingPanel.Show();
         }
 
     }
