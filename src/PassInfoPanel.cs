@@ -162,7 +162,7 @@ public class PassInfoPanel : UIBoxBase {
         // The briefing hides itself and passes itself to the role panel as that panel's previous
         // panel.
         Hide();
-        CharacterPanel NewUIBox = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<CharacterPanel>(null, this) as CharacterPanel;
+        CharacterPanel NewUIBox = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<CharacterPanel>(null, this);
         if (null != NewUIBox) {
             NewUIBox.Show();
         }

@@ -68,7 +68,7 @@ public partial class PetPanel : UIBoxBase
     {
         base.OnShow();
 
-        CommonPanel NewUIBox = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<CommonPanel>() as CommonPanel;
+        CommonPanel NewUIBox = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<CommonPanel>();
         if (null != NewUIBox) {
             NewUIBox.Show();
         }
@@ -283,7 +283,7 @@ public partial class PetPanel : UIBoxBase
     protected override void OnHide()
     {
         base.OnHide();
-        CommonPanel overly = GameStateManager.Instance.pCurrentGS.GetUIPage<CommonPanel>() as CommonPanel;
+        CommonPanel overly = GameStateManager.Instance.pCurrentGS.GetUIPage<CommonPanel>();
         petFoodList.Clear();
         petSkillList.Clear();
         starsList.Clear();
@@ -292,7 +292,7 @@ public partial class PetPanel : UIBoxBase
         if(null != prePanel) {
             prePanel.Show();
         } else {
-            DLRushModPanel NewUIBox = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<DLRushModPanel>() as DLRushModPanel;
+            DLRushModPanel NewUIBox = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<DLRushModPanel>();
             if (null != NewUIBox) {
                 NewUIBox.Show();
             }

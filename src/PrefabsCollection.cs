@@ -24,8 +24,7 @@ public class PrefabsCollection : MonoBehaviour
                 {
                     // Each successful match returns a new instance; the stored template is never
                     // handed out.
-                    Transform t = GameObject.Instantiate(itemPrefabs[i]);
-                    return t;
+                    return GameObject.Instantiate(itemPrefabs[i]);
                 }
             }
             catch
@@ -44,8 +43,7 @@ public class PrefabsCollection : MonoBehaviour
         {
             if (roadprefabs[i].name.Equals(name))
             {
-                Transform t = GameObject.Instantiate(roadprefabs[i]);
-                return t;
+                return GameObject.Instantiate(roadprefabs[i]);
             }
         }
         return null;

@@ -66,7 +66,7 @@ public class RenderIdleUnit
         {
             return null;
         }
-        GameObject model = Object.Instantiate(prefab) as GameObject;
+        GameObject model = Object.Instantiate(prefab);
         model.name = roleId.ToString();
         model.transform.SetParent(mRenderTexObj.pCamera.transform, false);
         model.transform.localPosition = new Vector3(0f, mHeight, MODEL_DISTANCE) + offset;
@@ -112,7 +112,7 @@ public class RenderIdleUnit
         {
             return;
         }
-        GameObject weapon = Object.Instantiate(prefab) as GameObject;
+        GameObject weapon = Object.Instantiate(prefab);
         weapon.transform.SetParent(mount, false);
         weapon.transform.localPosition = offset;
         weapon.transform.localRotation = Quaternion.identity;

@@ -5,7 +5,7 @@ public class RoadBlock : StaticTrapObstacle
     protected override void OnGetPrefectScore()
     {
         base.OnGetPrefectScore();
-        TDPerfectUIPanel infoScreen = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDPerfectUIPanel>(null, null) as TDPerfectUIPanel;
+        TDPerfectUIPanel infoScreen = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDPerfectUIPanel>(null, null);
         if (null != infoScreen)
         {
             infoScreen.Show();

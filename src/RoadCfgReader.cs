@@ -35,8 +35,7 @@ public class RoadCfgReader : CfgCollector
         // zero rows leaves the list empty.
         for (int i = 0; i < cfg.GetDataRow(); ++i)
         {
-            RoadCfgUnit item;
-            item = new RoadCfgUnit();
+            RoadCfgUnit item = new RoadCfgUnit();
 
             // The id is the row position itself, because GetId returns its argument unchanged; the
             // "Id" column is never read, so row 3 always gets id 3.

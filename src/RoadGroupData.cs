@@ -76,12 +76,10 @@ public class RoadGroupData : IData
                     // stops loading the remaining rows.
                     itemContent.id = int.Parse(itemContent.prefabName);
                     string[] posInfo = itemInfo[1].Split('*');
-                    Vector3 pos = new Vector3(float.Parse(posInfo[0], CultureInfo.InvariantCulture), float.Parse(posInfo[1], CultureInfo.InvariantCulture), float.Parse(posInfo[2], CultureInfo.InvariantCulture));
-                    itemContent.pos = pos;
+                    itemContent.pos = new Vector3(float.Parse(posInfo[0], CultureInfo.InvariantCulture), float.Parse(posInfo[1], CultureInfo.InvariantCulture), float.Parse(posInfo[2], CultureInfo.InvariantCulture));
                     string[] rotateInfo = itemInfo[2].Split('*');
                     // Four components are read in x, y, z, w order and used as given.
-                    Quaternion quaternion = new Quaternion(float.Parse(rotateInfo[0], CultureInfo.InvariantCulture), float.Parse(rotateInfo[1], CultureInfo.InvariantCulture), float.Parse(rotateInfo[2], CultureInfo.InvariantCulture), float.Parse(rotateInfo[3], CultureInfo.InvariantCulture));
-                    itemContent.rotate = quaternion;
+                    itemContent.rotate = new Quaternion(float.Parse(rotateInfo[0], CultureInfo.InvariantCulture), float.Parse(rotateInfo[1], CultureInfo.InvariantCulture), float.Parse(rotateInfo[2], CultureInfo.InvariantCulture), float.Parse(rotateInfo[3], CultureInfo.InvariantCulture));
                     contentList.Add(itemContent);
                     // The list is added once on the first item and keeps filling afterwards,
                     // because the dictionary holds the same list reference.

@@ -40,7 +40,7 @@ public class RoleService : SystemBase
             Logger.Error("Missing role prefab " + roleId);
             return null;
         }
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = Object.Instantiate(prefab);
         if (go == null)
         {
             return null;

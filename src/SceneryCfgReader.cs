@@ -64,8 +64,7 @@ public class SceneryCfgReader : CfgCollector
         // Row i is fetched at 1-based index i + 1, and that index also becomes the item id.
         for (int i = 0; i < cfg.GetDataRow(); ++i)
         {
-            SceneryCfgUnit item;
-            item = new SceneryCfgUnit();
+            SceneryCfgUnit item = new SceneryCfgUnit();
 
             int nId = i + 1;
             item.pId = cfg.GetId(nId);

@@ -71,18 +71,15 @@ public class SceneryGroupData : IData
                     // A non-numeric prefab name throws and aborts the load of every row after it.
                     itemContent.id = int.Parse(itemContent.prefabName);
                     string[] posInfo = itemInfo[1].Split('*');
-                    Vector3 pos = new Vector3(float.Parse(posInfo[0], CultureInfo.InvariantCulture), float.Parse(posInfo[1], CultureInfo.InvariantCulture), float.Parse(posInfo[2], CultureInfo.InvariantCulture));
-                    itemContent.pos = pos;
+                    itemContent.pos = new Vector3(float.Parse(posInfo[0], CultureInfo.InvariantCulture), float.Parse(posInfo[1], CultureInfo.InvariantCulture), float.Parse(posInfo[2], CultureInfo.InvariantCulture));
                     string[] rotateInfo = itemInfo[2].Split('*');
-                    Quaternion quaternion = new Quaternion(float.Parse(rotateInfo[0], CultureInfo.InvariantCulture), float.Parse(rotateInfo[1], CultureInfo.InvariantCulture), float.Parse(rotateInfo[2], CultureInfo.InvariantCulture), float.Parse(rotateInfo[3], CultureInfo.InvariantCulture));
-                    itemContent.rotate = quaternion;
+                    itemContent.rotate = new Quaternion(float.Parse(rotateInfo[0], CultureInfo.InvariantCulture), float.Parse(rotateInfo[1], CultureInfo.InvariantCulture), float.Parse(rotateInfo[2], CultureInfo.InvariantCulture), float.Parse(rotateInfo[3], CultureInfo.InvariantCulture));
                     // Items written without a scale field fall back to (1,1,1), so older
                     // three-field rows still parse.
                     if (itemInfo.Length >= 4)
                     {
                         string[] scaleInfo = itemInfo[3].Split('*');
-                        Vector3 scale = new Vector3(float.Parse(scaleInfo[0], CultureInfo.InvariantCulture), float.Parse(scaleInfo[1], CultureInfo.InvariantCulture), float.Parse(scaleInfo[2], CultureInfo.InvariantCulture));
-                        itemContent.scale = scale;
+                        itemContent.scale = new Vector3(float.Parse(scaleInfo[0], CultureInfo.InvariantCulture), float.Parse(scaleInfo[1], CultureInfo.InvariantCulture), float.Parse(scaleInfo[2], CultureInfo.InvariantCulture));
                     }
                     else
                     {

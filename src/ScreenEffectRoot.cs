@@ -24,8 +24,7 @@ public class ScreenEffectRoot : ObjectBase
 	{
 		base.OnInit();
 		this.mRoot = ObjectLoader.LoadGameObject("Prefabs/Camera/ScreenEffectCamera/ScreenEffectCamera", true);
-		bool flag = this.mRoot == null;
-		if (flag)
+		if (this.mRoot == null)
 		{
 			Logger.Error("Missing prefab at Prefabs/Camera/ScreenEffectCamera/ScreenEffectCamera");
 		}
@@ -50,8 +49,7 @@ public class ScreenEffectRoot : ObjectBase
 			this.mChildEffect[i].Release();
 		}
 		this.mChildEffect.Clear();
-		bool flag = this.mRoot != null;
-		if (flag)
+		if (this.mRoot != null)
 		{
 			this.mRoot.Destroy();
 		}
@@ -62,8 +60,7 @@ public class ScreenEffectRoot : ObjectBase
 	{
 		for (int i = 0; i < this.mChildEffect.Count; i++)
 		{
-			bool flag = this.mChildEffect[i].pEffectId == id;
-			if (flag)
+			if (this.mChildEffect[i].pEffectId == id)
 			{
 				this.mChildEffect[i].Release();
 				// The loop breaks right after RemoveAt, so the index shift does no harm. Only the
@@ -78,8 +75,7 @@ public class ScreenEffectRoot : ObjectBase
 	{
 		for (int i = 0; i < this.mChildEffect.Count; i++)
 		{
-			bool flag = this.mChildEffect[i].pEffectId == id;
-			if (flag)
+			if (this.mChildEffect[i].pEffectId == id)
 			{
 				return this.mChildEffect[i];
 			}
@@ -90,15 +86,13 @@ public class ScreenEffectRoot : ObjectBase
 	
 	public void CreateScreenEffect(ScreenEffect se)
 	{
-		bool flag = se == null;
-		if (!flag)
+		if (se != null)
 		{
 			// If an effect with the same id is already present, it is released and removed first,
 			// so the new one takes its place.
 			for (int i = 0; i < this.mChildEffect.Count; i++)
 			{
-				bool flag2 = this.mChildEffect[i].pEffectId == se.pEffectId;
-				if (flag2)
+				if (this.mChildEffect[i].pEffectId == se.pEffectId)
 				{
 					this.mChildEffect[i].Release();
 					this.mChildEffect.RemoveAt(i);

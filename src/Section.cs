@@ -222,8 +222,7 @@ public class Section : MonoBehaviour
         {
             return;
         }
-        int id = item.mId;
-        if (id == 70004)
+        if (item.mId == 70004)
         {
             // The new item takes over section membership before the old transform goes back to the
             // item pool. RemoveItem runs inside the locked update loop, so the old item stays in

@@ -64,18 +64,14 @@ public class SectionData : IData {
                         item.mType = ESECTION_DATA_TYPE.SceneryGroup;
                     }
                     item.prefabName = typeAndName[1];
-                    string str_pos = arr[1];
-                    string[] strPos = str_pos.Split('*');
-                    Vector3 pos = new Vector3(float.Parse(strPos[0], CultureInfo.InvariantCulture), float.Parse(strPos[1], CultureInfo.InvariantCulture), float.Parse(strPos[2], CultureInfo.InvariantCulture));
-                    item.pos = pos;
-                    string strRot = arr[2];
-                    string[] strRotation = strRot.Split('*');
+                    string[] strPos = arr[1].Split('*');
+                    item.pos = new Vector3(float.Parse(strPos[0], CultureInfo.InvariantCulture), float.Parse(strPos[1], CultureInfo.InvariantCulture), float.Parse(strPos[2], CultureInfo.InvariantCulture));
+                    string[] strRotation = arr[2].Split('*');
 
                     // The four numbers are raw quaternion components in x, y, z, w order, not
                     // Euler angles.
-                    Quaternion quaternion = new Quaternion(float.Parse(strRotation[0], CultureInfo.InvariantCulture), float.Parse(strRotation[1], CultureInfo.InvariantCulture),
+                    item.rotate = new Quaternion(float.Parse(strRotation[0], CultureInfo.InvariantCulture), float.Parse(strRotation[1], CultureInfo.InvariantCulture),
                         float.Parse(strRotation[2], CultureInfo.InvariantCulture), float.Parse(strRotation[3], CultureInfo.InvariantCulture));
-                    item.rotate = quaternion;
                     if(arr.Length>3){
                         List<OffsetUnit> lstOffset = new List<OffsetUnit>();
                         string strOffsetInfo=arr[3];

@@ -13,7 +13,7 @@ public class ShowTDGetPropPanel
     {
         // Builds the context with the shared title sprite path. The page is shown only when the
         // created page casts to TDGetPropPanel.
-        TDGetPropPanel panel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(new TDGetPropContextInfo(_dict, _rewardDict, confirmAction, _showRole, "Image/TDIcons/GetPanelTitle")) as TDGetPropPanel;
+        TDGetPropPanel panel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(new TDGetPropContextInfo(_dict, _rewardDict, confirmAction, _showRole, "Image/TDIcons/GetPanelTitle"));
         if (null != panel)
         {
             panel.Show();

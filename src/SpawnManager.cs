@@ -265,10 +265,9 @@ public class SpawnManager : SystemBase {
     /// <returns></returns>
     public Transform SpawnItemByPath(string path, int maxCount = 5)
     {
-        Transform trans = null;
         // Here the item pool is keyed by the full resource path, while SpawnItem(int) keys it by
         // config ID string. Both key styles share ItemPool.
-        trans = mItemPool.Spawn(path);
+        Transform trans = mItemPool.Spawn(path);
 
         if (null == trans)
         {

@@ -112,8 +112,7 @@ public class SystemConfig
         {
             // Removes every "Assets" occurrence in the path, not only the trailing folder, leaving
             // the project root with a trailing slash.
-            string path = Application.dataPath.Replace("Assets", string.Empty);
-            return path;
+            return Application.dataPath.Replace("Assets", string.Empty);
         }
     }
 
@@ -124,8 +123,7 @@ public class SystemConfig
     {
         get
         {
-            string path = Application.persistentDataPath + "/GameRes";
-            return path;
+            return Application.persistentDataPath + "/GameRes";
         }
     }
 
@@ -136,8 +134,7 @@ public class SystemConfig
     {
         get
         {
-            string path = Application.persistentDataPath + "/GameRes";
-            return path;
+            return Application.persistentDataPath + "/GameRes";
         }
     }
 
