@@ -295,10 +295,10 @@ public class RoleDataHandle {
                 case 0:
                     normalPriceDic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
                     break;
-                case 60001:
+                case (int)EnumDataDef.TDPropDataName.owngold:
                     goldPriceDic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
                     break;
-                case 60002:
+                case (int)EnumDataDef.TDPropDataName.owndiamond:
                     diamondPriceDic[ConfigDataT<TDRoleData>.dataMap[keyValuePair.Key].costValue] = keyValuePair.Key;
                     break;
                 }

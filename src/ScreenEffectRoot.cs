@@ -23,7 +23,7 @@ public class ScreenEffectRoot : ObjectBase
 	protected override void OnInit()
 	{
 		base.OnInit();
-		this.mRoot = ObjectLoader.LoadGameObject("Prefabs/Camera/ScreenEffectCamera/ScreenEffectCamera", true);
+		this.mRoot = ObjectLoader.LoadGameObject(SCREEN_EFFECT_CAMERA_PATH, true);
 		if (this.mRoot == null)
 		{
 			Logger.Error("Missing prefab at Prefabs/Camera/ScreenEffectCamera/ScreenEffectCamera");

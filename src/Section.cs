@@ -222,7 +222,7 @@ public class Section : MonoBehaviour
         {
             return;
         }
-        if (item.mId == 70004)
+        if (item.mId == (int)EnumDataDef.TDPropDataName.SpecStar_Jinxing)
         {
             // The new item takes over section membership before the old transform goes back to the
             // item pool. RemoveItem runs inside the locked update loop, so the old item stays in
@@ -256,14 +256,14 @@ public class Section : MonoBehaviour
     /// </summary>
     void EatItem(Vector3 dis, ItemBase ib, Transform roleHost)
     {
-        float sqrPullRange = 6.25f;
+        float sqrPullRange = RoadDefine.ITEM_COLLECTION_DISTANCE;
         if (GameData.Instance.magnetTime > 0)
         {
-            sqrPullRange = 400f;
+            sqrPullRange = RoadDefine.MAGENT_COLLECTION_DISTANCE;
         }
         if (GameData.Instance.DashTime > 0)
         {
-            sqrPullRange = 400f;
+            sqrPullRange = RoadDefine.MAGENT_COLLECTION_DISTANCE;
         }
         float sqrLen = dis.sqrMagnitude;
         switch (ib.pItemType)
@@ -282,10 +282,10 @@ public class Section : MonoBehaviour
                 break;
             // Gifts are pulled from 10 units whether or not magnet or dash is active.
             case EItemType.Gift:
-                if (sqrLen <= 100.0f)
+                if (sqrLen <= RoadDefine.GIFT_COLLECTION_DISTANCE)
                 {
                     ib.UseAbsorbAnim(roleHost, 0f, 0.6f);
-                    if (sqrLen <= 6.25f)
+                    if (sqrLen <= RoadDefine.ITEM_COLLECTION_DISTANCE)
                     {
                         ib.GetItem(sqrLen);
                     }
@@ -295,7 +295,7 @@ public class Section : MonoBehaviour
                 if (sqrLen <= sqrPullRange)
                 {
                     ib.UseAbsorbAnim(roleHost, 0f, 0.6f);
-                    if (sqrLen <= 6.25f)
+                    if (sqrLen <= RoadDefine.ITEM_COLLECTION_DISTANCE)
                     {
                         ib.GetItem(sqrLen);
                     }
