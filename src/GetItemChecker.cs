@@ -6,23 +6,23 @@ public class GetItemChecker : MonoBehaviour
     private ItemBase item;
     private void OnTriggerEnter(Collider col)
     {
-        Role roleTran = RoleService.Instance.GetRunningRole();
+        Role role = RoleService.Instance.GetRunningRole();
 
         // Layer 17 walls: side walls push the runner one lane inward, the front wall kills.
         if (col.gameObject.layer == 17)
         {
             if (col.name == "Wall_L")
             {
-                if (roleTran != null)
+                if (role != null)
                 {
-                    roleTran.MoveLeftOrRight(1);
+                    role.MoveLeftOrRight(1);
                 }
             }
             else if (col.name == "Wall_R")
             {
-                if (roleTran != null)
+                if (role != null)
                 {
-                    roleTran.MoveLeftOrRight(-1);
+                    role.MoveLeftOrRight(-1);
                 }
             }
             else if (col.name == "Wall_F")
@@ -93,12 +93,12 @@ public class GetItemChecker : MonoBehaviour
     {
         if (col.gameObject.layer == 19)
         { 
-            Role roleTran = RoleService.Instance.GetRunningRole();
+            Role role = RoleService.Instance.GetRunningRole();
             // mEnter works as a one-shot flag: each entry deals 3 damage once, not every stay
             // frame.
-            if (roleTran != null && roleTran.mEnter == true)
+            if (role != null && role.mEnter == true)
             {
-                roleTran.mEnter = false;
+                role.mEnter = false;
                 ObstacleBase tmpObstacleBase = col.gameObject.GetComponent<ObstacleBase>();
                 if (null != tmpObstacleBase)
                 {

@@ -13,12 +13,12 @@ public class GetPropContextInfo : AbstractStruct
     /// Only the item dictionary is required. The callbacks default to null, so callers must check
     /// both before invoking. The dictionary is stored as given, not copied.
     /// </summary>
-    public GetPropContextInfo(Dictionary<int, int> _dictionary, string path = "", string imgName = "", IOnGetRewardFinish listener = null, System.Action<bool> _SAction = null)
+    public GetPropContextInfo(Dictionary<int, int> _dictionary, string path = "", string imgName = "", IOnGetRewardFinish listener = null, System.Action<bool> onClose = null)
     {
         dictionary = _dictionary;
         Path = path;
         ImgName = imgName;
         mListener = listener;
-        action = _SAction;
+        action = onClose;
     }
 }

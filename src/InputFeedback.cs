@@ -60,11 +60,11 @@ public class InputFeedback : SystemBase
             if (Input.GetMouseButtonDown(0))
             {
                 Vector3 pos = Input.mousePosition;
-                Vector2 vec2 = Vector2.zero;
+                Vector2 localPoint = Vector2.zero;
                 // Turns the screen point into a local point on the canvas through the UI camera,
                 // so the effect lands under the tap.
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(UIManager.Instance.pCanvase.transform as RectTransform, pos, UIManager.Instance.pUICamera, out vec2);
-                pos = vec2;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(UIManager.Instance.pCanvase.transform as RectTransform, pos, UIManager.Instance.pUICamera, out localPoint);
+                pos = localPoint;
                 RectTransform tran = SpawnManager.Instance.SpawnItemByPath(FEED_BACK_PATH, (int)EAssetType.EAT_Item) as RectTransform;
                 // Passing false keeps the local values instead of preserving the world position.
                 tran.SetParent(UIManager.Instance.pCanvase.transform, false);

@@ -59,22 +59,22 @@ public class ItemGroupData : IData
 			for (int j = 0; j < itemsDefine.Length; ++j)
 			{
 			    // 结构体:TypeID、坐标、旋转
-			    string[] temp = itemsDefine[j].Split('^');
+			    string[] fields = itemsDefine[j].Split('^');
 			    ItemContentStru itemData = new ItemContentStru();
-			    itemData.prefabName = temp[0];
+			    itemData.prefabName = fields[0];
 			    // The prefab name must be an integer string, or int.Parse throws and the rest of
 			    // the load stops.
 			    itemData.id = int.Parse(itemData.prefabName);
-			    string[] posItem = temp[1].Split('*');
+			    string[] posItem = fields[1].Split('*');
 			    Vector3 pos = new Vector3(float.Parse(posItem[0], CultureInfo.InvariantCulture), float.Parse(posItem[1], CultureInfo.InvariantCulture), float.Parse(posItem[2], CultureInfo.InvariantCulture));
 			    itemData.pos = pos;
-			    string[] rotItem = temp[2].Split('*');
+			    string[] rotItem = fields[2].Split('*');
 			    // The four values are read in x*y*z*w order and used without normalising.
 			    Quaternion rot = new Quaternion(float.Parse(rotItem[0], CultureInfo.InvariantCulture), float.Parse(rotItem[1], CultureInfo.InvariantCulture), float.Parse(rotItem[2], CultureInfo.InvariantCulture), float.Parse(rotItem[3], CultureInfo.InvariantCulture));
 			    itemData.rotate = rot;
-			    if (temp.Length >= 4)
+			    if (fields.Length >= 4)
 			    {
-			        string[] scaleItem = temp[3].Split('*');
+			        string[] scaleItem = fields[3].Split('*');
 			        Vector3 scale = new Vector3(float.Parse(scaleItem[0], CultureInfo.InvariantCulture), float.Parse(scaleItem[1], CultureInfo.InvariantCulture), float.Parse(scaleItem[2], CultureInfo.InvariantCulture));
 			        itemData.scale = scale;
 			    }
@@ -82,9 +82,9 @@ public class ItemGroupData : IData
 			    {
 			        itemData.scale = new Vector3(1,1,1);
 			    }
-			    if (temp.Length >= 5)
+			    if (fields.Length >= 5)
 			    {
-			        itemData.otherInfo = temp[4];
+			        itemData.otherInfo = fields[4];
 			    }
 			    else
 			    {

@@ -13,7 +13,7 @@ public class LotterySystemData : IData
 {
 	public static readonly string fileName;
 
-	private List<LuckDrawStruct> luckDrawStruct;
+	private List<LuckDrawStruct> mRewardList;
 	
 	static LotterySystemData instance;
 
@@ -65,17 +65,17 @@ public class LotterySystemData : IData
 	{
 		string item = GetProperty("Item", id);
 		// A new list is made on every call, so lists returned earlier are left as they were.
-		luckDrawStruct = new List<LuckDrawStruct>();
-		string[] array = item.Split('|');
-		for (int i = 0; i < array.Count(); i++)
+		mRewardList = new List<LuckDrawStruct>();
+		string[] entries = item.Split('|');
+		for (int i = 0; i < entries.Count(); i++)
 		{
-			string[] itemInfo = array[i].Split(':');
+			string[] itemInfo = entries[i].Split(':');
 			LuckDrawStruct stru = new LuckDrawStruct();
 			stru.id = int.Parse(itemInfo[0]);
 			stru.num = int.Parse(itemInfo[1]);
 			stru.randNum = int.Parse(itemInfo[2]);
-			luckDrawStruct.Add(stru);
+			mRewardList.Add(stru);
 		}
-		return luckDrawStruct;
+		return mRewardList;
 	}
 }

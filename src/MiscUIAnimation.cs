@@ -13,21 +13,21 @@ public class MiscUIAnimation
 
     int mId = 0;
 
-    public static void HPAnimationShow(GameObject WaveObject, Vector3 v3) 
+    public static void HPAnimationShow(GameObject WaveObject, Vector3 worldPos) 
     {
 
-        int _MacthWH = Screen.width;
-        int _PointMH = Screen.height;
+        int screenWidth = Screen.width;
+        int screenHeight = Screen.height;
         Debug.LogError("Screen.width=" + Screen.width + " Screen.height=" + Screen.height);
         CanvasScaler cas = GameObject.Find("Canvas").gameObject.GetComponent<CanvasScaler>();
         // Uses the screen size against the reference resolution, weighted by the match value.
         // The int divided by a float is a float division.
-        float scaleFactor = _MacthWH / cas.referenceResolution.x * (1 - cas.matchWidthOrHeight) + _PointMH / cas.referenceResolution.y * cas.matchWidthOrHeight;
-        Vector2 pos = RectTransformUtility.WorldToScreenPoint(CameraManager.Instance.pMainCamera.pCamera, v3);
+        float scaleFactor = screenWidth / cas.referenceResolution.x * (1 - cas.matchWidthOrHeight) + screenHeight / cas.referenceResolution.y * cas.matchWidthOrHeight;
+        Vector2 pos = RectTransformUtility.WorldToScreenPoint(CameraManager.Instance.pMainCamera.pCamera, worldPos);
         
-        Vector3 pos2 = new Vector3(pos.x / scaleFactor, -pos.y / scaleFactor, 0);
+        Vector3 canvasPos = new Vector3(pos.x / scaleFactor, -pos.y / scaleFactor, 0);
 
-        UITweenPosition.Begin(WaveObject, 1, pos2, Vector3.zero);
+        UITweenPosition.Begin(WaveObject, 1, canvasPos, Vector3.zero);
     }
 
     /// <summary>
@@ -119,39 +119,39 @@ public class MiscUIAnimation
     }
 //////////////////////////////////////////////////
 
-    public static float EffectStaticPlay(Transform tf,string Path,Vector3 v3,UIBoxBase uiBoxBase = null)
+    public static float EffectStaticPlay(Transform tf,string Path,Vector3 scale,UIBoxBase uiBoxBase = null)
     {
         // The object is named after the last path segment: "A/B/Star" gives "Star", and a path
         // with no '/' gives the whole string.
-        string str = Path.Substring(Path.LastIndexOf('/') + 1, Path.Length - Path.LastIndexOf('/') - 1);
-        GameObject obscore;
+        string objectName = Path.Substring(Path.LastIndexOf('/') + 1, Path.Length - Path.LastIndexOf('/') - 1);
+        GameObject effectObj;
         ResGameObject rgo = ObjectLoader.LoadGameObject(Path);
         // Always destroyed after 2 s, and 2 is returned even when nothing loads.
         float time = 2;
         if (rgo != null)
         {
-            obscore = GameObject.Instantiate<GameObject>(rgo.pPrefab);
-            obscore.name = str;
-            obscore.SetActive(true);
+            effectObj = GameObject.Instantiate<GameObject>(rgo.pPrefab);
+            effectObj.name = objectName;
+            effectObj.SetActive(true);
             rgo.Destroy();
-            obscore.transform.SetParent(tf);
-            obscore.transform.localScale = v3;
-            obscore.transform.localPosition = obscore.transform.position;
-            Renderer[] lops = obscore.GetComponentsInChildren<Renderer>();
-            if (lops != null)
+            effectObj.transform.SetParent(tf);
+            effectObj.transform.localScale = scale;
+            effectObj.transform.localPosition = effectObj.transform.position;
+            Renderer[] renderers = effectObj.GetComponentsInChildren<Renderer>();
+            if (renderers != null)
             {
                 if (uiBoxBase != null)
                 {
-                    foreach (Renderer lop in lops)
+                    foreach (Renderer rend in renderers)
                     {
                         // Renderers take the canvas sorting layer and order so the effect draws
                         // with the UI box.
-                        lop.sortingLayerName = uiBoxBase.pCanvas.sortingLayerName;
-                        lop.sortingOrder = uiBoxBase.pCanvas.sortingOrder;
+                        rend.sortingLayerName = uiBoxBase.pCanvas.sortingLayerName;
+                        rend.sortingOrder = uiBoxBase.pCanvas.sortingOrder;
                     }
                 }
             }
-            GameObject.Destroy(obscore, time);
+            GameObject.Destroy(effectObj, time);
         }
         return time;
     }
@@ -161,48 +161,48 @@ public class MiscUIAnimation
     /// 动态特效播放
     /// </summary>
     /// <param name="Path"></param>
-    public ParticleSystem EffectPlay(Transform tf,string Path,Vector3 v3,UIBoxBase uiBoxBase = null, int ID = 0,bool loopFlag = false,bool canveSpe = false)
+    public ParticleSystem EffectPlay(Transform tf,string Path,Vector3 scale,UIBoxBase uiBoxBase = null, int ID = 0,bool loopFlag = false,bool behindCanvas = false)
     {
         // The ID is set before loading, so StopEffect can still find and drop this entry when
         // loading fails.
         pId = ID;
-        string str = Path.Substring(Path.LastIndexOf('/')+1,Path.Length - Path.LastIndexOf('/')-1);
+        string objectName = Path.Substring(Path.LastIndexOf('/')+1,Path.Length - Path.LastIndexOf('/')-1);
         ResGameObject rgo = ObjectLoader.LoadGameObject(Path);
         float time = 2;
         if (rgo != null)
         {
             obscore = GameObject.Instantiate<GameObject>(rgo.pPrefab);
-            obscore.name = str;
+            obscore.name = objectName;
             obscore.SetActive(true);
             rgo.Destroy();
             obscore.transform.SetParent(tf);        
-            obscore.transform.localScale = v3;
+            obscore.transform.localScale = scale;
             obscore.transform.localPosition = obscore.transform.position;
-            Renderer[] lops = obscore.GetComponentsInChildren<Renderer>();
-            if (lops != null)
+            Renderer[] renderers = obscore.GetComponentsInChildren<Renderer>();
+            if (renderers != null)
             {
                 if (uiBoxBase != null)
                 {
-                    foreach (Renderer lop in lops)
+                    foreach (Renderer rend in renderers)
                     {
-                        lop.sortingLayerName = uiBoxBase.pCanvas.sortingLayerName;
-                        if (!canveSpe)
+                        rend.sortingLayerName = uiBoxBase.pCanvas.sortingLayerName;
+                        if (!behindCanvas)
                         {
-                            lop.sortingOrder = uiBoxBase.pCanvas.sortingOrder;
+                            rend.sortingOrder = uiBoxBase.pCanvas.sortingOrder;
                         }
                         else
                         {
-                            // canveSpe puts the effect one order behind the canvas.
-                            lop.sortingOrder = uiBoxBase.pCanvas.sortingOrder - 1;
+                            // behindCanvas puts the effect one order behind the canvas.
+                            rend.sortingOrder = uiBoxBase.pCanvas.sortingOrder - 1;
                         }
                     }
                 }
             }
 
-            ParticleSystem pas = obscore.GetComponent<ParticleSystem>();
-            if (pas)
+            ParticleSystem rootParticle = obscore.GetComponent<ParticleSystem>();
+            if (rootParticle)
             {
-                time = pas.duration;
+                time = rootParticle.duration;
             }
             // Lasts as long as the root ParticleSystem, or 2 s; a looping effect is never
             // destroyed here and stays until StopEffect is called with its ID.
@@ -212,12 +212,12 @@ public class MiscUIAnimation
             }
 
             // Returns the first ParticleSystem on the root or its children, or null.
-            ParticleSystem ss = obscore.GetComponentInChildren<ParticleSystem>();
+            ParticleSystem particle = obscore.GetComponentInChildren<ParticleSystem>();
 
 
-            if (ss)
+            if (particle)
             {
-                return ss;
+                return particle;
             }
         }
         return null;
@@ -233,24 +233,24 @@ public class MiscUIAnimation
     {
         // The prefab is loaded and a pool item created on each call; the icon shows the prop and
         // the text shows the amount, 3 giving "x3".
-        Transform _AnimationPrefab = Resources.Load<Transform>("Prefabs/UI/Pool/UIAnimationPropPrefab");
+        Transform prefab = Resources.Load<Transform>("Prefabs/UI/Pool/UIAnimationPropPrefab");
 
-        var PropPools = MonoSingleton<PoolsManager>.Instance.CreatePrefabItem(_AnimationPrefab, 1, 1);
-        Transform AnimationPrefab = null;
-        if (PropPools != null)
+        var prefabPool = MonoSingleton<PoolsManager>.Instance.CreatePrefabItem(prefab, 1, 1);
+        Transform animItem = null;
+        if (prefabPool != null)
         {
-            MonoSingleton<PoolsManager>.Instance.AddPrefabToPool("UIPool", PropPools, _AnimationPrefab.name);
-            AnimationPrefab = MonoSingleton<PoolsManager>.Instance.GetPrefabFromPool("UIPool", _AnimationPrefab.name);
-            if (AnimationPrefab != null)
+            MonoSingleton<PoolsManager>.Instance.AddPrefabToPool("UIPool", prefabPool, prefab.name);
+            animItem = MonoSingleton<PoolsManager>.Instance.GetPrefabFromPool("UIPool", prefab.name);
+            if (animItem != null)
             {
-                AnimationPrefab.gameObject.SetActive(true);
-                AnimationPrefab.GetComponentInChildren<Image>().sprite = ObjectLoader.GetSpriteBySpriteHolder(string.Format("Image/TDIcons/{0}", propID));
-                AnimationPrefab.GetComponentInChildren<Text>().text = string.Format("x{0}", count);
+                animItem.gameObject.SetActive(true);
+                animItem.GetComponentInChildren<Image>().sprite = ObjectLoader.GetSpriteBySpriteHolder(string.Format("Image/TDIcons/{0}", propID));
+                animItem.GetComponentInChildren<Text>().text = string.Format("x{0}", count);
                 // The current game state must have a TDGamePanel page.
-                AnimationPrefab.SetParent(GameStateManager.Instance.pCurrentGS.GetUIPage<TDGamePanel>().transform);
-                AnimationPrefab.localScale = Vector3.one;
+                animItem.SetParent(GameStateManager.Instance.pCurrentGS.GetUIPage<TDGamePanel>().transform);
+                animItem.localScale = Vector3.one;
 
-                var tween = AnimationPrefab.GetComponent<UITweenPosition>();
+                var tween = animItem.GetComponent<UITweenPosition>();
                 if (tween != null)
                 {
                     tween.ResetToBeginning();

@@ -30,14 +30,14 @@ public class MiscUIAnimationManager : SystemBase
     private List<MiscUIAnimation> mMiscUIAnimationObjList = new List<MiscUIAnimation>();
 
 
-    public EffectSometing PlayEffect(Transform tf, string Path, Vector3 v3,UIBoxBase uiBoxBase = null, bool Loop = false,bool canveSpe = false)
+    public EffectSometing PlayEffect(Transform tf, string Path, Vector3 scale,UIBoxBase uiBoxBase = null, bool Loop = false,bool behindCanvas = false)
     {
         MiscUIAnimation mui = new MiscUIAnimation();
         // IDs start at 1 and rise by one per call; the entry is kept even when loading fails, and
         // pSystem is then null.
-        ParticleSystem ss = mui.EffectPlay(tf, Path, v3, uiBoxBase, ++mIdCount, Loop, canveSpe);
+        ParticleSystem particle = mui.EffectPlay(tf, Path, scale, uiBoxBase, ++mIdCount, Loop, behindCanvas);
         mMiscUIAnimationObjList.Add(mui);
-        return new EffectSometing() { EffectID = mIdCount, pSystem = ss };
+        return new EffectSometing() { EffectID = mIdCount, pSystem = particle };
     }
 
     /// <summary>

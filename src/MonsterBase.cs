@@ -29,7 +29,7 @@ public abstract class MonsterBase : ObstacleBase
     /// Working HP, refilled from mMonsterHp on every init, so damage never changes the configured
     /// value.
     /// </summary>
-    private int MonsterHp;
+    private int mCurrentHp;
     [SerializeField]
     public float mRunSpeed;
     [SerializeField]
@@ -117,7 +117,7 @@ public abstract class MonsterBase : ObstacleBase
             mEffectParticle = mWarningEffect.gameObject.GetComponentInChildren<ParticleSystem>();
             mWarningEffect.gameObject.SetActive(false);
         }
-        MonsterHp = mMonsterHp;
+        mCurrentHp = mMonsterHp;
         base.OnInit();
     }
 
@@ -325,9 +325,9 @@ public abstract class MonsterBase : ObstacleBase
     {
         if (mMonsterLogic != null)
         {
-            MonsterHp -= hpDecrease;
+            mCurrentHp -= hpDecrease;
             mMonsterLogic.PlayHurt();
-            if (MonsterHp <= 0)
+            if (mCurrentHp <= 0)
             {
                 var page = UIManager.Instance.GetUIPage<TDGamePanel>();
                 page.m_BtnAttack.Hide();
@@ -374,10 +374,10 @@ public abstract class MonsterBase : ObstacleBase
     {
         // For example, key Hetao_Expose loads Prefabs/DLEffects/Hetao_Expose. Returns null if the
         // prefab is not found.
-        GameObject obj = Resources.Load<GameObject>(string.Format(EFFECT_PATH, key));
-        if (obj != null)
+        GameObject prefab = Resources.Load<GameObject>(string.Format(EFFECT_PATH, key));
+        if (prefab != null)
         {
-            GameObject go = GameObject.Instantiate(obj) as GameObject;
+            GameObject go = GameObject.Instantiate(prefab) as GameObject;
             go.transform.parent = target;
             go.transform.localPosition = Vector3.zero;
             go.transform.localRotation = Quaternion.identity;

@@ -145,7 +145,7 @@ public class MonsterBoss : ObstacleBase
         MonoSingleton<PropManager>.Instance.PropDetailItem(propInfo);
     }
 
-	private float _timer;
+	private float mDeadAlpha;
 	/// <summary>
 	/// A hit while the flash timer exists only restarts it. On the first hit, if the role's
 	/// invincibility has run out, bossInvincibleTime scaled by 0.001 is added (1500 becomes 1.5).
@@ -162,8 +162,8 @@ public class MonsterBoss : ObstacleBase
 		{
             if (RoleService.Instance.GetRunningRole().InvincibleTime <= 0.0f)
             {
-                float critsum = SingletonNoMono<TDGameGlobalData>.Instance.bossInvincibleTime * 0.001f;
-                RoleService.Instance.GetRunningRole().InvincibleTime += critsum;
+                float invincibleBonus = SingletonNoMono<TDGameGlobalData>.Instance.bossInvincibleTime * 0.001f;
+                RoleService.Instance.GetRunningRole().InvincibleTime += invincibleBonus;
             }
             
 			mInjuryTime = Timer.CreateTimer(RoleService.Instance.GetRunningRole().InvincibleTime, BeHitFlash);
@@ -209,7 +209,7 @@ public class MonsterBoss : ObstacleBase
 	{
 		mInjuryTime = Timer.CreateTimer(2, DeadFlash);
 		mInjuryTime.SetIntervalCallback(0.1f, DeadFlashSkin);
-        _timer = 1.0f;
+        mDeadAlpha = 1.0f;
     }
 
 	private void DeadFlash(ParamTable table)
@@ -233,8 +233,8 @@ public class MonsterBoss : ObstacleBase
                 // Alpha eases 5% toward 0 per renderer per tick, so 1, 0.95, 0.9025 and so on.
                 // With more renderers it falls faster and each renderer gets a slightly lower
                 // value.
-                _timer = Mathf.Lerp(_timer, 0, 0.05f);
-                mSkinColor = new Color(1, 1, 1, _timer);
+                mDeadAlpha = Mathf.Lerp(mDeadAlpha, 0, 0.05f);
+                mSkinColor = new Color(1, 1, 1, mDeadAlpha);
 				mCharacterRenderer[i].material.color = mSkinColor;
 			}
 		}

@@ -79,10 +79,10 @@ public class MonsterSmallBossBase : MonoBehaviour
     /// </summary>
     public void MoveToMiddlePosition(int index)
     {
-        Tween sequence = transform.DOMoveX(0, 0.5f);
-        sequence.SetUpdate(true);
-        sequence.SetEase(Ease.Linear);
-        sequence.OnComplete(delegate()
+        Tween tween = transform.DOMoveX(0, 0.5f);
+        tween.SetUpdate(true);
+        tween.SetEase(Ease.Linear);
+        tween.OnComplete(delegate()
         {
             TweenScaleAction(transform.localScale, new Vector3(3, 3, 3));
             PlayOver();
@@ -103,9 +103,9 @@ public class MonsterSmallBossBase : MonoBehaviour
         us.Play(true);
         
         bossDb.localPosition = new Vector3(0, 0, 1000);
-        Tween sequence = transform.DOMoveX(index * 2.5f, 0.5f);
-        sequence.SetUpdate(true);
-        sequence.SetEase(Ease.Linear);
+        Tween tween = transform.DOMoveX(index * 2.5f, 0.5f);
+        tween.SetUpdate(true);
+        tween.SetEase(Ease.Linear);
     }
 
     /// <summary>
@@ -282,8 +282,8 @@ public class MonsterSmallBossBase : MonoBehaviour
     public void MonsterInjury()
     {
         PlayHurt();
-        float critsum = SingletonNoMono<TDGameGlobalData>.Instance.bossInvincibleTime * 0.001f;
-        RoleService.Instance.GetRunningRole().InvincibleTime += critsum;
+        float invincibleBonus = SingletonNoMono<TDGameGlobalData>.Instance.bossInvincibleTime * 0.001f;
+        RoleService.Instance.GetRunningRole().InvincibleTime += invincibleBonus;
             
         if (mInjuryTime != null)
         {
@@ -291,7 +291,7 @@ public class MonsterSmallBossBase : MonoBehaviour
         }
         else
         {
-            mInjuryTime = Timer.CreateTimer(critsum, BeHitFlash);
+            mInjuryTime = Timer.CreateTimer(invincibleBonus, BeHitFlash);
             mInjuryTime.SetIntervalCallback(0.1f, FlashSkin);
         }
     

@@ -23,9 +23,9 @@ public class ObstacleLogic : LogicBase
 	protected EStabState mStabState;
 	protected bool mIsDead;
 
-	public void AttachMonster(ObstacleBase mb)
+	public void AttachMonster(ObstacleBase obstacle)
 	{
-		this.mAttachObstacle = mb;
+		this.mAttachObstacle = obstacle;
 	}
 
 	public void Attack()

@@ -86,45 +86,45 @@ public abstract class OrganTrapBase : DynamicTrapObstacle
 
         // Set before the pass test, so it stays true even when the runner is hit.
         mIsPerfect = true;
-        var res = true;
-        var len = Misc.Abs(deltaDis.y);
+        var isHit = true;
+        var gapY = Misc.Abs(deltaDis.y);
         switch (mRoadPassSide)
         {
             case ERoadPass.UpSide:
                 // Vertical gap above the radius but under the collision height counts as a clean
                 // pass; a gap of at least height plus radius is a plain miss.
-                if (len > mRadius && len < ZDepthCollisionDis.y)
+                if (gapY > mRadius && gapY < ZDepthCollisionDis.y)
                 {
                     GetPrefectScore();
-                    res = false;
+                    isHit = false;
                 }
-                else if (len >= (ZDepthCollisionDis.y + mRadius))
+                else if (gapY >= (ZDepthCollisionDis.y + mRadius))
                 {
-                    res = false;
+                    isHit = false;
                 }
                 break;
             case ERoadPass.UpAndDownSide:
                 // A runner in the Down state passes at any gap below the collision height, even
                 // one inside the radius.
-                if (len > mRadius && len < ZDepthCollisionDis.y ||
-                    (role.pCurAnimState == EnumDataDef.AnimState.Down && len < ZDepthCollisionDis.y))
+                if (gapY > mRadius && gapY < ZDepthCollisionDis.y ||
+                    (role.pCurAnimState == EnumDataDef.AnimState.Down && gapY < ZDepthCollisionDis.y))
                 {
                     GetPrefectScore();
-                    res = false;
+                    isHit = false;
                 }
                 break;
             case ERoadPass.NoPass:
                 break;
             case ERoadPass.DownSide:
-                if (role.pCurAnimState == EnumDataDef.AnimState.Down && len < ZDepthCollisionDis.y)
+                if (role.pCurAnimState == EnumDataDef.AnimState.Down && gapY < ZDepthCollisionDis.y)
                 {
                     GetPrefectScore();
-                    res = false;
+                    isHit = false;
                 }
                 break;
         }
 
-        if (!res)
+        if (!isHit)
             return;
         // Dash or shield leaves the hit to the base handling, so no death is triggered here.
         if (GameData.Instance.DashTime > 0 || GameData.Instance.IsShield)
