@@ -40,14 +40,14 @@ public class GameShowUnit : ObjectBase
 		mRoot = new GameObject("GameShowUnit");
 		mRoot.transform.position = Default_Game_ShowPos;
 
-		mGameShow = GameObject.Instantiate(Resources.Load<GameObject>(GAME_SHOW_UNIT)) as GameObject;
+		mGameShow = GameObject.Instantiate(Resources.Load<GameObject>(GAME_SHOW_UNIT));
 		if (null != mGameShow)
 		{
 			mGameShow.transform.parent = mRoot.transform;
 		}
 
 		// 角色
-        mCharacter = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Characters/" + DataCenter.Instance.RoleDataHandle.curRoleID)) as GameObject;
+        mCharacter = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Characters/" + DataCenter.Instance.RoleDataHandle.curRoleID));
 		if (null != mCharacter)
 		{
 			mCharacter.transform.parent = mGameShow.transform;
@@ -56,9 +56,8 @@ public class GameShowUnit : ObjectBase
 			mCharacter.transform.localScale = Vector3.one;
 
             int curRoleId = DataCenter.Instance.RoleDataHandle.curRoleID;
-            RoleDataHandle data = DataCenter.Instance.RoleDataHandle;
             // Throws if the current role has no entry in RoleWeaponStateDic.
-            int weaponState = data.RoleWeaponStateDic[curRoleId];
+            int weaponState = DataCenter.Instance.RoleDataHandle.RoleWeaponStateDic[curRoleId];
             // One weapon per configured node. The path depends only on role and weapon state, so
             // every node gets the same prefab.
             for (int i = 0; i < ConfigDataT<TDRoleData>.dataMap[curRoleId].weaponNode.Count; ++i)
@@ -76,7 +75,7 @@ public class GameShowUnit : ObjectBase
                     {
                         // tempWeapon keeps only the last instance. Earlier ones are children of
                         // the character and are destroyed along with it.
-                        tempWeapon = GameObject.Instantiate(resWeapon.pPrefab) as GameObject;
+                        tempWeapon = GameObject.Instantiate(resWeapon.pPrefab);
                         // The loader handle is released as soon as the instance exists.
                         resWeapon.Destroy();
                         tempWeapon.transform.parent = weaponNode;
@@ -96,7 +95,7 @@ public class GameShowUnit : ObjectBase
 		}
 
 		// 背景
-		mBackground = GameObject.Instantiate(Resources.Load<GameObject>(GAME_SHOW_BACK_GROUND)) as GameObject;
+		mBackground = GameObject.Instantiate(Resources.Load<GameObject>(GAME_SHOW_BACK_GROUND));
 		if (null != mBackground)
 		{
 			mBackground.transform.parent = mRoot.transform;

@@ -14,8 +14,7 @@ public class Gradient : BaseMeshEffect
         // four shared ones.
         var vertexList = new List<UIVertex>();
         vh.GetUIVertexStream(vertexList);
-        int nCount = vertexList.Count;
-        ApplyGradient(vertexList, 0, nCount);
+        ApplyGradient(vertexList, 0, vertexList.Count);
         vh.Clear();
         vh.AddUIVertexTriangleStream(vertexList);
     }

@@ -40,10 +40,9 @@ public class ItemGroupData : IData
 	protected override void OnInitData()
 	{
 		base.OnInitData();
-		int key = 0;
 		for (int i = 0;i < IDList.Count;++ i)
 		{
-			key = IDList[i];
+			int key = IDList[i];
 			string content = GetContent(key);
 			if (string.IsNullOrEmpty(content))
 			{
@@ -66,17 +65,14 @@ public class ItemGroupData : IData
 			    // the load stops.
 			    itemData.id = int.Parse(itemData.prefabName);
 			    string[] posItem = fields[1].Split('*');
-			    Vector3 pos = new Vector3(float.Parse(posItem[0], CultureInfo.InvariantCulture), float.Parse(posItem[1], CultureInfo.InvariantCulture), float.Parse(posItem[2], CultureInfo.InvariantCulture));
-			    itemData.pos = pos;
+			    itemData.pos = new Vector3(float.Parse(posItem[0], CultureInfo.InvariantCulture), float.Parse(posItem[1], CultureInfo.InvariantCulture), float.Parse(posItem[2], CultureInfo.InvariantCulture));
 			    string[] rotItem = fields[2].Split('*');
 			    // The four values are read in x*y*z*w order and used without normalising.
-			    Quaternion rot = new Quaternion(float.Parse(rotItem[0], CultureInfo.InvariantCulture), float.Parse(rotItem[1], CultureInfo.InvariantCulture), float.Parse(rotItem[2], CultureInfo.InvariantCulture), float.Parse(rotItem[3], CultureInfo.InvariantCulture));
-			    itemData.rotate = rot;
+			    itemData.rotate = new Quaternion(float.Parse(rotItem[0], CultureInfo.InvariantCulture), float.Parse(rotItem[1], CultureInfo.InvariantCulture), float.Parse(rotItem[2], CultureInfo.InvariantCulture), float.Parse(rotItem[3], CultureInfo.InvariantCulture));
 			    if (fields.Length >= 4)
 			    {
 			        string[] scaleItem = fields[3].Split('*');
-			        Vector3 scale = new Vector3(float.Parse(scaleItem[0], CultureInfo.InvariantCulture), float.Parse(scaleItem[1], CultureInfo.InvariantCulture), float.Parse(scaleItem[2], CultureInfo.InvariantCulture));
-			        itemData.scale = scale;
+			        itemData.scale = new Vector3(float.Parse(scaleItem[0], CultureInfo.InvariantCulture), float.Parse(scaleItem[1], CultureInfo.InvariantCulture), float.Parse(scaleItem[2], CultureInfo.InvariantCulture));
 			    }
 			    else
 			    {

@@ -39,8 +39,7 @@ public class LevelConfig : IData
 	/// </summary>
 	public List<string> GetSectionIDList( int levelID )
 	{
-		string val = GetContent( levelID );
-		string[] idArray = val.Split('|');
+		string[] idArray = GetContent( levelID ).Split('|');
 		List<string> idList = new List<string>();
 		for (int i = 0; i < idArray.Length; ++ i)
 		{

@@ -46,15 +46,13 @@ public class LotterySystemData : IData
 	
 	public string[] GetRole(int id)
 	{
-		string[] role = GetProperty("Role", id).Split('|');
-		return role;
+		return GetProperty("Role", id).Split('|');
 	}
 	
 	public string[] GetConsume(int id)
 	{
 		// The parts are returned as raw strings; callers parse them.
-		string[] consume = GetProperty("Consume", id).Split(':');
-		return consume;
+		return GetProperty("Consume", id).Split(':');
 	}
 	
 	/// <summary>

@@ -61,15 +61,13 @@ public class MainAwardManager : SystemBase
 
     public string AwardCountDown()
     {
-        string awardCountDown = string.Empty;
-
         // Only half of each frame's time is subtracted, so 299 takes about 598 real seconds to run
         // out.
         mAwardTimeLeft -= Time.deltaTime/2;
         // Example: 299 gives 4 minutes and 59 seconds, shown as "04 : 59".
         mMinutes = Mathf.Floor(mAwardTimeLeft / 60);
         mSeconds = mAwardTimeLeft % 60;
-        awardCountDown = string.Format("{0:00} : {1:00}", mMinutes, mSeconds);
+        string awardCountDown = string.Format("{0:00} : {1:00}", mMinutes, mSeconds);
 
         // Casting to int truncates, so the countdown ends as soon as less than one second remains.
         if ((int)mAwardTimeLeft <= 0)

@@ -236,11 +236,10 @@ public class MiscUIAnimation
         Transform prefab = Resources.Load<Transform>("Prefabs/UI/Pool/UIAnimationPropPrefab");
 
         var prefabPool = MonoSingleton<PoolsManager>.Instance.CreatePrefabItem(prefab, 1, 1);
-        Transform animItem = null;
         if (prefabPool != null)
         {
             MonoSingleton<PoolsManager>.Instance.AddPrefabToPool("UIPool", prefabPool, prefab.name);
-            animItem = MonoSingleton<PoolsManager>.Instance.GetPrefabFromPool("UIPool", prefab.name);
+            Transform animItem = MonoSingleton<PoolsManager>.Instance.GetPrefabFromPool("UIPool", prefab.name);
             if (animItem != null)
             {
                 animItem.gameObject.SetActive(true);

@@ -159,8 +159,7 @@ public abstract class MonsterBase : ObstacleBase
             mIsActive = false;
 
             GameData.Instance.KillMasterNum++;
-            DLPropTotalInfo t = new DLPropTotalInfo(UseInScope.UIScope, DLGameInfo.PropStar, 0, 0, 0, 0);
-            MonoSingleton<PropManager>.Instance.PropDetailItem(t);
+            MonoSingleton<PropManager>.Instance.PropDetailItem(new DLPropTotalInfo(UseInScope.UIScope, DLGameInfo.PropStar, 0, 0, 0, 0));
             return;
         }
 
@@ -377,7 +376,7 @@ public abstract class MonsterBase : ObstacleBase
         GameObject prefab = Resources.Load<GameObject>(string.Format(EFFECT_PATH, key));
         if (prefab != null)
         {
-            GameObject go = GameObject.Instantiate(prefab) as GameObject;
+            GameObject go = GameObject.Instantiate(prefab);
             go.transform.parent = target;
             go.transform.localPosition = Vector3.zero;
             go.transform.localRotation = Quaternion.identity;
@@ -426,8 +425,7 @@ public abstract class MonsterBase : ObstacleBase
         if (mMonsterLogic != null)
         {
             GameData.Instance.KillMasterNum++;
-            DLPropTotalInfo t = new DLPropTotalInfo(UseInScope.UIScope, DLGameInfo.PropStar, 0, 0, 0, 0);
-            MonoSingleton<PropManager>.Instance.PropDetailItem(t);
+            MonoSingleton<PropManager>.Instance.PropDetailItem(new DLPropTotalInfo(UseInScope.UIScope, DLGameInfo.PropStar, 0, 0, 0, 0));
         }
     }
 
@@ -448,13 +446,12 @@ public abstract class MonsterBase : ObstacleBase
             {
                 GameData.Instance.AddScore(mKillGetScore, 0);
             }
-            DLPropTotalInfo t = new DLPropTotalInfo(UseInScope.UIScope, DLGameInfo.PropStar, 0, 0, 0, 0);
-            MonoSingleton<PropManager>.Instance.PropDetailItem(t);
+            MonoSingleton<PropManager>.Instance.PropDetailItem(new DLPropTotalInfo(UseInScope.UIScope, DLGameInfo.PropStar, 0, 0, 0, 0));
 
             // The perfect panel is only shown once the guide step is past 1.
             if (DataCenter.Instance.PlayerData.TDGuideStep > 1)
             {
-                TDPerfectUIPanel infoScreen = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDPerfectUIPanel>(null, null) as TDPerfectUIPanel;
+                TDPerfectUIPanel infoScreen = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDPerfectUIPanel>(null, null);
                 if (null != infoScreen)
                 {
                     infoScreen.Show();

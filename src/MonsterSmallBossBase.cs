@@ -65,11 +65,9 @@ public class MonsterSmallBossBase : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		float dt = Time.deltaTime;
-
 		if (null != mInjuryTime)
 		{
-			mInjuryTime.Update(dt);
+			mInjuryTime.Update(Time.deltaTime);
 		}
 	}
 

@@ -80,8 +80,7 @@ public abstract class OrganTrapBase : DynamicTrapObstacle
             return;
         }
 
-        var flag = CalculateCollisionDistance(deltaDis);
-        if (!flag)
+        if (!CalculateCollisionDistance(deltaDis))
             return;
 
         // Set before the pass test, so it stays true even when the runner is hit.
