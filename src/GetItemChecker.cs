@@ -80,7 +80,7 @@ public class GetItemChecker : MonoBehaviour
             // While the magnet is active its own effect replaces the requested one.
             if (GameData.Instance.magnetTime > 0)
             {
-                MonoSingleton<EffectManager>.Instance.PlayEffect(player.transform, "10011_01", false, true, true);
+                MonoSingleton<EffectManager>.Instance.PlayEffect(player.transform, EffectNameDef.MagnetEatParticle, false, true, true);
             }
             else
             {

@@ -11,7 +11,7 @@ public class MainAwardManager : SystemBase
     public const int AWARD_WAIT_SECOND = 299; //倒计时等待时间
     float mMinutes;
     float mSeconds;
-    float mAwardTimeLeft = 299f;
+    float mAwardTimeLeft = AWARD_WAIT_SECOND;
 
     public MainAwardManager() : base() { }
 
