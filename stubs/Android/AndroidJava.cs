@@ -24,11 +24,6 @@ namespace UnityEngine
             mSide = side;
         }
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            mSide = JavaSide.NewObject(className, args);
-        }
-
         public void Call(string methodName, params object[] args)
         {
             Side().Invoke(methodName, args ?? new object[0], false);
@@ -110,11 +105,6 @@ namespace UnityEngine
                 case AndroidBilling.ActivityClass:
                     return AndroidBilling.Activity;
             }
-            throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
-        }
-
-        public static JavaSide NewObject(string className, object[] args)
-        {
             throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
         }
 

@@ -26,11 +26,6 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public string name;
-        public bool enabled;
-        public float time;
-        public float normalizedTime;
-
         internal AnimationState Copy()
         {
             return (AnimationState)MemberwiseClone();
@@ -66,7 +61,6 @@ namespace UnityEngine
             if (!States().TryGetValue(name, out s))
             {
                 s = new AnimationState();
-                s.name = name;
                 mStates.Add(name, s);
             }
             return s;
@@ -101,24 +95,12 @@ namespace UnityEngine
 
         public void Rewind()
         {
-            foreach (AnimationState s in States().Values)
-            {
-                s.time = 0f;
-                s.normalizedTime = 0f;
-            }
         }
 
         // The state is started and, having no clip, ends at once.
         AnimationState Started(string animation)
         {
-            AnimationState s = GetState(animation);
-            if (s != null)
-            {
-                s.enabled = false;
-                s.time = 0f;
-                s.normalizedTime = 1f;
-            }
-            return s;
+            return GetState(animation);
         }
     }
 

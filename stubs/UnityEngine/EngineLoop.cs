@@ -123,15 +123,6 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; set; }
 
-        /// <summary>Runs after every behaviour's Update (before coroutines); for stand-ins such as tweens.</summary>
-        public static event Action AfterUpdate;
-
-        /// <summary>Runs after every behaviour's LateUpdate.</summary>
-        public static event Action AfterLateUpdate;
-
-        /// <summary>Runs at the start of each frame, before FixedUpdate and Input.</summary>
-        public static event Action FrameStart;
-
         public static string ResourcesFolder
         {
             get { return s_ResourcesFolder; }
@@ -180,7 +171,6 @@ namespace UnityEngine
             Time.s_Time += scaled;
 
             SceneManagement.SceneManager.ProcessPendingLoads();
-            Raise(FrameStart);
             RunStarts();
 
             // Fixed steps.
@@ -205,11 +195,9 @@ namespace UnityEngine
             Input.BeginFrame();
             RunStarts();
             RunMessage("Update");
-            Raise(AfterUpdate);
             Coroutines.Resume(Coroutines.Phase.Update);
             Invokes.Run();
             RunMessage("LateUpdate");
-            Raise(AfterLateUpdate);
             Coroutines.Resume(Coroutines.Phase.EndOfFrame);
             ProcessDestroys();
             if (QuitRequested && !s_QuitSent)
@@ -255,25 +243,6 @@ namespace UnityEngine
                 try
                 {
                     d(arg1, arg2);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
-        }
-
-        static void Raise(Action a)
-        {
-            if (a == null)
-            {
-                return;
-            }
-            foreach (Action d in a.GetInvocationList())
-            {
-                try
-                {
-                    d();
                 }
                 catch (Exception e)
                 {

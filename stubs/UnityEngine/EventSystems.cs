@@ -82,20 +82,10 @@ namespace UnityEngine.EventSystems
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
-            pointerId = -1;
         }
 
-        public GameObject pointerEnter { get; set; }
-        public GameObject rawPointerPress { get; set; }
-        public GameObject pointerPress { get; set; }
         public bool eligibleForClick { get; set; }
-        public int pointerId { get; set; }
-        public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public float clickTime { get; set; }
-        public int clickCount { get; set; }
-        public InputButton button { get; set; }
     }
 
     /// <summary>Unity's UI behaviour base (IsActive, IsDestroyed).</summary>

@@ -10,8 +10,6 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        internal abstract int ListenerCount { get; }
-
         public abstract void RemoveAllListeners();
 
         // Each listener runs; one that throws is reported and the rest still run.
@@ -37,11 +35,6 @@ namespace UnityEngine.Events
         {
         }
 
-        internal override int ListenerCount
-        {
-            get { return m_Calls.Count; }
-        }
-
         public override void RemoveAllListeners()
         {
             m_Calls.Clear();
@@ -63,11 +56,6 @@ namespace UnityEngine.Events
 
         public UnityEvent()
         {
-        }
-
-        internal override int ListenerCount
-        {
-            get { return m_Calls.Count; }
         }
 
         public void AddListener(UnityAction<T0> call)

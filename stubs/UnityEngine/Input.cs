@@ -16,12 +16,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 rawPosition { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -112,9 +107,7 @@ namespace UnityEngine
         internal static readonly bool[] s_MouseDown = new bool[3];
         internal static readonly bool[] s_MouseUp = new bool[3];
         internal static readonly List<Touch> s_Touches = new List<Touch>();
-        internal static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition
         {
@@ -164,7 +157,6 @@ namespace UnityEngine
                 s_MouseUp[i] = false;
             }
             s_KeysDown.Clear();
-            s_KeysUp.Clear();
             for (int i = s_Touches.Count - 1; i >= 0; i--)
             {
                 Touch t = s_Touches[i];
@@ -174,7 +166,6 @@ namespace UnityEngine
                     continue;
                 }
                 t.phase = TouchPhase.Stationary;
-                t.deltaPosition = new Vector2(0f, 0f);
                 s_Touches[i] = t;
             }
             EngineInput.RunStep();
@@ -227,14 +218,7 @@ namespace UnityEngine
                 Input.s_MousePosition = new Vector3(pos.x, pos.y, 0f);
                 EventSystem es = EventSystem.current;
                 PointerEventData data = new PointerEventData(es);
-                data.position = pos;
-                data.pressPosition = pos;
-                data.button = PointerEventData.InputButton.Left;
-                data.clickCount = 1;
-                data.clickTime = Time.unscaledTime;
                 data.eligibleForClick = true;
-                data.pointerEnter = target;
-                data.rawPointerPress = target;
 
                 ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerEnterHandler);
                 GameObject pressed = ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
@@ -242,7 +226,6 @@ namespace UnityEngine
                 {
                     pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
                 }
-                data.pointerPress = pressed;
                 if (target)
                 {
                     target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
@@ -266,8 +249,6 @@ namespace UnityEngine
                 {
                     ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerExitHandler);
                 }
-                data.pointerPress = null;
-                data.pointerEnter = null;
             });
         }
 
@@ -283,12 +264,7 @@ namespace UnityEngine
                 Input.s_Mouse[0] = true;
                 Input.s_MouseDown[0] = true;
                 Touch t = new Touch();
-                t.fingerId = 0;
                 t.position = from;
-                t.rawPosition = from;
-                t.deltaPosition = new Vector2(0f, 0f);
-                t.deltaTime = Time.unscaledDeltaTime;
-                t.tapCount = 1;
                 t.phase = TouchPhase.Began;
                 Input.s_Touches.Clear();
                 Input.s_Touches.Add(t);
@@ -310,9 +286,7 @@ namespace UnityEngine
         static void SetTouch(Vector2 pos, TouchPhase phase)
         {
             Touch t = Input.s_Touches.Count > 0 ? Input.s_Touches[0] : new Touch();
-            t.deltaPosition = new Vector2(pos.x - t.position.x, pos.y - t.position.y);
             t.position = pos;
-            t.deltaTime = Time.unscaledDeltaTime;
             t.phase = phase;
             if (Input.s_Touches.Count > 0)
             {
@@ -329,13 +303,11 @@ namespace UnityEngine
         {
             s_Steps.Enqueue(delegate
             {
-                Input.s_Keys.Add(key);
                 Input.s_KeysDown.Add(key);
             });
+            // The frame after, up: an empty step, kept so that later input still waits for it.
             s_Steps.Enqueue(delegate
             {
-                Input.s_Keys.Remove(key);
-                Input.s_KeysUp.Add(key);
             });
         }
     }

@@ -158,11 +158,6 @@ namespace UnityEngine
             }
         }
 
-        // Used when a destroyed object is reached: Unity throws MissingReferenceException.
-        internal virtual void OnDestroyedByEngine()
-        {
-        }
-
         // ---- Instantiate ----
 
         public static Object Instantiate(Object original)

@@ -412,8 +412,6 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-        internal Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
         internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
         internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
 
@@ -487,8 +485,6 @@ namespace UnityEngine
             RectTransform rt = other as RectTransform;
             if (!ReferenceEquals(rt, null))
             {
-                m_AnchorMin = rt.m_AnchorMin;
-                m_AnchorMax = rt.m_AnchorMax;
                 m_Pivot = rt.m_Pivot;
                 m_SizeDelta = rt.m_SizeDelta;
             }

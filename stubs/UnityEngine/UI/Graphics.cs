@@ -18,9 +18,6 @@ namespace UnityEngine.UI
     {
         Color m_Color = Color.white;
 
-        // Stand-in only: how many times the mesh was marked dirty (nothing is rebuilt).
-        public int verticesDirtyCount;
-
         public virtual Color color
         {
             get { return m_Color; }
@@ -29,7 +26,6 @@ namespace UnityEngine.UI
 
         public virtual void SetVerticesDirty()
         {
-            verticesDirtyCount++;
         }
 
         public virtual void SetNativeSize()
