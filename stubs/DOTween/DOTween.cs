@@ -106,15 +106,6 @@ namespace DG.Tweening
             return found;
         }
 
-        // Kills the tweens with this id or target; returns how many.
-        public static int Kill(object targetOrId, bool complete = false)
-        {
-            List<Tween> found = Find(targetOrId);
-            foreach (Tween t in found)
-                KillTween(t, complete);
-            return found.Count;
-        }
-
         // The active tweens with this id, or null when there are none.
         public static List<Tween> TweensById(object id, bool playingOnly = false)
         {

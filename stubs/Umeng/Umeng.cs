@@ -1,6 +1,5 @@
 // Stand-in for the Umeng analytics SDK (namespace Umeng: Analytics, GA): takes every call, keeps nothing
 // and sends nothing.
-using System.Collections.Generic;
 
 namespace Umeng
 {
@@ -15,14 +14,6 @@ namespace Umeng
         }
 
         public static void Event(string eventId)
-        {
-        }
-
-        public static void Event(string eventId, string label)
-        {
-        }
-
-        public static void Event(string eventId, Dictionary<string, string> attributes)
         {
         }
     }

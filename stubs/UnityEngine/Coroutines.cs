@@ -71,10 +71,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -98,7 +94,6 @@ namespace UnityEngine
     {
         internal bool m_IsDone;
         internal float m_Progress;
-        bool m_AllowSceneActivation = true;
 
         public bool isDone
         {
@@ -110,19 +105,10 @@ namespace UnityEngine
             get { return m_Progress; }
         }
 
-        public bool allowSceneActivation
-        {
-            get { return m_AllowSceneActivation; }
-            set { m_AllowSceneActivation = value; }
-        }
-
-        public event Action<AsyncOperation> completed;
-
         internal void Complete()
         {
             m_Progress = 1f;
             m_IsDone = true;
-            EngineLoop.Raise(completed, this);
         }
     }
 
@@ -132,7 +118,6 @@ namespace UnityEngine
         internal enum Phase
         {
             Update,
-            FixedUpdate,
             EndOfFrame,
             WaitCoroutine
         }
@@ -211,10 +196,6 @@ namespace UnityEngine
             {
                 c.m_WaitUntil = Time.s_Time + ((WaitForSeconds)y).m_Seconds;
             }
-            else if (y is WaitForFixedUpdate)
-            {
-                c.m_Phase = Phase.FixedUpdate;
-            }
             else if (y is WaitForEndOfFrame)
             {
                 c.m_Phase = Phase.EndOfFrame;
@@ -256,8 +237,6 @@ namespace UnityEngine
             object y = c.m_Wait;
             switch (phase)
             {
-                case Phase.FixedUpdate:
-                    return true;
                 case Phase.EndOfFrame:
                     return true;
                 case Phase.Update:

@@ -184,7 +184,6 @@ namespace UnityEngine
                 try
                 {
                     RunMessage("FixedUpdate");
-                    Coroutines.Resume(Coroutines.Phase.FixedUpdate);
                 }
                 finally
                 {
@@ -209,44 +208,6 @@ namespace UnityEngine
                     {
                         Messages.Call(mb, "OnApplicationQuit");
                     }
-                }
-            }
-        }
-
-        internal static void Raise<T>(Action<T> a, T arg)
-        {
-            if (a == null)
-            {
-                return;
-            }
-            foreach (Action<T> d in a.GetInvocationList())
-            {
-                try
-                {
-                    d(arg);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
-        }
-
-        internal static void Raise<T1, T2>(Action<T1, T2> a, T1 arg1, T2 arg2)
-        {
-            if (a == null)
-            {
-                return;
-            }
-            foreach (Action<T1, T2> d in a.GetInvocationList())
-            {
-                try
-                {
-                    d(arg1, arg2);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
                 }
             }
         }
@@ -372,12 +333,10 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type rt in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                Type rt = req.m_Type0;
+                if (rt != null && rt != type && ReferenceEquals(go.FindComponent(rt), null) && !rt.IsAbstract)
                 {
-                    if (rt != null && rt != type && ReferenceEquals(go.FindComponent(rt), null) && !rt.IsAbstract)
-                    {
-                        AddComponent(go, rt);
-                    }
+                    AddComponent(go, rt);
                 }
             }
             Component comp;

@@ -46,22 +46,6 @@ namespace UnityEngine.EventSystems
 
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
-
-        public virtual void Reset()
-        {
-            m_Used = false;
-        }
-
-        public virtual void Use()
-        {
-            m_Used = true;
-        }
-
-        public virtual bool used
-        {
-            get { return m_Used; }
-        }
     }
 
     public class BaseEventData : AbstractEventData
@@ -88,13 +72,9 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
     }
 
-    /// <summary>Unity's UI behaviour base (IsActive, IsDestroyed).</summary>
+    /// <summary>Unity's UI behaviour base.</summary>
     public abstract class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
-        }
     }
 
     public class EventSystem : UIBehaviour

@@ -10,8 +10,6 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        public abstract void RemoveAllListeners();
-
         // Each listener runs; one that throws is reported and the rest still run.
         internal static void Run(Action a)
         {
@@ -35,11 +33,6 @@ namespace UnityEngine.Events
         {
         }
 
-        public override void RemoveAllListeners()
-        {
-            m_Calls.Clear();
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in m_Calls.ToArray())
@@ -61,11 +54,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             m_Calls.Add(call);
-        }
-
-        public override void RemoveAllListeners()
-        {
-            m_Calls.Clear();
         }
 
         public void Invoke(T0 arg0)

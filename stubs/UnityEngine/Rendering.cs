@@ -283,11 +283,6 @@ namespace UnityEngine
         public int depth;
         public RenderTextureFormat format;
 
-        public RenderTexture(int width, int height, int depth)
-            : this(width, height, depth, RenderTextureFormat.Default)
-        {
-        }
-
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
             this.width = width;

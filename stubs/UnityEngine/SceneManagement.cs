@@ -1,6 +1,5 @@
 // Stands in for UnityEngine.SceneManagement: scenes are not written, so loading a scene gives an
 // empty scene of that name (every root not kept by DontDestroyOnLoad is destroyed).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
@@ -53,10 +52,6 @@ namespace UnityEngine.SceneManagement
             return i;
         }
 
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static event Action<Scene, Scene> activeSceneChanged;
-
         public static Scene GetActiveScene()
         {
             Scene s = new Scene();
@@ -87,7 +82,7 @@ namespace UnityEngine.SceneManagement
         }
 
         // Called by the loop at the start of each frame. An async load reports progress 0.9 on the
-        // first frame and completes on the next (or when allowSceneActivation becomes true).
+        // first frame and completes on the next.
         internal static void ProcessPendingLoads()
         {
             while (s_Pending.Count > 0)
@@ -100,10 +95,6 @@ namespace UnityEngine.SceneManagement
                         p.m_Op.m_Progress = 0.9f;
                         return;
                     }
-                    if (!p.m_Op.allowSceneActivation)
-                    {
-                        return;
-                    }
                 }
                 s_Pending.RemoveAt(0);
                 Activate(p);
@@ -112,14 +103,9 @@ namespace UnityEngine.SceneManagement
 
         static void Activate(Pending p)
         {
-            Scene old = GetActiveScene();
             EngineLoop.UnloadSceneObjects();
             s_ActiveName = p.m_Name;
             s_ActiveIndex = p.m_Index < 0 ? IndexOf(p.m_Name) : p.m_Index;
-            Scene scene = GetActiveScene();
-            EngineLoop.Raise(sceneUnloaded, old);
-            EngineLoop.Raise(activeSceneChanged, old, scene);
-            EngineLoop.Raise(sceneLoaded, scene, LoadSceneMode.Single);
             if (p.m_Op != null)
             {
                 p.m_Op.Complete();

@@ -434,40 +434,6 @@ namespace UnityEngine
             set { m_SizeDelta = value; }
         }
 
-        public Vector2 offsetMin
-        {
-            get
-            {
-                Vector2 a = anchoredPosition;
-                return new Vector2(a.x - m_SizeDelta.x * m_Pivot.x, a.y - m_SizeDelta.y * m_Pivot.y);
-            }
-            set
-            {
-                Vector2 max = offsetMax;
-                SetOffsets(value, max);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get
-            {
-                Vector2 a = anchoredPosition;
-                return new Vector2(a.x + m_SizeDelta.x * (1f - m_Pivot.x), a.y + m_SizeDelta.y * (1f - m_Pivot.y));
-            }
-            set
-            {
-                Vector2 min = offsetMin;
-                SetOffsets(min, value);
-            }
-        }
-
-        void SetOffsets(Vector2 min, Vector2 max)
-        {
-            m_SizeDelta = new Vector2(max.x - min.x, max.y - min.y);
-            anchoredPosition = new Vector2(min.x + m_SizeDelta.x * m_Pivot.x, min.y + m_SizeDelta.y * m_Pivot.y);
-        }
-
         // Width and height come from sizeDelta.
         public Rect rect
         {
