@@ -219,8 +219,7 @@ namespace UnityEngine
                 if (!mb.m_Started && mb.isActiveAndEnabled)
                 {
                     mb.m_Started = true;
-                    object r = Messages.Call(mb, "Start");
-                    System.Collections.IEnumerator e = r as System.Collections.IEnumerator;
+                    System.Collections.IEnumerator e = Messages.Call(mb, "Start") as System.Collections.IEnumerator;
                     if (e != null && mb.isActiveAndEnabled)
                     {
                         Coroutines.Start(mb, e, null);

@@ -216,8 +216,7 @@ namespace UnityEngine
                 }
                 Vector2 pos = ScreenCenter();
                 Input.s_MousePosition = new Vector3(pos.x, pos.y, 0f);
-                EventSystem es = EventSystem.current;
-                PointerEventData data = new PointerEventData(es);
+                PointerEventData data = new PointerEventData(EventSystem.current);
                 data.eligibleForClick = true;
 
                 ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerEnterHandler);

@@ -153,8 +153,7 @@ namespace UnityEngine
             }
             if (IsAlive(go))
             {
-                Transform root = go.transform.root;
-                root.gameObject.m_DontDestroyOnLoad = true;
+                go.transform.root.gameObject.m_DontDestroyOnLoad = true;
             }
         }
 

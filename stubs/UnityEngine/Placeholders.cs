@@ -337,8 +337,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    object v = f.GetValue(src);
-                    f.SetValue(dst, CopyValue(v, f.FieldType, map, !engineType));
+                    f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, !engineType));
                 }
             }
         }
