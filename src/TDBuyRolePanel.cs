@@ -210,11 +210,11 @@ public class TDBuyRolePanel : UIBoxBase, IPurchase
 
         // The stat row ID comes from the role and its level, and HP is read from that row rather
         // than from the role entry.
-        int unlockLevel = _data.BindIdWithLevel(m_ShowAndSelectRole.OnShowRoleID());
+        int attrID = _data.BindIdWithLevel(m_ShowAndSelectRole.OnShowRoleID());
 
         m_Name.SetSprit (ObjectLoader.GetSpriteBySpriteHolder (string.Format ("Image/TDIcons/{0}_name",m_ShowAndSelectRole.OnShowRoleID())));
         m_Level.SetText (_data.RoleLevelDic [m_ShowAndSelectRole.OnShowRoleID()].ToString ());
-        m_Hp.SetText (ConfigDataT<TDRoleAttrData>.dataMap[unlockLevel].hp.ToString ());
+        m_Hp.SetText (ConfigDataT<TDRoleAttrData>.dataMap[attrID].hp.ToString ());
 
 
         m_SkillIcon.SetSprit (ObjectLoader.GetSpriteBySpriteHolder (string.Format("Image/TDIcons/{0}", ConfigDataT<TDRoleData>.dataMap [m_ShowAndSelectRole.OnShowRoleID()].skillID)));

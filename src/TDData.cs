@@ -77,10 +77,10 @@ public class IData
                 continue;
             }
             //获取每行的第一个单元格内容（标签）
-            string tfriseData = Line[rr][0].Trim();
+            string firstCell = Line[rr][0].Trim();
             // IDRow is set before this row's cells are stored, so the "Id" row is stored against
             // itself: each key "<cell>_Id" maps to that same cell text.
-            if (tfriseData == "Id")
+            if (firstCell == "Id")
             {
                 //此行为第二行，值为所有标签
                 DataRow--;
@@ -97,7 +97,7 @@ public class IData
                     // row 103 gives "Name_103". Hashtable.Add throws on a duplicate key, and
                     // because the try wraps the whole column loop, the rest of that row is
                     // dropped.
-                    DataTable.Add(Line[IDRow][cc] + "_" + tfriseData, Line[rr][cc]);
+                    DataTable.Add(Line[IDRow][cc] + "_" + firstCell, Line[rr][cc]);
                 }
             }
             catch { }
@@ -106,7 +106,7 @@ public class IData
             try
             {
                 // Any first cell that is not an integer, "Id" included, yields id 0.
-                id = Convert.ToInt32(tfriseData);
+                id = Convert.ToInt32(firstCell);
             }
             catch
             {
@@ -152,10 +152,10 @@ public class IData
     /// <returns></returns>
     protected virtual string GetProperty(string name, string id)
     {
-        string str = name + "_" + id;
-        if (DataTable.ContainsKey(str))
+        string key = name + "_" + id;
+        if (DataTable.ContainsKey(key))
         {
-            return DataTable[str].ToString();
+            return DataTable[key].ToString();
         }
         // A missing key returns an empty string, never null.
         return string.Empty;
@@ -419,7 +419,7 @@ public class LocalSetting
         #region 一次性更改本地存储数值
         Dictionary<int, int> tLocalInfo = new Dictionary<int, int>();
 
-        List<int> tempdic = new List<int>();
+        List<int> highScores = new List<int>();
         #endregion
 
         //1.抽奖post status set
@@ -584,8 +584,8 @@ public class LocalSetting
         {
             int index = 0;
 
-            tempdic.Clear();
-            List<int> firendPkIDList = new List<int>();
+            highScores.Clear();
+            List<int> ranks = new List<int>();
             //tLocalInfo--key=关卡ID, value 0-未通关 1-已通关 -1-关卡未开启 2-完美通关
             tLocalInfo.Clear();
             #region 用于关和关的passinfo
@@ -607,16 +607,16 @@ public class LocalSetting
                 }
                 curUnlockPassType.Add(item.Key, 0);//存在未解锁
                 curGamePassType.Add(item.Key, 0);//存在已解锁
-                tempdic.Add(0);
-                firendPkIDList.Add(1000);
+                highScores.Add(0);
+                ranks.Add(1000);
                 index += 1;
 
             }
             PassInfo = Misc.DictToString(tLocalInfo, '|', ':');
             // HighScores holds one 0 and Rank one 1000 per pass, '*'-separated, in pass
             // enumeration order.
-            HighScores = Misc.ListToString(tempdic, '*');
-            Rank = Misc.ListToString(firendPkIDList, '*');
+            HighScores = Misc.ListToString(highScores, '*');
+            Rank = Misc.ListToString(ranks, '*');
             // PassStar and VictoryGiftPack start as the same text as PassInfo.
             PassStar = Misc.DictToString(tLocalInfo, '|', ':');
             VictoryGiftPack = Misc.DictToString(tLocalInfo, '|', ':');
@@ -716,10 +716,10 @@ public class LocalSetting
             awardTimeList.Clear();
             // DateTime.ToString() uses the current culture, so these three stamps, EngeryTime,
             // LotteryTime and EndlessRefreshTime must be parsed back under the same culture.
-            DateTime prmdt = new DateTime(1970, 1, 1, 06, 00, 00);
+            DateTime defaultAwardTime = new DateTime(1970, 1, 1, 06, 00, 00);
             for (int i = 0; i < 3; ++i)
             {
-                awardTimeList.Add(prmdt.ToString());
+                awardTimeList.Add(defaultAwardTime.ToString());
             }
             PigAwardsTime = Misc.ListToString(awardTimeList, '*');
         }

@@ -161,10 +161,10 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
                             if (ConfigDataT<TDShopData>.dataMap.ContainsKey(SingletonNoMono<SystemCaller>.Instance.EquipmentPopUpGift2()))
                             {
                                 TDGiftPanelData data1 = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.EquipmentPopUpGift2());
-                                TDGiftPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data1);
-                                if (temp != null)
+                                TDGiftPanel secondGiftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data1);
+                                if (secondGiftPanel != null)
                                 {
-                                    temp.Show();
+                                    secondGiftPanel.Show();
                                 }
                             }
                         },
@@ -173,18 +173,18 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
                             if (ConfigDataT<TDShopData>.dataMap.ContainsKey(SingletonNoMono<SystemCaller>.Instance.EquipmentPopUpGift2()))
                             {
                                 TDGiftPanelData data2 = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.EquipmentPopUpGift2());
-                                TDGiftPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data2);
-                                if (temp != null)
+                                TDGiftPanel secondGiftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data2);
+                                if (secondGiftPanel != null)
                                 {
-                                    temp.Show();
+                                    secondGiftPanel.Show();
                                 }
                             }
                         }
                         );
-                    TDGiftPanel t = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
-                    if (t != null)
+                    TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
+                    if (giftPanel != null)
                     {
-                        t.Show();
+                        giftPanel.Show();
                     }
                 }
             }
@@ -193,10 +193,10 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
                 if (ConfigDataT<TDShopData>.dataMap.ContainsKey(SingletonNoMono<SystemCaller>.Instance.EquipmentPopUpGift1()))
                 {
                     TDGiftPanelData data = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.EquipmentPopUpGift1());
-                    TDGiftPanel t = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
-                    if (t != null)
+                    TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
+                    if (giftPanel != null)
                     {
-                        t.Show();
+                        giftPanel.Show();
                     }
                 }
             }
@@ -300,11 +300,11 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
 		if (DataCenter.Instance.RoleDataHandle.RoleEquipmentLevelDic[ConfigDataT<TDRoleData>.dataMap[OnShowRoleID].weaponId]
               < ConfigDataT<TDEquipmentData>.dataMap[ConfigDataT<TDRoleData>.dataMap[OnShowRoleID].weaponId].MaxLevel)
 		{ 
-			TDSkillShowPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
-			if (temp != null && temp != null)
+			TDSkillShowPanel skillShowPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
+			if (skillShowPanel != null && skillShowPanel != null)
 			{
-				temp.Show ();
-				temp.UIShow(OnShowRoleID);
+				skillShowPanel.Show ();
+				skillShowPanel.UIShow(OnShowRoleID);
 			}
 		}
 		UIRefresh ();
@@ -319,11 +319,11 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
 	{
 		AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false, true);
 		Hide ();
-		TDMainPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDMainPanel>();
-		if (null != temp)
+		TDMainPanel mainPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDMainPanel>();
+		if (null != mainPanel)
 		{
-			temp.SetRoleID (m_ShowAndSelectRole.OnShowRoleID());
-			temp.Show ();
+			mainPanel.SetRoleID (m_ShowAndSelectRole.OnShowRoleID());
+			mainPanel.Show ();
 		}
 	}
 
@@ -337,11 +337,11 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
 		if (DataCenter.Instance.RoleDataHandle.RoleEquipmentLevelDic[ConfigDataT<TDRoleData>.dataMap[OnShowRoleID].weaponId]
             < ConfigDataT<TDEquipmentData>.dataMap[ConfigDataT<TDRoleData>.dataMap[OnShowRoleID].weaponId].MaxLevel)
 		{
-			TDSkillShowPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
-			if (temp != null && temp != null)
+			TDSkillShowPanel skillShowPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
+			if (skillShowPanel != null && skillShowPanel != null)
 			{
-				temp.Show ();
-				temp.UIShow(OnShowRoleID);
+				skillShowPanel.Show ();
+				skillShowPanel.UIShow(OnShowRoleID);
 			}
 		}
         GuideArrow.Hide();
@@ -740,11 +740,11 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
 		{
 			go.gameObject.SetActive (false);
 
-			TDSkillShowPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
-            if (temp != null)
+			TDSkillShowPanel skillShowPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
+            if (skillShowPanel != null)
             {
-                temp.Show();
-                temp.UIShow(ep.OnShowRoleID);
+                skillShowPanel.Show();
+                skillShowPanel.UIShow(ep.OnShowRoleID);
             }
         }
 
@@ -1034,19 +1034,19 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
                         t.localScale = Vector3.one;
                         t.localRotation = Quaternion.identity;
 
-                        UITweenerBase[] temp = t.GetComponentsInChildren<UITweenerBase>();
+                        UITweenerBase[] tweeners = t.GetComponentsInChildren<UITweenerBase>();
                         // The banner's lifetime is the longest delay + duration among its
                         // tweeners. For example, tweeners of (0.2 + 0.5) and (0 + 1.0) keep it for
                         // 1.0 s before it is destroyed.
                         float maxDelayDuartion = 0;
-                        for (int i = 0; i < temp.Length; i++)
+                        for (int i = 0; i < tweeners.Length; i++)
                         {
-                            if((temp[i].delay + temp[i].duration) > maxDelayDuartion)
+                            if((tweeners[i].delay + tweeners[i].duration) > maxDelayDuartion)
                             {
-                                maxDelayDuartion = temp[i].delay + temp[i].duration;
+                                maxDelayDuartion = tweeners[i].delay + tweeners[i].duration;
                             }
-                            temp[i].ResetToBeginning();
-                            temp[i].PlayForward();
+                            tweeners[i].ResetToBeginning();
+                            tweeners[i].PlayForward();
                         }
 
                         t.Find("Name").GetComponent<Text>().text = String.Format("{0}等级+1", ConfigDataT<TDEquipmentData>.dataMap[m_ID].Name);
@@ -1102,10 +1102,10 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
                         UIManager.Instance.ShowTip(null, null, EnumDataDef.TipType.Confirm, "道具不足", () =>
                         {
                             TDGiftPanelData data = new TDGiftPanelData(28);
-                            TDGiftPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
-                            if (temp != null)
+                            TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
+                            if (giftPanel != null)
                             {
-                                temp.Show();
+                                giftPanel.Show();
                             }
                         });
                     }
@@ -1114,10 +1114,10 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
                         UIManager.Instance.ShowTip(null, null, EnumDataDef.TipType.Confirm, "玉币不足", () =>
                         {
                             TDGiftPanelData data = new TDGiftPanelData(6);
-                            TDGiftPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
-                            if (temp != null)
+                            TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
+                            if (giftPanel != null)
                             {
-                                temp.Show();
+                                giftPanel.Show();
                             }
                         });
                     }
@@ -1157,21 +1157,21 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
 			AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false, true);
 			if(go.name.Equals("SkillIcon"))
 			{
-				TDSkillShowPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
-				if (temp != null && temp != null)
+				TDSkillShowPanel skillShowPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
+				if (skillShowPanel != null && skillShowPanel != null)
 				{
-					temp.Show ();
-					temp.UIShow(ep.OnShowRoleID);
+					skillShowPanel.Show ();
+					skillShowPanel.UIShow(ep.OnShowRoleID);
 				}
 			}
 			else if(go.name.Equals("GiftBtn"))
 			{
 				Umeng.Analytics.Event("equipment_panel_canupgrade_wulinhui");
 				TDGiftPanelData data = new TDGiftPanelData(27);
-				TDGiftPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
-				if(temp!=null)
+				TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
+				if(giftPanel!=null)
 				{
-					temp.Show();
+					giftPanel.Show();
 				}
 			}
 		}
@@ -1277,8 +1277,8 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
 		{
 			AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false, true);
 			Umeng.Analytics.Event("equipment_panel_fulllevel_wulinmeng");
-			TDEquipmentPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDEquipmentPanel>();
-            if (temp != null)
+			TDEquipmentPanel equipmentPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDEquipmentPanel>();
+            if (equipmentPanel != null)
             {
                 UICommunicator.instance.PayOrder(29, 20, null, null);
             }
@@ -1290,24 +1290,24 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
 		/// </summary>
 		private void OnBtnSkillIconClick(GameObject go)
 		{
-			TDEquipmentPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDEquipmentPanel>();
+			TDEquipmentPanel equipmentPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDEquipmentPanel>();
 			AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false, true);
 			if (go.name.Equals("SkillIcon"))
 			{
-				TDSkillShowPanel temp1 = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
-				if (temp1 != null && temp1 != null)
+				TDSkillShowPanel skillShowPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
+				if (skillShowPanel != null && skillShowPanel != null)
 				{
-					temp1.Show ();
-					temp1.UIShow(temp.OnShowRoleID);
+					skillShowPanel.Show ();
+					skillShowPanel.UIShow(equipmentPanel.OnShowRoleID);
 				}
 			}
 			else if (go.name.Equals("Gift"))
 			{
 				TDGiftPanelData data = new TDGiftPanelData(27);
-				TDGiftPanel temp2 = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
-				if (temp2 != null)
+				TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
+				if (giftPanel != null)
 				{
-					temp2.Show ();
+					giftPanel.Show ();
 				}
 			}
 		}
@@ -1456,12 +1456,12 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
 		{
 			go.gameObject.SetActive (false);
 			
-			TDEquipmentPanel temp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDEquipmentPanel>();
-			TDSkillShowPanel temp1 = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
-			if (temp1 != null)
+			TDEquipmentPanel equipmentPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDEquipmentPanel>();
+			TDSkillShowPanel skillShowPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSkillShowPanel>();
+			if (skillShowPanel != null)
 			{
-				temp1.Show ();
-				temp1.UIShow(temp.OnShowRoleID);
+				skillShowPanel.Show ();
+				skillShowPanel.UIShow(equipmentPanel.OnShowRoleID);
 			}
 		}
 	}

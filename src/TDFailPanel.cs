@@ -147,12 +147,12 @@ public class TDFailPanel : UIBoxBase, IPurchase
             RoleDataHandle rdh = DataCenter.Instance.RoleDataHandle;
             if (rdh.RoleWeaponStateDic[rdh.curRoleID] == 0)
             {
-                TDBuyWeaponData tgp = new TDBuyWeaponData(ConfigDataT<TDRoleData>.dataMap[rdh.curRoleID].weaponId,rdh.curRoleID);
-                TDBuyWeaponPanel mGiftPanel = GameStateManager.Instance.pCurrentGS
-                        .CreateAndGetUIPage<TDBuyWeaponPanel>(tgp) as TDBuyWeaponPanel;
-                if (mGiftPanel != null)
+                TDBuyWeaponData weaponData = new TDBuyWeaponData(ConfigDataT<TDRoleData>.dataMap[rdh.curRoleID].weaponId,rdh.curRoleID);
+                TDBuyWeaponPanel buyWeaponPanel = GameStateManager.Instance.pCurrentGS
+                        .CreateAndGetUIPage<TDBuyWeaponPanel>(weaponData) as TDBuyWeaponPanel;
+                if (buyWeaponPanel != null)
                 {
-                    mGiftPanel.Show();
+                    buyWeaponPanel.Show();
                 }
             }
             else if (!rdh.IsAllRoleUnlock())
@@ -162,11 +162,11 @@ public class TDFailPanel : UIBoxBase, IPurchase
                 // the new role.
                 Hide();
                 rdh.curRoleID = rdh.PriceHighestAndDontUnlockRole();
-                TDBuyRolePanel mGiftPanel = GameStateManager.Instance.pCurrentGS
+                TDBuyRolePanel buyRolePanel = GameStateManager.Instance.pCurrentGS
                     .CreateAndGetUIPage<TDBuyRolePanel>(rdh.curRoleID) as TDBuyRolePanel;
-                if (mGiftPanel != null)
+                if (buyRolePanel != null)
                 {
-                    mGiftPanel.Show();
+                    buyRolePanel.Show();
                 }
                 // Switching to GSMain with TDBuyRolePanel queued reopens the purchase page in the
                 // menu state.
@@ -197,11 +197,11 @@ public class TDFailPanel : UIBoxBase, IPurchase
         {
             Analytics.Event("fail_panel_role");
             Hide();
-            TDBuyRolePanel mGiftPanel = GameStateManager.Instance.pCurrentGS
+            TDBuyRolePanel buyRolePanel = GameStateManager.Instance.pCurrentGS
                     .CreateAndGetUIPage<TDBuyRolePanel>(DataCenter.Instance.RoleDataHandle.curRoleID) as TDBuyRolePanel;
-            if (mGiftPanel != null)
+            if (buyRolePanel != null)
             {
-                mGiftPanel.Show();
+                buyRolePanel.Show();
             }
             GSMain.JumpToUI(typeof(TDRolePanel));
             GameStateManager.Instance.ChangeGS<GSMain>();
@@ -210,11 +210,11 @@ public class TDFailPanel : UIBoxBase, IPurchase
         {
             Analytics.Event("fail_panel_equipment");
             Hide();
-            TDEquipmentPanel mGiftPanel = GameStateManager.Instance.pCurrentGS
+            TDEquipmentPanel equipmentPanel = GameStateManager.Instance.pCurrentGS
                 .CreateAndGetUIPage<TDEquipmentPanel>(DataCenter.Instance.RoleDataHandle.curRoleID) as TDEquipmentPanel;
-            if (mGiftPanel != null)
+            if (equipmentPanel != null)
             {
-                mGiftPanel.Show();
+                equipmentPanel.Show();
             }
             GSMain.JumpToUI(typeof(TDEquipmentPanel));
             GameStateManager.Instance.ChangeGS<GSMain>();

@@ -340,81 +340,81 @@ public class TDGamePanel : UIBoxBase, IProp
     }
 
     private bool   iscreatzhandan = false;
-    private float[] delaX= new float[] { -2.5f,0,2.5f};
+    private float[] laneX= new float[] { -2.5f,0,2.5f};
     private void   Update()
     {
         if(iscreatzhandan)
         {
             //  生成炸弹随机函数
-            int num=UnityEngine.Random.Range(1,4);
+            int bombCount=UnityEngine.Random.Range(1,4);
 
-            if(num==3)
+            if(bombCount==3)
             {
-                // With three bombs, the lane at temp gets the 2223 prefab and the other two get
+                // With three bombs, the lane at bigBombIndex gets the 2223 prefab and the other two get
                 // 2222, so each wave has exactly one 2223.
-                int temp=UnityEngine.Random.Range(0,3);
-                for (int i = 0; i < num; i++)
+                int bigBombIndex=UnityEngine.Random.Range(0,3);
+                for (int i = 0; i < bombCount; i++)
                 {
-                    if(i!=temp)
+                    if(i!=bigBombIndex)
                     {
-                        GameObject  bomb3 = (GameObject)Resources.Load("Prefabs/2222");
-                        GameObject go3 = GameObject.Instantiate(bomb3);
+                        GameObject  bombPrefab = (GameObject)Resources.Load("Prefabs/2222");
+                        GameObject bomb = GameObject.Instantiate(bombPrefab);
                         // The bombs spawn 30 units ahead of the role and 1.5 above it, in lanes at
                         // x = -2.5, 0 or 2.5. The x value is absolute and does not depend on the
                         // role's own x.
-                        go3.transform.localPosition =new Vector3(0, m_Role.transform.position.y, m_Role.transform.position.z) + new Vector3(delaX[i], 1.5f, 30);
-                        go3.transform.Translate(Vector3.forward * Time.deltaTime);
+                        bomb.transform.localPosition =new Vector3(0, m_Role.transform.position.y, m_Role.transform.position.z) + new Vector3(laneX[i], 1.5f, 30);
+                        bomb.transform.Translate(Vector3.forward * Time.deltaTime);
                     }
                     else
                     {
-                        GameObject  bomb3 = (GameObject)Resources.Load("Prefabs/2223");
-                        GameObject go3 = GameObject.Instantiate(bomb3);
-                        go3.transform.localPosition = new Vector3(0, m_Role.transform.position.y, m_Role.transform.position.z) + new Vector3(delaX[i], 1.5f, 30);
-                        go3.transform.Translate(Vector3.forward * Time.deltaTime);
+                        GameObject  bombPrefab = (GameObject)Resources.Load("Prefabs/2223");
+                        GameObject bomb = GameObject.Instantiate(bombPrefab);
+                        bomb.transform.localPosition = new Vector3(0, m_Role.transform.position.y, m_Role.transform.position.z) + new Vector3(laneX[i], 1.5f, 30);
+                        bomb.transform.Translate(Vector3.forward * Time.deltaTime);
                     }
                 }
             }
-            else if(num==2)
+            else if(bombCount==2)
             {
-                // With two bombs, num2 picks adjacent lanes: 0 gives lanes 0 and 1, 1 gives lanes
-                // 1 and 2. delaX[i+num2] stays within the three entries.
-                int num2=UnityEngine.Random.Range(0,2);
-                int temp = UnityEngine.Random.Range(0, 2);
-                for (int i = 0; i < num; i++)
+                // With two bombs, laneOffset picks adjacent lanes: 0 gives lanes 0 and 1, 1 gives lanes
+                // 1 and 2. laneX[i+laneOffset] stays within the three entries.
+                int laneOffset=UnityEngine.Random.Range(0,2);
+                int bigBombIndex = UnityEngine.Random.Range(0, 2);
+                for (int i = 0; i < bombCount; i++)
                 {
-                    if (i != temp)
+                    if (i != bigBombIndex)
                     {
-                        GameObject bomb1=(GameObject)Resources.Load("Prefabs/2222");
-                        GameObject go1 = GameObject.Instantiate(bomb1);
-                        go1.transform.localPosition = new Vector3(0, m_Role.transform.position.y, m_Role.transform.position.z) + new Vector3(delaX[i+num2], 1.5f, 30);
-                        go1.transform.Translate(Vector3.forward * Time.deltaTime);
+                        GameObject bombPrefab=(GameObject)Resources.Load("Prefabs/2222");
+                        GameObject bomb = GameObject.Instantiate(bombPrefab);
+                        bomb.transform.localPosition = new Vector3(0, m_Role.transform.position.y, m_Role.transform.position.z) + new Vector3(laneX[i+laneOffset], 1.5f, 30);
+                        bomb.transform.Translate(Vector3.forward * Time.deltaTime);
                     }
                     else
                     {
-                        GameObject  bomb2=(GameObject)Resources.Load("Prefabs/2223");
-                        GameObject go2 = GameObject.Instantiate(bomb2);
-                        go2.transform.localPosition = new Vector3(0, m_Role.transform.position.y,m_Role.transform.position.z)+new Vector3(delaX[i+num2],1.5f,30);
-                        go2.transform.Translate(Vector3.forward*Time.deltaTime);
+                        GameObject  bombPrefab=(GameObject)Resources.Load("Prefabs/2223");
+                        GameObject bomb = GameObject.Instantiate(bombPrefab);
+                        bomb.transform.localPosition = new Vector3(0, m_Role.transform.position.y,m_Role.transform.position.z)+new Vector3(laneX[i+laneOffset],1.5f,30);
+                        bomb.transform.Translate(Vector3.forward*Time.deltaTime);
                     }
                 }
             }
-            else if(num==1)
+            else if(bombCount==1)
             {
                 //随机生成一个，单个的
-                int temp = UnityEngine.Random.Range(0, 2);
-                if(temp==0)
+                int bombKind = UnityEngine.Random.Range(0, 2);
+                if(bombKind==0)
                 {
-                    GameObject bomb1 = (GameObject)Resources.Load("Prefabs/2222");
-                    GameObject go1 = GameObject.Instantiate(bomb1);
-                    go1.transform.localPosition = new Vector3(0, m_Role.transform.position.y, m_Role.transform.position.z) + new Vector3(delaX[UnityEngine.Random.Range(0, 3)], 1.5f, 30);
-                    go1.transform.Translate(Vector3.forward * Time.deltaTime);
+                    GameObject bombPrefab = (GameObject)Resources.Load("Prefabs/2222");
+                    GameObject bomb = GameObject.Instantiate(bombPrefab);
+                    bomb.transform.localPosition = new Vector3(0, m_Role.transform.position.y, m_Role.transform.position.z) + new Vector3(laneX[UnityEngine.Random.Range(0, 3)], 1.5f, 30);
+                    bomb.transform.Translate(Vector3.forward * Time.deltaTime);
                 }
                 else
                 {
-                    GameObject bomb2 = (GameObject)Resources.Load("Prefabs/2223");
-                    GameObject go2 = GameObject.Instantiate(bomb2);
-                    go2.transform.localPosition = new Vector3(0, m_Role.transform.position.y, m_Role.transform.position.z) + new Vector3(delaX[UnityEngine.Random.Range(0, 3)], 1.5f, 30);
-                    go2.transform.Translate(Vector3.forward * Time.deltaTime);
+                    GameObject bombPrefab = (GameObject)Resources.Load("Prefabs/2223");
+                    GameObject bomb = GameObject.Instantiate(bombPrefab);
+                    bomb.transform.localPosition = new Vector3(0, m_Role.transform.position.y, m_Role.transform.position.z) + new Vector3(laneX[UnityEngine.Random.Range(0, 3)], 1.5f, 30);
+                    bomb.transform.Translate(Vector3.forward * Time.deltaTime);
                 }
             }
             
@@ -545,10 +545,10 @@ public class TDGamePanel : UIBoxBase, IProp
     /// </summary>
     public void                           PropCDFun(int propID, float time)
     {
-        GameObject obj = GameObject.Instantiate(propCDObj);
-        obj.transform.SetParent(propCDGrid);
-        obj.transform.localScale = Vector3.one;
-        PropCD pcd = obj.AddComponent<PropCD>();
+        GameObject tile = GameObject.Instantiate(propCDObj);
+        tile.transform.SetParent(propCDGrid);
+        tile.transform.localScale = Vector3.one;
+        PropCD pcd = tile.AddComponent<PropCD>();
         pcd.Create();
         pcd.Show();
         GameInterface.Instance.StartCoroutine(pcd.Refresh(propID, time));
@@ -720,7 +720,7 @@ public class TDGamePanel : UIBoxBase, IProp
     /// index 0 to 2 picks the level's mission slot. The mission ID chooses both the counter and the
     /// icon, and an ID outside 1 to 9 leaves the progress text empty.
     /// </summary>
-    private void                          MissionInfoShow(UIImage image, UIText txet, int index)
+    private void                          MissionInfoShow(UIImage image, UIText text, int index)
     {
         PassDataHandle passHandle = DataCenter.Instance.PassData;
         image.SetSprit(ObjectLoader.GetSpriteBySpriteHolder(string.Format("Image/TDIcons/{0}", ConfigDataT<TDPassMissionType>.dataMap[ConfigDataT<PassData>.dataMap[passHandle.curGamePass].missionID[index]].icon)));
@@ -757,7 +757,7 @@ public class TDGamePanel : UIBoxBase, IProp
                 break;
         }
 
-        txet.SetText(string.Format(ConfigDataT<TDPassMissionType>.dataMap[ConfigDataT<PassData>.dataMap[passHandle.curGamePass].missionID[index]].missionContent, info));
+        text.SetText(string.Format(ConfigDataT<TDPassMissionType>.dataMap[ConfigDataT<PassData>.dataMap[passHandle.curGamePass].missionID[index]].missionContent, info));
     }
 
     /// <summary>
@@ -772,12 +772,12 @@ public class TDGamePanel : UIBoxBase, IProp
     {
         // ------------- 解锁系统 ------------------
         RoleDataHandle roleHandle = DataCenter.Instance.RoleDataHandle;
-        int EquipID             = ConfigDataT<TDEquipmentData>.dataMap[ConfigDataT<TDRoleData>.dataMap[DataCenter.Instance.RoleDataHandle.curRoleID].weaponId].SkillID;
-        int EquipmentLevel      = roleHandle.EquipmentIdWithLevel(ConfigDataT<TDRoleData>.dataMap[DataCenter.Instance.RoleDataHandle.curRoleID].weaponId); 
-        float defaultRD         = ConfigDataT<TDRoleSkill>.dataMap[EquipID].value;
+        int skillID             = ConfigDataT<TDEquipmentData>.dataMap[ConfigDataT<TDRoleData>.dataMap[DataCenter.Instance.RoleDataHandle.curRoleID].weaponId].SkillID;
+        int weaponAttrID        = roleHandle.EquipmentIdWithLevel(ConfigDataT<TDRoleData>.dataMap[DataCenter.Instance.RoleDataHandle.curRoleID].weaponId); 
+        float baseCD            = ConfigDataT<TDRoleSkill>.dataMap[skillID].value;
         // The skill CD is the base value reduced by a fraction set by equipment level: base 10
         // with CD 0.2 gives 8.
-        Skill_Init(m_SkillBtn, defaultRD - defaultRD * ConfigDataT<TDEquipmentAttr>.dataMap[EquipmentLevel].CD, EquipID);
+        Skill_Init(m_SkillBtn, baseCD - baseCD * ConfigDataT<TDEquipmentAttr>.dataMap[weaponAttrID].CD, skillID);
         // The ShengJiang button uses the shield CD value as well.
         Skill_Init(m_PropBtn, SingletonNoMono<TDGameGlobalData>.Instance.shieldPropCD, 60010);
         Skill_Init(m_ShieldBtn, SingletonNoMono<TDGameGlobalData>.Instance.shieldPropCD, 60009);
@@ -1077,22 +1077,22 @@ public class TDGamePanel : UIBoxBase, IProp
                             default:
                                 break;
                         }
-                        // The effect is kept in obj so that RoleSkill can despawn it later. A
+                        // The effect is kept in m_SkillCastEffect so that RoleSkill can despawn it later. A
                         // second cast before RoleSkill runs would overwrite the reference to the
                         // first effect.
-                        obj=MonoSingleton<EffectManager>.Instance.PlayEffect(transform.position, ConfigDataT<TDEquipmentData>.dataMap[ConfigDataT<TDRoleData>.dataMap[DataCenter.Instance.RoleDataHandle.curRoleID].weaponId].SkillID.ToString(), false, false, true);
+                        m_SkillCastEffect=MonoSingleton<EffectManager>.Instance.PlayEffect(transform.position, ConfigDataT<TDEquipmentData>.dataMap[ConfigDataT<TDRoleData>.dataMap[DataCenter.Instance.RoleDataHandle.curRoleID].weaponId].SkillID.ToString(), false, false, true);
 
-                        obj.transform.SetParent(transform);
-                        obj.transform.localPosition = Vector3.zero;
-                        obj.transform.localScale = Vector3.one;
-                        Renderer[] rs = obj.GetComponentsInChildren<Renderer>();
+                        m_SkillCastEffect.transform.SetParent(transform);
+                        m_SkillCastEffect.transform.localPosition = Vector3.zero;
+                        m_SkillCastEffect.transform.localScale = Vector3.one;
+                        Renderer[] rs = m_SkillCastEffect.GetComponentsInChildren<Renderer>();
                         for (int i = 0; i < rs.Length; i++)
                         {
                             // Shifts every renderer by the panel's sorting order so the particle
                             // effect draws above this UI layer instead of behind it.
                             rs[i].sortingOrder += pSortingOrder;
                         }
-                        Canvas[] cs = obj.GetComponentsInChildren<Canvas>();
+                        Canvas[] cs = m_SkillCastEffect.GetComponentsInChildren<Canvas>();
                         for (int i = 0; i < cs.Length; i++)
                         {
                             // Nested canvases ignore their parent's order unless overrideSorting
@@ -1141,7 +1141,7 @@ public class TDGamePanel : UIBoxBase, IProp
     }
 
     Timer skillTimer;
-    EffectItem obj;
+    EffectItem m_SkillCastEffect;
     /// <summary>
     /// Runs once the per-character skill timer fires, or at once when BTOffice() returns 1. It
     /// first restores the panels that UseSkill hid, then removes the cast effect and plays the
@@ -1164,9 +1164,9 @@ public class TDGamePanel : UIBoxBase, IProp
         }
         transform.Find("Common").gameObject.SetActive(true);//Common
         RoleService.Instance.GetRunningRole().Skill = true;
-        if (obj != null)
+        if (m_SkillCastEffect != null)
         {
-            SpawnManager.Instance.DespawnEffect(obj.transform);
+            SpawnManager.Instance.DespawnEffect(m_SkillCastEffect.transform);
         }
        
         MonoSingleton<EffectManager>.Instance.PlayEffect(RoleService.Instance.GetRunningRole().transform.position, ConfigDataT<TDEquipmentData>.dataMap[ConfigDataT<TDRoleData>.dataMap[DataCenter.Instance.RoleDataHandle.curRoleID].weaponId].SkillID.ToString() + "_skill", false, false, true);
@@ -1227,22 +1227,22 @@ public class TDGamePanel : UIBoxBase, IProp
         public IEnumerator Refresh(int id, float time)
         {
             icon.SetSprit(ObjectLoader.GetSpriteBySpriteHolder(string.Format("Image/TDIcons/{0}", id)));
-            bool temp = true;
-            while(time > 0 && temp)
+            bool effectActive = true;
+            while(time > 0 && effectActive)
             {
                 switch (id)
                 {
                     case 60009: //护盾
-                        temp = GameData.Instance.IsShield; break;
+                        effectActive = GameData.Instance.IsShield; break;
                     case 60010: //生姜飞艇
                         break;
                     case 60011: //恢复
                         break;
                     case 60012: //加速
-                        temp = GameData.Instance.IsSpeed; break;
+                        effectActive = GameData.Instance.IsSpeed; break;
                     default:
                         if (id == 70014) //吸铁石
-                            temp = GameData.Instance.magnetTime > 0;
+                            effectActive = GameData.Instance.magnetTime > 0;
                         else
                             break;
                         break;

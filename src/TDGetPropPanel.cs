@@ -143,12 +143,12 @@ public class TDGetPropPanel : UIBoxBase
                 // callback exists, the guide is showing and the game is won.
                 Hide();
                 mGetPropContextInfo.mAction();
-                TDGuidePanel tempPanel = GameStateManager.Instance.pCurrentGS.GetUIPage<TDGuidePanel>();
-                if (tempPanel != null && tempPanel.pIsShow)
+                TDGuidePanel guidePanel = GameStateManager.Instance.pCurrentGS.GetUIPage<TDGuidePanel>();
+                if (guidePanel != null && guidePanel.pIsShow)
                 {
                     if (GameData.Instance.IsWin)
                     {
-                        tempPanel.Hide();
+                        guidePanel.Hide();
                     }
                 }
             }

@@ -9,7 +9,7 @@ using System.Linq;
 public class TDLotteryPanel : UIBoxBase, IPurchase
 {
     Transform m_Content;
-    Transform m_HightLiht;
+    Transform m_Highlight;
     List<Item> m_ItemList;
     List<int> m_Probability;
     bool m_Play = false;
@@ -22,7 +22,7 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
     { 
         // The highlight walks this list of grid slot numbers in order, so its 12 entries are the
         // spin path. Slots 5, 4 and 3 come up twice on each lap.
-        this.index = new List<int> { 0, 1, 2, 5, 4, 3, 6, 7, 8, 5, 4, 3 };
+        this.m_SpinPath = new List<int> { 0, 1, 2, 5, 4, 3, 6, 7, 8, 5, 4, 3 };
     }
     protected override void OnCreate()
     {
@@ -30,7 +30,7 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
         m_ItemList = new List<Item>();
         m_Content = transform.Find("Content");
         GetElement<UIButton>("BottomBar/BtnStart").OnBindEventClick(OnBtnStartClick);
-        m_HightLiht = transform.Find("HightLight");
+        m_Highlight = transform.Find("HightLight");
         for (int i = 0; i < m_Content.childCount; i++)
         {
             Item nItem = m_Content.GetChild(i).gameObject.AddComponent<Item>();
@@ -93,12 +93,12 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
             this.m_BtnVip.Show();
         }
     }
-    List<int> index;
+    List<int> m_SpinPath;
     /// <summary>
     /// Step on the path where the highlight last stopped. It is kept between draws, so the next
     /// spin starts from there.
     /// </summary>
-    int i;
+    int m_PathStep;
     protected override void OnHide()
     {
         base.OnHide();
@@ -139,11 +139,11 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
             if (go.name.Equals("BtnGift1"))
             {
                 Umeng.Analytics.Event("lottery_panel_shengjiang");
-                var args2 = new TDGiftPanelData(28);
-                var panel2 = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(args2);
-                if (panel2 != null)
+                var giftData = new TDGiftPanelData(28);
+                var giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(giftData);
+                if (giftPanel != null)
                 {
-                    panel2.Show();
+                    giftPanel.Show();
                 }
             }
             else if (go.name.Equals("BtnGift2"))
@@ -174,11 +174,11 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
             else if (go.name.Equals("BtnGift4"))
             {
                 Umeng.Analytics.Event("lottery_panel_wulinhui");
-                var args4 = new TDGiftPanelData(27);
-                var panel4 = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(args4);
-                if (panel4 != null)
+                var giftData = new TDGiftPanelData(27);
+                var giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(giftData);
+                if (giftPanel != null)
                 {
-                    panel4.Show();
+                    giftPanel.Show();
                 }
             }
         }
@@ -270,11 +270,11 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
         // turned off, so moving the highlight into the grid does not reflow it.
         yield return new WaitForEndOfFrame();
         m_Content.GetComponent<GridLayoutGroup>().enabled = false;
-        m_HightLiht.SetParent(m_Content);
-        m_HightLiht.localPosition = m_ItemList[0].transform.localPosition + Vector3.up * 3; ;
-        m_HightLiht.localScale = Vector3.one;
+        m_Highlight.SetParent(m_Content);
+        m_Highlight.localPosition = m_ItemList[0].transform.localPosition + Vector3.up * 3; ;
+        m_Highlight.localScale = Vector3.one;
         // First sibling draws the highlight behind the item images.
-        m_HightLiht.SetAsFirstSibling();
+        m_Highlight.SetAsFirstSibling();
 
     }
 
@@ -287,23 +287,23 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
         var start_position = 6;
         // The result, from 6 to 11, sets both how long the spin runs and how many final steps slow
         // down.
-        var r_item_index = UnityEngine.Random.Range(start_position, 12); 
-        var target = index.IndexOf(GetTargetIndex(m_Probability));
-        // Worked example with 12 path steps, r_item_index 8, target 2 and i 0: 36 + (12 - 6 + 1) +
+        var slowSteps = UnityEngine.Random.Range(start_position, 12); 
+        var target = m_SpinPath.IndexOf(GetTargetIndex(m_Probability));
+        // Worked example with 12 path steps, slowSteps 8, target 2 and m_PathStep 0: 36 + (12 - 6 + 1) +
         // 8 - 0 = 51 steps before the highlight stops.
-        var count = index.Count * 3 + (index.Count - (r_item_index - target) + 1) + r_item_index - i;
+        var count = m_SpinPath.Count * 3 + (m_SpinPath.Count - (slowSteps - target) + 1) + slowSteps - m_PathStep;
         while (play == true)
         {
             // Wraps to the start of the path when a lap ends, including a lap ended by an earlier
             // draw.
-            if (i >= index.Count) i = 0;
-            for (; i < index.Count; i++)
+            if (m_PathStep >= m_SpinPath.Count) m_PathStep = 0;
+            for (; m_PathStep < m_SpinPath.Count; m_PathStep++)
             {
-                m_HightLiht.localPosition = m_ItemList[index[i]].transform.localPosition;
+                m_Highlight.localPosition = m_ItemList[m_SpinPath[m_PathStep]].transform.localPosition;
                 count--;
-                // Once the remaining step count drops to r_item_index or below, each step waits
+                // Once the remaining step count drops to slowSteps or below, each step waits
                 // 0.05 s longer than the one before.
-                if (count <= r_item_index) delay += 0.05f;
+                if (count <= slowSteps) delay += 0.05f;
                 if (count <= 0)
                 {
                     play = false;
@@ -325,34 +325,34 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
         player_data.LotteryTime = DateTime.Now;
         player_data.LotteryCount--;
 
-		var head = new Dictionary<int, int>();
+		var prize = new Dictionary<int, int>();
         // The prize is read from the item at path step target, not from m_ItemList[target]. The
         // same lookup is used for every grant below.
-        head.Add(ConfigDataT<TDLotteryData>.dataMap[m_ItemList[index[target]].m_ID].index, ConfigDataT<TDLotteryData>.dataMap[m_ItemList[index[target]].m_ID].count);
-        TDGetPropContextInfo _prop = new TDGetPropContextInfo(
-            head,
+        prize.Add(ConfigDataT<TDLotteryData>.dataMap[m_ItemList[m_SpinPath[target]].m_ID].index, ConfigDataT<TDLotteryData>.dataMap[m_ItemList[m_SpinPath[target]].m_ID].count);
+        TDGetPropContextInfo prizeInfo = new TDGetPropContextInfo(
+            prize,
             new Dictionary<int, int>(),
             null,
             false,
             string.Format("Image/TDIcons/GetPanelTitle")
         );
 
-		var pp = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(_prop);
-        if (pp != null)
+		var getPropPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(prizeInfo);
+        if (getPropPanel != null)
         {
-            pp.Show();
+            getPropPanel.Show();
         }
 
-		if (ConfigDataT<TDLotteryData>.dataMap[m_ItemList[index[target]].m_ID].type == 2)
+		if (ConfigDataT<TDLotteryData>.dataMap[m_ItemList[m_SpinPath[target]].m_ID].type == 2)
 		{
-			role_data_handle.AddEquipmentLevel(ConfigDataT<TDLotteryData>.dataMap[m_ItemList[index[target]].m_ID].index, 1);
+			role_data_handle.AddEquipmentLevel(ConfigDataT<TDLotteryData>.dataMap[m_ItemList[m_SpinPath[target]].m_ID].index, 1);
 
 			foreach (var kv in ConfigDataT<TDRoleData>.dataMap)
 			{
-				if (kv.Value.weaponId == ConfigDataT<TDLotteryData>.dataMap[m_ItemList[index[target]].m_ID].index)
+				if (kv.Value.weaponId == ConfigDataT<TDLotteryData>.dataMap[m_ItemList[m_SpinPath[target]].m_ID].index)
 				{
 					// Only the first role whose weaponId matches gets the weapon assigned.
-					role_data_handle.RoleWeaponStateDic[kv.Key] = ConfigDataT<TDLotteryData>.dataMap[m_ItemList[index[target]].m_ID].index;
+					role_data_handle.RoleWeaponStateDic[kv.Key] = ConfigDataT<TDLotteryData>.dataMap[m_ItemList[m_SpinPath[target]].m_ID].index;
 					break;
 				}
 			}
@@ -368,8 +368,8 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
 		}
 		else
 		{
-			player_data.AddProp(ConfigDataT<TDLotteryData>.dataMap[m_ItemList[index[target]].m_ID].index,
-			ConfigDataT<TDLotteryData>.dataMap[m_ItemList[index[target]].m_ID].count);
+			player_data.AddProp(ConfigDataT<TDLotteryData>.dataMap[m_ItemList[m_SpinPath[target]].m_ID].index,
+			ConfigDataT<TDLotteryData>.dataMap[m_ItemList[m_SpinPath[target]].m_ID].count);
 		}
 
 
@@ -385,12 +385,12 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
         // makes Next(0, 0) return 0, the loop finds no range, and entry 0 is returned.
         var max = prob.Sum() * 1000;
         System.Random random = rnd;
-        int height = random.Next(0, max) / 1000;
+        int roll = random.Next(0, max) / 1000;
         for (int i = 0; i < prob.Count(); i++)
         {
             var low = prob.Take(i).Sum();
             var top = prob.Take(i + 1).Sum();
-            if (height >= low && height < top)
+            if (roll >= low && roll < top)
             {
                 target = i;
                 break;

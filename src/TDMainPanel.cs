@@ -59,8 +59,8 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
     private UIButton m_MoreGameBtn;
 
     #region weapon
-    GameObject WeaponItem;
-    GameObject WeaponObj;
+    GameObject m_WeaponItemTemplate;
+    GameObject m_WeaponGrid;
     List<WeaponItem> weaponList;
     #endregion
 
@@ -141,11 +141,11 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
             m_ShowAndSelectRole = new ShowAndSelectRole();
         }
 
-        WeaponObj = transform.Find("WeaponGrid").gameObject;
+        m_WeaponGrid = transform.Find("WeaponGrid").gameObject;
         // The first grid child is only a template. It stays hidden, and WeaponRefresh clones it
         // with AddElement for each weapon.
-        WeaponItem = transform.Find("WeaponGrid/WeaponItem0").gameObject;
-        WeaponItem.SetActive(false);
+        m_WeaponItemTemplate = transform.Find("WeaponGrid/WeaponItem0").gameObject;
+        m_WeaponItemTemplate.SetActive(false);
         weaponList = new List<WeaponItem>();
 
         m_BottomBar = transform.Find("BottomBar");//广告条
@@ -200,10 +200,10 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
         base.OnShow();
 
         // The shared common panel is shown with this screen, and OnHide hides it again.
-        var commonGround=GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDCommonPanel>(null);
-        if (null!=commonGround)
+        var commonPanel=GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDCommonPanel>(null);
+        if (null!=commonPanel)
         {
-            commonGround.Show();
+            commonPanel.Show();
         }
         // OnShow runs on every reopen, and Dictionary.Add throws on a duplicate key, so the map is
         // emptied first.
@@ -260,7 +260,7 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
 
         if (!GameInterface.DeBugRoledebugWeapon)
         {
-            WeaponObj.SetActive(false);
+            m_WeaponGrid.SetActive(false);
         }
 
         //新手指引!!!否则弹出签到界面
@@ -327,10 +327,10 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
     {
         base.OnHide();
         PurchaseManager.Instance.UnRegisterNotify(this);
-        var commonGround = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDCommonPanel>(null);
-        if (null != commonGround)
+        var commonPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDCommonPanel>(null);
+        if (null != commonPanel)
         {
-            commonGround.Hide();
+            commonPanel.Hide();
         }
         // Releases the role render when hiding. The next OnShow calls Init again to rebuild it.
         m_ShowAndSelectRole.RoleDisplayRelease();
@@ -344,10 +344,10 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
     private void OnButtonSettingClick(GameObject go)
     {
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans());
-        TDSettingPanel TDSettingPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSettingPanel>(null);
-        if (TDSettingPanel != null)
+        TDSettingPanel settingPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDSettingPanel>(null);
+        if (settingPanel != null)
         {
-            TDSettingPanel.Show();
+            settingPanel.Show();
         }
         else
         {
@@ -357,24 +357,24 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
     private void OnButtonEventClick(GameObject go)
     {
         Umeng.Analytics.Event("main_panel_event");
-        TDEventPopup TDEventPopup = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDEventPopup>(null);
-        if (TDEventPopup != null)
+        TDEventPopup eventPopup = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDEventPopup>(null);
+        if (eventPopup != null)
         {
-            TDEventPopup.Show();
+            eventPopup.Show();
         }
     }
     private void OnButtonShopClick(GameObject go)
     {
         Umeng.Analytics.Event("main_panel_shop");
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans());
-        TDShopPanel TDShopPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDShopPanel>(null);
-        if (TDShopPanel != null)
+        TDShopPanel shopPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDShopPanel>(null);
+        if (shopPanel != null)
         {
             // This panel hides before the shop shows. JumpUI passes this panel to the shop so the
             // shop can come back to it.
             Hide();
-            TDShopPanel.Show();
-            TDShopPanel.JumpUI(this);
+            shopPanel.Show();
+            shopPanel.JumpUI(this);
         }
     }
 
@@ -382,13 +382,13 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
     {
         Umeng.Analytics.Event("main_panel_lottery");
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans());
-        TDLotteryPanel TDLotteryPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDLotteryPanel>(null);
-        if (TDLotteryPanel != null)
+        TDLotteryPanel lotteryPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDLotteryPanel>(null);
+        if (lotteryPanel != null)
         {
             // Hiding the bottom bar and gift button leaves them off until SetBottomBarShow(true)
             // runs or the panel is shown again.
             SetBottomBarShow(false);
-            TDLotteryPanel.Show();
+            lotteryPanel.Show();
         }
     }
 
@@ -396,11 +396,11 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
     {
         Umeng.Analytics.Event("main_panel_vip");
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans());
-        TDVIPPanel TDVIPPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDVIPPanel>(null);
-        if (TDVIPPanel != null)
+        TDVIPPanel vipPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDVIPPanel>(null);
+        if (vipPanel != null)
         {
             SetBottomBarShow(false);
-            TDVIPPanel.Show();
+            vipPanel.Show();
         }
     }
 
@@ -408,11 +408,11 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
     {
         Umeng.Analytics.Event("main_panel_task");
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans());
-        TDTaskPanel TDTaskPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDTaskPanel>(null);
-        if (TDTaskPanel != null)
+        TDTaskPanel taskPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDTaskPanel>(null);
+        if (taskPanel != null)
         {
             SetBottomBarShow(false);
-            TDTaskPanel.Show();
+            taskPanel.Show();
         }
     }
 
@@ -525,10 +525,10 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
         Umeng.Analytics.Event("main_panel_role");
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans());
         Hide();
-        TDRolePanel TDRolePanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDRolePanel>(m_ShowAndSelectRole.OnShowRoleID());
-        if (TDRolePanel != null)
+        TDRolePanel rolePanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDRolePanel>(m_ShowAndSelectRole.OnShowRoleID());
+        if (rolePanel != null)
         {
-            TDRolePanel.Show();
+            rolePanel.Show();
         }
     }
 
@@ -756,7 +756,7 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
                 weaponIDList.Add(51001);
                 break;
             default:
-                WeaponObj.SetActive(false);
+                m_WeaponGrid.SetActive(false);
                 break;
         }
 
@@ -764,7 +764,7 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
         {
             // Items are matched to ids by index i, so the Add must come before the lines that read
             // weaponList[i].
-            weaponList.Add(AddElement<WeaponItem>(WeaponItem, string.Format("WeaponItem{0}", weaponList.Count)));
+            weaponList.Add(AddElement<WeaponItem>(m_WeaponItemTemplate, string.Format("WeaponItem{0}", weaponList.Count)));
             weaponList[i].Name.SetText(ConfigDataT<TDWeaponData>.dataMap[weaponIDList[i]].name);
             weaponList[i].gameObject.SetActive(true);
             weaponList[i].id = weaponIDList[i];

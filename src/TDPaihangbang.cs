@@ -8,7 +8,7 @@ using UnityEngine;
 public class TDPaihangbang : UIBoxBase
 {
     private PlayerInfo myInfo;
-    private GameObject item;
+    private GameObject m_ItemTemplate;
     private UIText myPaiming;
     private UIImage myIcon;
     private UIText myName;
@@ -86,7 +86,7 @@ public class TDPaihangbang : UIBoxBase
     protected override void OnCreate()
     {
         base.OnCreate();
-        item = transform.Find("Scroll View/Viewport/Content/Item").gameObject;
+        m_ItemTemplate = transform.Find("Scroll View/Viewport/Content/Item").gameObject;
         myPaiming = GetElement<UIText>("Mine/Paiming");
         myIcon = GetElement<UIImage>("Mine/Icon");
         myName = GetElement<UIText>("Mine/Name");
@@ -132,13 +132,13 @@ public class TDPaihangbang : UIBoxBase
         int count = Mathf.Min(20, infoList.Count);
         for (int i = 0; i < count; i++)
         {
-            var texture = AddElement<Item>(item, string.Format("item{0}", i));
-            texture.transform.SetParent(View);
-            texture.transform.localScale = Vector3.one;
+            var row = AddElement<Item>(m_ItemTemplate, string.Format("item{0}", i));
+            row.transform.SetParent(View);
+            row.transform.localScale = Vector3.one;
             // This compares references, so a rival with the same name and score as the player is
             // never drawn as the player's row.
-            texture.SetPaiMing(i + 1, (object)infoList[i] == myInfo, infoList[i]);
-            texture.Show();
+            row.SetPaiMing(i + 1, (object)infoList[i] == myInfo, infoList[i]);
+            row.Show();
         }
     }
     protected override void OnHide()

@@ -148,47 +148,47 @@ public class TDPassSelectPanel : UIBoxBase
             {
                 if (ConfigDataT<TDShopData>.dataMap.ContainsKey(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift1()))
                 {
-                    TDGiftPanelData tDGiftPanelData = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift1(), null, delegate
+                    TDGiftPanelData firstGiftData = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift1(), null, delegate
                     {
                         if (ConfigDataT<TDShopData>.dataMap.ContainsKey(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift2()))
                         {
-                            TDGiftPanelData tDGiftPanelData2 = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift2(), null, null, null, null);
-                            TDGiftPanel tDGiftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(tDGiftPanelData2, null);
+                            TDGiftPanelData secondGiftData = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift2(), null, null, null, null);
+                            TDGiftPanel secondGiftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(secondGiftData, null);
 
-                            if (tDGiftPanel != null)
+                            if (secondGiftPanel != null)
                             {
-                                tDGiftPanel.Show();
+                                secondGiftPanel.Show();
                             }
                         }
                     }, null, delegate
                     {
                         if (ConfigDataT<TDShopData>.dataMap.ContainsKey(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift2()))
                         {
-                            TDGiftPanelData tDGiftPanelData3 = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift2(), null, null, null, null);
-                            TDGiftPanel tDGiftPanel2 = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(tDGiftPanelData3, null);
+                            TDGiftPanelData secondGiftData = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift2(), null, null, null, null);
+                            TDGiftPanel secondGiftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(secondGiftData, null);
 
-                            if (tDGiftPanel2 != null)
+                            if (secondGiftPanel != null)
                             {
-                                tDGiftPanel2.Show();
+                                secondGiftPanel.Show();
                             }
                         }
                     });
-                    TDGiftPanel tDGiftPanel3 = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(tDGiftPanelData, null);
+                    TDGiftPanel firstGiftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(firstGiftData, null);
 
-                    if (tDGiftPanel3 != null)
+                    if (firstGiftPanel != null)
                     {
-                        tDGiftPanel3.Show();
+                        firstGiftPanel.Show();
                     }
                 }
             }
             else if (ConfigDataT<TDShopData>.dataMap.ContainsKey(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift1()))
             {
-                TDGiftPanelData tDGiftPanelData4 = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift1(), null, null, null, null);
-                TDGiftPanel     tDGiftPanel4 = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(tDGiftPanelData4, null);
+                TDGiftPanelData giftData = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.PassSelectPopUpGift1(), null, null, null, null);
+                TDGiftPanel     giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(giftData, null);
 
-                if (tDGiftPanel4 != null)
+                if (giftPanel != null)
                 {
-                    tDGiftPanel4.Show();
+                    giftPanel.Show();
                 }
             }
         }
@@ -230,7 +230,7 @@ public class TDPassSelectPanel : UIBoxBase
         UnityEngine.Transform pointTf       = null;
         UnityEngine.Transform backgroundtTf = null;
         PassDataHandle        passData      = DataCenter.Instance.PassData;
-        int num = passData.curUnlockPass;
+        int unlockedPass = passData.curUnlockPass;
 
         // Unless BTOffice returns 1, the first level whose PassInfo flag is 0 replaces
         // curUnlockPass as the level that counts as unlocked. This follows the dictionary's
@@ -241,7 +241,7 @@ public class TDPassSelectPanel : UIBoxBase
             {
                 if (current.Value == 0)
                 {
-                    num = current.Key;
+                    unlockedPass = current.Key;
                     break;
                 }
             }
@@ -260,7 +260,7 @@ public class TDPassSelectPanel : UIBoxBase
                 // The marker goes to level 1 only when it is the unlocked level. Then curGamePass
                 // is forced to 1. Otherwise the marker follows the level already stored in
                 // curGamePass.
-                if (i == num && num == 1)
+                if (i == unlockedPass && unlockedPass == 1)
                 {
                     passData.curGamePass = i;
                     pointTf       = uIPassItem.transform;
@@ -366,7 +366,7 @@ public class TDPassSelectPanel : UIBoxBase
     private void OnPassItemsClick(UnityEngine.GameObject go)
     {
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false, true, EnumDataDef.AudioType.Sound, 0f);
-        int        num      = -1;
+        int        clickedPassId = -1;
         UIPassItem onItem   = null;
         System.Collections.Generic.List<UIPassItem>.Enumerator enumerator = this.passItems.GetEnumerator();
 
@@ -378,7 +378,7 @@ public class TDPassSelectPanel : UIBoxBase
 
             if (go.name.Equals(current.gameObject.name))
             {
-                num    = current.passId;
+                clickedPassId = current.passId;
                 onItem = current;
             }
             else
@@ -388,12 +388,12 @@ public class TDPassSelectPanel : UIBoxBase
             }
         }
 
-        // A result of -1 from SelectPassItem means the level is locked. In that case num and
+        // A result of -1 from SelectPassItem means the level is locked. In that case clickedPassId and
         // onItem can still be -1 and null, and they are not used in that branch.
-        if (MonoSingleton<PassItemManager>.Instance.SelectPassItem(num) != -1)
+        if (MonoSingleton<PassItemManager>.Instance.SelectPassItem(clickedPassId) != -1)
         {
-            PassDataHandle curGamePass = DataCenter.Instance.PassData;
-            curGamePass.curGamePass = num;
+            PassDataHandle passData = DataCenter.Instance.PassData;
+            passData.curGamePass = clickedPassId;
             UnityEngine.Transform tf = null;
             UnityEngine.Transform bg = null;
             tf = onItem.transform;
@@ -481,11 +481,11 @@ public class TDPassSelectPanel : UIBoxBase
 
             // Turning off the begin button's override sorting undoes any raised ordering it may
             // have been given, before the game starts.
-            UnityEngine.Canvas component = go.GetComponent<UnityEngine.Canvas>();
+            UnityEngine.Canvas canvas = go.GetComponent<UnityEngine.Canvas>();
 
-            if (component != null)
+            if (canvas != null)
             {
-                component.overrideSorting = false;
+                canvas.overrideSorting = false;
             }
 
             this.StartGame();
@@ -618,13 +618,13 @@ public class TDPassSelectPanel : UIBoxBase
         {
             base.OnShow();
             this.m_ItemList.Clear();
-            UnityEngine.Transform transform = base.transform.Find("RoleIcons");
+            UnityEngine.Transform roleIcons = base.transform.Find("RoleIcons");
 
             // A new Item component is added to every child each time this is shown. Children are
             // matched to role IDs by their object names, which must parse as integers.
-            for (int i = 0; i < transform.childCount; i++)
+            for (int i = 0; i < roleIcons.childCount; i++)
             {
-                TDPassSelectPanel.RoleInfo.Item item = transform.GetChild(i).gameObject.AddComponent<TDPassSelectPanel.RoleInfo.Item>();
+                TDPassSelectPanel.RoleInfo.Item item = roleIcons.GetChild(i).gameObject.AddComponent<TDPassSelectPanel.RoleInfo.Item>();
                 item.Create();
                 item.Show();
                 item.OnBtnClick = new TDPassSelectPanel.RoleInfo.Item.OnBtnClickVoid(this.OnRoleIconClick);
@@ -711,24 +711,24 @@ public class TDPassSelectPanel : UIBoxBase
             {
                 AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false, true, EnumDataDef.AudioType.Sound, 0f);
                 // The role ID is the GameObject's name. A name that is not numeric throws here.
-                int num = int.Parse(base.transform.name);
+                int roleID = int.Parse(base.transform.name);
 
                 // Clicking an unlocked role that is already shown does nothing. A locked role
                 // opens the buy page, and the panel and role info are hidden so BackUI can return
                 // to them.
-                if (DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(num) && this.pass_select_panel.OnShowRoleID != num)
+                if (DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(roleID) && this.pass_select_panel.OnShowRoleID != roleID)
                 {
-                    DataCenter.Instance.RoleDataHandle.curRoleID = num;
-                    this.pass_select_panel.OnShowRoleID = num;
+                    DataCenter.Instance.RoleDataHandle.curRoleID = roleID;
+                    this.pass_select_panel.OnShowRoleID = roleID;
 
                     if (this.OnBtnClick != null)
                     {
                         this.OnBtnClick();
                     }
                 }
-                else if (!DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(num))
+                else if (!DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(roleID))
                 {
-                    TDBuyRolePanel tDBuyRolePanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDBuyRolePanel>(num, null);
+                    TDBuyRolePanel tDBuyRolePanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDBuyRolePanel>(roleID, null);
 
                     if (tDBuyRolePanel != null)
                     {
@@ -757,9 +757,9 @@ public class TDPassSelectPanel : UIBoxBase
 
             public void UIRefresh()
             {
-                int num = int.Parse(base.transform.name);
+                int roleID = int.Parse(base.transform.name);
 
-                if (DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(num))
+                if (DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(roleID))
                 {
                     this.m_Unlock.gameObject.SetActive(false);
                 }
@@ -770,7 +770,7 @@ public class TDPassSelectPanel : UIBoxBase
 
                 // The selected and flag marks appear only for the shown role, and only if that
                 // role is unlocked.
-                if (this.pass_select_panel.OnShowRoleID == num)
+                if (this.pass_select_panel.OnShowRoleID == roleID)
                 {
                     if (DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(this.pass_select_panel.OnShowRoleID))
                     {
@@ -865,35 +865,35 @@ public class TDPassSelectPanel : UIBoxBase
                 }
             }
 
-            foreach (System.Collections.Generic.KeyValuePair<int, int> current2 in ConfigDataT<PassData>.dataMap[DataCenter.Instance.PassData.curGamePass].twoStarReward)
+            foreach (System.Collections.Generic.KeyValuePair<int, int> reward in ConfigDataT<PassData>.dataMap[DataCenter.Instance.PassData.curGamePass].twoStarReward)
             {
-                if (!dictionary.ContainsKey(current2.Key))
+                if (!dictionary.ContainsKey(reward.Key))
                 {
-                    dictionary.Add(current2.Key, current2.Value);
+                    dictionary.Add(reward.Key, reward.Value);
                 }
             }
 
-            foreach (System.Collections.Generic.KeyValuePair<int, int> current3 in ConfigDataT<PassData>.dataMap[DataCenter.Instance.PassData.curGamePass].threeStarReward)
+            foreach (System.Collections.Generic.KeyValuePair<int, int> reward in ConfigDataT<PassData>.dataMap[DataCenter.Instance.PassData.curGamePass].threeStarReward)
             {
-                if (!dictionary.ContainsKey(current3.Key))
+                if (!dictionary.ContainsKey(reward.Key))
                 {
-                    dictionary.Add(current3.Key, current3.Value);
+                    dictionary.Add(reward.Key, reward.Value);
                 }
             }
 
             if (dictionary.Count > 0)
             {
-                System.Collections.Generic.Dictionary<int, int>.Enumerator enumerator4 = dictionary.GetEnumerator();
+                System.Collections.Generic.Dictionary<int, int>.Enumerator rewardEnumerator = dictionary.GetEnumerator();
 
-                while (enumerator4.MoveNext())
+                while (rewardEnumerator.MoveNext())
                 {
-                    System.Collections.Generic.KeyValuePair<int, int> current4 = enumerator4.Current;
+                    System.Collections.Generic.KeyValuePair<int, int> reward = rewardEnumerator.Current;
                     TDPassSelectPanel.PassInfo.RewardItem rewardItem = base
                                                                        .AddElement<TDPassSelectPanel.PassInfo.RewardItem>(this.m_RewardItem.gameObject,
-                                                                                                                          "RewardItem" + current4.Key);
+                                                                                                                          "RewardItem" + reward.Key);
                     rewardItem.transform.SetParent(this.m_Reward);
                     rewardItem.transform.localScale = new UnityEngine.Vector3(0.8f, 0.8f, 0.8f);
-                    rewardItem.ShowInfo(current4.Key);
+                    rewardItem.ShowInfo(reward.Key);
                 }
             }
         }
@@ -961,11 +961,11 @@ public class TDPassSelectPanel : UIBoxBase
                     System.Collections.Generic.Dictionary<int, int> dictionary = new System.Collections.Generic.Dictionary<int, int>();
                     dictionary.Add(this.m_RewardID, this.m_RewardValue);
                     TDGetPropContextInfo info = new TDGetPropContextInfo(dictionary, new System.Collections.Generic.Dictionary<int, int>(), null, false, "Image/TDIcons/GetPanelTitle");
-                    TDGetPropPanel       d    = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(info, null);
+                    TDGetPropPanel       getPropPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(info, null);
 
-                    if (d != null)
+                    if (getPropPanel != null)
                     {
-                        d.Show();
+                        getPropPanel.Show();
                     }
 
                     // The state is set to 2 before the prop is added, so the same reward cannot be

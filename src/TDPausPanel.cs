@@ -24,7 +24,7 @@ public class TDPausPanel : UIBoxBase, IPurchase
     private UIText m_EndlessInfoText3;
     private int giftID = 0;
 
-    List<Transform> item_1_list = new List<Transform>();
+    List<Transform> m_GiftItems = new List<Transform>();
 
     int index = 0;
     float scale = 3.2f;
@@ -127,13 +127,13 @@ public class TDPausPanel : UIBoxBase, IPurchase
         }
         // Only the reference list is cleared here; the spawned items were already returned to the
         // pool in OnHide.
-        item_1_list.Clear();
+        m_GiftItems.Clear();
         foreach (KeyValuePair<int, int> PAIR in dict)
         {
             Transform item = SpawnManager.Instance.SpawnUI("Item01");
             if (item != null)
             {
-                item_1_list.Add(item);
+                m_GiftItems.Add(item);
                 item.SetParent(m_content.transform);
                 item.localScale = Vector3.one;
 
@@ -156,11 +156,11 @@ public class TDPausPanel : UIBoxBase, IPurchase
         PurchaseManager.Instance.UnRegisterNotify(this);
         TimeManager.Instance.GameResume();
 
-        // The pooled items are handed back but item_1_list is left filled until the next OnShow
+        // The pooled items are handed back but m_GiftItems is left filled until the next OnShow
         // clears it.
-        for (int i = 0; i < item_1_list.Count; i++)
+        for (int i = 0; i < m_GiftItems.Count; i++)
         {
-            SpawnManager.Instance.DespawnUI(item_1_list[i]);
+            SpawnManager.Instance.DespawnUI(m_GiftItems[i]);
         }
     }
     private void BuyGift(int id)

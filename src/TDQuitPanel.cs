@@ -14,9 +14,9 @@ public class TDQuitPanel : UIBoxBase
 {
     Transform m_Content;
 
-    Transform item;
+    Transform m_ItemTemplate;
 
-    List<Transform> item_1_list = new List<Transform>();
+    List<Transform> m_RewardItems = new List<Transform>();
     protected override void OnCreate()
     {
         base.OnCreate();
@@ -27,7 +27,7 @@ public class TDQuitPanel : UIBoxBase
 
         m_Content = transform.Find("RecommendGift/content");
 
-        item = transform.Find("Item");
+        m_ItemTemplate = transform.Find("Item");
 
     }
 
@@ -60,7 +60,7 @@ public class TDQuitPanel : UIBoxBase
         }
 
         // A SignDay of 6 or more skips the reward list. This return also skips clearing
-        // item_1_list, so OnHide can despawn the same items again.
+        // m_RewardItems, so OnHide can despawn the same items again.
         if (data.SignDay >= 6)
         {
             return;
@@ -80,27 +80,27 @@ public class TDQuitPanel : UIBoxBase
         }
 
 
-        item_1_list.Clear();
+        m_RewardItems.Clear();
         foreach (KeyValuePair<int, int> PAIR in dict)
         {
-            Transform item_1 = null;
+            Transform rewardItem = null;
             // A new one-slot prefab pool for the Item template is created and registered for each
             // reward entry before an instance is drawn from it.
-            PrefabPool prefabPool = MonoSingleton<PoolsManager>.Instance.CreatePrefabItem(item, 1, 1);
+            PrefabPool prefabPool = MonoSingleton<PoolsManager>.Instance.CreatePrefabItem(m_ItemTemplate, 1, 1);
             if (prefabPool != null)
             {
-                MonoSingleton<PoolsManager>.Instance.AddPrefabToPool("UIPool", prefabPool ,item.name);
-                item_1 = MonoSingleton<PoolsManager>.Instance.GetPrefabFromPool("UIPool", item.name);
+                MonoSingleton<PoolsManager>.Instance.AddPrefabToPool("UIPool", prefabPool ,m_ItemTemplate.name);
+                rewardItem = MonoSingleton<PoolsManager>.Instance.GetPrefabFromPool("UIPool", m_ItemTemplate.name);
             }
 
-            if (item_1 != null)
+            if (rewardItem != null)
             {
-                item_1.gameObject.SetActive(true);
-                item_1_list.Add(item_1);
-                item_1.SetParent(m_Content.transform);
-                item_1.localScale = Vector3.one;
-                item_1.Find("icon").GetComponent<UnityEngine.UI.Image>().sprite = ObjectLoader.GetSpriteBySpriteHolder(string.Format("Image/TDIcons/{0}", PAIR.Key));
-                item_1.Find("count").GetComponent<UnityEngine.UI.Text>().text = PAIR.Value.ToString();
+                rewardItem.gameObject.SetActive(true);
+                m_RewardItems.Add(rewardItem);
+                rewardItem.SetParent(m_Content.transform);
+                rewardItem.localScale = Vector3.one;
+                rewardItem.Find("icon").GetComponent<UnityEngine.UI.Image>().sprite = ObjectLoader.GetSpriteBySpriteHolder(string.Format("Image/TDIcons/{0}", PAIR.Key));
+                rewardItem.Find("count").GetComponent<UnityEngine.UI.Text>().text = PAIR.Value.ToString();
             }
         }
 
@@ -113,10 +113,10 @@ public class TDQuitPanel : UIBoxBase
         // IsQuit is cleared every time the panel closes, however it was closed.
         DataCenter.Instance.PlayerData.IsQuit = false;
 
-        for (int i = 0; i < item_1_list.Count; i++)
+        for (int i = 0; i < m_RewardItems.Count; i++)
         {
             // The items came from PoolsManager but are returned through SpawnManager.DespawnUI.
-            SpawnManager.Instance.DespawnUI(item_1_list[i]);
+            SpawnManager.Instance.DespawnUI(m_RewardItems[i]);
         }
         if (Application.loadedLevelName == "GameScreen")
         {

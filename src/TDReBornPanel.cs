@@ -20,7 +20,7 @@ public class TDReBornPanel : UIBoxBase, IPurchase
     UIText m_Price;
     UIText m_BtnBuyReBornText;
 
-    List<Transform> item_1_list = new List<Transform>();
+    List<Transform> m_GiftItems = new List<Transform>();
 
     protected override void OnCreate()
     {
@@ -47,9 +47,9 @@ public class TDReBornPanel : UIBoxBase, IPurchase
         TimeManager.Instance.GameResume();
         StopAllCoroutines();
 
-        for (int i = 0; i < item_1_list.Count; i++)
+        for (int i = 0; i < m_GiftItems.Count; i++)
         {
-            SpawnManager.Instance.DespawnUI(item_1_list[i]);
+            SpawnManager.Instance.DespawnUI(m_GiftItems[i]);
         }
     }
 
@@ -128,13 +128,13 @@ public class TDReBornPanel : UIBoxBase, IPurchase
                 dict.Add(PAIR.Key, PAIR.Value);
             }
         }
-        item_1_list.Clear();
+        m_GiftItems.Clear();
         foreach (KeyValuePair<int, int> PAIR in dict)
         {
             Transform item = SpawnManager.Instance.SpawnUI("Item03");
             if (item != null)
             {
-                item_1_list.Add(item);
+                m_GiftItems.Add(item);
                 item.SetParent(m_Content.transform);
                 item.localScale = Vector3.one;
 

@@ -188,30 +188,30 @@ public class TDRolePanel : UIBoxBase, IPurchase
             {
                 if (ConfigDataT<TDShopData>.dataMap.ContainsKey(SingletonNoMono<SystemCaller>.Instance.RolePopUpGift1()))
                 {
-                    TDGiftPanelData data1 = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.RolePopUpGift1(), null, turn, null, turn2);
+                    TDGiftPanelData data1 = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.RolePopUpGift1(), null, ShowSecondGiftOnConfirm, null, ShowSecondGiftOnCancel);
 
-                    void turn()
+                    void ShowSecondGiftOnConfirm()
                     {
                         if (ConfigDataT<TDShopData>.dataMap.ContainsKey(SingletonNoMono<SystemCaller>.Instance.RolePopUpGift2()))
                         {
-                            TDGiftPanelData data2 = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.RolePopUpGift2());
-                            TDGiftPanel panel2 = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data2);
-                            if (null != panel2)
+                            TDGiftPanelData giftData = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.RolePopUpGift2());
+                            TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(giftData);
+                            if (null != giftPanel)
                             {
-                                panel2.Show();
+                                giftPanel.Show();
                             }
                         }
                     }
 
-                    void turn2()
+                    void ShowSecondGiftOnCancel()
                     {
                         if (ConfigDataT<TDShopData>.dataMap.ContainsKey(SingletonNoMono<SystemCaller>.Instance.RolePopUpGift2()))
                         {
-                            TDGiftPanelData data3 = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.RolePopUpGift2());
-                            TDGiftPanel panel1 = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data3);
-                            if (null != panel1)
+                            TDGiftPanelData giftData = new TDGiftPanelData(SingletonNoMono<SystemCaller>.Instance.RolePopUpGift2());
+                            TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(giftData);
+                            if (null != giftPanel)
                             {
-                                panel1.Show();
+                                giftPanel.Show();
                             }
                         }
                     }
@@ -450,21 +450,21 @@ public class TDRolePanel : UIBoxBase, IPurchase
                 // The attribute row for the top level is keyed as maxGrde + roleID - 1. For
                 // example, maxGrde 10 on role 1101 gives row 1110. Its hp is the total number of
                 // pips.
-                int length = ConfigDataT<TDRoleAttrData>.dataMap[ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].maxGrde + m_ShowAndSelectRole.OnShowRoleID() - 1].hp;
+                int pipCount = ConfigDataT<TDRoleAttrData>.dataMap[ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].maxGrde + m_ShowAndSelectRole.OnShowRoleID() - 1].hp;
                 // This is read after AddRoleLevel, so it is the attribute row for the new level,
                 // and the flying pip aims at the newly filled slot.
-                int level = DataCenter.Instance.RoleDataHandle.BindIdWithLevel(m_ShowAndSelectRole.OnShowRoleID());
+                int attrID = DataCenter.Instance.RoleDataHandle.BindIdWithLevel(m_ShowAndSelectRole.OnShowRoleID());
 
                 animationPath.gameObject.SetActive(true);
 
                 // Child 0 of the path object is the template for the flying pip. The clone is
                 // parented to the path object so that the local-space nodes and the zero local
                 // position line up.
-                GameObject tempGo = Object.Instantiate(animationPath.transform.GetChild(0).gameObject);
-                tempGo.SetActive(true);
-                tempGo.transform.SetParent(animationPath.transform);
-                tempGo.transform.localScale = Vector3.one;
-                tempGo.transform.localPosition = Vector3.zero;
+                GameObject flyingPip = Object.Instantiate(animationPath.transform.GetChild(0).gameObject);
+                flyingPip.SetActive(true);
+                flyingPip.transform.SetParent(animationPath.transform);
+                flyingPip.transform.localScale = Vector3.one;
+                flyingPip.transform.localPosition = Vector3.zero;
                 // Nodes are copied so the last node can be replaced with the target pip without
                 // changing the iTweenPath asset.
                 Vector3[] path = new Vector3[animationPath.nodeCount];
@@ -473,15 +473,15 @@ public class TDRolePanel : UIBoxBase, IPurchase
                     path[i] = animationPath.nodes[i];
                 }
 
-                // The loop stops at i = hp - 1 of the new level and targets item length - hp. That
-                // is the front-most full pip under the back-to-front fill. With length 5 and hp 3
+                // The loop stops at i = hp - 1 of the new level and targets item pipCount - hp. That
+                // is the front-most full pip under the back-to-front fill. With pipCount 5 and hp 3
                 // it picks item 2. If hp were 0, i = 0 already matches and the target becomes the
                 // last item.
-                for (int i = 0; i < length; i++)
+                for (int i = 0; i < pipCount; i++)
                 {
-                    if (ConfigDataT<TDRoleAttrData>.dataMap[level].hp <= i + 1)
+                    if (ConfigDataT<TDRoleAttrData>.dataMap[attrID].hp <= i + 1)
                     {
-                        path[animationPath.nodeCount - 1] = m_HpItemList[length - i - 1].transform.position;
+                        path[animationPath.nodeCount - 1] = m_HpItemList[pipCount - i - 1].transform.position;
                         // Z is flattened to 0 so the tween path stays in the UI plane, since the
                         // pip's world position may carry depth.
                         path[animationPath.nodeCount - 1].z = 0;
@@ -490,7 +490,7 @@ public class TDRolePanel : UIBoxBase, IPurchase
                     }
                 }
 
-                GoPath(tempGo.transform, path, 1f);
+                GoPath(flyingPip.transform, path, 1f);
             }
             else
             {
@@ -537,15 +537,15 @@ public class TDRolePanel : UIBoxBase, IPurchase
     List<EffectItem> levelEff = new List<EffectItem>();
     public void LevelUpEffectShow()
     {
-        EffectItem obj = MonoSingleton<EffectManager>.Instance.PlayEffect(m_shadow.transform, "role_levelup_fx", false, true, true);
+        EffectItem levelUpEffect = MonoSingleton<EffectManager>.Instance.PlayEffect(m_shadow.transform, "role_levelup_fx", false, true, true);
         // Effects are tracked so OnHide can return them to the spawn pool. Each upgrade adds
         // another entry.
-        levelEff.Add(obj);
-        Renderer[] rs = obj.gameObject.GetComponentsInChildren<Renderer>();
+        levelEff.Add(levelUpEffect);
+        Renderer[] rs = levelUpEffect.gameObject.GetComponentsInChildren<Renderer>();
         for (int i = 0; i < rs.Length; ++i)
             rs[i].sortingOrder += (pSortingOrder + 1);
-        obj.transform.localScale = new Vector3(1f, 1f, 1f);
-        obj.transform.localRotation = Quaternion.identity;
+        levelUpEffect.transform.localScale = new Vector3(1f, 1f, 1f);
+        levelUpEffect.transform.localRotation = Quaternion.identity;
     }
     #endregion
 

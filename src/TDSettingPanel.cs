@@ -7,7 +7,7 @@ public class TDSettingPanel : UIBoxBase
     private UnityEngine.UI.Toggle m_ToggleSound;
 
     private Transform m_Content; //道具父物体
-    List<Transform> item_1_list = new List<Transform>(); // 道具列表
+    List<Transform> m_GiftItems = new List<Transform>(); // 道具列表
     private UIText m_BuyBtnText;
     public TDSettingPanel()
         : base()
@@ -92,14 +92,14 @@ public class TDSettingPanel : UIBoxBase
 
         // Slots from the previous show were returned to the pool in OnHide, so the list holds only
         // this show's slots.
-        item_1_list.Clear();
+        m_GiftItems.Clear();
 
         foreach (var item in itemDict)
         {
             Transform spawnItem = SpawnManager.Instance.SpawnUI("Item01", 1);
             if (spawnItem != null)
             {
-                item_1_list.Add(spawnItem);
+                m_GiftItems.Add(spawnItem);
                 spawnItem.SetParent(m_Content.transform);
                 // Reparenting keeps the world scale, so the local scale is reset to match the
                 // content layout.
@@ -118,8 +118,8 @@ public class TDSettingPanel : UIBoxBase
         base.OnHide();
         // Every pooled slot spawned in OnShow is returned here, so slots do not pile up under
         // m_Content across shows.
-        for (int i = 0; i < item_1_list.Count; i++)
-            SpawnManager.Instance.DespawnUI(item_1_list[i]);
+        for (int i = 0; i < m_GiftItems.Count; i++)
+            SpawnManager.Instance.DespawnUI(m_GiftItems[i]);
     }
 
     void OnBtnCloseClick(GameObject go)

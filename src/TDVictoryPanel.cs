@@ -69,7 +69,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
     private Queue<UITweenerBase> m_StarsList = new Queue<UITweenerBase>();
    
     private int curGamePass;
-    private PassDataHandle psd;
+    private PassDataHandle m_PassData;
 
     private Transform m_MissionItem;    // 任务项目
     private Transform m_MissionItemParent;  // 任务项目
@@ -103,7 +103,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
     }
     /// <summary>
     /// Order matters here: buttons stay hidden until the tween chain ends, and the stars and
-    /// rewards are worked out before the unlock step below moves psd.curGamePass on. The field
+    /// rewards are worked out before the unlock step below moves m_PassData.curGamePass on. The field
     /// curGamePass keeps the cleared level for ShowReward.
     /// </summary>
     protected override void OnShow()
@@ -124,7 +124,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
         }
         GetElement<UIButton>("BottomBar/NextPass").Hide();
         GetElement<UIButton>("BottomBar/MainMenu").Hide();
-        psd = DataCenter.Instance.PassData;
+        m_PassData = DataCenter.Instance.PassData;
         // The title icon's old finished callbacks are removed so a second showing doesn't attach
         // ShowGetPropPanel to it twice.
         m_StarsList.Clear();
@@ -134,7 +134,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
             item.RemoveAllOnFinished();
             item.gameObject.SetActive(false);
         }
-        curGamePass = psd.curGamePass;       
+        curGamePass = m_PassData.curGamePass;       
         StarCount = GameData.Instance.CountStar(ConfigDataT<PassData>.dataMap[curGamePass].missionID, ConfigDataT<PassData>.dataMap[curGamePass].missionValue);
         // PlayStarsAnim takes only the title icon. The star and background tweeners are queued
         // further down in this method, and ShowGetPropPanel plays them one by one as each tween
@@ -158,7 +158,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
         }
         // The paid-member bonus is 1.2x, truncated per entry and per tier before summing. For
         // example, 3 and 3 become 3 + 3 = 6, not 7 (3 * 1.2 = 3.6, truncated to 3).
-        bool ftag = DataCenter.Instance.PlayerData.Vip > 0;
+        bool isVip = DataCenter.Instance.PlayerData.Vip > 0;
         Dictionary<int, int> RewardDic = new Dictionary<int, int>();
         // The raw config dictionary of each tier is queued, so the per-star popups show the
         // amounts before the bonus.
@@ -170,11 +170,11 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
             {
                 if (RewardDic.ContainsKey(item.Key))
                 {
-                    RewardDic[item.Key] = RewardDic[item.Key] + (ftag ? (int)(item.Value * 1.2f) : item.Value);
+                    RewardDic[item.Key] = RewardDic[item.Key] + (isVip ? (int)(item.Value * 1.2f) : item.Value);
                 }
                 else
                 {
-                    RewardDic.Add(item.Key, (ftag ? (int)(item.Value * 1.2f) : item.Value));
+                    RewardDic.Add(item.Key, (isVip ? (int)(item.Value * 1.2f) : item.Value));
                 }
             }
             m_StarQueue.Enqueue(ConfigDataT<PassData>.dataMap[curGamePass].oneStarReward);
@@ -187,11 +187,11 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
             {
                 if (RewardDic.ContainsKey(item.Key))
                 {
-                    RewardDic[item.Key] = RewardDic[item.Key] + (ftag ? (int)(item.Value * 1.2f) : item.Value);
+                    RewardDic[item.Key] = RewardDic[item.Key] + (isVip ? (int)(item.Value * 1.2f) : item.Value);
                 }
                 else
                 {
-                    RewardDic.Add(item.Key, (ftag ? (int)(item.Value * 1.2f) : item.Value));
+                    RewardDic.Add(item.Key, (isVip ? (int)(item.Value * 1.2f) : item.Value));
                 }
             }
             m_StarQueue.Enqueue(ConfigDataT<PassData>.dataMap[curGamePass].twoStarReward);
@@ -204,11 +204,11 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
             {
                 if (RewardDic.ContainsKey(item.Key))
                 {
-                    RewardDic[item.Key] = RewardDic[item.Key] + (ftag ? (int)(item.Value * 1.2f) : item.Value);
+                    RewardDic[item.Key] = RewardDic[item.Key] + (isVip ? (int)(item.Value * 1.2f) : item.Value);
                 }
                 else
                 {
-                    RewardDic.Add(item.Key, (ftag ? (int)(item.Value * 1.2f) : item.Value));
+                    RewardDic.Add(item.Key, (isVip ? (int)(item.Value * 1.2f) : item.Value));
                 }
             }
             m_StarQueue.Enqueue(ConfigDataT<PassData>.dataMap[curGamePass].threeStarReward);
@@ -233,12 +233,12 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
         }  
         // Unlocks only when the cleared level is the highest unlocked and below MaxPassCount. Both
         // indices move to the next level, and its PassInfo entry starts at 0.
-        if (psd.curUnlockPass == psd.curGamePass && psd.curGamePass < psd.MaxPassCount)
+        if (m_PassData.curUnlockPass == m_PassData.curGamePass && m_PassData.curGamePass < m_PassData.MaxPassCount)
         {
-            psd.curUnlockPass++;
-            psd.curGamePass++;
-            psd.PassInfo[psd.curUnlockPass] = 0;
-            DataCenter.Instance.PassData = psd;
+            m_PassData.curUnlockPass++;
+            m_PassData.curGamePass++;
+            m_PassData.PassInfo[m_PassData.curUnlockPass] = 0;
+            DataCenter.Instance.PassData = m_PassData;
         }
         RoleService.Instance.GetRunningRole().RoleAnimator.Stop();
     }
@@ -445,11 +445,11 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
     {
         if (m_StarQueue.Count > 0)
         {
-            Dictionary<int, int> temp = new Dictionary<int, int>();
-            temp = m_StarQueue.Dequeue();
+            Dictionary<int, int> tierReward = new Dictionary<int, int>();
+            tierReward = m_StarQueue.Dequeue();
             if (StartNum == 1)
             {
-                TDGetPropContextInfo info = new TDGetPropContextInfo(temp, new Dictionary<int, int>(), () =>{ ShowReward(); }, false, "Image/TDIcons/start_1");
+                TDGetPropContextInfo info = new TDGetPropContextInfo(tierReward, new Dictionary<int, int>(), () =>{ ShowReward(); }, false, "Image/TDIcons/start_1");
                 var page = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(info);
                 if (null != page)
                 {
@@ -458,7 +458,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
             }
             else if (StartNum == 2)
             {
-                TDGetPropContextInfo info = new TDGetPropContextInfo(temp, new Dictionary<int, int>(), () => { ShowReward(); },false, "Image/TDIcons/start_2");
+                TDGetPropContextInfo info = new TDGetPropContextInfo(tierReward, new Dictionary<int, int>(), () => { ShowReward(); },false, "Image/TDIcons/start_2");
                 var page = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(info);
                 if (null != page)
                 {
@@ -467,7 +467,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
             }
             else if (StartNum == 3)
             {
-                TDGetPropContextInfo info = new TDGetPropContextInfo(temp, new Dictionary<int, int>(), () => { ShowReward(); },false, "Image/TDIcons/start_3");
+                TDGetPropContextInfo info = new TDGetPropContextInfo(tierReward, new Dictionary<int, int>(), () => { ShowReward(); },false, "Image/TDIcons/start_3");
                 var page = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(info);
                 if (null != page)
                 {

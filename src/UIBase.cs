@@ -18,11 +18,11 @@ public abstract class UIBase : MonoBehaviour
 
     protected bool mInit = false;
 
-    bool _isSameple = false;
+    bool _isSample = false;
     public bool IsSample
     {
-        set { _isSameple = value; }
-        get { return _isSameple; }
+        set { _isSample = value; }
+        get { return _isSample; }
     }
 
     public bool pInit
@@ -174,11 +174,11 @@ public abstract class UIBase : MonoBehaviour
 
         T element = null;
         // The path must exist. Reading gameObject on a null Find result throws.
-        GameObject go1 = transform.Find(childNode).gameObject;
-        element = go1.GetComponent(typeof(T)) as T;
+        GameObject go = transform.Find(childNode).gameObject;
+        element = go.GetComponent(typeof(T)) as T;
         if (element == null)
         {
-            element = go1.AddComponent(typeof(T)) as T;
+            element = go.AddComponent(typeof(T)) as T;
         }
 
         mElementList.Add(element);
@@ -186,7 +186,7 @@ public abstract class UIBase : MonoBehaviour
         {
             dynamicElements = new List<UIElement>();
         }
-        element.Root = go1.transform;
+        element.Root = go.transform;
         element.Create();
         element.Init();
         return element;
@@ -212,8 +212,8 @@ public abstract class UIBase : MonoBehaviour
         // Without a '/', the clone becomes a sibling of the template. Otherwise the text before
         // the last '/' is the parent path under this panel and the rest is the name. For example
         // "List/Item3" goes under "List" and is named "Item3".
-        int flag = name.IndexOf('/');
-        if (flag < 0)
+        int slashIndex = name.IndexOf('/');
+        if (slashIndex < 0)
         {
             upNode = childNode.transform.parent;
         }
@@ -228,7 +228,7 @@ public abstract class UIBase : MonoBehaviour
             // An unknown parent path leaves the clone at the scene root.
             go.transform.SetParent(upNode, false);
         }
-        go.name = flag < 0 ? name : name.Substring(name.LastIndexOf('/') + 1, name.Length - name.LastIndexOf('/') - 1);
+        go.name = slashIndex < 0 ? name : name.Substring(name.LastIndexOf('/') + 1, name.Length - name.LastIndexOf('/') - 1);
         // The local transform is reset so the clone sits at its parent's origin wherever the
         // template was.
         go.transform.localPosition = Vector3.zero;

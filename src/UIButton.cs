@@ -18,9 +18,9 @@ public class UIButton : UIImage, IPointerDownHandler, IPointerUpHandler, IPointe
     [SerializeField]
     private float _delay = 0.2f;
 
-    bool isClick = false;
+    bool canClick = false;
 
-    float lastIsDownTime = 0;
+    float lastClickTime = 0;
 
 
     bool _needAnimate = true;
@@ -88,11 +88,11 @@ public class UIButton : UIImage, IPointerDownHandler, IPointerUpHandler, IPointe
     public void OnPointerClick(PointerEventData eventData)
     {
         // A click while disarmed is dropped. With no onClick bound, the arm is kept.
-        if (onClick != null && isClick) 
+        if (onClick != null && canClick) 
         {
             onClick.Invoke(gameObject);
-            isClick = false;
-            lastIsDownTime = Time.unscaledTime;
+            canClick = false;
+            lastClickTime = Time.unscaledTime;
         }
     }
 
@@ -117,14 +117,14 @@ public class UIButton : UIImage, IPointerDownHandler, IPointerUpHandler, IPointe
 
     void Update()
     {
-        if (!isClick)
+        if (!canClick)
         {
             // Re-arms only when more than _delay real seconds (0.2 by default) have passed since the
             // last accepted click.
-            if (Time.unscaledTime - lastIsDownTime > _delay)
+            if (Time.unscaledTime - lastClickTime > _delay)
             {
-                lastIsDownTime = Time.unscaledTime;
-                isClick = true;
+                lastClickTime = Time.unscaledTime;
+                canClick = true;
             }
         }
     }

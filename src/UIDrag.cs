@@ -13,8 +13,8 @@ public class UIDrag : MonoBehaviour, IPointerExitHandler, IPointerDownHandler, I
     private bool isDrag;
     [SerializeField]
     private float fFingerMoveHorizThreshold = 12f;
-    private float fFingerMoveHorizThresholdX;
-    private float fFingerMoveHorizThresholdY;
+    private float fPressStartX;
+    private float fPressStartY;
     [SerializeField]
     private float fFingerMoveVertThreshold = 16f;
     
@@ -32,9 +32,8 @@ public class UIDrag : MonoBehaviour, IPointerExitHandler, IPointerDownHandler, I
     public void OnPointerDown(PointerEventData eventData)
     {
         isDrag = true;
-        // Despite their names, these two fields hold the press start position, not thresholds.
-        fFingerMoveHorizThresholdX = Input.mousePosition.x;
-        fFingerMoveHorizThresholdY = Input.mousePosition.y;
+        fPressStartX = Input.mousePosition.x;
+        fPressStartY = Input.mousePosition.y;
     }
 
     public void OnPointerUp(PointerEventData eventData)
@@ -42,13 +41,13 @@ public class UIDrag : MonoBehaviour, IPointerExitHandler, IPointerDownHandler, I
         if (isDrag == true)
         {
             isDrag = false;
-            float fh = Input.mousePosition.x - fFingerMoveHorizThresholdX;
-            float fv = Input.mousePosition.y - fFingerMoveHorizThresholdY;
+            float dx = Input.mousePosition.x - fPressStartX;
+            float dy = Input.mousePosition.y - fPressStartY;
             // A downward screen movement (negative y) that is mostly vertical raises the up event,
             // with a 12-pixel default threshold.
-            if ((fv < 0) && (Mathf.Abs(fh) < Mathf.Abs(fv)))
+            if ((dy < 0) && (Mathf.Abs(dx) < Mathf.Abs(dy)))
             {
-                if ((fv < -fFingerMoveHorizThreshold))
+                if ((dy < -fFingerMoveHorizThreshold))
                 {
                     if ((this.m_OnDragUP != null))
                     {
@@ -56,17 +55,17 @@ public class UIDrag : MonoBehaviour, IPointerExitHandler, IPointerDownHandler, I
                     }
                 }
             }
-            else if ((Mathf.Abs(fh) * Screen.height >= Mathf.Abs(fv) * Screen.width))
+            else if ((Mathf.Abs(dx) * Screen.height >= Mathf.Abs(dy) * Screen.width))
             {
                 // A horizontal gesture within the threshold either way fires nothing.
-                if ((fh < -fFingerMoveHorizThreshold))
+                if ((dx < -fFingerMoveHorizThreshold))
                 {
                     if ((this.m_OnDragLeft != null))
                     {
                         this.m_OnDragLeft.Invoke();
                     }
                 }
-                else if ((fh > fFingerMoveHorizThreshold))
+                else if ((dx > fFingerMoveHorizThreshold))
                 {
                     if ((this.m_OnDragRight != null))
                     {
@@ -74,7 +73,7 @@ public class UIDrag : MonoBehaviour, IPointerExitHandler, IPointerDownHandler, I
                     }
                 }
             }
-            else if ((fv > fFingerMoveVertThreshold))
+            else if ((dy > fFingerMoveVertThreshold))
             {
                 if ((this.m_OnDragDown != null))
                 {
@@ -90,7 +89,7 @@ public class UIDrag : MonoBehaviour, IPointerExitHandler, IPointerDownHandler, I
     public void OnPointerExit(PointerEventData eventData)
     {
         isDrag = false;
-        fFingerMoveHorizThresholdX = 0f;
-        fFingerMoveHorizThresholdY = 0f;
+        fPressStartX = 0f;
+        fPressStartY = 0f;
     }
 }

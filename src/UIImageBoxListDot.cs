@@ -68,23 +68,23 @@ public class UIImageBoxListDot : UIImageBoxDot
         // Rewards always come from entry 7 of SDaysData, whatever the arguments. Each key is
         // appended to pathImg, so "Icon/" with key 5 gives "Icon/5".
         Dictionary<int, int> reward = ConfigDataT<SDaysData>.dataMap[7].reward;
-        int InitCount = 0;
+        int slot = 0;
         foreach (var item in reward)
         {
-            ContextImg[InitCount].overrideSprite = ObjectLoader.GetSpriteBySpriteHolder(pathImg + item.Key.ToString());
+            ContextImg[slot].overrideSprite = ObjectLoader.GetSpriteBySpriteHolder(pathImg + item.Key.ToString());
             if (item.Value >= 1000)
             {
                 // Whole thousands, so 2500 gives "x2k".
-                ContextCount[InitCount].text = "x" + item.Value / 1000 + "k";
+                ContextCount[slot].text = "x" + item.Value / 1000 + "k";
             }
             else
             {
-                ContextCount[InitCount].text = "x" + item.Value.ToString();
+                ContextCount[slot].text = "x" + item.Value.ToString();
             }
-            InitCount += 1;
+            slot += 1;
             // At most three rewards are shown. With fewer, the remaining slots keep their earlier
             // contents.
-            if (InitCount == 3)
+            if (slot == 3)
             {
                 break;
             }

@@ -23,14 +23,14 @@ public class UIImageTextDot : UIImage
 		Give = transform.Find ("Give");
     }
 
-    public void refresh(string pathImg,int ImgName ,string count,bool showTxt = true, bool isGive=false, UIBoxBase xBoxBase=null)
+    public void refresh(string pathImg,int propID ,string count,bool showTxt = true, bool isGive=false, UIBoxBase xBoxBase=null)
     {
-        conImg.overrideSprite = ObjectLoader.GetSpriteBySpriteHolder(pathImg+ImgName);
+        conImg.overrideSprite = ObjectLoader.GetSpriteBySpriteHolder(pathImg+propID);
 
         conImg.gameObject.SetActive(true);
-        // ImgName is both the sprite name suffix and the prop config key; count "3" shows the
+        // propID is both the sprite name suffix and the prop config key; count "3" shows the
         // prop's name followed by "x3".
-        tfText.text = ConfigDataT<TDPropData>.dataMap[ImgName].name + "x" + count;
+        tfText.text = ConfigDataT<TDPropData>.dataMap[propID].name + "x" + count;
         uiBoxBase = xBoxBase;
         // The coroutine runs on GameInterface.Instance, so it does not depend on this object being
         // active.

@@ -719,21 +719,21 @@ public class UIManager : SystemBase
     /// </summary>
     public int Dict_Key(Dictionary<int, int> _dic,int _dicNext=1)
     {
-        Dictionary<int,int>.Enumerator _dict = _dic.GetEnumerator();
+        Dictionary<int,int>.Enumerator enumerator = _dic.GetEnumerator();
         for (int i=0;i<_dicNext;i++)
         {
-            _dict.MoveNext();
+            enumerator.MoveNext();
         }
-        return _dict.Current.Key;
+        return enumerator.Current.Key;
     }
     public KeyValuePair<int ,int > Dict_KeyValue(Dictionary<int, int> _dic, int _dicNext = 1)
     {
-        Dictionary<int, int>.Enumerator _dict = _dic.GetEnumerator();
+        Dictionary<int, int>.Enumerator enumerator = _dic.GetEnumerator();
         for (int i = 0; i < _dicNext; i++)
         {
-            _dict.MoveNext();
+            enumerator.MoveNext();
         }
-        KeyValuePair<int,int>  _value = new KeyValuePair<int, int>(_dict.Current.Key, _dict.Current.Value);
+        KeyValuePair<int,int>  _value = new KeyValuePair<int, int>(enumerator.Current.Key, enumerator.Current.Value);
         return _value;
     }
     /// <summary>
@@ -741,33 +741,33 @@ public class UIManager : SystemBase
     /// </summary>
     public bool isRealProp(int propId)
     {
-        bool b = false;
+        bool isReal = false;
         switch (propId)
         {
             case 20016:
-                b = true;
+                isReal = true;
                 break;
             case 20017:
-                b = true;
+                isReal = true;
                 break;
             case 20018:
-                b = true;
+                isReal = true;
                 break;
             case 20019:
-                b = true;
+                isReal = true;
                 break;
             case 20020:
-                b = true;
+                isReal = true;
                 break;
             case 20021:
-                b = true;
+                isReal = true;
                 break;
             case 20022:
-                b = true;
+                isReal = true;
                 break;
         default:
             break;
         }
-        return b;
+        return isReal;
     }
 }

@@ -167,7 +167,7 @@ public class VictoryPanel : UIBoxBase
 
         //根据通过的目标数给关卡赋值
         var roleHandle = DataCenter.Instance.RoleDataHandle;
-        int roleLevel = roleHandle.BindIdWithLevel(roleHandle.curRoleID);//在表里面 能匹配到具体id的数据
+        int roleAttrID = roleHandle.BindIdWithLevel(roleHandle.curRoleID);//在表里面 能匹配到具体id的数据
         // Clearing the level is worth one star, and each reached goal adds one. Example: with two
         // goals and one reached, star is 2.
         int star = 1;
@@ -217,7 +217,7 @@ public class VictoryPanel : UIBoxBase
         }
 
         //分数计算
-        float scoreAdd = ConfigDataT<RoleAttrData>.dataMap[roleLevel].scoreAdd / 100f + 1;
+        float scoreAdd = ConfigDataT<RoleAttrData>.dataMap[roleAttrID].scoreAdd / 100f + 1;
         int score = (int)(GameData.Instance.CurScore * scoreAdd);
         //每关通过之后都有一个最高分
         if (score > passData.HighScores[passData.curGamePass - 1])
@@ -233,9 +233,9 @@ public class VictoryPanel : UIBoxBase
 
         StringBuilder coinStringBuilder = new StringBuilder();
         // Example: passRewards 50 with goldAdd 10 gives (int)(50 * 1.1) = 55.
-        float goldAdd = ConfigDataT<RoleAttrData>.dataMap[roleLevel].goldAdd / 100f + 1;
-        int diamonAdd = ConfigDataT<PassData>.dataMap[passData.curGamePass].passRewards;   //每一关通过之后的奖励金币
-        int gold = (int)(diamonAdd * goldAdd);
+        float goldAdd = ConfigDataT<RoleAttrData>.dataMap[roleAttrID].goldAdd / 100f + 1;
+        int passReward = ConfigDataT<PassData>.dataMap[passData.curGamePass].passRewards;   //每一关通过之后的奖励金币
+        int gold = (int)(passReward * goldAdd);
         coinStringBuilder.AppendFormat("金币： <color=#FFFF00>{0}</color>", gold);
         CoinNum.SetText(coinStringBuilder.ToString());
 
@@ -294,8 +294,8 @@ public class VictoryPanel : UIBoxBase
 
         // Draws maxHp hearts, with the first initialHp white and the rest cyan. Example: initialHp
         // 3 and maxHp 5 give 3 white and 2 cyan.
-        int cruValue = ConfigDataT<RoleAttrData>.dataMap[roleDataHandle.BindIdWithLevel(onShowRoleID)].initialHp;
-        int maxValue = ConfigDataT<RoleData>.dataMap[onShowRoleID].maxHp;
+        int initialHp = ConfigDataT<RoleAttrData>.dataMap[roleDataHandle.BindIdWithLevel(onShowRoleID)].initialHp;
+        int maxHp = ConfigDataT<RoleData>.dataMap[onShowRoleID].maxHp;
         int maxLv = ConfigDataT<RoleData>.dataMap[onShowRoleID].maxGrde;
         int level = roleDataHandle.RoleLevelDic[onShowRoleID];
 
@@ -305,7 +305,7 @@ public class VictoryPanel : UIBoxBase
             charaAni.SetTrigger("ShowTrigger");
         }
 
-        for (int i = 0; i < maxValue; i++)
+        for (int i = 0; i < maxHp; i++)
         {
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.AppendFormat("HeartImg{0}", i);
@@ -313,7 +313,7 @@ public class VictoryPanel : UIBoxBase
 
             if (i == 0)
                 heartImg.IsSample = true;
-            heartImg.SetColor(i < cruValue ? Color.white : Color.cyan);
+            heartImg.SetColor(i < initialHp ? Color.white : Color.cyan);
         }
         StringBuilder stringBuilderLv = new StringBuilder();
         stringBuilderLv.AppendFormat("{0}/{1}", level, maxLv);
@@ -390,13 +390,13 @@ public class VictoryPanel : UIBoxBase
             int costValue = ConfigDataT<RoleData>.dataMap[onShowRoleID].costValue;
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.AppendFormat("是否花费<color=#3A5FCD>{0}{1}</color>购买该角色？", ConfigDataT<PropData>.dataMap[costTypeID].tips, costValue);
-            DLTipPanel m_InternetQuitTPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<DLTipPanel>(new TipData(EnumDataDef.TipType.ConfirmCancle, stringBuilder.ToString(), null, null));
-            if (null != m_InternetQuitTPanel)
+            DLTipPanel tipPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<DLTipPanel>(new TipData(EnumDataDef.TipType.ConfirmCancle, stringBuilder.ToString(), null, null));
+            if (null != tipPanel)
             {
-                m_InternetQuitTPanel.Show();
+                tipPanel.Show();
             }
 
-            m_InternetQuitTPanel.OnTipConfirm = OnConfirmBuyRole;
+            tipPanel.OnTipConfirm = OnConfirmBuyRole;
         }
         else
         {       //否则就是购买

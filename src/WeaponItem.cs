@@ -22,17 +22,17 @@ public class WeaponItem : UIElement
         targetIdleUnit.pRenderTexObj.pCamera.GetComponentInChildren<PlayerEquipBinder>().ClearWeaponTransforn();
         // Same binder lookup as the clear above; it must exist under the render camera or this
         // throws.
-        PlayerEquipBinder tmp = targetIdleUnit.pRenderTexObj.pCamera.GetComponentInChildren<PlayerEquipBinder>();
-        CreateWeapon(tmp.firstEquipTransform);
+        PlayerEquipBinder binder = targetIdleUnit.pRenderTexObj.pCamera.GetComponentInChildren<PlayerEquipBinder>();
+        CreateWeapon(binder.firstEquipTransform);
         // Role 4101 also gets a copy on the second mount point.
         if (OnRoleId.Equals(4101))
         {
-            CreateWeapon(tmp.secondEquipTransform);
+            CreateWeapon(binder.secondEquipTransform);
         }
     }
 
     //生产武器
-    private void CreateWeapon(Transform transform)
+    private void CreateWeapon(Transform mountPoint)
     {
         GameObject ZBOBJ = null;
         RoleDataHandle roleDataHandle = DataCenter.Instance.RoleDataHandle;
@@ -53,7 +53,7 @@ public class WeaponItem : UIElement
         {
             // Local transform is reset after parenting so the weapon sits exactly on the mount
             // point.
-            ZBOBJ.transform.parent = transform;
+            ZBOBJ.transform.parent = mountPoint;
             ZBOBJ.transform.localPosition = Vector3.zero;
             ZBOBJ.transform.localRotation = Quaternion.Euler(0, 0, 0);
             ZBOBJ.transform.localScale = Vector3.one;
