@@ -63,11 +63,11 @@ public class InputFeedback : SystemBase
                 Vector2 localPoint = Vector2.zero;
                 // Turns the screen point into a local point on the canvas through the UI camera,
                 // so the effect lands under the tap.
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(UIManager.Instance.pCanvase.transform as RectTransform, pos, UIManager.Instance.pUICamera, out localPoint);
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(UIManager.Instance.pCanvas.transform as RectTransform, pos, UIManager.Instance.pUICamera, out localPoint);
                 pos = localPoint;
                 RectTransform tran = SpawnManager.Instance.SpawnItemByPath(FEED_BACK_PATH, (int)EAssetType.EAT_Item) as RectTransform;
                 // Passing false keeps the local values instead of preserving the world position.
-                tran.SetParent(UIManager.Instance.pCanvase.transform, false);
+                tran.SetParent(UIManager.Instance.pCanvas.transform, false);
                 tran.anchoredPosition = pos;
                 FeedbackUnit fbu = new FeedbackUnit();
                 fbu.feedBackTrans = tran;

@@ -22,8 +22,8 @@ public class UIDepth : MonoBehaviour {
         {
             // Non-interface objects such as particles or meshes set the order on every child
             // renderer instead.
-            var renderes = this.GetComponentsInChildren<Renderer>();
-            foreach (var item in renderes)
+            var renderers = this.GetComponentsInChildren<Renderer>();
+            foreach (var item in renderers)
             {
                 item.sortingOrder = order;
             }

@@ -65,7 +65,7 @@ public class UIManager : SystemBase
     }
 
     public List<UIBoxBase> pNormalList { get { return mNormalList; } }
-    public Canvas pCanvase { get { return mCanvas; } }
+    public Canvas pCanvas { get { return mCanvas; } }
     public Transform pUIPageRoot { get { return mUIPageRoot; } }
     public EventSystem pEventSystem { get { return mEventSystem; } }
     public Camera pUICamera { get { return mUICamera; } }
