@@ -184,11 +184,11 @@ public class TDBuyRolePanel : UIBoxBase, IPurchase
         // The cost type picks the currency word in the label: 60002 and 60001 are two in-game
         // currencies and 0 is a real-money price. Any other cost type leaves the previous label
         // text in place.
-        if (ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costType == 60002) {
+        if (ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costType == (int)EnumDataDef.TDPropDataName.owndiamond) {
             // The name and price read m_OnShowRoleID while the branch reads the displayed role;
             // both must name the same role for the label to match.
             m_BtnBuyRoleText.SetText (string.Format ("<size=25>招募{0}</size>\n<size=20>购买仅需{1}元宝</size>",ConfigDataT<TDRoleData>.dataMap[m_OnShowRoleID].name,ConfigDataT<TDRoleData>.dataMap[m_OnShowRoleID].costValue));
-        }else if (ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costType == 60001) {
+        }else if (ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costType == (int)EnumDataDef.TDPropDataName.owngold) {
             m_BtnBuyRoleText.SetText (string.Format ("<size=25>招募{0}</size>\n<size=20>购买仅需{1}玉币</size>",ConfigDataT<TDRoleData>.dataMap[m_OnShowRoleID].name,ConfigDataT<TDRoleData>.dataMap[m_OnShowRoleID].costValue));
         }else if (ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costType == 0) {
             m_BtnBuyRoleText.SetText (string.Format ("<size=25>招募{0}</size>\n<size=20>购买仅需{1}元</size>",ConfigDataT<TDRoleData>.dataMap[m_OnShowRoleID].name,ConfigDataT<TDRoleData>.dataMap[m_OnShowRoleID].costValue));

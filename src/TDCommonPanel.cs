@@ -98,10 +98,10 @@ public class TDCommonPanel : UIBoxBase
     /// </summary>
     public void CommonUiInfoRefresh(object param)
     {
-        m_GoldText.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[60001].ToString());
-        m_DiamondText.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[60002].ToString());
-        m_EnergyText.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[60000].ToString());
-        m_CaoText.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[60003].ToString());
+        m_GoldText.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[(int)EnumDataDef.TDPropDataName.owngold].ToString());
+        m_DiamondText.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[(int)EnumDataDef.TDPropDataName.owndiamond].ToString());
+        m_EnergyText.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[(int)EnumDataDef.TDPropDataName.ownenergy].ToString());
+        m_CaoText.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[(int)EnumDataDef.TDPropDataName.owncao].ToString());
     }
 
     /// <summary>

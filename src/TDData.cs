@@ -857,31 +857,31 @@ public class LocalSetting
                     // remaining type "1" prop stays 0.
                     if (SystemCaller.Instance.BTOffice() == (int)ValueType.isAd)
                     {
-                        if (keyItem.Key == 60001)
+                        if (keyItem.Key == (int)EnumDataDef.TDPropDataName.owngold)
                         {
                             tLocalInfo[keyItem.Key] = TDGameGlobalData.Instance.BTowngold;
                         }
-                        else if (keyItem.Key == 60002)
+                        else if (keyItem.Key == (int)EnumDataDef.TDPropDataName.owndiamond)
                         {
                             tLocalInfo[keyItem.Key] = TDGameGlobalData.Instance.BTowndiamond;
                         }
-                        else if (keyItem.Key == 60000)
+                        else if (keyItem.Key == (int)EnumDataDef.TDPropDataName.ownenergy)
                         {
                             tLocalInfo[keyItem.Key] = TDGameGlobalData.Instance.BTownenergy;
                         }
-                        else if (keyItem.Key == 60009)
+                        else if (keyItem.Key == (int)EnumDataDef.TDPropDataName.ownshield)
                         {
                             tLocalInfo[keyItem.Key] = TDGameGlobalData.Instance.BTownshield;
                         }
-                        else if (keyItem.Key == 60010 || keyItem.Key == 60003
-                                || keyItem.Key == 60004 
-                                || keyItem.Key == 60005 || keyItem.Key == 60008
-                                || keyItem.Key == 60006 || keyItem.Key == 60007)
+                        else if (keyItem.Key == 60010 || keyItem.Key == (int)EnumDataDef.TDPropDataName.owncao
+                                || keyItem.Key == (int)EnumDataDef.TDPropDataName.ownmu 
+                                || keyItem.Key == (int)EnumDataDef.TDPropDataName.ownsha || keyItem.Key == (int)EnumDataDef.TDPropDataName.ownshi
+                                || keyItem.Key == (int)EnumDataDef.TDPropDataName.ownye || keyItem.Key == (int)EnumDataDef.TDPropDataName.ownyu)
                         {
                             tLocalInfo[keyItem.Key] = 99;
                         }
                     }
-                    else if(keyItem.Key == 60000)
+                    else if(keyItem.Key == (int)EnumDataDef.TDPropDataName.ownenergy)
                     {
                         tLocalInfo[keyItem.Key] = EnergyManager.Instance.EneryInit();
                     }

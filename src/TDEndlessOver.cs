@@ -47,11 +47,11 @@ public class TDEndlessOver : UIBoxBase
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false, true, EnumDataDef.AudioType.Sound, 0f);
         PlayerData player = DataCenter.Instance.PlayerData;
         int cost = SingletonNoMono<TDGameGlobalData>.Instance.energyPassConsume;
-        if (player.TDPropDataInfo[60000] >= cost)
+        if (player.TDPropDataInfo[(int)EnumDataDef.TDPropDataName.ownenergy] >= cost)
         {
             Hide();
             GameStateManager.Instance.ChangeGS<GSEndless>();
-            player.MinusProp(60000, cost);
+            player.MinusProp((int)EnumDataDef.TDPropDataName.ownenergy, cost);
         }
         else
         {

@@ -1097,7 +1097,7 @@ public class TDEquipmentPanel : UIBoxBase, IPurchase
 				{
                     // Item 60001 gets its own shortage message and offers gift 6. Every other item
                     // offers gift 28.
-                    if (kv.Key != 60001)
+                    if (kv.Key != (int)EnumDataDef.TDPropDataName.owngold)
                     {
                         UIManager.Instance.ShowTip(null, null, EnumDataDef.TipType.Confirm, "道具不足", () =>
                         {

@@ -99,7 +99,7 @@ public class TDFailPanel : UIBoxBase, IPurchase
             {
                 // Energy is only deducted after EneryEnough passes, using prop id 60000 and the
                 // configured per-level cost.
-                mPD.MinusProp(60000, SingletonNoMono<TDGameGlobalData>.Instance.energyPassConsume);
+                mPD.MinusProp((int)EnumDataDef.TDPropDataName.ownenergy, SingletonNoMono<TDGameGlobalData>.Instance.energyPassConsume);
                 GameStateManager.Instance.ChangeGS<GSGame>();
             }
             else

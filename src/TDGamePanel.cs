@@ -340,7 +340,7 @@ public class TDGamePanel : UIBoxBase, IProp
     }
 
     private bool   iscreatzhandan = false;
-    private float[] laneX= new float[] { -2.5f,0,2.5f};
+    private float[] laneX= new float[] { -RoadChecker.LANE_WIDTH,0,RoadChecker.LANE_WIDTH};
     private void   Update()
     {
         if(iscreatzhandan)
@@ -780,7 +780,7 @@ public class TDGamePanel : UIBoxBase, IProp
         Skill_Init(m_SkillBtn, baseCD - baseCD * ConfigDataT<TDEquipmentAttr>.dataMap[weaponAttrID].CD, skillID);
         // The ShengJiang button uses the shield CD value as well.
         Skill_Init(m_PropBtn, SingletonNoMono<TDGameGlobalData>.Instance.shieldPropCD, 60010);
-        Skill_Init(m_ShieldBtn, SingletonNoMono<TDGameGlobalData>.Instance.shieldPropCD, 60009);
+        Skill_Init(m_ShieldBtn, SingletonNoMono<TDGameGlobalData>.Instance.shieldPropCD, (int)EnumDataDef.TDPropDataName.ownshield);
         if(DataCenter.Instance.PassData.PassInfo[1] <= 0)
         {
             m_PropBtn.Hide();
@@ -797,10 +797,10 @@ public class TDGamePanel : UIBoxBase, IProp
         else
             m_ShengJiangPropCount.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[60010].ToString());
 
-        if (DataCenter.Instance.PlayerData.TDPropDataInfo[60009] > 99)
+        if (DataCenter.Instance.PlayerData.TDPropDataInfo[(int)EnumDataDef.TDPropDataName.ownshield] > 99)
             m_ShieldPropCount.SetText("99");
         else
-            m_ShieldPropCount.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[60009].ToString());
+            m_ShieldPropCount.SetText(DataCenter.Instance.PlayerData.TDPropDataInfo[(int)EnumDataDef.TDPropDataName.ownshield].ToString());
     }
 
     private void                         Skill_Init(TDSkillElement _skill, float CDTime, int id)
@@ -977,7 +977,7 @@ public class TDGamePanel : UIBoxBase, IProp
 
             else if (_prop.name.Equals("ShieldBtn"))
             {
-                if (DataCenter.Instance.PlayerData.TDPropDataInfo[60009] > 0)
+                if (DataCenter.Instance.PlayerData.TDPropDataInfo[(int)EnumDataDef.TDPropDataName.ownshield] > 0)
                 {
                     if (DataCenter.Instance.PlayerData.ShieldGuideFinished <= 0)
                     {
@@ -989,7 +989,7 @@ public class TDGamePanel : UIBoxBase, IProp
                     }
                     else
                     {
-                        DataCenter.Instance.PlayerData.MinusProp(60009, 1);
+                        DataCenter.Instance.PlayerData.MinusProp((int)EnumDataDef.TDPropDataName.ownshield, 1);
                         ShieldProp(_prop);
                     }
                 }
@@ -1232,16 +1232,16 @@ public class TDGamePanel : UIBoxBase, IProp
             {
                 switch (id)
                 {
-                    case 60009: //护盾
+                    case (int)EnumDataDef.TDPropDataName.ownshield: //护盾
                         effectActive = GameData.Instance.IsShield; break;
                     case 60010: //生姜飞艇
                         break;
                     case 60011: //恢复
                         break;
-                    case 60012: //加速
+                    case (int)EnumDataDef.TDPropDataName.ownSpeed: //加速
                         effectActive = GameData.Instance.IsSpeed; break;
                     default:
-                        if (id == 70014) //吸铁石
+                        if (id == (int)EnumDataDef.TDPropDataName.ownMagnet) //吸铁石
                             effectActive = GameData.Instance.magnetTime > 0;
                         else
                             break;

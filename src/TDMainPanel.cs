@@ -484,13 +484,13 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
                 if (DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(m_OnShowRoleID))
                 {
                     //体力是否足够
-                    if (DataCenter.Instance.PlayerData.TDPropDataInfo[60000] >= TDGameGlobalData.Instance.energyPassConsume)
+                    if (DataCenter.Instance.PlayerData.TDPropDataInfo[(int)EnumDataDef.TDPropDataName.ownenergy] >= TDGameGlobalData.Instance.energyPassConsume)
                     {
                         // Energy (prop 60000) is taken only after the check passes, and the
                         // deduction follows the state change. The TDPropDataInfo indexer throws if
                         // key 60000 is absent.
                         GameStateManager.Instance.ChangeGS<GSEndless>();
-                        DataCenter.Instance.PlayerData.MinusProp(60000, TDGameGlobalData.Instance.energyPassConsume);
+                        DataCenter.Instance.PlayerData.MinusProp((int)EnumDataDef.TDPropDataName.ownenergy, TDGameGlobalData.Instance.energyPassConsume);
                     }
                     else
                     {
@@ -741,19 +741,19 @@ public partial class TDMainPanel : UIBoxBase,IPurchase
         switch (m_ShowAndSelectRole.OnShowRoleID())
         {
             case 1101:
-                weaponIDList.Add(11001);
+                weaponIDList.Add((int)EnumDataDef.TDPropDataName.XiangYangDao);
                 break;
             case 2101:
-                weaponIDList.Add(21001);
+                weaponIDList.Add((int)EnumDataDef.TDPropDataName.QiLinKuai);
                 break;
             case 3101:
-                weaponIDList.Add(31001);
+                weaponIDList.Add((int)EnumDataDef.TDPropDataName.BingJingJian);
                 break;
             case 4101:
-                weaponIDList.Add(41001);
+                weaponIDList.Add((int)EnumDataDef.TDPropDataName.WuRen);
                 break;
             case 5101:
-                weaponIDList.Add(51001);
+                weaponIDList.Add((int)EnumDataDef.TDPropDataName.LanHuaShan);
                 break;
             default:
                 m_WeaponGrid.SetActive(false);

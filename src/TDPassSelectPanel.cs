@@ -510,7 +510,7 @@ public class TDPassSelectPanel : UIBoxBase
         {
             GameStateManager.Instance.ChangeGS<GSGame>();
         }
-        else if (DataCenter.Instance.PlayerData.TDPropDataInfo[60000] >= SingletonNoMono<TDGameGlobalData>.Instance.energyPassConsume)
+        else if (DataCenter.Instance.PlayerData.TDPropDataInfo[(int)EnumDataDef.TDPropDataName.ownenergy] >= SingletonNoMono<TDGameGlobalData>.Instance.energyPassConsume)
         {
             DataCenter.Instance.PassData.LastLevelGamePass = DataCenter.Instance.PassData.curGamePass;
             EnergyManager.Instance.EneryPassInfoAction();

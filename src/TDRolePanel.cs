@@ -438,9 +438,9 @@ public class TDRolePanel : UIBoxBase, IPurchase
             // The cost is looked up from the current level's attribute row before MinusProp and
             // AddRoleLevel. The check and the deduction therefore read the same row. Reordering
             // these would charge the next level's price.
-            if (DataCenter.Instance.PlayerData.CheckPropEnough(60003, ConfigDataT<TDRoleAttrData>.dataMap[DataCenter.Instance.RoleDataHandle.BindIdWithLevel(m_ShowAndSelectRole.OnShowRoleID())].costValue))
+            if (DataCenter.Instance.PlayerData.CheckPropEnough((int)EnumDataDef.TDPropDataName.owncao, ConfigDataT<TDRoleAttrData>.dataMap[DataCenter.Instance.RoleDataHandle.BindIdWithLevel(m_ShowAndSelectRole.OnShowRoleID())].costValue))
             {
-                DataCenter.Instance.PlayerData.MinusProp(60003, ConfigDataT<TDRoleAttrData>.dataMap[DataCenter.Instance.RoleDataHandle.BindIdWithLevel(m_ShowAndSelectRole.OnShowRoleID())].costValue);
+                DataCenter.Instance.PlayerData.MinusProp((int)EnumDataDef.TDPropDataName.owncao, ConfigDataT<TDRoleAttrData>.dataMap[DataCenter.Instance.RoleDataHandle.BindIdWithLevel(m_ShowAndSelectRole.OnShowRoleID())].costValue);
                 DataCenter.Instance.RoleDataHandle.AddRoleLevel(m_ShowAndSelectRole.OnShowRoleID(), 10);
                 // Saved right after the level change so that the deducted currency and the new
                 // level are stored together.
@@ -639,12 +639,12 @@ public class TDRolePanel : UIBoxBase, IPurchase
 
             // Price text is chosen by costType. A costType that matches none of the three leaves
             // the previous text in place.
-            if (ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costType == 60002)
+            if (ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costType == (int)EnumDataDef.TDPropDataName.owndiamond)
             {
 
                 uiprice.SetText("仅需" + ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costValue + "元宝");
             }
-            else if(ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costType == 60001)
+            else if(ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costType == (int)EnumDataDef.TDPropDataName.owngold)
             {
                 uiprice.SetText("仅需" + ConfigDataT<TDRoleData>.dataMap[m_ShowAndSelectRole.OnShowRoleID()].costValue + "玉币");
             }

@@ -57,7 +57,7 @@ public class TDTaskPanel : UIBoxBase
             TDMissionData mission = ConfigDataT<TDMissionData>.dataMap[id];
             if (mission.startLevel > DataCenter.Instance.PassData.curUnlockPass)
                 continue;
-            int state = player.TDTaskState != null && player.TDTaskState.ContainsKey(id) ? player.TDTaskState[id] : 0;
+            int state = player.TDTaskState != null && player.TDTaskState.ContainsKey(id) ? player.TDTaskState[id] : TDTaskLogic.NoFinish;
             int count = player.TDTaskCount != null && player.TDTaskCount.ContainsKey(id) ? player.TDTaskCount[id] : 0;
 
             UIElement item = AddElement<UIElement>(m_ItemTemplate, "Content/Item" + m_TaskIds.Count);
@@ -67,11 +67,11 @@ public class TDTaskPanel : UIBoxBase
             item.GetElement<UIText>("Progress").SetText(string.Format("{0}/{1}", Mathf.Min(count, mission.parameter), mission.parameter));
             UIButton get = item.GetElement<UIButton>("BtnGet");
             get.OnBindEventClick(OnBtnGetClick);
-            if (state == 1)
+            if (state == TDTaskLogic.CanClaim)
                 get.Show();
             else
                 get.Hide();
-            item.GetElement<UIImage>("Done").gameObject.SetActive(state == 2);
+            item.GetElement<UIImage>("Done").gameObject.SetActive(state == TDTaskLogic.FinishClaim);
             m_TaskIds.Add(id);
         }
     }
@@ -84,7 +84,7 @@ public class TDTaskPanel : UIBoxBase
             return;
         int id = m_TaskIds[index];
         PlayerData player = DataCenter.Instance.PlayerData;
-        if (player.TDTaskState == null || !player.TDTaskState.ContainsKey(id) || player.TDTaskState[id] != 1)
+        if (player.TDTaskState == null || !player.TDTaskState.ContainsKey(id) || player.TDTaskState[id] != TDTaskLogic.CanClaim)
             return;
 
         Dictionary<int, int> reward = ConfigDataT<TDMissionData>.dataMap[id].reward ?? new Dictionary<int, int>();
@@ -92,7 +92,7 @@ public class TDTaskPanel : UIBoxBase
         {
             player.AddProp(item.Key, item.Value);
         }
-        player.TDTaskState[id] = 2;
+        player.TDTaskState[id] = TDTaskLogic.FinishClaim;
         player.SaveConfigData();
 
         TDGetPropPanel panel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGetPropPanel>(

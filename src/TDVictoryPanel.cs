@@ -332,7 +332,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
 
         Hide();
         //玩家体力数值
-		if (DataCenter.Instance.PlayerData.MinusProp(60000, SingletonNoMono<TDGameGlobalData>.Instance.energyPassConsume))
+		if (DataCenter.Instance.PlayerData.MinusProp((int)EnumDataDef.TDPropDataName.ownenergy, SingletonNoMono<TDGameGlobalData>.Instance.energyPassConsume))
 		{
             // After a first clear, OnShow has already made curGamePass equal curUnlockPass, so
             // there is no second step. For example, clearing 5 with 5 unlocked plays 6. When
