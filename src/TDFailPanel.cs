@@ -129,7 +129,7 @@ public class TDFailPanel : UIBoxBase, IPurchase
                                     GameStateManager.Instance.ChangeGS<GSMain>();
                                 });                           
                             TDGiftPanel mGiftPanel = GameStateManager.Instance.pCurrentGS
-                                .CreateAndGetUIPage<TDGiftPanel>(tgp) as TDGiftPanel;
+                                .CreateAndGetUIPage<TDGiftPanel>(tgp);
                             // CreateAndGetUIPage may return null, so Show is only called on a real
                             // page.
                             if (mGiftPanel != null)
@@ -149,7 +149,7 @@ public class TDFailPanel : UIBoxBase, IPurchase
             {
                 TDBuyWeaponData weaponData = new TDBuyWeaponData(ConfigDataT<TDRoleData>.dataMap[rdh.curRoleID].weaponId,rdh.curRoleID);
                 TDBuyWeaponPanel buyWeaponPanel = GameStateManager.Instance.pCurrentGS
-                        .CreateAndGetUIPage<TDBuyWeaponPanel>(weaponData) as TDBuyWeaponPanel;
+                        .CreateAndGetUIPage<TDBuyWeaponPanel>(weaponData);
                 if (buyWeaponPanel != null)
                 {
                     buyWeaponPanel.Show();
@@ -163,7 +163,7 @@ public class TDFailPanel : UIBoxBase, IPurchase
                 Hide();
                 rdh.curRoleID = rdh.PriceHighestAndDontUnlockRole();
                 TDBuyRolePanel buyRolePanel = GameStateManager.Instance.pCurrentGS
-                    .CreateAndGetUIPage<TDBuyRolePanel>(rdh.curRoleID) as TDBuyRolePanel;
+                    .CreateAndGetUIPage<TDBuyRolePanel>(rdh.curRoleID);
                 if (buyRolePanel != null)
                 {
                     buyRolePanel.Show();
@@ -186,7 +186,7 @@ public class TDFailPanel : UIBoxBase, IPurchase
                 // owned.
                 TDGiftPanelData tgp = new TDGiftPanelData(25, null);
                 TDGiftPanel mGiftPanel = GameStateManager.Instance.pCurrentGS
-                    .CreateAndGetUIPage<TDGiftPanel>(tgp) as TDGiftPanel;
+                    .CreateAndGetUIPage<TDGiftPanel>(tgp);
                 if (mGiftPanel != null)
                 {
                     mGiftPanel.Show();
@@ -198,7 +198,7 @@ public class TDFailPanel : UIBoxBase, IPurchase
             Analytics.Event("fail_panel_role");
             Hide();
             TDBuyRolePanel buyRolePanel = GameStateManager.Instance.pCurrentGS
-                    .CreateAndGetUIPage<TDBuyRolePanel>(DataCenter.Instance.RoleDataHandle.curRoleID) as TDBuyRolePanel;
+                    .CreateAndGetUIPage<TDBuyRolePanel>(DataCenter.Instance.RoleDataHandle.curRoleID);
             if (buyRolePanel != null)
             {
                 buyRolePanel.Show();
@@ -211,7 +211,7 @@ public class TDFailPanel : UIBoxBase, IPurchase
             Analytics.Event("fail_panel_equipment");
             Hide();
             TDEquipmentPanel equipmentPanel = GameStateManager.Instance.pCurrentGS
-                .CreateAndGetUIPage<TDEquipmentPanel>(DataCenter.Instance.RoleDataHandle.curRoleID) as TDEquipmentPanel;
+                .CreateAndGetUIPage<TDEquipmentPanel>(DataCenter.Instance.RoleDataHandle.curRoleID);
             if (equipmentPanel != null)
             {
                 equipmentPanel.Show();

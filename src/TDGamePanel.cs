@@ -235,7 +235,7 @@ public class TDGamePanel : UIBoxBase, IProp
                         }, null, () => {
                             UICommunicator.instance.CancelQuit();
                         });
-                        TDGiftPanel giftPanel   = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data) as TDGiftPanel;
+                        TDGiftPanel giftPanel   = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
                         if(giftPanel != null)
                         {
                             giftPanel.Show();
@@ -275,7 +275,7 @@ public class TDGamePanel : UIBoxBase, IProp
     {
         AudioManager.Instance.PlayAudio("button", UIManager.Instance.GetCanvasTrans(), false, true, EnumDataDef.AudioType.Sound, 0.0f);
         //显示暂停界面
-        TDPausPanel page = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDPausPanel>() as TDPausPanel;
+        TDPausPanel page = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDPausPanel>();
         if (page != null)
         {
             page.Show();
@@ -309,7 +309,7 @@ public class TDGamePanel : UIBoxBase, IProp
         }, null, () => {
             UICommunicator.instance.CancelQuit();
         });
-        TDGiftPanel giftPanel   = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data) as TDGiftPanel;
+        TDGiftPanel giftPanel   = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
         if(giftPanel != null)
         {
             giftPanel.Show();
@@ -961,7 +961,7 @@ public class TDGamePanel : UIBoxBase, IProp
                             }, null, () => {
                                 UICommunicator.instance.CancelQuit();
                             });
-                            TDGiftPanel giftPanel   = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data) as TDGiftPanel;
+                            TDGiftPanel giftPanel   = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
                             if(giftPanel != null)
                             {
                                 giftPanel.Show();
@@ -1014,7 +1014,7 @@ public class TDGamePanel : UIBoxBase, IProp
                         }, null, () => {
                             UICommunicator.instance.CancelQuit();
                         });
-                        TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data) as TDGiftPanel;
+                        TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
                             if (giftPanel != null)
                             {
                                 giftPanel.Show();
@@ -1040,7 +1040,7 @@ public class TDGamePanel : UIBoxBase, IProp
                         }, null, () => {
                             UICommunicator.instance.CancelQuit();
                         });
-                        TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data) as TDGiftPanel;
+                        TDGiftPanel giftPanel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGiftPanel>(data);
                         if (giftPanel != null)
                         {
                             giftPanel.Show();

@@ -33,8 +33,7 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
         m_Highlight = transform.Find("HightLight");
         for (int i = 0; i < m_Content.childCount; i++)
         {
-            Item nItem = m_Content.GetChild(i).gameObject.AddComponent<Item>();
-            m_ItemList.Add(nItem);
+            m_ItemList.Add(m_Content.GetChild(i).gameObject.AddComponent<Item>());
         }
         GetElement<UIButton>("BtnClose").OnBindEventClick(OnBtnCloseClick);
         GetElement<UIButton>("BtnBack").OnBindEventClick(OnBtnCloseClick);
@@ -384,8 +383,7 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
         // 30, 60}, a roll of 25 falls in [10, 40) and picks entry 1. An empty or all-zero list
         // makes Next(0, 0) return 0, the loop finds no range, and entry 0 is returned.
         var max = prob.Sum() * 1000;
-        System.Random random = rnd;
-        int roll = random.Next(0, max) / 1000;
+        int roll = rnd.Next(0, max) / 1000;
         for (int i = 0; i < prob.Count(); i++)
         {
             var low = prob.Take(i).Sum();
@@ -401,7 +399,6 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
 
     public string DesShowTime()
     {
-        string _t = string.Empty;
         // While a draw is available, the text shows draws left out of the cap, which is 10 for VIP
         // and 5 otherwise.
         if (LotteryManager.Instance.IsLottery == true)
@@ -413,8 +410,7 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
         {
             // Remaining seconds are shown as mm:ss. With an interval of 180 and 55 s counted down,
             // 125 shows "02:05".
-            _t = filer_time(GetIntervalTime() - LotteryManager.Instance.CountDownTime);
-            return string.Format("免费抽取 {0}", _t);
+            return string.Format("免费抽取 {0}", filer_time(GetIntervalTime() - LotteryManager.Instance.CountDownTime));
         }
 		return string.Format("免费抽取 {0}/{1}", DataCenter.Instance.PlayerData.LotteryCount, DataCenter.Instance.PlayerData.Vip > 0 ? 10 : 5);
     }
@@ -440,8 +436,7 @@ public class TDLotteryPanel : UIBoxBase, IPurchase
     {
         int _min = t / 60;
         int _sec = t % 60;
-        string _stime = _min.ToString("D2") + ":" + _sec.ToString("D2");
-        return _stime;
+        return _min.ToString("D2") + ":" + _sec.ToString("D2");
     }
 
 

@@ -111,8 +111,7 @@ public class TDPaihangbang : UIBoxBase
         // check match against.
         myInfo = new PlayerInfo(DataCenter.Instance.PlayerData.UserName, GameData.Instance.CurScore);
         infoList.Add(myInfo);
-        var rever = new Reverser<PlayerInfo>(typeof(PlayerInfo), "Score", ReverserInfo.Direction.DESC);
-        infoList.Sort(rever);
+        infoList.Sort(new Reverser<PlayerInfo>(typeof(PlayerInfo), "Score", ReverserInfo.Direction.DESC));
         // The player counts as unranked when placed last in the merged list, including when no
         // rivals are stored and the player is the only entry.
         if (infoList.IndexOf(myInfo) >= infoList.Count - 1)

@@ -221,8 +221,7 @@ public class TDPassSelectPanel : UIBoxBase
         // range by dividing by the content height. For example, PositionY 1500 on a 6000-high
         // content gives (1500-300)/6000 = 0.2. The value is not clamped, so a PositionY below 300
         // yields a negative position.
-        float num = (float)(ConfigDataT<PassData>.dataMap[DataCenter.Instance.PassData.curGamePass].PositionY - 300) / Misc.Abs(this.Content.rect.height);
-        this.PassScrollView.verticalNormalizedPosition = num;
+        this.PassScrollView.verticalNormalizedPosition = (ConfigDataT<PassData>.dataMap[DataCenter.Instance.PassData.curGamePass].PositionY - 300) / Misc.Abs(this.Content.rect.height);
     }
 
     private void InitLevels()
@@ -310,10 +309,8 @@ public class TDPassSelectPanel : UIBoxBase
         // shows its background with its tween stopped.
         if (DataCenter.Instance.PassData.curGamePass == uIPassItem.passId)
         {
-            UnityEngine.Transform pointTf       = null;
-            UnityEngine.Transform backgroundtTf = null;
-            pointTf       = uIPassItem.transform;
-            backgroundtTf = uIPassItem.BGEffect_tf;
+            UnityEngine.Transform pointTf       = uIPassItem.transform;
+            UnityEngine.Transform backgroundtTf = uIPassItem.BGEffect_tf;
 
             if (pointTf != null)
             {
@@ -394,10 +391,8 @@ public class TDPassSelectPanel : UIBoxBase
         {
             PassDataHandle passData = DataCenter.Instance.PassData;
             passData.curGamePass = clickedPassId;
-            UnityEngine.Transform tf = null;
-            UnityEngine.Transform bg = null;
-            tf = onItem.transform;
-            bg = onItem.BGEffect_tf;
+            UnityEngine.Transform tf = onItem.transform;
+            UnityEngine.Transform bg = onItem.BGEffect_tf;
             onItem.m_BG.Hide();
             this.m_PassInfo.ShowInfo();
 
@@ -443,11 +438,9 @@ public class TDPassSelectPanel : UIBoxBase
 
         if (componentsInChildren != null && uiBoxBase != null)
         {
-            UnityEngine.Renderer[] array = componentsInChildren;
-
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < componentsInChildren.Length; i++)
             {
-                UnityEngine.Renderer renderer = array[i];
+                UnityEngine.Renderer renderer = componentsInChildren[i];
                 // pCanvas is read for every renderer. Nothing runs when the array is empty.
                 renderer.sortingLayerName = uiBoxBase.pCanvas.sortingLayerName;
                 renderer.sortingOrder     = uiBoxBase.pCanvas.sortingOrder;
@@ -1056,9 +1049,7 @@ public class TDPassSelectPanel : UIBoxBase
 
         private void OnBtnClick(UnityEngine.GameObject go)
         {
-            string name = go.name;
-
-            switch (name)
+            switch (go.name)
             {
             case "BtnClose":
                 this.Hide();

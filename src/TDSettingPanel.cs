@@ -22,10 +22,10 @@ public class TDSettingPanel : UIBoxBase
         this.GetElement<UIButton>("BottomBar/Code").OnBindEventClick(OnBtnExchangeClick);
         this.GetElement<UIButton>("RecommendGift/Buy").OnBindEventClick(OnBtnBuyClick);
 
-        m_ToggleMusic = (UnityEngine.UI.Toggle)transform.Find("ToggleMusic").GetComponent<UnityEngine.UI.Toggle>();
+        m_ToggleMusic = transform.Find("ToggleMusic").GetComponent<UnityEngine.UI.Toggle>();
         // The shared handler tells the two toggles apart by their GameObject name.
         m_ToggleMusic.onValueChanged.AddListener((isOn) => { OnValueChanged(isOn, m_ToggleMusic.gameObject); });
-        m_ToggleSound = (UnityEngine.UI.Toggle)transform.Find("ToggleSound").GetComponent<UnityEngine.UI.Toggle>();
+        m_ToggleSound = transform.Find("ToggleSound").GetComponent<UnityEngine.UI.Toggle>();
         m_ToggleSound.onValueChanged.AddListener((isOn) => { OnValueChanged(isOn, m_ToggleSound.gameObject); });
 
         m_Content = transform.Find("RecommendGift/content");

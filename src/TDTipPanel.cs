@@ -108,7 +108,7 @@ public class TDTipPanel : UIBoxBase
         // Time resumes only mid-game and if TDGamePanel is not showing. Otherwise play stays paused.
         if (Application.loadedLevelName == "GameScreen" && !GameData.Instance.IsLose)
         {
-            TDGamePanel panel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGamePanel>() as TDGamePanel;
+            TDGamePanel panel = GameStateManager.Instance.pCurrentGS.CreateAndGetUIPage<TDGamePanel>();
             if (panel != null && panel.pIsShow == true)
             {
             }

@@ -445,8 +445,7 @@ public class TDVictoryPanel : UIBoxBase, IPurchase
     {
         if (m_StarQueue.Count > 0)
         {
-            Dictionary<int, int> tierReward = new Dictionary<int, int>();
-            tierReward = m_StarQueue.Dequeue();
+            Dictionary<int, int> tierReward = m_StarQueue.Dequeue();
             if (StartNum == 1)
             {
                 TDGetPropContextInfo info = new TDGetPropContextInfo(tierReward, new Dictionary<int, int>(), () =>{ ShowReward(); }, false, "Image/TDIcons/start_1");

@@ -172,10 +172,9 @@ public abstract class UIBase : MonoBehaviour
     public T AddElement<T>(string childNode) where T : UIElement
     {
 
-        T element = null;
         // The path must exist. Reading gameObject on a null Find result throws.
         GameObject go = transform.Find(childNode).gameObject;
-        element = go.GetComponent(typeof(T)) as T;
+        T element = go.GetComponent(typeof(T)) as T;
         if (element == null)
         {
             element = go.AddComponent(typeof(T)) as T;
@@ -222,7 +221,7 @@ public abstract class UIBase : MonoBehaviour
         {
             upNode = transform.Find(name.Substring(0, name.LastIndexOf('/')));
         }
-        go = Instantiate(childNode, Vector3.zero, Quaternion.identity) as GameObject;
+        go = Instantiate(childNode, Vector3.zero, Quaternion.identity);
         if (upNode != null)
         {
             // An unknown parent path leaves the clone at the scene root.

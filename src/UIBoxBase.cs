@@ -105,8 +105,7 @@ public class UIBoxBase : UIBase
     {
         mInterface = Tools.AddMissingComponent<UIInterface>(gameObject);
         // Collected on each Init, so a second Init appends the same Renderers again.
-        Renderer[] rendererList = gameObject.GetComponentsInChildren<Renderer>();
-        mUIRendererList.AddRange(rendererList);
+        mUIRendererList.AddRange(gameObject.GetComponentsInChildren<Renderer>());
         return true;
     }
 

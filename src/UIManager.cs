@@ -96,7 +96,7 @@ public class UIManager : SystemBase
             {
                 return null;
             }
-            GameObject page = GameObject.Instantiate(rgoPage.pPrefab) as GameObject;
+            GameObject page = GameObject.Instantiate(rgoPage.pPrefab);
             // Called only after Instantiate has made the copy that the rest of this method uses.
             rgoPage.Destroy();
             if (null == page)
@@ -182,7 +182,7 @@ public class UIManager : SystemBase
             {
                 return null;
             }
-            GameObject page = GameObject.Instantiate(rgoPage.pPrefab) as GameObject;
+            GameObject page = GameObject.Instantiate(rgoPage.pPrefab);
             rgoPage.Destroy();
             if (null == page)
             {
@@ -592,7 +592,7 @@ public class UIManager : SystemBase
             Logger.Error("Missing Canvas in Prefabs/UI/Root/UICamera");
             return;
         }
-        GameObject go = GameObject.Instantiate(rgo.pPrefab) as GameObject;
+        GameObject go = GameObject.Instantiate(rgo.pPrefab);
         go.name = rgo.pPrefab.name;
 
         rgo.Destroy();
@@ -631,7 +631,7 @@ public class UIManager : SystemBase
             return;
         }
         rgo.pGameObject.SetActive(false);
-        go = GameObject.Instantiate(rgo.pPrefab) as GameObject;
+        go = GameObject.Instantiate(rgo.pPrefab);
         go.name = rgo.pPrefab.name;
         rgo.Destroy();
 
@@ -733,8 +733,7 @@ public class UIManager : SystemBase
         {
             enumerator.MoveNext();
         }
-        KeyValuePair<int,int>  _value = new KeyValuePair<int, int>(enumerator.Current.Key, enumerator.Current.Value);
-        return _value;
+        return new KeyValuePair<int, int>(enumerator.Current.Key, enumerator.Current.Value);
     }
     /// <summary>
     /// True only for ids 20016 through 20022.

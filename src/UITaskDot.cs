@@ -59,12 +59,11 @@ public class UITaskDot : UIElement
     public void Refresh(TaskDotStruct taskDotStruct, int optimization = 0)
     {
 		Taskstruct = taskDotStruct;  
-		Sprite AchieveSprite = null;
         // TaskIcon must not be null, since Equals is called on it. A null overrideSprite makes the
         // Image fall back to its own sprite.
         if (!taskDotStruct.TaskIcon.Equals(string.Empty))
         {
-            AchieveImg.GetComponent<Image>().overrideSprite = AchieveSprite;
+            AchieveImg.GetComponent<Image>().overrideSprite = null;
         }
         AchieveTxt.GetComponent<Text>().text = taskDotStruct.TaskTip;
 
@@ -72,8 +71,7 @@ public class UITaskDot : UIElement
 		// GetProp.
 		if (optimization == 0)
 		{
-			Sprite ObtainSprite = null;
-			ObtainImg.GetComponent<Image> ().overrideSprite = ObtainSprite;
+			ObtainImg.GetComponent<Image> ().overrideSprite = null;
 		}
 		else
 		{
@@ -143,16 +141,14 @@ public class UITaskDot : UIElement
 		{
 			if (BtnIndex == BtnState.BtnGoTo) 
 			{
-				TaskLogic taskLigic=new TaskLogic();
-				taskLigic.TaskLogicIndexGoTo(index);
+				new TaskLogic().TaskLogicIndexGoTo(index);
 			} 
 			else if (BtnIndex == BtnState.BtnHadGet)
 			{
 			}  
 			else if (BtnIndex == BtnState.BtnCanGet)
 			{
-				TaskLogic taskLigic=new TaskLogic();
-				taskLigic.TaskLogicCanGetProp(index);
+				new TaskLogic().TaskLogicCanGetProp(index);
 				BtnIndex = BtnState.BtnHadGet;
 				Dictionary<int, int> rewardMap = new Dictionary<int, int>();
 				rewardMap.Add(int.Parse(Taskstruct.GetProp), int.Parse(Taskstruct.GetPropCount));

@@ -39,8 +39,7 @@ public class WeaponItem : UIElement
         // Throws if this weapon id has no level entry in RoleWeaponStateDic.
         int ZQLv = roleDataHandle.RoleWeaponStateDic[id];
         // Example: id 3 at level 2 loads "Prefabs/Weapons/3/2".
-        string p = string.Format("Prefabs/Weapons/{0}/{1}", id, ZQLv);
-        ResGameObject res = ObjectLoader.LoadGameObject(p, true);
+        ResGameObject res = ObjectLoader.LoadGameObject(string.Format("Prefabs/Weapons/{0}/{1}", id, ZQLv), true);
         if (res != null)
         {
             ZBOBJ = GameObject.Instantiate(res.pPrefab);
