@@ -24,12 +24,9 @@ namespace UnityEngine
         }
     }
 
+    // Holds nothing: the game only tests a started state against null.
     public class AnimationState
     {
-        internal AnimationState Copy()
-        {
-            return (AnimationState)MemberwiseClone();
-        }
     }
 
     public class Animation : Behaviour
@@ -37,28 +34,13 @@ namespace UnityEngine
         public AnimationClip clip;
 
         Dictionary<string, AnimationState> mStates = new Dictionary<string, AnimationState>();
-        int mOwnerId;
-
-        // A clone (Instantiate) shares the states at first; it takes its own copies on first use.
-        Dictionary<string, AnimationState> States()
-        {
-            if (mOwnerId != GetInstanceID())
-            {
-                Dictionary<string, AnimationState> copy = new Dictionary<string, AnimationState>();
-                foreach (KeyValuePair<string, AnimationState> kv in mStates)
-                    copy.Add(kv.Key, kv.Value.Copy());
-                mStates = copy;
-                mOwnerId = GetInstanceID();
-            }
-            return mStates;
-        }
 
         AnimationState GetState(string name)
         {
             if (name == null)
                 return null;
             AnimationState s;
-            if (!States().TryGetValue(name, out s))
+            if (!mStates.TryGetValue(name, out s))
             {
                 s = new AnimationState();
                 mStates.Add(name, s);
