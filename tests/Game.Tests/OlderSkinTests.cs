@@ -42,6 +42,17 @@ public class OlderSkinTests
         G.ToMain();
     }
 
+    /// <summary>Opens the page and checks that the button closes it.</summary>
+    static void CheckClosedBy<T>(List<string> failed, string button) where T : UIBoxBase
+    {
+        Check(failed, typeof(T).Name, () =>
+        {
+            T page = Open<T>();
+            G.Click(typeof(T).Name + "/" + button);
+            Assert.False(page.pIsShow, button + " does not close it");
+        });
+    }
+
     [Fact]
     public void Job20_OlderSkinPagesOpenAndTheirButtonsWork()
     {
@@ -224,19 +235,9 @@ public class OlderSkinTests
         });
 
         // With nothing left to show, SureBtn hides the card.
-        Check(failed, "DLCardPanel", () =>
-        {
-            DLCardPanel page = Open<DLCardPanel>();
-            G.Click("DLCardPanel/SureBtn");
-            Assert.False(page.pIsShow, "SureBtn does not close it");
-        });
+        CheckClosedBy<DLCardPanel>(failed, "SureBtn");
 
-        Check(failed, "DLActiviyPanel", () =>
-        {
-            DLActiviyPanel page = Open<DLActiviyPanel>();
-            G.Click("DLActiviyPanel/CloseBtn");
-            Assert.False(page.pIsShow, "CloseBtn does not close it");
-        });
+        CheckClosedBy<DLActiviyPanel>(failed, "CloseBtn");
 
         // A goods item hides the list and opens its explication; the explication's SureBtn hides it.
         Check(failed, "DLActiviyPanel2", () =>
@@ -253,12 +254,7 @@ public class OlderSkinTests
             Assert.False(page.pIsShow, "CloseBtn does not close it");
         });
 
-        Check(failed, "DLActiviyExplicationPanel", () =>
-        {
-            DLActiviyExplicationPanel page = Open<DLActiviyExplicationPanel>();
-            G.Click("DLActiviyExplicationPanel/SureBtn");
-            Assert.False(page.pIsShow, "SureBtn does not close it");
-        });
+        CheckClosedBy<DLActiviyExplicationPanel>(failed, "SureBtn");
 
         // A toggle applies the stored music flag (GameSoundCol; the toggle branches that would set it are empty
         // in the first commit): off stops the background track, on starts it again.
@@ -284,19 +280,9 @@ public class OlderSkinTests
             }
         });
 
-        Check(failed, "DLAboutUSPanel", () =>
-        {
-            DLAboutUSPanel page = Open<DLAboutUSPanel>();
-            G.Click("DLAboutUSPanel/Close");
-            Assert.False(page.pIsShow, "Close does not close it");
-        });
+        CheckClosedBy<DLAboutUSPanel>(failed, "Close");
 
-        Check(failed, "CodeActivityPanel", () =>
-        {
-            CodeActivityPanel page = Open<CodeActivityPanel>();
-            G.Click("CodeActivityPanel/CloseBtn");
-            Assert.False(page.pIsShow, "CloseBtn does not close it");
-        });
+        CheckClosedBy<CodeActivityPanel>(failed, "CloseBtn");
 
         // No buttons: the payment page pauses game time while shown; the picture page plays its intro.
         Check(failed, "PaymentPanel", () =>
