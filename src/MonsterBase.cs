@@ -73,7 +73,7 @@ public abstract class MonsterBase : ObstacleBase
     /// </summary>
     private ParticleSystem mEffectParticle;
 
-    private float mShortAttackDis;
+    private float mShortAttackDis = 3;
 
 
 
@@ -151,9 +151,9 @@ public abstract class MonsterBase : ObstacleBase
             return;
         }
 
-        // With the skill active, any monster within 40 units ahead is defeated whatever its lane.
-        // This returns before the mIsActive check.
-        if (r.Skill && deltaDis.z > -40)
+        // With the skill active, any active monster within 40 units ahead is defeated whatever its
+        // lane.
+        if (mIsActive && r.Skill && deltaDis.z > -40)
         {
             StartCoroutine(DeadFlyAway());
             mIsActive = false;
@@ -203,18 +203,7 @@ public abstract class MonsterBase : ObstacleBase
                             switch (r.pCurAnimState)
                             {
                                 case EnumDataDef.AnimState.Down:
-                                    // With skill 9401 unlocked at the required level the score
-                                    // doubles; for example, 100 becomes 200. The same rule is
-                                    // repeated in WaitForAttack.
-                                    if (ConfigDataT<TDRoleData>.dataMap[DataCenter.Instance.RoleDataHandle.curRoleID].skillID == 9401 
-                                       && DataCenter.Instance.RoleDataHandle.RoleLevelDic[DataCenter.Instance.RoleDataHandle.curRoleID] >= ConfigDataT<TDRoleData>.dataMap[DataCenter.Instance.RoleDataHandle.curRoleID].skillLockGrade)
-                                    {
-                                        GameData.Instance.AddScore(mKillGetScore * 2, 0);
-                                    }
-                                    else
-                                    {
-                                        GameData.Instance.AddScore(mKillGetScore, 0);
-                                    }
+                                    // WaitForAttack adds the kill score.
                                     StartCoroutine(WaitForAttack());
                                     // Deactivated at once, so later frames skip this monster
                                     // during the delayed kill.
@@ -231,7 +220,7 @@ public abstract class MonsterBase : ObstacleBase
                             }
                         }
                     }
-                    else if (deltaDis.z <= mShortAttackDis && Misc.Abs(deltaDis.y) < mShortAttackDisY)
+                    else if (Misc.Abs(deltaDis.z) <= mShortAttackDis && Misc.Abs(deltaDis.y) < mShortAttackDisY)
                     {
                         // The monster hits only on the side given by ChangerSide: -1 needs
                         // positive x and 1 needs negative x. Any other value does nothing.

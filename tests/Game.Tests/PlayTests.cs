@@ -128,6 +128,24 @@ public class PlayTests
     }
 
     [Fact]
+    public void Monster_SlideKillScoresOnce()
+    {
+        // Pass 3 = level 3, sections 1|3|4|7: section 3 stands a monster (item 41, item group 4) in lane x 2.5.
+        Role role = StartLevel(4, 3);
+        G.Swipe(Vector2.right);
+        MonsterBase monster = null;
+        Assert.True(G.FramesUntil(() => (monster = Object.FindObjectsOfType<MonsterBase>().FirstOrDefault(m => m.pIsActive)) != null
+            && monster.transform.position.z - role.GetPos().z < 15f, 30 * 10), "no monster ahead");
+        int kills = GameData.Instance.KillMasterNum;
+        int score = GameData.Instance.CurScore;
+        G.Swipe(Vector2.down);
+        Assert.True(G.FramesUntil(() => GameData.Instance.KillMasterNum > kills, 30), "no kill");
+        // Its score (with the trousers' bonus), once.
+        int gain = GameData.Instance.CurScore - score;
+        Assert.True(gain >= monster.mKillGetScore && gain < 2 * monster.mKillGetScore, "the kill scored " + gain);
+    }
+
+    [Fact]
     public void Job15_Death_FreeReviveThenUnpaidReviveThenFail()
     {
         // Level 2, run without a swipe: its lane-0 blocks and bars take the HP.
