@@ -87,14 +87,13 @@ public class CreateBattleSpaceManager : SystemBase
 
 
     /// <summary>
-    /// BossComing runs once immediately. The timer created here is driven from OnSystemUpdate.
+    /// BossComing runs once, when the timer created here, driven from OnSystemUpdate, ends (1 s).
     /// </summary>
     public void CreateBoss(int bossId)
     {
         ParamTable table = new ParamTable();
         table.SetInt32(BOSS_TAG, bossId);
         mCreateBossTimer = Timer.CreateTimer(1, BossComing, table);
-        BossComing(table);
     }
 
     private void BossComing(ParamTable table)
