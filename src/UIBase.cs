@@ -39,8 +39,7 @@ public abstract class UIBase : MonoBehaviour
             // setter.
             if (mIsShow != value)
             {
-                mIsShow = value;
-                if (mIsShow)
+                if (value)
                     Show();
                 else
                     Hide();
