@@ -194,6 +194,7 @@ public class Section : MonoBehaviour
             mItemList[i].Recycle(false);
         }
         mItemList.Clear();
+        mMonsterList.Clear();
 
         mDelItemList.Clear();
         mLockUpdateItemList = false;
