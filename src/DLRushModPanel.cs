@@ -104,10 +104,6 @@ public class DLRushModPanel : UIBoxBase, IProp
     {
         base.OnShow();
 
-        // Runs before RefreshOnShowRole, so it sees OnshowRoleID as OnHide left it (0), or 0 on
-        // the first show.
-        CheckGuideStep();
-
         RandomLogic ranlg = new RandomLogic();
         // A new DailyNum is drawn only when the stored one is rejected; otherwise it is kept
         // across shows.
@@ -122,6 +118,8 @@ public class DLRushModPanel : UIBoxBase, IProp
             shownCommon.Show();
         }
         RefreshOnShowRole();
+        // Runs after RefreshOnShowRole, so the guide starts from the role on display.
+        CheckGuideStep();
         // Paired with UnRegisterNotify in OnHide.
         MonoSingleton<PropManager>.Instance.RegisterNotify(this);
     }
@@ -180,7 +178,7 @@ public class DLRushModPanel : UIBoxBase, IProp
             if (!DataCenter.Instance.RoleDataHandle.CheckRoleUnlock(3101))
             {
                 // Thousands digit minus 3: id 5101 gives 2, pointing at LeftBtn for 2 steps; any
-                // id below 3000, including 0, gives a negative value, pointing at RightBtn.
+                // id below 3000 gives a negative value, pointing at RightBtn.
                 int stepOffset = OnshowRoleID / 1000 - 3;
                 GuidStep14StartCharacter step14;
                 if (stepOffset > 0)
